@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+
+internal sealed class ApplyEntriesOperation : ProcessorBase {
+  public ApplyEntriesOperation(Dictionary<ItemDescriptor,ProgressState> a,Document2 e) {
+    progress=a;
+    document=e;
+    name=FormatText(ResourceStrings.grv(2000334915));
+    context.kpk(true);
+  }
+  /// <summary>
+  /// Copies each descriptor's progress and completed state onto the document entry. It also copies
+  /// them onto every item of groups that have shifts. fns() picks the group's entries, or else all
+  /// placed items.
+  /// </summary>
+  protected override int OnBegin() {
+    foreach (var pair in progress) {
+      document.hra().byo()[pair.Key.fne()].SetProgress(pair.Value.GetProgress());
+      document.hra().byo()[pair.Key.fne()].SetCompleted(pair.Value.GetCompleted());
+      
+      foreach (RosterGroup group in document.hqb()) {
+        if (group.HasShifts()) {
+          List<DataRepository> items=null;
+          if (pair.Key.fns()) {
+            items=group.GetEntries().Cast<DataRepository>().ToList();
+          }
+          else {
+            items=PlacementExtensions.GetAllItems(group).Cast<DataRepository>().ToList();
+          }
+          foreach (DataRepository item in items) {
+            ElementState element=item.__nb546b32fccb813a4ff98a396().jsr(pair.Key.fne());
+            // The cast drops any fractional part of the progress value.
+            element.SetDuration((int)pair.Value.GetProgress());
+            element.SetIsSelected(pair.Value.GetCompleted());
+          }
+        }
+      }
+    }
+    
+    isActive=false;
+    return 0;
+  }
+  protected override int OnEnd() {
+    isActive=false;
+    return 0;
+  }
+  Dictionary<ItemDescriptor,ProgressState> progress;
+  Document2 document;
+}

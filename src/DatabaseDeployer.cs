@@ -1,0 +1,519 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Transactions;
+
+internal sealed class DatabaseDeployer : ImportService
+{
+    private const int MaxPathLength = 260;
+
+    /// <summary>
+    /// The field is static, so one message is shared by every instance and thread that saves or
+    /// opens.
+    /// </summary>
+    private static string lastMessage;
+
+    private DataService Data { get; set; }
+
+    private ViewWriter Views { get; set; }
+
+    private RelationWriter Relations { get; set; }
+
+    private ChangeNotifier Notifier { get; set; }
+
+    private ExporterBase Exporter { get; set; }
+
+    private ConstraintWriter Constraints { get; set; }
+
+    public static string GetLastMessage()
+    {
+        return lastMessage;
+    }
+
+    public static void SetLastMessage(string message)
+    {
+        lastMessage = message;
+    }
+
+    /// <summary>
+    /// This uses the default user name from the resource table.
+    /// </summary>
+    public ValidationReport SaveToPath(Document2 document, string path)
+    {
+        return SaveToFile(document, path, ResourceStrings.grv(2000334785));
+    }
+
+    /// <summary>
+    /// This requires an existing file that passes the connection test; otherwise the report
+    /// explains why. Exceptions from the write are not caught here and reach the caller.
+    /// </summary>
+    public ValidationReport SaveToFile(Document2 document, string path, string userName)
+    {
+        string connectionString = DatabaseHelper.BuildDatabasePath(path, document.hrg());
+
+        if (!File.Exists(path))
+        {
+            return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302531), new[] { path }));
+        }
+
+        ValidationReport result;
+        if (!DatabaseHelper.TryConnect(path, document.hrg(), true, out result))
+            return result;
+
+        WriteDocument(document, connectionString, userName);
+        return new ValidationReport();
+    }
+
+    public ValidationReport OpenDatabase(RosterGroup group)
+    {
+        return OpenDatabase(group, ResourceStrings.grv(2000334785));
+    }
+
+    public ValidationReport OpenDatabase(RosterGroup group, string userName)
+    {
+        ValidationReport result;
+        try
+        {
+            // This is thrown inside the try, so a missing host file is logged and returned as the
+            // generic failure report, like any write error.
+            if (!File.Exists(group.GetHost().hqg()))
+                throw new Exception(ResourceStrings.grv(2000302365) + group.GetHost().hqg());
+
+            // The path stays in the last message while the group is written, so the catch block
+            // can pass it to the error log. The finally block clears it on every outcome.
+            SetLastMessage(string.Format(ResourceStrings.grv(2000302566), group.GetHost().hqg()));
+
+            using (var con = new SqlCeConnection(DatabaseHelper.BuildDatabasePath(group.GetHost().hqg(), group.GetHost().hrg())))
+            {
+                con.Open();
+                DataAccess.ahk(con);
+                try
+                {
+                    WriteGroup(group.GetHost(), group, userName);
+                    result = new ValidationReport();
+                }
+                finally
+                {
+                    DataAccess.ahj();
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            ErrorLog.LogException(ex);
+            ErrorLog.SetLastMessage(GetLastMessage());
+            result = new ValidationReport(ResourceStrings.grv(2000337208), true, ex);
+        }
+        finally
+        {
+            SetLastMessage(null);
+        }
+
+        return result;
+    }
+
+    public ValidationReport SaveDocumentFile(Document2 document, string path, SaveMode saveMode, string userMsg, bool skipCompact)
+    {
+        // Both messages are reset so that text from an earlier save cannot reach the log of this
+        // one.
+        SetLastMessage(string.Empty);
+        ErrorLog.SetLastMessage(string.Empty);
+
+        #region --- check existing paths ---
+
+        // The limit counts each directory separator twice, so length plus separator count must
+        // stay below 260. A 250-character path with 10 separators gives 260 and is rejected before
+        // any file is touched.
+        if ((path.Length + path.Count(c => c == Path.DirectorySeparatorChar)) >= MaxPathLength)
+        {
+            return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000334584),
+                                                       new[] { path, MaxPathLength.ToString() }));
+        }
+
+        string connectionString = DatabaseHelper.BuildConnectionString(path, document.hrg());
+        bool created = false;
+
+        // ahj also runs in the finally block below, so it runs before the save starts and again on
+        // every exit from the write phase.
+        DataAccess.ahj();
+
+        switch (saveMode)
+        {
+            case SaveMode.SaveAs:
+                {
+                    try
+                    {
+                        // SaveAs overwrites any file at path with a copy of the document's current
+                        // file. A missing source yields the not-found report for the target path.
+                        if (File.Exists(document.hqg()))
+                        {
+                            File.Copy(document.hqg(), path, true);
+                        }
+                        else
+                        {
+                            return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302531), new[] { path }));
+                        }
+                    }
+                    catch (IOException ex)
+                    {
+                        ErrorLog.LogException(ex);
+
+                        // Missing directory or missing file errors report the source path. Any
+                        // other I/O error reports the target path.
+                        if (ex is DirectoryNotFoundException ||
+                            ex is FileNotFoundException)
+                        {
+                            return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302531), new[] { document.hqg() }));
+                        }
+                        return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000334599), new[] { path }), ex);
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorLog.LogException(ex);
+                        return new ValidationReport(ResourceStrings.grv(2000337208), true, ex);
+                    }
+                }
+                break;
+
+            // created marks the file as owned by this call, so the finally block may delete it if
+            // writing fails.
+            case SaveMode.SaveNew: // must not overwrite
+                {
+                    // Delete the file if it exists.
+                    try
+                    {
+                        if (File.Exists(path))
+                            File.Delete(path);
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorLog.LogException(ex);
+                        return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302545), new[] { path }), ex);
+                    }
+
+                    //
+                    // Create a new file
+                    //
+                    ValidationReport r;
+                    if (!DatabaseHelper.TryCreateDatabase(connectionString, path, out r))
+                    {
+                        // created is still false here. The log text carries the path, the mode and
+                        // the last message for diagnosis.
+                        string msg2 = String.Format(ResourceStrings.grv(2000302400),
+                                                    path, document.hre(), document.hqu(), saveMode, created, GetLastMessage());
+
+                        ErrorLog.SetLastMessage(msg2);
+
+                        // Delete file that may attempt to be created (partially)
+                        if (File.Exists(path))
+                        {
+                            try
+                            {
+                                File.Delete(path);
+                            }
+                            catch (Exception ex)
+                            {
+                                ErrorLog.LogException(ex);
+                            }
+                        }
+
+                        return r;
+                    }
+
+                    created = true;
+                }
+                break;
+
+            // SaveExisting writes into the file at path only if it exists and accepts a
+            // connection. This mode never creates or deletes a file.
+            case SaveMode.SaveExisting:
+                {
+                    if (!File.Exists(path))
+                        return new ValidationReport(ResourceStrings.grv(2000302531), true);
+
+                    ValidationReport r;
+                    if (!DatabaseHelper.TryConnect(path, document.hrg(), false, out r))
+                        return r;
+                }
+                break;
+        }
+
+        #endregion
+
+        bool written = false;
+
+        try
+        {
+            WriteAll(document, created, connectionString);
+            // This is set before compaction, so a compaction failure does not delete a newly
+            // created file whose data was already committed.
+            written = true;
+
+            ValidationReport r = new ValidationReport();
+            if (!skipCompact)
+                DatabaseHelper.CompactDatabase(document, path, out r);
+            return r;
+        }
+        catch (SqlCeException ex)
+        {
+            string resultFile = String.Format(ResourceStrings.grv(2000302400),
+                                              path,
+                                              document.hre(),
+                                              document.hqu(),
+                                              saveMode,
+                                              created,
+                                              GetLastMessage());
+
+            ErrorLog.WriteLog(ex, resultFile);
+
+            ValidationReport r;
+            // Three native error codes get their own messages, naming the path or a fixed
+            // resource. Every other SQL Server Compact error falls back to the generic message
+            // with the exception attached.
+            if (ex.NativeError == 25035)
+            {
+                r = new ValidationReport(new MetaHolder(ResourceStrings.grv(2000334599), new[] { path }), ex);
+            }
+            else if (ex.NativeError == 25039)
+            {
+                r = new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302545), new[] { path }), ex);
+            }
+            else if (ex.NativeError == 25118)
+            {
+                r = new ValidationReport(new MetaHolder(ResourceStrings.grv(2000334556),
+                                                        new[] { ResourceStrings.grv(2000336770) }), ex);
+            }
+            else
+            {
+                r = new ValidationReport(ResourceStrings.grv(2000337208), true, ex);
+            }
+
+            ErrorLog.SetLastMessage(resultFile);
+            SetLastMessage(string.Empty);
+            return r;
+        }
+        catch (Exception ex)
+        {
+            string resultFile = String.Format(ResourceStrings.grv(2000302263),
+                                              path,
+                                              document.hre(),
+                                              document.hqu(),
+                                              saveMode,
+                                              created,
+                                              GetLastMessage());
+
+            ErrorLog.WriteLog(ex, resultFile);
+            ValidationReport r = new ValidationReport(ResourceStrings.grv(2000337208), true, ex);
+            ErrorLog.SetLastMessage(resultFile);
+            return r;
+        }
+        finally
+        {
+            // Cleanup removes only a file this call created in SaveNew mode and then failed to
+            // fill. Files copied in SaveAs or reused in SaveExisting are left as they are, even
+            // after a failed write.
+            if (!written)
+            {
+                if (created && File.Exists(path))
+                {
+                    try
+                    {
+                        File.Delete(path);
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorLog.LogException(ex);
+                    }
+                }
+            }
+
+            DataAccess.ahj();
+        }
+    }
+
+    private bool WriteDocument(Document2 document, string connectionString, string userName)
+    {
+        using (var con = new SqlCeConnection(connectionString))
+        {
+            con.Open();
+            DataAccess.ahk(con);
+            try
+            {
+                int targetId;
+                Exporter.__nb014a6c13cc3c03f94ab16ae(document, userName, out targetId);
+                Exporter.__n8bb6618612f00a8b09daf906(document);
+                NotifyChanges(document, userName);
+                Views.__n72d349f6adc0ac07d011ea58(document);
+                Views.__n3b0142b878f775b2c085f7c9(document);
+                Data.__n4cd765b004730773f054132d(document, userName);
+                Constraints.__nfca4b0a1b6e4e03d3f24b4a7(document, userName);
+                Data.__n68972536d94a176fa2bb6bd7(document);
+                Data.__nd998ff20c267d3447fd0e4f8(document);
+                Data.__nd081a935132f8446170d54d5(document);
+
+                // A targetId of -1 keeps the current group as it is. Any other id selects the
+                // hrk() entry whose foj() matches.
+                if (targetId != -1)
+                {
+                    document.hqd(document.hrk().Find(g => g.foj() == targetId));
+                }
+
+                // Without a current group, the last entry of hqb() becomes current. An empty hqb()
+                // leaves it null, and all group writes below are skipped.
+                if (document.hqc() == null && document.hqb().Length > 0)
+                {
+                    document.hqd(document.hqb()[document.hqb().Length - 1]);
+                }
+
+                if (document.hqc() != null)
+                {
+                    WriteGroup(document, document.hqc(), userName);
+                    if (document.hqc().GetParent() != null)
+                    {
+                        WriteGroup(document, document.hqc().GetParent(), userName);
+                    }
+                }
+
+                // Neighbour handling runs only for a current group that is not read-only. With a
+                // next group, the bcn() bookings from its last shift are appended to the list from
+                // the current group's first shift. With a previous group, the current group's
+                // last-shift bookings go to the previous group's first-shift list. Both groups are
+                // locked afterwards.
+                if (document.hqc() != null && !document.hqc().IsReadOnly())
+                {
+                    RosterGroup next = document.hqc().GetNextGroup();
+                    RosterGroup previous = document.hqc().GetPreviousGroup();
+
+                    if (next != null)
+                    {
+                        WriteGroup(document, next, userName);
+                        List<Booking2> bookings = document.hqc().GetFirstShift().cpn();
+                        bookings.AddRange(next.GetLastShift().cpf().Where(b => b.GetPeriod().bcn()));
+                    }
+
+                    if (previous != null)
+                    {
+                        WriteGroup(document, previous, userName);
+                        List<Booking2> bookings = previous.GetFirstShift().cpn();
+                        bookings.AddRange(document.hqc().GetLastShift().cpf().Where(b => b.GetPeriod().bcn()));
+                        previous.SetLocked(true);
+                    }
+
+                    document.hqc().SetLocked(true);
+                }
+            }
+            finally
+            {
+                DataAccess.ahj();
+            }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Null groups are ignored, so callers can pass parents or neighbours without checking. Every
+    /// written group is flagged as having shifts, and read-only groups are locked. A group left
+    /// with no shifts throws with its name.
+    /// </summary>
+    private void WriteGroup(Document2 document, RosterGroup group, string userName)
+    {
+        if (group == null)
+            return;
+
+        Relations.__na538de4581df70da013e2023(document, group, userName);
+        Relations.__n2db68fc5dd7ed6a2ff265b7a(document, group, userName);
+        Data.__na0307508b0f9f885f28b0c85(document, group, userName);
+        Data.__n46bdd28b6fd35d978a0994f2(document, group);
+        Data.__n84cefb5a02a43d028b93accb(document, group);
+        Relations.__n766e68da352f23ea86cd9544(document, group, userName);
+        Views.__ncb80274f10263935cbd8979c(group);
+
+        group.SetHasShifts(true);
+        if (group.IsReadOnly())
+        {
+            group.SetLocked(true);
+        }
+
+        // This check runs after all writers and flags, so a group that throws here has already
+        // been marked as having shifts and, if read-only, locked.
+        if (group.GetShifts().Length == 0)
+        {
+            throw new Exception(ResourceStrings.grv(2000302372) + group.GetName());
+        }
+    }
+
+    private void NotifyChanges(Document2 document, string userName)
+    {
+        Notifier.__n60a7e5bee8e5b21fed731d92(document, userName);
+        Notifier.__nd89f0ce8aef22179e9b39344(document, userName);
+        Notifier.__n0ee6685581ecc3631abf6c2d(document, userName);
+        Notifier.__n92abbcb11511afc0617079c6(document);
+        Notifier.__n3497483391be2f825becc156(document, userName);
+        Notifier.__n52a29896e71118639f990073(document, userName);
+        Notifier.__n0e15ec6e8e5f532b6096b7cb(document, userName);
+        Notifier.__na60f037521435b9e4c62eefd(document);
+    }
+
+    private bool WriteAll(Document2 document, bool insertOnly, string cs)
+    {
+        var beginDt = DateTime.Now;
+        var endDt = beginDt.AddMinutes(5); // max_time
+        // RequiresNew gives the writers their own transaction, apart from any ambient one. Nothing
+        // commits unless every step below reaches Complete. An exception disposes the scope and
+        // rolls the writes back.
+        var txs = new TransactionScope(TransactionScopeOption.RequiresNew, new TimeSpan(endDt.Ticks));
+
+        using (txs)
+        using (var con = new SqlCeConnection(cs))
+        {
+            con.Open();
+            DataAccess.ahk(con);
+            // Preparation runs with the connection open and inside the new transaction, before the
+            // writers.
+            PrepareChanges(document, insertOnly);
+            try
+            {
+                Data.__n23b34f2f9e812dc56d55324b(document, insertOnly);
+                Constraints.__ncadcb537c323a743f91a587b(document, insertOnly);
+                Relations.__n69059f456d9036144fb12803(document, insertOnly);
+                Relations.__n2bdffdde8e33a3ceb57f2f85(document, insertOnly);
+                Data.__n3d9344c70cbcf22a9721aafe(document, insertOnly);
+                Data.__n72247a7d169d0890ab1dc5a4(document, insertOnly);
+                Relations.__nad78c81d2fb3e8ed3bd31d39(document, insertOnly);
+                Data.__n56ffdd2b5c8d40d7e84fce30(document, insertOnly);
+                Data.__n4d6867d173a4b77ccea57921(document, insertOnly);
+                Data.__n4eaffff4f3d5265ce63ab78a(document, insertOnly);
+                Data.__n23b890bef7b6b96edbab4d2f(document, insertOnly);
+                Notifier.__ndca7ed420ec046e11d3c29e5(document, insertOnly);
+                Views.__n03aca5872b680bb77564b0e0(document, insertOnly);
+                Views.__nbea5bc2693549987a246d123(document, insertOnly);
+                Exporter.__nf36b59d571e88440fa513622(document, insertOnly);
+                Exporter.__n7ee249a1600708e84442f7d9(document, insertOnly);
+
+                // This is reached only after every writer has returned, and it is the single
+                // commit point for the whole save.
+                txs.Complete();
+                return true;
+            }
+            finally
+            {
+                DataAccess.ahj();
+            }
+        }
+    }
+
+    private void PrepareChanges(Document2 document, bool insertOnly)
+    {
+        Notifier.__nb3f9f348201d821e4f6492f6(document, insertOnly);
+        Notifier.__n522f870b9918720722aa9b3a(document, insertOnly);
+        Notifier.__n07702a17d0d8e6f9b833bc9b(document, insertOnly);
+        Notifier.__nb30cb6b3799378be6cacfc5c(document, insertOnly);
+        Notifier.__n4a5e8a45bb30e96d295441a5(document, insertOnly);
+        Notifier.__n29b81a5bd2f365b68fb479e1(document, insertOnly);
+        Notifier.__n8b334bec41e7e182dd1e5876(document, insertOnly);
+        Notifier.__na2319928a95b55503bb1938c(document, insertOnly);
+    }
+}

@@ -1,0 +1,345 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Data.SqlServerCe;
+
+#region RosterExporter
+
+/// <summary>
+/// Writes roster groups to the local database and reads them back, then rebuilds parent links and
+/// date ranges.
+/// </summary>
+internal sealed class RosterExporter : ConstraintWriter
+{
+    public void SaveEntries(Document2 document, bool saveAll)
+    {
+        DataAccess.ajk(null);
+        foreach (RosterGroup group in document.hrk())
+        {
+            // Branch order matters. A group with fod() set is deleted unless saveAll or foh() is
+            // set. In both cases it ends with id 0 and is never inserted.
+            if (group.fod() && !saveAll && !group.foh())
+            {
+                DataAccess.ajl(group.foj());
+                DataAccess.alc(group.foj());
+                DataAccess.ajj(group.foj());
+                group.fom(0);
+            }
+            else if (group.fod())
+            {
+                group.fom(0);
+                // This skips the foq() refresh at the end of the loop, which every other branch
+                // reaches.
+                continue;
+            }
+            else if (group.foh() || saveAll)
+            {
+                // Names are stored with at most 20 characters, so a 25-character name keeps only
+                // its first 20.
+                string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
+                int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().fos();
+                Guid groupGuid = group.fon();
+                group.fom(DataAccess.aji(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
+                    group.GetEndDate(), group.GetStartDate(), parentId, groupGuid.ToString()));
+            }
+            else if (group.fof())
+            {
+                string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
+                int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().fos();
+                DataAccess.ako(group.foj(), name, group.IsReadOnly(), group.GetCreatedDate(),
+                    group.GetEndDate(), group.GetStartDate(), parentId);
+            }
+            group.foq(DataAccess.aho(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.fos()));
+        }
+    }
+
+    public void LoadEntries(Document2 document, string path)
+    {
+        // Parent links are resolved only after every row is read, because a parent row may come
+        // after its child.
+        Dictionary<RosterGroup, int> parentIds = new Dictionary<RosterGroup, int>();
+        using (SqlCeDataReader reader = DataAccess.amd())
+        {
+            while (reader.Read())
+            {
+                RosterGroup group = new RosterGroup(reader.GetString(1), reader.GetDateTime(5), reader.GetInt32(2), reader.GetBoolean(3));
+                group.fok(reader.GetInt32(0));
+                if (!reader.IsDBNull(4))
+                    parentIds.Add(group, reader.GetInt32(4));
+                if (!reader.IsDBNull(6))
+                    group.SetStartDate(reader.GetDateTime(6));
+                if (!reader.IsDBNull(7))
+                    group.SetEndDate(reader.GetDateTime(7));
+                group.foo(SqlCeReaderExtensions.GetGuid(reader, 8));
+                group.foq(DateTimeExtensions.AsUtc(reader.GetDateTime(9)));
+                // This runs after columns 6 and 7 are applied, so the dates read by amf() replace
+                // them.
+                LoadDateRange(group);
+                document.hsa(group);
+            }
+        }
+        foreach (KeyValuePair<RosterGroup, int> pair in parentIds)
+        {
+            KeyValuePair<RosterGroup, int> currentPair = pair;
+            // Find gives null when no loaded group has that id, and the group is then left without
+            // a parent.
+            currentPair.Key.SetParent(document.hrk().Find(candidate => candidate.foj() == currentPair.Value));
+        }
+        document.htc();
+    }
+
+    /// <summary>
+    /// Stores the earliest date as EndDate and the latest as StartDate. The pay code counts days as
+    /// StartDate minus EndDate plus one. First() throws when amf() yields no rows.
+    /// </summary>
+    private static void LoadDateRange(RosterGroup group)
+    {
+        List<DateTime> dates = new List<DateTime>();
+        using (SqlCeDataReader reader = DataAccess.amf(group.foj()))
+        {
+            while (reader.Read())
+                dates.Add(reader.GetDateTime(0));
+        }
+        dates.Sort();
+        group.SetEndDate(dates.First());
+        group.SetStartDate(dates.Last());
+    }
+}
+
+#endregion // RosterExporter
+
+#region PayCalculator
+
+internal static class PayCalculator
+{
+    public static decimal CalculateTotalPay(RosterGroup group, out float totalHours)
+    {
+        decimal totalPay = 0;
+        totalHours = 0f;
+        foreach (WorkspaceSession session in group.GetEntries())
+        {
+            float hours;
+            totalPay += CalculateEntryPay(group, session, out hours);
+            totalHours += hours;
+        }
+        return totalPay;
+    }
+
+    /// <summary>
+    /// Walks the slot in 15-minute steps and clips the last step at the slot end, so 9:00 to 10:40
+    /// gives six quarters and one 10-minute piece. Each quarter takes the highest applicable
+    /// percent, starting from 100. Rules are never added together.
+    /// </summary>
+    private static decimal CalculateSlotPay(WorkspaceSession session, TimeWindow slot, BillingSettings settings, SavedFileInfo[] holidays)
+    {
+        decimal pay = 0;
+        decimal rate = session.GetOwner().jod().Value;
+        // The limit window is taken for the slot's start date only, so a slot running past
+        // midnight keeps that day's window.
+        TimeWindow limitWindow = settings.GetDateRange().ForDate(slot.GetStart());
+        for (DateTime start = slot.GetStart(); start < slot.GetEnd(); start = start.AddMinutes(15d))
+        {
+            DateTime end = start.AddMinutes(15d);
+            if (end > slot.GetEnd())
+                end = slot.GetEnd();
+            TimeWindow quarter = new TimeWindow(start, end);
+            decimal percent = 100;
+            if (settings.IsActive() && quarter.IsWithin(limitWindow) && settings.GetLimitAmount() > percent)
+                percent = settings.GetLimitAmount();
+            if (settings.IsEnabled() && quarter.GetStart().DayOfWeek == DayOfWeek.Saturday && settings.GetRateAmount() > percent)
+                percent = settings.GetRateAmount();
+            else if (settings.IsDefault() && quarter.GetStart().DayOfWeek == DayOfWeek.Sunday && settings.GetRateAmount() > percent)
+                percent = settings.GetRateAmount();
+            if (settings.IsApplied() && settings.GetThreshold() > percent)
+            {
+                foreach (SavedFileInfo holiday in holidays)
+                {
+                    DateTime day = quarter.GetStart();
+                    // Primary holidays match day and month in any year. Other holidays must match
+                    // the exact date.
+                    bool matches = (day.Date == holiday.GetSavedAt() && !holiday.GetIsPrimary())
+                        || (day.Day == holiday.GetSavedAt().Day && day.Month == holiday.GetSavedAt().Month && holiday.GetIsPrimary());
+                    if (matches)
+                    {
+                        percent = settings.GetThreshold();
+                        break;
+                    }
+                }
+            }
+            // For example, rate 30 at 150 percent for a quarter hour adds 0.25 × 30 × 150 / 100 =
+            // 11.25.
+            pay += (decimal)quarter.GetDurationHours() * rate * percent / 100;
+        }
+        return pay;
+    }
+
+    public static decimal CalculateEntryPay(RosterGroup group, WorkspaceSession session, out float hours)
+    {
+        SavedFileInfo[] holidays = new SavedFileInfo[0];
+        if (SOLMERENRoster.Properties.Settings.Default.PublicHolidays != null)
+        {
+            List<string> holidayTexts = EnumerableExtensions.ToGenericList<string>(SOLMERENRoster.Properties.Settings.Default.PublicHolidays);
+            holidays = holidayTexts.Select(text => SavedFileInfo.Parse(text)).ToArray();
+        }
+        decimal totalPay = 0;
+        hours = 0f;
+        foreach (DayRecord day in group.GetShifts())
+            hours += session.GetOwnerRoot().GetLoad(day);
+
+        decimal? hourlyRate = session.GetOwner().jod();
+        if (hourlyRate.HasValue)
+        {
+            foreach (DayRecord day in group.GetShifts())
+            {
+                BillingSettings settings = group.GetHost().hra().byx();
+                // With no penalty rule on, pay is simply each day's load times the rate.
+                if (settings.IsActive() || settings.IsEnabled() || settings.IsDefault() || settings.IsApplied())
+                {
+                    List<TimeWindow> slots = session.GetOwnerRoot().GetEntriesFor(day).Select(entry => entry.GetSlot()).ToList();
+                    foreach (TimeWindow slot in slots)
+                        totalPay += CalculateSlotPay(session, slot, settings, holidays);
+                }
+                else
+                {
+                    totalPay += (decimal)session.GetOwnerRoot().GetLoad(day) * session.GetOwner().jod().Value;
+                }
+            }
+            // Hourly staff are paid extra for bookings with hfx() set. Salaried staff lose pay for
+            // bookings without it.
+            foreach (Booking booking in session.GetOwner().joq().Where(b => b.ksx().hfx()))
+                totalPay += session.GetOwner().jod().Value * (decimal)CalculateHolidayHours(booking, group);
+        }
+        else
+        {
+            decimal? salary = session.GetOwner().job();
+            if (salary.HasValue)
+            {
+                float weeklyHours = session.GetOwner().jof()
+                    ? group.GetHost().hra().byx().GetHeaderHeight()
+                    : group.GetHost().hra().byx().GetRowHeight();
+                // Salary is prorated by day count. A 14-day group at 25 with 38 weekly hours gives
+                // 25 × 38 × 14 / 7 = 1900.
+                decimal pay = session.GetOwner().job().Value * (decimal)weeklyHours
+                    * ((group.GetStartDate() - group.GetEndDate()).Days + 1) / 7;
+                // Read-only groups keep the full amount with no booking deductions.
+                if (!group.IsReadOnly())
+                {
+                    foreach (Booking booking in session.GetOwner().joq().Where(b => !b.ksx().hfx()))
+                        pay -= session.GetOwner().job().Value * (decimal)CalculateHolidayHours(booking, group);
+                }
+                // A result of zero or below adds nothing.
+                if (pay > 0)
+                    totalPay += pay;
+            }
+        }
+        return totalPay;
+    }
+
+    /// <summary>
+    /// Loads this group and the next group when they have no shifts. Then it replaces this group's
+    /// first-shift entries with the next group's last-shift entries that have a start day set.
+    /// Locking makes later calls return before the copy.
+    /// </summary>
+    public static void PrepareRosterRules(RosterGroup group)
+    {
+        if (!group.HasShifts())
+        {
+            ValidationReport report = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<IRosterValidator>().OpenRoster(group);
+            // A report whose IsDirty() is false is thrown as a ResultException.
+            if (!report.IsDirty())
+                throw new ResultException(report);
+        }
+        if (group.IsLocked() || group.IsReadOnly())
+            return;
+        RosterGroup nextGroup = group.GetNextGroup();
+        if (nextGroup != null)
+        {
+            if (!nextGroup.HasShifts())
+            {
+                ValidationReport report = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<IRosterValidator>().OpenRoster(nextGroup);
+                if (!report.IsDirty())
+                    throw new ResultException(report);
+            }
+            group.GetFirstShift().GetAllEntries().Clear();
+            group.GetFirstShift().GetAllEntries().AddRange(
+                nextGroup.GetLastShift().GetActiveEntries().Where(entry => entry.GetPeriod().IsStartDaySet()));
+        }
+        group.SetLocked(true);
+    }
+
+    public static float CalculateHolidayHours(Booking booking, RosterGroup group)
+    {
+        // A booking wholly outside EndDate to StartDate gives 0. Any other booking is clipped to
+        // the first and last shift dates.
+        if (booking.ktb().Date < group.GetEndDate() || booking.ksz().Date > group.GetStartDate())
+            return 0f;
+        DateTime start = booking.ksz() < group.GetFirstShift().GetDate() ? group.GetFirstShift().GetDate() : booking.ksz();
+        DateTime end = booking.ktb().Date > group.GetLastShift().GetDate() ? group.GetLastShift().GetDate() : booking.ktb();
+        TimeWindow window = new TimeWindow(start, end);
+        float hours = window.GetDurationHours();
+        // Bookings without ktf() count whole days times GetPadding(), so three days at 7.6 give
+        // 22.8.
+        if (!booking.ktf())
+            hours = ((end.Date - start.Date).Days + 1) * group.GetHost().hra().byx().GetPadding();
+        return hours;
+    }
+
+    public static float CalculateTotalHours(WorkspaceSession session, RosterGroup group)
+    {
+        float hours = 0f;
+        foreach (DayRecord day in group.GetShifts())
+            hours += session.GetOwnerRoot().GetLoad(day);
+        return hours;
+    }
+}
+
+#endregion // PayCalculator
+
+#region ValidationCheck
+
+[Metadata("CSTW0005", "CSTW0005", "CST0008", Priority = 4, IsVisible = true)]
+internal sealed class ValidationCheck : MetricBase
+{
+    private double actualHours;
+
+    public override uint GetVersion()
+    {
+        // Passes with version 0 when no hours are required. Otherwise version is the shortfall
+        // times djs(), truncated but at least 1. For example, 37.9 of 38 hours with djs() at 5
+        // gives 1 rather than 0.
+        float requiredHours = filter.djw();
+        isEnabled = true;
+        version = 0u;
+        if (requiredHours > 0f)
+        {
+            RosterGroup group = filter.djy()[0] as RosterGroup;
+            scale = requiredHours;
+            float totalHours = 0f;
+            foreach (DayRecord day in group.GetShifts())
+                totalHours += owner.equ().GetLoad(day);
+            actualHours = totalHours;
+            if (totalHours < requiredHours)
+            {
+                isEnabled = false;
+                version = (uint)((requiredHours - totalHours) * filter.djs());
+                if (version == 0u)
+                    version = 1u;
+            }
+        }
+        return version.Value;
+    }
+
+    protected override string BuildKey()
+    {
+        // isEnabled is false only after GetVersion has stored actualHours and scale, so both
+        // values come from that run.
+        if (isEnabled)
+            return string.Empty;
+        string[] values = new string[2];
+        values[0] = actualHours.ToString(ResourceStrings.grv(2000306033));
+        values[1] = scale.ToString(ResourceStrings.grv(2000306033));
+        return FormatKey(ResourceStrings.grv(2000305797), values);
+    }
+}
+
+#endregion // ValidationCheck

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+internal sealed class HtmlRowWriter : ReportWriterBase
+{
+    /// <summary>
+    /// Writes a row for each member with a cell per day.
+    /// </summary>
+    /// <param name="session">The group to write.</param>
+    /// <param name="ctx">The days to write.</param>
+    /// <param name="lgk">The writer.</param>
+    protected override void WriteBody(RosterGroup session, List<DayRecord> ctx, HtmlReportWriter lgk)
+    {
+        // When ifv() is false every member is written. When it is true, only members whose owner
+        // equals ifn() are written, in the order GetSortedMembers gives.
+        foreach (
+            WorkspaceSession padKey in
+            MemberHelpers.GetSortedMembers(session)
+                .Where(
+                    srk =>
+                        !GetOptions().ifv() ||
+                        (srk.GetOwner() == GetOptions().ifn())))
+        {
+            lgk.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
+            lgk.__n482fdbb2c52eaf4ed09054cd(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
+            lgk.__n482fdbb2c52eaf4ed09054cd(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().iva()));
+
+            // The first cell holds the name and each day adds one more cell, giving ctx.Count + 1
+            // cells per row.
+            lgk.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+
+
+            lgk.__n0373e587d035bffbc2c5f48f(padKey.GetOwnerName());
+            lgk.__nfd12b92c3e590f533b05a328();
+
+            foreach (DayRecord shift in ctx)
+            {
+                lgk.__n14fd25744f26d99ec64e4636(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
+                lgk.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+                // Replace runs after HtmlEncode, so the substitute text goes out unencoded and the
+                // searched text must match its encoded form.
+                lgk.Write(
+                    System.Net.WebUtility.HtmlEncode(MemberHelpers.BuildSummary(
+                            shift,
+                            padKey,
+                            GetLayout()))
+                    .Replace(ResourceStrings.grv(2000337149), ResourceStrings.grv(2000291009)));
+                lgk.__nfd12b92c3e590f533b05a328();
+            }
+            lgk.__nfd12b92c3e590f533b05a328();
+
+            if (GetLayout().kaa())
+            {
+                // The spacer spans the name column plus one column per day. For example, 7 days
+                // give a span of 8.
+                WriteColoredSpacer(lgk, GetStyle().ivg(), ctx.Count + 1);
+            }
+        }
+    }
+}

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing;
+
+/// <summary>
+/// A panel acting as a container of all the item controls in a column
+/// </summary>
+sealed class ItemPanel<T0> : Panel where T0 : DataRepository
+{
+    private bool m_ItemsInitialised = false;
+
+    /// <summary>
+    /// The object whose items are represented by the controls in this container
+    /// </summary>
+    private T0 context;
+
+    /// <summary>
+    /// The editor view associated with this control
+    /// </summary>
+    private IEditorView viewSettings;
+
+    /// <summary>
+    /// Gets the object whose items are represented by the controls in this container
+    /// </summary>
+    public T0 GetContext()
+    {
+        return this.context;
+    }
+
+    /// <summary>
+    /// Sets the object whose items are represented by the controls in this container
+    /// </summary>
+    public void SetContext(T0 value) { this.context = value; }
+
+    /// <summary>
+    /// Gets the editor view associated with this control
+    /// </summary>
+    public IEditorView GetViewSettings()
+    {
+        return this.viewSettings;
+    }
+
+    /// <summary>
+    /// Sets the editor view associated with this control
+    /// </summary>
+    public void SetViewSettings(IEditorView value) { this.viewSettings = value; }
+
+    /// <summary>
+    /// Initialize the container with a bunch of items
+    /// </summary>
+    /// <param name="items"></param>
+    public void Populate(List<ItemDescriptor> items)
+    {
+        // Items whose row style is marked completed are dropped before any control is built or
+        // refreshed.
+        ReportOptions dataSource = GetViewSettings().__nbc5122ce8e074df3624737c8().GetHost().hra();
+        items = items.FindAll(delegate(ItemDescriptor item)
+        {
+            return !dataSource.GetRowStyles()[item.fne()].GetCompleted();
+        });
+
+        // Only the first call builds controls; later calls refresh the controls that already
+        // exist, so an item that was absent the first time never gets a control.
+        if (m_ItemsInitialised)
+        {
+            //if already initialised, we simply update the controls
+            UpdateItems(items);
+        }
+        else
+        {
+            m_ItemsInitialised = true;
+
+            // Controls are stacked down the panel from (10, 30).
+            int xPos = 10, yPos = 30;
+
+            SuspendLayout();
+
+            //ensure previous items are removed before we add more
+            ComboHelper.jqp(this.Controls);
+
+            int i = 0;
+            foreach (ItemDescriptor item in items)
+            {
+                Control ctrl = ControlFactory.CreateControl(GetContext(), item, GetViewSettings().__nbc5122ce8e074df3624737c8().GetHost(), false);
+                SelectionControl selection = ctrl as SelectionControl;
+                // Only a selection control that is the first item gets true.
+                if (selection != null) selection.jfb(i == 0);
+
+                ctrl.Location = new Point(xPos, yPos);
+                IEditable editable = ctrl as IEditable;
+                editable.__n5ae35d7af7db463ca07adf0c(new EventHandler(OnItemStatusChanged));
+                this.Controls.Add(ctrl);
+
+                editable.__na48dc25b4046e2c7be69e719(GetViewSettings().__n400d2de26561653abf16a0cc());
+
+                // Each control advances y by its height plus 5; a selection control after the
+                // first advances a fixed 45 + 5 = 50. For example, a 30 pixel first control at y
+                // 30 puts the next one at y 65.
+                int valToAdd = ctrl.Height;
+                if (selection != null && i > 0)
+                {
+                    valToAdd = 45;
+                }
+
+                //move 'y' over by 'height' value of the control
+                yPos += (valToAdd + 5);
+                i++;
+            }
+
+            // A label is added below the last control when fewer items than this are shown: 13 for
+            // a WorkspaceSession context, 6 otherwise. The count is taken after completed items
+            // are removed.
+            int iRequiredMenuItemCount = (GetContext() is WorkspaceSession) ? 13 : 6;
+            if (items.Count < iRequiredMenuItemCount)
+            {
+                Label label = new Label();
+                label.AutoSize = true;
+                label.Text = LocalizedText.LookupTextOther(ResourceStrings.grv(2000309535), new string[0]);
+                this.Controls.Add(label);
+                label.Location = new Point(xPos, yPos);
+            }
+
+            // The panel must already be inside a RosterDialog when it is first populated, or this
+            // cast fails.
+            ValidatedUserControl view = ((RosterDialog)TopLevelControl).GetItemView();
+            view.AttachValidation(this, view);
+            ResumeLayout();
+
+            Scale(new SizeF(1, 1));
+            Invalidate(true);
+        }
+    }
+
+    /// <summary>
+    /// Refresh the existing controls with the given items
+    /// </summary>
+    private void UpdateItems(List<ItemDescriptor> items)
+    {
+        // Each item updates only the first control whose descriptor matches it; items with no
+        // matching control are skipped.
+        foreach (ItemDescriptor item in items)
+        {
+            foreach (Control control in Controls)
+            {
+                IEditable editable = control as IEditable;
+                if (editable != null && editable.__n290fb274da811344ce6899f0() == item)
+                {
+                    editable.__n9f4f90877adabaa1a6d2dc48(item, GetContext());
+                    break;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// When the user changes the status of the item, notify the owning view
+    /// </summary>
+    private void OnItemStatusChanged(object sender, EventArgs e)
+    {
+        // The change is reported as Manager for a WorkspaceSession context and as Team otherwise.
+        ButtonState statusHavingChanged = (GetContext() is WorkspaceSession)
+            ? ButtonState.Manager
+            : ButtonState.Team;
+        GetViewSettings().__nda13f179c1d98cdc8a45e0c0(ChangeKind.Status, statusHavingChanged);
+    }
+
+    /// <summary>
+    /// Collects the state of each changed item and submits it as one command
+    /// </summary>
+    /// <returns>always true</returns>
+    public bool SubmitChanges(ItemSource source)
+    {
+        // States and handles are added in pairs, so the same index in both lists refers to the
+        // same control.
+        List<ElementState> states = new List<ElementState>();
+        List<ChangeHandle> handles = new List<ChangeHandle>();
+
+        ElementState state;
+        ChangeHandle handle;
+        foreach (Control control in Controls)
+        {
+            IEditable editable = control as IEditable;
+            if (editable != null && editable.__n3fd6b58e7900913c442e7a2e())
+            {
+                editable.__nab00175998b70c55f5c2d56f(out state, out handle);
+                states.Add(state);
+                handles.Add(handle);
+            }
+        }
+
+        // The command is built and submitted even when no control reports a change, in which case
+        // both lists are empty.
+        CompositeCommand command = new CompositeCommand(GetContext(), states, handles, GetViewSettings().__nbc5122ce8e074df3624737c8());
+        source.__n2e5d2029ebab9b24ee4b940c(command);
+
+        return true;
+    }
+
+    /// <summary>
+    /// Set up the container control
+    /// </summary>
+    private void EnableScrolling()
+    {
+        SuspendLayout();
+        this.AutoScroll = true;
+        ResumeLayout(false);
+    }
+}

@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Security.Policy;
+
+#region RosterFileService
+
+/// <summary>
+/// Turns missing-file and load failures into validation reports instead of exceptions.
+/// </summary>
+internal sealed class RosterFileService : IRosterValidator
+{
+    private ImportService Importer { get; set; }
+
+    private jj Store { get; set; }
+
+    /// <summary>
+    /// Page and selection state are reset only after a successful load. Exception types other than
+    /// the two caught here reach the caller.
+    /// </summary>
+    public ValidationReport OpenRoster(RosterGroup group)
+    {
+        try
+        {
+            ValidationReport report = Importer.__neef47711e6f28b0c83493df7(group);
+            SessionStateExtensions.ClearPageState(group);
+            SessionStateExtensions.ResetSelectionRecursive(group);
+            return report;
+        }
+        catch (FileNotFoundException ex)
+        {
+            return CreateMissingFileReport(ex);
+        }
+        catch (FileLoadException ex)
+        {
+            return CreateLoadFailureReport(ex);
+        }
+    }
+
+    public ValidationReport __nd2c68cc6edda8077bb8d6939(string path)
+    {
+        try
+        {
+            return Store.__nd2d74c8f1c89e79be2e29823(path);
+        }
+        catch (FileNotFoundException ex)
+        {
+            return CreateMissingFileReport(ex);
+        }
+        catch (FileLoadException ex)
+        {
+            return CreateLoadFailureReport(ex);
+        }
+    }
+
+    public bool CheckFileAccess(string path, string password)
+    {
+        // Only paths with this suffix are checked against the password; every other path passes.
+        if (path.EndsWith(ResourceStrings.grv(2000337164)))
+            return Store.__n86447b5979c0b9e44bf1c0f1(path, password);
+        return true;
+    }
+
+    public ValidationReport SaveRosterChecked(Document2 document, string path)
+    {
+        try
+        {
+            ValidationReport report = Importer.__n71ed2d79ea6723fb17fcc52f(document, path);
+            if (report.IsDirty())
+            {
+                SessionStateExtensions.ResetSelection(document);
+                foreach (RosterGroup group in document.hqb())
+                    SessionStateExtensions.ClearPageState(group);
+            }
+            return report;
+        }
+        catch (FileNotFoundException ex)
+        {
+            return CreateMissingFileReport(ex);
+        }
+        catch (FileLoadException ex)
+        {
+            return CreateLoadFailureReport(ex);
+        }
+        catch (Exception ex)
+        {
+            // This catch-all must stay after the specific catches, since C# rejects a catch that
+            // follows one for Exception.
+            ErrorLog.LogException(ex);
+            return new ValidationReport(ResourceStrings.grv(2000337208), true, ex);
+        }
+    }
+
+    public ValidationReport SaveRosterAs(Document2 document, string path, bool copyOnly)
+    {
+        try
+        {
+            string extra = string.Empty;
+            SaveMode mode;
+            // A new path gives SaveNew, unless hre() is set without hqu(), which gives SaveAs. The
+            // same path gives SaveAs when hre() is set, and SaveExisting otherwise.
+            if (document.hqg() != path && (!document.hre() || document.hqu()))
+            {
+                mode = SaveMode.SaveNew;
+            }
+            else if (document.hre())
+            {
+                mode = SaveMode.SaveAs;
+            }
+            else
+            {
+                mode = SaveMode.SaveExisting;
+                if (document.hqg() != path)
+                    throw new ArgumentException(string.Format(ResourceStrings.grv(2000337194), document.hqg(), path));
+            }
+            ValidationReport report = Importer.__needbaa50fe2a0cd6d7bd8a6a(document, path, mode, extra, copyOnly);
+            // A copy leaves the document's session state in place.
+            if (report.IsDirty() && !copyOnly)
+                SessionStateExtensions.ReleaseSessionState(document);
+            return report;
+        }
+        catch (FileNotFoundException ex)
+        {
+            return CreateMissingFileReport(ex);
+        }
+        catch (FileLoadException ex)
+        {
+            return CreateLoadFailureReport(ex);
+        }
+    }
+
+    private static ValidationReport CreateMissingFileReport(FileNotFoundException ex)
+    {
+        ErrorLog.LogException(ex);
+        MetaHolder message = new MetaHolder(ResourceStrings.grv(2000337208));
+        // The generic message is replaced when the missing file's name contains either resource
+        // string.
+        if (ex.FileName.Contains(ResourceStrings.grv(2000337269)) || ex.FileName.Contains(ResourceStrings.grv(2000337249)))
+            message = new MetaHolder(ResourceStrings.grv(2000337047), new string[] { ResourceStrings.grv(2000336770) });
+        return new ValidationReport(message, ex);
+    }
+
+    private static ValidationReport CreateLoadFailureReport(FileLoadException ex)
+    {
+        ErrorLog.LogException(ex);
+        MetaHolder message;
+        // A PolicyException inside the load failure gets its own message.
+        if (ex.InnerException is PolicyException)
+            message = new MetaHolder(ResourceStrings.grv(2000337025), new string[] { ResourceStrings.grv(2000336770) });
+        else
+            message = new MetaHolder(ResourceStrings.grv(2000337208));
+        return new ValidationReport(message, ex);
+    }
+}
+
+#endregion // RosterFileService
+
+#region RosterEditCommand
+
+/// <summary>
+/// An undoable label edit: OnBegin applies it and OnEnd reverts it.
+/// </summary>
+internal sealed class RosterEditCommand : ProcessorBase
+{
+    private LabelStyle target;
+    private LabelStyle original;
+    private LabelStyle updated;
+    private Document2 document;
+    private bool isNew;
+
+    public RosterEditCommand(string primaryText, string secondaryText, string text, Color color, LabelStyle existing, Document2 document)
+    {
+        if (existing == null)
+        {
+            name = FormatText(ResourceStrings.grv(2000336365), new string[] { primaryText });
+            isNew = true;
+            target = new LabelStyle(primaryText, secondaryText, text, color);
+        }
+        else
+        {
+            name = FormatText(ResourceStrings.grv(2000336159), new string[] { existing.GetPrimaryText() });
+            isNew = false;
+            target = existing;
+            // These values are copied because OnBegin overwrites target in place. OnEnd restores
+            // the values held at construction.
+            original = new LabelStyle(existing.GetPrimaryText(), existing.GetSecondaryText(), existing.GetText(), existing.GetColor());
+            updated = new LabelStyle(primaryText, secondaryText, text, color);
+        }
+        this.document = document;
+        enabled = false;
+    }
+
+    protected override int OnBegin()
+    {
+        if (isNew)
+        {
+            document.hsu(target);
+        }
+        else
+        {
+            target.SetPrimaryText(updated.GetPrimaryText());
+            target.SetSecondaryText(updated.GetSecondaryText());
+            target.SetText(updated.GetText());
+            target.SetColor(updated.GetColor());
+        }
+        // hsp() runs only when the edit is applied, not when it is reverted.
+        document.hsp();
+        target.fog(true);
+        isActive = true;
+        return 0;
+    }
+
+    protected override int OnEnd()
+    {
+        if (isNew)
+        {
+            document.hsv(target);
+        }
+        else
+        {
+            target.SetPrimaryText(original.GetPrimaryText());
+            target.SetSecondaryText(original.GetSecondaryText());
+            target.SetText(original.GetText());
+            target.SetColor(original.GetColor());
+        }
+        target.fog(true);
+        isActive = false;
+        return 0;
+    }
+}
+
+#endregion // RosterEditCommand
+
+#region SelectionState
+
+internal sealed class SelectionState
+{
+    private List<string> selectedItems;
+    private int selectedIndex;
+
+    public List<string> GetSelectedItems()
+    {
+        return selectedItems;
+    }
+
+    public void SetSelectedItems(List<string> items)
+    {
+        selectedItems = items;
+    }
+
+    public int GetSelectedIndex()
+    {
+        return selectedIndex;
+    }
+
+    public void SetSelectedIndex(int index)
+    {
+        selectedIndex = index;
+    }
+}
+
+#endregion // SelectionState

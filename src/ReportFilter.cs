@@ -1,0 +1,664 @@
+using System;
+using System.Data;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Data.SqlServerCe;
+using System.Linq;
+
+/// <summary>
+/// a report filter with its criteria, bookings and groups
+/// </summary>
+internal sealed class ReportFilter : Record
+{
+    /// <summary>
+    /// all the bookings in this filter
+    /// </summary>
+    private List<Booking> items;
+
+    /// <summary>
+    /// the bookings which are not deleted
+    /// </summary>
+    private Booking[] filteredItems;
+
+    /// <summary>
+    /// the groups which are not deleted
+    /// </summary>
+    private ContentHolder[] filteredGroups;
+
+    /// <summary>
+    /// all the groups in this filter
+    /// </summary>
+    private List<ContentHolder> groups;
+
+    /// <summary>
+    /// the title
+    /// </summary>
+    private string title;
+
+    /// <summary>
+    /// the subtitle
+    /// </summary>
+    private string subtitle;
+
+    /// <summary>
+    /// the owner name
+    /// </summary>
+    private string ownerName;
+
+    /// <summary>
+    /// is this filter enabled
+    /// </summary>
+    private bool isEnabled;
+
+    /// <summary>
+    /// the keyword
+    /// </summary>
+    private string keyword;
+
+    /// <summary>
+    /// the page size
+    /// </summary>
+    private int pageSize;
+
+    /// <summary>
+    /// the minimum amount
+    /// </summary>
+    private decimal? minAmount;
+
+    /// <summary>
+    /// the maximum amount
+    /// </summary>
+    private decimal? maxAmount;
+
+    /// <summary>
+    /// are archived entries included
+    /// </summary>
+    private bool includeArchived;
+
+    /// <summary>
+    /// the kind of this filter
+    /// </summary>
+    private ColoredSlot kind;
+
+    /// <summary>
+    /// the category
+    /// </summary>
+    private string category;
+
+    /// <summary>
+    /// the code
+    /// </summary>
+    private string code;
+
+    /// <summary>
+    /// the date since when entries are taken
+    /// </summary>
+    private DateTime? since;
+
+    /// <summary>
+    /// the export settings
+    /// </summary>
+    private RuleStore exportSettings;
+
+    /// <summary>
+    /// the view state
+    /// </summary>
+    private ReservationBook viewState;
+
+    /// <summary>
+    /// the payload
+    /// </summary>
+    private byte[] payload;
+
+    /// <summary>
+    /// the note
+    /// </summary>
+    private string note;
+
+    public ReportFilter(string title, string subtitle, string ownerName, bool isEnabled, decimal? minAmount, decimal? maxAmount, bool includeArchived, ColoredSlot kind, int pageSize, string category, string code, string keyword, byte[] payload)
+    {
+        this.SetTitle(title);
+        this.SetSubtitle(subtitle);
+        this.SetIsEnabled(isEnabled);
+        this.SetOwnerName(ownerName);
+        this.SetMinAmount(minAmount);
+        this.SetMaxAmount(maxAmount);
+        this.SetKind(kind);
+        this.SetIncludeArchived(includeArchived);
+        this.SetPageSize(pageSize);
+        this.SetCode(code);
+        this.SetCategory(category);
+        this.SetPayload(payload);
+        this.SetKeyword(keyword);
+        this.items = new List<Booking>();
+        this.groups = new List<ContentHolder>();
+        // This must run after SetOwnerName, because the export settings are built from the owner
+        // name as it is at this point. Changing the owner name later does not rebuild them.
+        this.SetExportSettings(new RuleStore(this.GetOwnerName()));
+        this.SetViewState(new ReservationBook());
+        // Every construction gets a fresh id, so two filters built from the same values are still
+        // distinct records.
+        this.SetId(Guid.NewGuid());
+    }
+
+    /// <summary>
+    /// get the title
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetTitle()
+    {
+        return this.title;
+    }
+
+    /// <summary>
+    /// set the title
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetTitle(string value)
+    {
+        this.title = value;
+    }
+
+    /// <summary>
+    /// get the subtitle
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetSubtitle()
+    {
+        return this.subtitle;
+    }
+
+    /// <summary>
+    /// set the subtitle
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetSubtitle(string value)
+    {
+        this.subtitle = value;
+    }
+
+    /// <summary>
+    /// get the owner name
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetOwnerName()
+    {
+        return this.ownerName;
+    }
+
+    /// <summary>
+    /// set the owner name
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetOwnerName(string value)
+    {
+        this.ownerName = value;
+    }
+
+    /// <summary>
+    /// get the flag which tells if this filter is enabled
+    /// </summary>
+    /// <returns>the flag</returns>
+    public bool GetIsEnabled()
+    {
+        return this.isEnabled;
+    }
+
+    /// <summary>
+    /// set the flag which tells if this filter is enabled
+    /// </summary>
+    /// <param name="value">the new flag</param>
+    public void SetIsEnabled(bool value)
+    {
+        this.isEnabled = value;
+    }
+
+    /// <summary>
+    /// get the keyword
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetKeyword()
+    {
+        return this.keyword;
+    }
+
+    /// <summary>
+    /// set the keyword
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetKeyword(string value)
+    {
+        this.keyword = value;
+    }
+
+    /// <summary>
+    /// get the page size
+    /// </summary>
+    /// <returns>the size</returns>
+    public int GetPageSize()
+    {
+        return this.pageSize;
+    }
+
+    /// <summary>
+    /// set the page size
+    /// </summary>
+    /// <param name="value">the new size</param>
+    public void SetPageSize(int value)
+    {
+        this.pageSize = value;
+    }
+
+    /// <summary>
+    /// get the minimum amount
+    /// </summary>
+    /// <returns>the decimal</returns>
+    public decimal? GetMinAmount()
+    {
+        return this.minAmount;
+    }
+
+    /// <summary>
+    /// set the minimum amount
+    /// </summary>
+    /// <param name="value">the new amount</param>
+    public void SetMinAmount(decimal? value)
+    {
+        this.minAmount = value;
+    }
+
+    /// <summary>
+    /// get the maximum amount
+    /// </summary>
+    /// <returns>the decimal</returns>
+    public decimal? GetMaxAmount()
+    {
+        return this.maxAmount;
+    }
+
+    /// <summary>
+    /// set the maximum amount
+    /// </summary>
+    /// <param name="value">the new amount</param>
+    public void SetMaxAmount(decimal? value)
+    {
+        this.maxAmount = value;
+    }
+
+    /// <summary>
+    /// get the flag which tells if archived entries are included
+    /// </summary>
+    /// <returns>the flag</returns>
+    public bool GetIncludeArchived()
+    {
+        return this.includeArchived;
+    }
+
+    /// <summary>
+    /// set the flag which tells if archived entries are included
+    /// </summary>
+    /// <param name="value">the new flag</param>
+    public void SetIncludeArchived(bool value)
+    {
+        this.includeArchived = value;
+    }
+
+    /// <summary>
+    /// get the kind of this filter
+    /// </summary>
+    /// <returns>the kind</returns>
+    public ColoredSlot GetKind()
+    {
+        return this.kind;
+    }
+
+    /// <summary>
+    /// set the kind of this filter
+    /// </summary>
+    /// <param name="value">the new kind</param>
+    public void SetKind(ColoredSlot value)
+    {
+        this.kind = value;
+    }
+
+    /// <summary>
+    /// get the category
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetCategory()
+    {
+        return this.category;
+    }
+
+    /// <summary>
+    /// set the category
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetCategory(string value)
+    {
+        this.category = value;
+    }
+
+    /// <summary>
+    /// get the code
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetCode()
+    {
+        return this.code;
+    }
+
+    /// <summary>
+    /// set the code
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetCode(string value)
+    {
+        this.code = value;
+    }
+
+    /// <summary>
+    /// get the date since when entries are taken
+    /// </summary>
+    /// <returns>the date</returns>
+    public DateTime? GetSince()
+    {
+        return this.since;
+    }
+
+    /// <summary>
+    /// set the date since when entries are taken
+    /// </summary>
+    /// <param name="value">the new date</param>
+    public void SetSince(DateTime? value)
+    {
+        this.since = value;
+    }
+
+    /// <summary>
+    /// get all the bookings
+    /// </summary>
+    /// <returns>the bookings</returns>
+    public List<Booking> GetItems()
+    {
+        return this.items;
+    }
+
+    /// <summary>
+    /// find all bookings which are not deleted
+    /// </summary>
+    /// <returns>the bookings</returns>
+    public Booking[] GetFilteredItems()
+    {
+        // The array is cached until one of this class's methods clears it. Changes made straight
+        // on the list from GetItems, or on a booking's deleted flag, are not seen until then.
+        if (this.filteredItems == null)
+        {
+            this.filteredItems = this.items.FindAll(item => !item.GetIsDeleted()).ToArray();
+        }
+
+        return this.filteredItems;
+    }
+
+    /// <summary>
+    /// get all the groups
+    /// </summary>
+    /// <returns>the groups</returns>
+    public List<ContentHolder> GetGroups()
+    {
+        return this.groups;
+    }
+
+    /// <summary>
+    /// find all groups which are not deleted
+    /// </summary>
+    /// <returns>the groups</returns>
+    public ContentHolder[] GetFilteredGroups()
+    {
+        if (this.filteredGroups == null)
+        {
+            this.filteredGroups = this.groups.FindAll(group => !group.GetIsDeleted()).ToArray();
+        }
+
+        return this.filteredGroups;
+    }
+
+    /// <summary>
+    /// get the export settings
+    /// </summary>
+    /// <returns>the settings</returns>
+    public RuleStore GetExportSettings()
+    {
+        return this.exportSettings;
+    }
+
+    /// <summary>
+    /// set the export settings
+    /// </summary>
+    /// <param name="value">the new settings</param>
+    private void SetExportSettings(RuleStore value)
+    {
+        this.exportSettings = value;
+    }
+
+    /// <summary>
+    /// get the view state
+    /// </summary>
+    /// <returns>the view state</returns>
+    public ReservationBook GetViewState()
+    {
+        return this.viewState;
+    }
+
+    /// <summary>
+    /// set the view state
+    /// </summary>
+    /// <param name="value">the new view state</param>
+    private void SetViewState(ReservationBook value)
+    {
+        this.viewState = value;
+    }
+
+    /// <summary>
+    /// get the payload
+    /// </summary>
+    /// <returns>the bytes</returns>
+    public byte[] GetPayload()
+    {
+        return this.payload;
+    }
+
+    /// <summary>
+    /// set the payload
+    /// </summary>
+    /// <param name="value">the new bytes</param>
+    public void SetPayload(byte[] value)
+    {
+        this.payload = value;
+    }
+
+    /// <summary>
+    /// get the note
+    /// </summary>
+    /// <returns>the string</returns>
+    public string GetNote()
+    {
+        return this.note;
+    }
+
+    /// <summary>
+    /// set the note
+    /// </summary>
+    /// <param name="value">the new string</param>
+    public void SetNote(string value)
+    {
+        this.note = value;
+    }
+
+    /// <summary>
+    /// add a booking to this filter
+    /// </summary>
+    /// <param name="item">the booking</param>
+    public void AddItem(Booking item)
+    {
+        // Contains uses the booking's equality. A booking already in the list is not marked new
+        // again, but it is still undeleted below.
+        if (!this.items.Contains(item))
+        {
+            item.SetIsNew(true); //marked as a booking we need to save
+            this.items.Add(item);
+        }
+
+        // This runs for new and existing bookings alike, so re-adding a removed booking brings it
+        // back without adding a duplicate.
+        item.SetIsDeleted(false);
+        this.filteredItems = null;
+    }
+
+    /// <summary>
+    /// mark a booking as deleted
+    /// </summary>
+    /// <param name="item">the booking</param>
+    public void RemoveItem(Booking item)
+    {
+        // Removal is soft. The booking stays in the list so the deletion can be saved, and only
+        // the filtered view drops it.
+        item.SetIsDeleted(true);
+        this.filteredItems = null;
+    }
+
+    /// <summary>
+    /// add a group to this filter
+    /// </summary>
+    /// <param name="group">the group</param>
+    public void AddGroup(ContentHolder group)
+    {
+        if (!this.groups.Contains(group))
+        {
+            group.SetIsNew(true); //marked as a group we need to save
+            this.groups.Add(group);
+        }
+
+        group.SetIsDeleted(false);
+        this.filteredGroups = null;
+    }
+
+    /// <summary>
+    /// mark a group as deleted
+    /// </summary>
+    /// <param name="group">the group</param>
+    public void RemoveGroup(ContentHolder group)
+    {
+        group.SetIsDeleted(true);
+        this.filteredGroups = null;
+    }
+
+    /// <summary>
+    /// sort all the bookings by their start
+    /// </summary>
+    public void SortItems()
+    {
+        // List.Sort is not stable, so bookings with equal starts may change their relative order.
+        this.items.Sort((x, y) => x.GetStart().CompareTo(y.GetStart()));
+        this.filteredItems = null;
+    }
+
+    /// <summary>
+    /// mark all bookings of this entry as deleted
+    /// </summary>
+    /// <param name="entry">the entry</param>
+    public void RefreshItemsFor(ListEntry entry)
+    {
+        // The loop runs over the array fetched before the loop. Clearing the cache inside it does
+        // not disturb the iteration.
+        foreach (Booking item in this.GetFilteredItems())
+        {
+            if (item.GetEntry() == entry)
+            {
+                item.SetIsDeleted(true);
+                this.filteredItems = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// find a booking that spans this time window
+    /// </summary>
+    /// <param name="range">the time window</param>
+    /// <returns>true if it finds it</returns>
+    public bool HasItemSpanning(TimeWindow range)
+    {
+        // Both bounds are inclusive, and the window must lie wholly inside one booking. For a
+        // booking from 08:00 to 16:00, a window from 09:00 to 12:00 gives true, while one from
+        // 15:00 to 17:00 gives false.
+        return this.GetFilteredItems().Any(s => range.GetStart() >= s.GetStart() && range.GetEnd() <= s.GetEnd());
+    }
+
+    /// <summary>
+    /// find a booking that overlaps this time window
+    /// </summary>
+    /// <param name="range">the time window</param>
+    /// <returns>true if it finds it</returns>
+    public bool HasItemAfter(TimeWindow range)
+    {
+        // The comparisons are strict, so bookings that only touch do not overlap. A booking from
+        // 08:00 to 12:00 against a window from 12:00 to 14:00 gives false.
+        return this.GetFilteredItems().Any(s => s.GetStart() < range.GetEnd() && s.GetEnd() > range.GetStart());
+    }
+
+    /// <summary>
+    /// find the first booking that spans this time window
+    /// </summary>
+    /// <param name="range">the time window</param>
+    /// <returns>the booking or null</returns>
+    public Booking FirstItemSpanning(TimeWindow range)
+    {
+        // This returns the first match in list order, or null. The order follows the list as it
+        // was when the cache was last built.
+        return this.GetFilteredItems().FirstOrDefault(s => range.GetStart() >= s.GetStart() && range.GetEnd() <= s.GetEnd());
+    }
+
+    /// <summary>
+    /// mark the group of this account as deleted
+    /// </summary>
+    /// <param name="account">the account</param>
+    public void RemoveGroupByKey(Account account)
+    {
+        foreach (ContentHolder group in this.GetFilteredGroups())
+        {
+            // Only the first group holding this account is marked deleted, because of the break.
+            if (group.GetContent() == account)
+            {
+                group.SetIsDeleted(true);
+                this.filteredGroups = null;
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// find all the bookings running on the selected day
+    /// </summary>
+    /// <param name="selection">the selected day</param>
+    /// <returns>the bookings</returns>
+    public Booking[] GetItemsForSelection(DayRecord selection)
+    {
+        // With an empty group, the bookings are not looked at at all.
+        if (selection.GetGroup().IsEmpty())
+        {
+            return new Booking[0];
+        }
+
+        return this.GetFilteredItems().Where(c => {
+            DateTime start = c.GetStart();
+            // Only the dates of the booking are compared, and both ends are inclusive. A booking
+            // from Monday 22:00 to Tuesday 06:00 is returned for both Monday and Tuesday.
+            if (start.Date <= selection.GetDate())
+            {
+                return c.GetEnd().Date >= selection.GetDate();
+            }
+
+            return false;
+        }).ToArray();
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+sealed class ToggleLabel : Label
+{
+  bool enabled;
+  Control parent;
+
+  /// <summary>
+  /// Green means clicking selects items of group t, red means it clears them.
+  /// </summary>
+  public ToggleLabel( bool parentIsEnabled, object t, Control p )
+  {
+    this.enabled = parentIsEnabled;
+    this.parent = p;
+    Size = new Size( 30, 20 );
+    if( parentIsEnabled )
+      this.BackColor = Color.LimeGreen;
+    else
+      this.BackColor = Color.Red;
+    BorderStyle = BorderStyle.FixedSingle;
+    Click += this.OnLabelClick;
+    Tag = t;
+  }
+
+  private void OnLabelClick( object sender, EventArgs e )
+  {
+    foreach( Control control in this.parent.Controls )
+    {
+      Group group = control as Group;
+      if( group != null )
+        if( group.iid( ) == Tag )
+          foreach( Control child in group.Controls )
+          {
+            ToggleLabel2 toggle = child as ToggleLabel2;
+            // Only toggles for this tag and without a part are changed; selecting also needs the
+            // group's check to pass, clearing does not.
+            if( toggle != null && toggle.Item( ).Source( ) == Tag && !toggle.HasPart( ) )
+              if( this.enabled )
+              {
+                if( group.iip( toggle.Item( ), group.iig( ) ) )
+                  toggle.SetSelected( true );
+              }
+              else
+                toggle.SetSelected( false );
+          }
+    }
+  }
+}

@@ -1,0 +1,14 @@
+internal sealed class ValueValidator : StringValidator
+{
+	/// <summary>
+	/// Null or empty passes. Returns this so checks can be chained.
+	/// </summary>
+	public ValueValidator Validate()
+	{
+		if (!string.IsNullOrEmpty(cqx) && !EmailValidation.IsValidEmail(cqx))
+		{
+			throw new DetailedException(LocalizedText.LookupText(ResourceStrings.grv(2000337075), false, null));
+		}
+		return this;
+	}
+}
