@@ -12,6 +12,13 @@ sealed internal class MetadataAttribute : Attribute
     int intLenth;
     bool bIsActive;
 
+    public MetadataAttribute(string label, string hint, string group)
+    {
+        SetLabel(label);
+        SetHint(hint);
+        SetGroup(group);
+    }
+
     public string GetLabel()
     {
         return this.strName;

@@ -9,7 +9,7 @@ using System.Text;
 /// Reads and caches text entries from an embedded resource. Every lookup runs under a lock on the
 /// cache, which also guards the lazily opened reader and the key fields.
 /// </summary>
-internal static class ResourceStrings
+internal static partial class ResourceStrings
 {
     /// <summary>
     /// Reads little-endian integers and raw bytes from the resource stream, using a 4-byte scratch
@@ -235,6 +235,9 @@ internal static class ResourceStrings
                     part = (baseKey ^ 379816076) + offset;
                     name.Append((char)(part >> 16)).Append((char)(part));
                     Stream stream = executing.GetManifestResourceStream(name.ToString());
+                    // The table is absent from this build: every entry is blank (see README).
+                    if (stream == null)
+                        return string.Empty;
                     int depth = 1;
                     StackTrace trace = new StackTrace(depth, false);
                     state ^= 241479887 - baseKey - offset | depth;

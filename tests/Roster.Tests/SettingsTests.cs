@@ -1,0 +1,28 @@
+using System.Drawing;
+using SOLMERENRoster.Properties;
+using Xunit;
+
+public class SettingsTests
+{
+    [Fact]
+    public void SavedSettingReadsBackAndUntouchedOnesKeepTheirDefaults()
+    {
+        var settings = Settings.Default;
+        try
+        {
+            settings.CurrencySymbol = "EUR";
+            settings.MessageIDs.Add("42");
+            settings.Save();
+            settings.Reload();
+
+            Assert.Equal("EUR", settings.CurrencySymbol);
+            Assert.True(settings.MessageIDs.Contains("42"));
+            Assert.Equal(Color.SteelBlue.ToArgb(), settings.AppBackColour1.ToArgb());
+            Assert.Equal(":", settings.HourMinutesSeparator);
+        }
+        finally
+        {
+            settings.Reset();
+        }
+    }
+}
