@@ -2,16 +2,18 @@ using System;
 
 internal static class DocumentExtensions
 {
+    private static readonly PdfSharpCore.Drawing.XGraphics MeasureContext = PdfSharpCore.Drawing.XGraphics.CreateMeasureContext(new PdfSharpCore.Drawing.XSize(2000, 2000), PdfSharpCore.Drawing.XGraphicsUnit.Point, PdfSharpCore.Drawing.XPageDirection.Downwards);
+
     /// <summary>
-    /// converts a System.Drawing.Color to a MigraDoc.DocumentObjectModel.Color
+    /// converts a System.Drawing.Color to a MigraDocCore.DocumentObjectModel.Color
     /// </summary>
     /// <param name="color">The color to convert</param>
     /// <returns>The converted color</returns>
-    public static MigraDoc.DocumentObjectModel.Color ToMigraColor(this System.Drawing.Color color)
+    public static MigraDocCore.DocumentObjectModel.Color ToMigraColor(this System.Drawing.Color color)
     {
         // Only R, G and B are copied, so any alpha in the source colour is dropped and the result
         // is always opaque.
-        return new MigraDoc.DocumentObjectModel.Color(color.R, color.G, color.B);
+        return new MigraDocCore.DocumentObjectModel.Color(color.R, color.G, color.B);
     }
 
     /// <summary>
@@ -20,7 +22,7 @@ internal static class DocumentExtensions
     /// <param name="paragraph">the paragraph whose font to set for</param>
     /// <param name="value">the value to set bold to</param>
     /// <returns>the resulting paragraph</returns>
-    public static MigraDoc.DocumentObjectModel.Paragraph SetBold(this MigraDoc.DocumentObjectModel.Paragraph paragraph, bool value)
+    public static MigraDocCore.DocumentObjectModel.Paragraph SetBold(this MigraDocCore.DocumentObjectModel.Paragraph paragraph, bool value)
     {
         paragraph.Format.Font.Bold = value;
         return paragraph;
@@ -34,7 +36,7 @@ internal static class DocumentExtensions
     /// <param name="font">the style of the font this text uses</param>
     /// <param name="width">the column width which this text will be displayed in</param>
     /// <returns>the resulting paragraph</returns>
-    public static MigraDoc.DocumentObjectModel.Paragraph AddTextWrapped(this MigraDoc.DocumentObjectModel.Paragraph paragraph, string text, MigraDoc.DocumentObjectModel.Font font, float width)
+    public static MigraDocCore.DocumentObjectModel.Paragraph AddTextWrapped(this MigraDocCore.DocumentObjectModel.Paragraph paragraph, string text, MigraDocCore.DocumentObjectModel.Font font, float width)
     {
         // Cloned so that setting Bold for measuring leaves the caller's font unchanged.
         var fontCopy = font.Clone();
@@ -42,7 +44,7 @@ internal static class DocumentExtensions
         fontCopy.Bold = paragraph.Format.Font.Bold;
 
         // make sure that it doesn't overflow
-        if (!text.Contains("#") && new MigraDoc.DocumentObjectModel.TextMeasurement(fontCopy).MeasureString(text, MigraDoc.DocumentObjectModel.UnitType.Centimeter).Width > width)
+        if (!text.Contains("#") && new MigraDocCore.DocumentObjectModel.TextMeasurement(MeasureContext, fontCopy).MeasureString(text, MigraDocCore.DocumentObjectModel.UnitType.Centimeter).Width > width)
         {
             // shift part of string to newline
             text = text.Length >= 8 ? text.Insert(8, Environment.NewLine) : text.Insert(Math.Min(text.Length, 6), Environment.NewLine);
@@ -65,11 +67,11 @@ internal static class DocumentExtensions
     /// <param name="tf">text format for the text</param>
     /// <param name="w">maximum width the text will be displayed in</param>
     /// <returns>the resulting paragraph</returns>
-    public static MigraDoc.DocumentObjectModel.Paragraph AddFormattedTextWrapped(this MigraDoc.DocumentObjectModel.Paragraph paragraph, string text, MigraDoc.DocumentObjectModel.Font font, MigraDoc.DocumentObjectModel.TextFormat tf, float w)
+    public static MigraDocCore.DocumentObjectModel.Paragraph AddFormattedTextWrapped(this MigraDocCore.DocumentObjectModel.Paragraph paragraph, string text, MigraDocCore.DocumentObjectModel.Font font, MigraDocCore.DocumentObjectModel.TextFormat tf, float w)
     {
         var fontCopy = font.Clone();
         // TextFormat is a set of flags; only the Bold flag changes the measured width here.
-        if ((tf & MigraDoc.DocumentObjectModel.TextFormat.Bold) > 0)
+        if ((tf & MigraDocCore.DocumentObjectModel.TextFormat.Bold) > 0)
         {
             fontCopy.Bold = true;
         }
@@ -78,7 +80,7 @@ internal static class DocumentExtensions
         // 8, or at 6 for shorter text.
         if (!text.Contains("#"))
         {
-            if (new MigraDoc.DocumentObjectModel.TextMeasurement(fontCopy).MeasureString(text, MigraDoc.DocumentObjectModel.UnitType.Centimeter).Width > w)
+            if (new MigraDocCore.DocumentObjectModel.TextMeasurement(MeasureContext, fontCopy).MeasureString(text, MigraDocCore.DocumentObjectModel.UnitType.Centimeter).Width > w)
             {
                 text = text.Length >= 8 ? text.Insert(8, Environment.NewLine) : text.Insert(Math.Min(text.Length, 6), Environment.NewLine);
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.Linq;
 
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 /// <summary>
 /// Fills a MigraDoc table with one row per time block, or two when any day holds an entry of that
@@ -11,21 +11,21 @@ using MigraDoc.DocumentObjectModel.Tables;
 /// </summary>
 sealed class DocumentTableFiller : ReportBuilder
 {
-	protected override void __n2b7bcb0899638310878ebede(RosterGroup group, System.Collections.Generic.List<DayRecord> days, MigraDoc.DocumentObjectModel.Tables.Table table)
+	protected override void __n2b7bcb0899638310878ebede(RosterGroup group, System.Collections.Generic.List<DayRecord> days, MigraDocCore.DocumentObjectModel.Tables.Table table)
 	{
 		System.Collections.Generic.List<TimeBlock> blocks;
 		System.Collections.Generic.List<WorkspaceSession> members;
 		bool hasBlockEntries;
 		int rowCount, pass;
-		MigraDoc.DocumentObjectModel.Tables.Row row;
+		MigraDocCore.DocumentObjectModel.Tables.Row row;
 		string caption;
 		int column;
 		Booking2 booking;
-		MigraDoc.DocumentObjectModel.Paragraph paragraph;
+		MigraDocCore.DocumentObjectModel.Paragraph paragraph;
 		bool ownerWritten, showOwner;
 		int written;
 		TimeWindow timeWindow;
-		MigraDoc.DocumentObjectModel.Tables.Row separator;
+		MigraDocCore.DocumentObjectModel.Tables.Row separator;
 		blocks = MemberHelpers.GetSortedItems(group.GetHost(), GetRequest());
 		members = MemberHelpers.GetSortedMembers(group);
 		foreach (TimeBlock block in blocks)
@@ -95,7 +95,7 @@ sealed class DocumentTableFiller : ReportBuilder
 									paragraph.AddText(string.Format(ResourceStrings.grv(2000290910), (object)booking.GetOwner().GetSecondaryText()));
 									ownerWritten = true;
 								}
-								DocumentExtensions.AddFormattedTextWrapped(paragraph, session.GetOwnerName(), DefaultFont, MigraDoc.DocumentObjectModel.TextFormat.Bold, 2.2f);
+								DocumentExtensions.AddFormattedTextWrapped(paragraph, session.GetOwnerName(), DefaultFont, MigraDocCore.DocumentObjectModel.TextFormat.Bold, 2.2f);
 								if (!GetRequest().ifl().kai())
 								{
 									paragraph.AddText(ResourceStrings.grv(2000337149) + timeWindow.FormatRange());
@@ -107,7 +107,7 @@ sealed class DocumentTableFiller : ReportBuilder
 							}
 						}
 						row[column].Shading.Color = DocumentExtensions.ToMigraColor(booking.GetColor());
-						row.Cells[column].Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+						row.Cells[column].Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 					}
 				}
 				separator = table.AddRow();

@@ -5,14 +5,14 @@ using System.Windows.Forms;
 
 internal abstract class PdfReport : ReportBase2
 {
-    protected MigraDoc.DocumentObjectModel.Font font;
+    protected MigraDocCore.DocumentObjectModel.Font font;
     private Document2 m_CurrentDep;
     private ReportRequest m_ExportProperties;
     private ColorScheme m_StyleProperties;
     private SessionOptions m_ManagerSignature;
 
-    protected abstract void FillTable(RosterGroup aGroup, MigraDoc.DocumentObjectModel.Tables.Table aTable);
-    protected abstract void FillEmptyTable(MigraDoc.DocumentObjectModel.Tables.Table aTable);
+    protected abstract void FillTable(RosterGroup aGroup, MigraDocCore.DocumentObjectModel.Tables.Table aTable);
+    protected abstract void FillEmptyTable(MigraDocCore.DocumentObjectModel.Tables.Table aTable);
 
     protected ReportRequest GetRequest()
     {
@@ -54,7 +54,7 @@ internal abstract class PdfReport : ReportBase2
         this.SetColorScheme(aExportProperties.GetPalette());
         this.SetPageLayout(aExportProperties.GetLayout());
         this.m_CurrentDep = this.GetRequest().GetGroups()[0].GetHost();
-        MigraDoc.DocumentObjectModel.Document builder = new MigraDoc.DocumentObjectModel.Document();
+        MigraDocCore.DocumentObjectModel.Document builder = new MigraDocCore.DocumentObjectModel.Document();
         builder.Info.Subject = LocalizedText.LookupTextOther(ResourceStrings.GetString(2000291061), new string[] { ResourceStrings.GetString(2000336770) });
         // The title falls back to the subject when the request's subject is null or empty.
         builder.Info.Title = string.IsNullOrEmpty(aExportProperties.GetSubject()) ? builder.Info.Subject : aExportProperties.GetSubject();
@@ -82,7 +82,7 @@ internal abstract class PdfReport : ReportBase2
         // resolved only at rendering.
         builder.Styles[ResourceStrings.GetString(2000291047)].Font.Name = ResourceStrings.GetString(2000290832);
         // The first argument asks PDFsharp for Unicode text output.
-        MigraDoc.Rendering.PdfDocumentRenderer renderer = new MigraDoc.Rendering.PdfDocumentRenderer(true, PdfSharp.Pdf.PdfFontEmbedding.Default);
+        MigraDocCore.Rendering.PdfDocumentRenderer renderer = new MigraDocCore.Rendering.PdfDocumentRenderer(true);
         renderer.Document = builder;
         renderer.RenderDocument();
         ValidationReport item = new ValidationReport();
@@ -102,38 +102,38 @@ internal abstract class PdfReport : ReportBase2
         return item;
     }
 
-    protected void AddSectionHeader(MigraDoc.DocumentObjectModel.Document aDocument, RosterGroup aGroup)
+    protected void AddSectionHeader(MigraDocCore.DocumentObjectModel.Document aDocument, RosterGroup aGroup)
     {
         // Every group starts a new section, which MigraDoc begins on a new page.
         aDocument.AddSection();
         // aGroup is null for the draft page.
         string headerText = MemberHelpers.FormatSpecifier(this.GetRequest(), aGroup);
-        MigraDoc.DocumentObjectModel.Paragraph paragraph = aDocument.LastSection.AddParagraph(headerText);
+        MigraDocCore.DocumentObjectModel.Paragraph paragraph = aDocument.LastSection.AddParagraph(headerText);
         paragraph.Format.Font.Bold = true;
-        paragraph.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-        paragraph.Format.SpaceAfter = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(0.75);
+        paragraph.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+        paragraph.Format.SpaceAfter = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(0.75);
     }
 
-    private MigraDoc.DocumentObjectModel.Tables.Table DrawTableHeader(RosterGroup aGroup)
+    private MigraDocCore.DocumentObjectModel.Tables.Table DrawTableHeader(RosterGroup aGroup)
     {
-        MigraDoc.DocumentObjectModel.Tables.Table table = new MigraDoc.DocumentObjectModel.Tables.Table();
+        MigraDocCore.DocumentObjectModel.Tables.Table table = new MigraDocCore.DocumentObjectModel.Tables.Table();
         table.Borders.Width = 0.75;
         // The first column is 2.5 cm, grey and left-aligned. The three value columns are 2.8 cm
         // each and centred.
-        MigraDoc.DocumentObjectModel.Tables.Column column = table.AddColumn(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2.5));
-        column.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Left;
-        column.Shading.Color = MigraDoc.DocumentObjectModel.Colors.LightGray;
-        MigraDoc.DocumentObjectModel.Tables.Column column2 = table.AddColumn(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2.799999952316284));
-        column2.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-        MigraDoc.DocumentObjectModel.Tables.Column column3 = table.AddColumn(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2.799999952316284));
-        column3.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-        MigraDoc.DocumentObjectModel.Tables.Column column4 = table.AddColumn(MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2.799999952316284));
-        column4.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-        MigraDoc.DocumentObjectModel.Tables.Row row = table.AddRow();
+        MigraDocCore.DocumentObjectModel.Tables.Column column = table.AddColumn(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2.5));
+        column.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Left;
+        column.Shading.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
+        MigraDocCore.DocumentObjectModel.Tables.Column column2 = table.AddColumn(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2.799999952316284));
+        column2.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+        MigraDocCore.DocumentObjectModel.Tables.Column column3 = table.AddColumn(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2.799999952316284));
+        column3.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+        MigraDocCore.DocumentObjectModel.Tables.Column column4 = table.AddColumn(MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2.799999952316284));
+        column4.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+        MigraDocCore.DocumentObjectModel.Tables.Row row = table.AddRow();
         row.Cells[0].AddParagraph(LocalizedText.LookupTextOther(ResourceStrings.GetString(2000302076), new string[0]));
         row.Cells[1].AddParagraph(LocalizedText.LookupTextOther(ResourceStrings.GetString(2000302062), new string[0]));
         row.Cells[2].AddParagraph(LocalizedText.LookupTextOther(ResourceStrings.GetString(2000301848), new string[0]));
-        MigraDoc.DocumentObjectModel.Tables.Cell cell = row.Cells[3];
+        MigraDocCore.DocumentObjectModel.Tables.Cell cell = row.Cells[3];
         string text = ResourceStrings.GetString(2000301834);
         // The fourth label takes the currency symbol from the user settings.
         string[] textArgs = new string[] { SOLMERENRoster.Properties.Settings.Default.CurrencySymbol };
@@ -141,12 +141,12 @@ internal abstract class PdfReport : ReportBase2
         return table;
     }
 
-    protected void AddHeaderRow(MigraDoc.DocumentObjectModel.Tables.Table aTable)
+    protected void AddHeaderRow(MigraDocCore.DocumentObjectModel.Tables.Table aTable)
     {
         this.AddShadedRow(aTable, DocumentExtensions.ToMigraColor(this.GetColorScheme().GetHeaderColor()));
     }
 
-    protected void AddFooterRow(MigraDoc.DocumentObjectModel.Tables.Table aTable)
+    protected void AddFooterRow(MigraDocCore.DocumentObjectModel.Tables.Table aTable)
     {
         this.AddShadedRow(aTable, DocumentExtensions.ToMigraColor(this.GetColorScheme().GetFooterColor()));
     }
@@ -154,17 +154,17 @@ internal abstract class PdfReport : ReportBase2
     /// <summary>
     /// Adds a row in the given colour at 0.5 cm high. Its cells are left empty here.
     /// </summary>
-    protected void AddShadedRow(MigraDoc.DocumentObjectModel.Tables.Table aTable, MigraDoc.DocumentObjectModel.Color aColor)
+    protected void AddShadedRow(MigraDocCore.DocumentObjectModel.Tables.Table aTable, MigraDocCore.DocumentObjectModel.Color aColor)
     {
-        MigraDoc.DocumentObjectModel.Tables.Row row = aTable.AddRow();
+        MigraDocCore.DocumentObjectModel.Tables.Row row = aTable.AddRow();
         row.Shading.Color = aColor;
-        row.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(0.5);
+        row.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(0.5);
     }
 
-    private void AddPdfPage(RosterGroup aGroup, MigraDoc.DocumentObjectModel.Document aDocument)
+    private void AddPdfPage(RosterGroup aGroup, MigraDocCore.DocumentObjectModel.Document aDocument)
     {
         this.AddSectionHeader(aDocument, aGroup);
-        MigraDoc.DocumentObjectModel.Tables.Table lTable = this.DrawTableHeader(aGroup);
+        MigraDocCore.DocumentObjectModel.Tables.Table lTable = this.DrawTableHeader(aGroup);
         aDocument.LastSection.Add(lTable);
         // The scheme-coloured row comes after the label row and before the subclass fills in the
         // data.

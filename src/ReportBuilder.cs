@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 
 /// <summary>
 /// Base for roster PDFs. Subclasses supply only the type-specific rows through AddBody; the day
@@ -94,7 +94,7 @@ internal abstract class ReportBuilder : ReportBase2
         document.Styles[ResourceStrings.grv(2000291047)].Font.Name = ResourceStrings.grv(2000290832);
 
         // Create a renderer and prepare (=layout) the document
-        PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+        PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
         renderer.Document = document;
         renderer.RenderDocument();
 

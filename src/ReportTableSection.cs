@@ -1,10 +1,10 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System.Collections.Generic;
 
 internal sealed class ReportTableSection : RosterPdfReportBase
 {
-    protected override void PopulateTable(Folder args, List<DayRecord> columns, MigraDoc.DocumentObjectModel.Tables.Table table)
+    protected override void PopulateTable(Folder args, List<DayRecord> columns, MigraDocCore.DocumentObjectModel.Tables.Table table)
     {
 		foreach (StaffRoster roster in ItemLabelBuilder.GetSortedItems(args)) {
 			var row = table.AddRow();

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 
 /// <summary>
 /// Renders every folder of an export request into one PDF, saves it to the path from GetTitle and
@@ -79,7 +79,7 @@ internal abstract class RosterPdfReportBase : IReportBuilder
 			}
 			AddFolderSections(folder, document);
 		}
-		PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+		PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
 		renderer.Document = document;
 		renderer.RenderDocument();
 		renderer.PdfDocument.Save(settings.GetTitle());

@@ -7,7 +7,7 @@ internal sealed class RowBuilder : ReportBuilder
 {
     //adds a heading row for each time block followed by a row for each member assigned to it
     protected override void __n2b7bcb0899638310878ebede(RosterGroup group,
-        List<DayRecord> days, MigraDoc.DocumentObjectModel.Tables.Table
+        List<DayRecord> days, MigraDocCore.DocumentObjectModel.Tables.Table
         table)
     {
         var negot_assignments = MemberHelpers.GetSortedItems(group.GetHost(), GetRequest());
@@ -43,8 +43,8 @@ internal sealed class RowBuilder : ReportBuilder
                 var staff_row = table.AddRow();
                 DocumentExtensions.AddTextWrapped(DocumentExtensions.SetBold(staff_row.Cells[0].AddParagraph(), true),
                        s.GetOwnerName(), DefaultFont, 2.5f);
-                staff_row.Cells[0].Shading.Color = MigraDoc.DocumentObjectModel.Colors.Aquamarine;
-                staff_row.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                staff_row.Cells[0].Shading.Color = MigraDocCore.DocumentObjectModel.Colors.Aquamarine;
+                staff_row.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
                 // Cell index is offset by one from the day index because column 0 holds the member
                 // name.
                 for (var index = 1; index <= days.Count; index++)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using MigraDoc.Rendering;
+using MigraDocCore.Rendering;
 
 /// <summary>
 /// Undoable task that applies newState to the target or to every item matching it in the chosen
