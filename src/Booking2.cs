@@ -167,6 +167,8 @@ internal sealed class Booking2 : Record, DataRepository
         return GetHashCode().ToString();
     }
 
+    public string OwnerName() { return GetKey(); }
+
     public float GetHours()
     {
         return this.GetPeriod().GetDurationHours();

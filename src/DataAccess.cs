@@ -70,7 +70,7 @@ using System.Data.SqlServerCe;
                 }
                 catch (Exception exc)
                 {
-                    ErrorLogger.WriteErrorLog(exc, "System.Exception");
+                    ErrorLog.WriteLog(exc, "System.Exception");
                 }
 
                 // Dispose of the old static commands

@@ -10,6 +10,16 @@ internal sealed class DropTarget : TimelinePanel
 
 	private int endRow;
 
+	public DropTarget(DayRecord source, int startRow, int endRow)
+	{
+		this.source = source;
+		this.startRow = startRow;
+		this.endRow = endRow;
+		AllowDrop = true;
+		DragOver += OnDragOver;
+		DragDrop += OnDragDrop;
+	}
+
 	public DayRecord GetSource()
 	{
 		return source;

@@ -328,6 +328,11 @@ internal sealed partial class ProfileEditForm : ValidatedUserControl
     private NumericUpDown priorityUpDown;
     private PriorityItem item;
 
+    public ProfileEditForm()
+    {
+        InitializeComponent();
+    }
+
     public ProfileEditForm(PriorityItem priorityItem) : this()
     {
         MasterFormTitle = FormatMessage(ResourceStrings.grv(2000397055));

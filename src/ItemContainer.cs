@@ -10,6 +10,12 @@ internal sealed class ItemContainer : Record
     private string title;
     private List<ReportFilter> entries;
 
+    public ItemContainer(string title)
+    {
+        SetTitle(title);
+        SetEntries(new List<ReportFilter>());
+    }
+
     public string GetTitle()
     {
         return title;

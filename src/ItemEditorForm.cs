@@ -36,6 +36,11 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
     private NumericUpDown nupOldClassPrfc;
     private Label lblOldClassPrfc;
 
+    public ItemEditorForm()
+    {
+        InitializeComponent();
+    }
+
     public ItemEditorForm(TimeBlock c) : this()
     {
         m_Class = c;

@@ -191,7 +191,7 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
             this.changes.End();
         }
 
-        if (this.changes.ItemCount > 0)
+        if (this.changes.ItemCount() > 0)
         {
             CommandHistory.GetInstance().Record(this.changes);
         }
@@ -258,7 +258,7 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
                     this.ignoreSelectionChange = false;
                     return;
                 }
-                else if (this.changes.ItemCount > 0)
+                else if (this.changes.ItemCount() > 0)
                 {
                     CommandHistory.GetInstance().Record(this.changes);
                 }

@@ -201,7 +201,7 @@ internal sealed partial class ItemListForm : TextFormatPanel, IEditable
         state = null;
         // The repository must hold a state for the item; duration, start and priority are copied
         // from it.
-        ElementState source = Converter.States.Find(Department.GetKey());
+        ElementState source = Converter.GetStateTable().Find(Department.GetKey());
         ElementState result = new ElementState();
         result.SetDuration(source.GetDuration());
         result.SetIsLocked(convertBtn.GetSecondCheckBox().Checked);
@@ -246,7 +246,7 @@ internal sealed partial class ItemListForm : TextFormatPanel, IEditable
     {
         infoLbl.Text = Department.GetDescription();
 
-        ElementState state = Converter.States.Find(Department.GetKey());
+        ElementState state = Converter.GetStateTable().Find(Department.GetKey());
         // Cleared so that Reload does not append to the previous item's rows.
         settingsGV.Rows.Clear();
 

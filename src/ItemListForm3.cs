@@ -95,7 +95,7 @@ internal sealed partial class ItemListForm3 : TextFormatPanel, IEditable
 	/// </summary>
 	public void BuildResult(out ElementState af, out ChangeHandle sf)
 	{
-		ElementState source = GetRepository().Options.GetState(Labels.GetFilterType());
+		ElementState source = GetRepository().Options().GetState(Labels.GetFilterType());
 		af = new ElementState();
 
 		af.SetDuration(source.GetDuration());
@@ -125,7 +125,7 @@ internal sealed partial class ItemListForm3 : TextFormatPanel, IEditable
 	{
 		lblMaster.Text = Labels.GetCaption();
 		ElementState af = null;
-		af = GetRepository().Options.GetState(Labels.GetFilterType());
+		af = GetRepository().Options().GetState(Labels.GetFilterType());
 		lstAssociated.Items.Clear();
 
 		foreach (StateSnapshot va in af.GetParts())

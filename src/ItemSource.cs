@@ -2,8 +2,12 @@ using System.Collections.Generic;
 
 sealed class ItemSource : ScheduleSyncCollection, IChangeTracker, PendingChange
 {
+  public ItemSource(string name) : base(name)
+  {
+  }
+
   /// <summary>
-  /// Both methods pass the change on unchanged. ProcessAndRefresh uses AddAndRefresh instead of
+  /// Both methods pass the change on unchanged. Execute uses AddAndRefresh instead of
   /// AddItem.
   /// </summary>
   public void ProcessFirst(PendingChange change)
@@ -11,18 +15,32 @@ sealed class ItemSource : ScheduleSyncCollection, IChangeTracker, PendingChange
     AddItem(change);
   }
 
-  public void ProcessAndRefresh(PendingChange change)
+  public void Execute(PendingChange change)
   {
     AddAndRefresh(change);
   }
 
-  public int ItemCount
+  // The windows call Execute under these names too.
+  public void AddCommand(PendingChange change) { Execute(change); }
+
+  public void Add(PendingChange change) { Execute(change); }
+
+  public void ApplyNewEdit(PendingChange change) { Execute(change); }
+
+  public void __n2e5d2029ebab9b24ee4b940c(PendingChange change) { Execute(change); }
+
+  public int ItemCount()
   {
-    get { return GetItems().Count; }
+    return GetItems().Count;
   }
 
-  public List<PendingChange> Items
+  public List<PendingChange> Items()
   {
-    get { return GetItems(); }
+    return GetItems();
+  }
+
+  int IChangeTracker.__n5366dc67a044042b25feafaa()
+  {
+    return ItemCount();
   }
 }

@@ -8,6 +8,12 @@ internal sealed class LabelStyle : TextPair
     private Color color;
     private string text;
 
+    public LabelStyle(string primaryText, string secondaryText, string text, Color color) : base(primaryText, secondaryText)
+    {
+        this.text = text;
+        this.color = color;
+    }
+
     public Color GetColor()
     {
         return color;

@@ -9,6 +9,12 @@ internal sealed class ListEntry : TextPair
 
     private bool active;
 
+    public ListEntry(string primaryText, string secondaryText, bool active, Color swatchColor) : base(primaryText, secondaryText)
+    {
+        this.active = active;
+        this.swatchColor = swatchColor;
+    }
+
     public Color GetSwatchColor()
     {
         return this.swatchColor;
@@ -28,4 +34,10 @@ internal sealed class ListEntry : TextPair
     {
         this.active = value;
     }
+
+    // Other names callers use for the swatch colour and the active flag.
+    public Color hfv() { return swatchColor; }
+    public Color GetColor() { return swatchColor; }
+    public bool hfx() { return active; }
+    public void SetEnabled(bool value) { active = value; }
 }

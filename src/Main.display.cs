@@ -52,7 +52,7 @@ internal sealed partial class MainForm : Form
     }
     public List<ComponentBase> GetRosterItems(DataRepository a)
     {
-        return tn.gsr(GetCurrentDocument().hqc(), a);
+        return RosterComponentFactory.CreateComponents(GetCurrentDocument().hqc(), a);
     }
     public void RefreshSummary()
     {

@@ -10,6 +10,17 @@ sealed class MappingAttribute : Attribute
     private DiagnosticLevel ActualTable;
     private string ActualTableStr;
 
+    public MappingAttribute(DiagnosticLevel target, string label) : this(target, label, true)
+    {
+    }
+
+    public MappingAttribute(DiagnosticLevel target, string label, bool isPrimary)
+    {
+        Target = target;
+        Label = label;
+        IsPrimary = isPrimary;
+    }
+
     public bool IsPrimary
     {
         get { return AllowRowSingle; }

@@ -16,4 +16,8 @@ internal abstract class MetricBase : ComponentState, ComponentBase, GroupItem
     {
         get { return owner; }
     }
+
+    public EmployeeRosterItem GetAccount() { return owner; }
+    public bool IsAssigned() { return IsActive; }
+    public bool IsPreference() { return HasFilter; }
 }

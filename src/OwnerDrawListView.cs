@@ -12,6 +12,13 @@ internal sealed class OwnerDrawListView : ListView
 	private ImageList imageList;
 	private bool autoSizeSuppressed;
 	private ColumnSizing drawFlags;
+	public OwnerDrawListView()
+	{
+		ColumnWidthChanging += HandleColumnWidthChanging;
+		DrawColumnHeader += HandleDrawColumnHeader;
+		DrawItem += HandleDrawItem;
+		DrawSubItem += HandleDrawSubItem;
+	}
 	public ImageList GetImageList()
 	{
 		return this.imageList;

@@ -4,6 +4,8 @@
 
         private int priority;
 
+        public PriorityItem(string primaryText, string secondaryText, int priority) : base(primaryText, secondaryText) { this.priority = priority; }
+
         #endregion
 
         #region Getter / Setter Properties

@@ -63,7 +63,12 @@ internal abstract class ProcessorBase : PendingChange
         return result;
     }
 
-    protected string FormatText(string text, string[] args)
+    public ReportSection SyncToHQStatus()
+    {
+        return this.GetContext();
+    }
+
+    protected string FormatText(string text, params string[] args)
     {
         string[] array = args;
         string result = LocalizedText.GetTextUnflagged(text, array);

@@ -11,6 +11,10 @@ internal abstract class RecordEditorBase : ComponentState, ComponentBase, INotif
 		filter = state;
 	}
 
+	public ShiftEditor GetSelection() { return model; }
+	public bool IsAssigned() { return IsActive; }
+	public bool IsPreference() { return HasFilter; }
+
 	public ShiftEditor GetModel()
 	{
 		return model;

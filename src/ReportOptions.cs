@@ -295,6 +295,10 @@ internal sealed class ReportOptions : DataRepository
 		pageCount = value;
 	}
 
+	public IAttributes GetAttributes() { return GetPageSetupValue(); }
+
+	public string OwnerName() { return GetDisplayName(); }
+
 	public string GetDisplayName()
 	{
 		// Always throws InvalidOperationException, so nothing can read a display name from this

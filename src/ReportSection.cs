@@ -10,13 +10,13 @@ internal sealed class ReportSection
     private bool hasFooter;
     private bool hasBorders;
     private bool hasNotes;
-    private List<Booking2> items;
+    private List<Booking2> items = new List<Booking2>();
     private Booking2 title;
     private DayRecord keyColumn;
-    private List<DayRecord> columns;
+    private List<DayRecord> columns = new List<DayRecord>();
     private bool isSorted;
-    private List<RosterGroup> filters;
-    private List<RosterGroup> groups;
+    private List<RosterGroup> filters = new List<RosterGroup>();
+    private List<RosterGroup> groups = new List<RosterGroup>();
     private System.Nullable<EmployeeSortOrder> groupingMode;
     private string caption;
 
@@ -206,4 +206,19 @@ internal sealed class ReportSection
     {
         return !GetGroups().Contains(a);
     }
+
+    // The commands reach the accessors above under these names (same order); Add merges a child
+    // command's section into this one.
+    public void Add(ReportSection a) { MergeFrom(a); }
+    public void kpk(bool a) { SetHasTitle(a); }
+    public void kpm(bool a) { SetHasTotals(a); }
+    public void kpq(bool a) { SetHasBorders(a); }
+    public void kps(bool a) { SetHasNotes(a); }
+    public List<Booking2> kpt() { return GetItems(); }
+    public void kpu(List<Booking2> a) { SetItems(a); }
+    public void kpw(Booking2 a) { SetTitle(a); }
+    public void kpy(DayRecord a) { SetKeyColumn(a); }
+    public List<DayRecord> kpz() { return GetColumns(); }
+    public List<RosterGroup> kqd() { return GetFilters(); }
+    public List<RosterGroup> kqf() { return GetGroups(); }
 }

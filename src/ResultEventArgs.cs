@@ -4,6 +4,12 @@
 /// </summary>
 internal sealed class ResultEventArgs : global::System.EventArgs
 {
+	public ResultEventArgs(PendingChange command, ServiceContext context)
+	{
+		SetServiceResult(command);
+		SetServiceContext(context);
+	}
+	
 	public PendingChange GetServiceResult()
 	{
 		return serviceResult;

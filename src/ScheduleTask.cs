@@ -335,7 +335,7 @@ internal sealed class ScheduleTask : ProcessorBase
             // and a clone of its options.
             WorkspaceSession session = new WorkspaceSession(sourceSession.GetOwner());
             session.SetEnabled(sourceSession.IsEnabled());
-            session.SetOptions(sourceSession.Options.Clone());
+            session.SetOptions(sourceSession.Options().Clone());
             if (!skipExport)
             {
                 SheetExporter.WriteSheetRows(session, document);

@@ -43,6 +43,13 @@ internal sealed class TimeBlock : TextPair
     private int row;
 
     #endregion
+    public TimeBlock(string primaryText, string secondaryText, TimeWindow shift, Color barColor, LabelStyle kind, int minutes, ColoredSlot[] items, ColoredSlot[] conflicts) : base(primaryText, secondaryText)
+    {
+        SetShift(shift); SetBarColor(barColor); SetKind(kind); SetMinutes(minutes);
+        SetItems(items == null ? new List<ColoredSlot>() : new List<ColoredSlot>(items));
+        SetConflicts(conflicts == null ? new List<ColoredSlot>() : new List<ColoredSlot>(conflicts));
+    }
+
     #region METHOD : GetBarColor and SetBarColor
     public Color GetBarColor()
     {

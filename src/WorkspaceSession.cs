@@ -71,6 +71,8 @@ using CG = SOLMERENRoster.Properties.Resources;
             return this.options;
         }
 
+        public IAttributes GetAttributes() { return this.options; }
+
         public void SetOptions(IAttributes value)
         {
             this.options = value;

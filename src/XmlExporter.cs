@@ -137,7 +137,7 @@ internal sealed class XmlExporter : ReportBase2
 
             // add
             writer.WriteStartElement("Time");
-            writer.WriteAttributeString("Name", booking.GetLabel().GetPrimaryText());
+            writer.WriteAttributeString("Name", booking.GetEntry().GetPrimaryText());
             // The Hours pair uses the shared export date format. The Days pair uses the resource
             // format string.
             writer.WriteAttributeString("Hours", DateTimeExtensions.ToFormattedDate(booking.GetStart(), DateFormat.Export));

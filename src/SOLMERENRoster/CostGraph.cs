@@ -206,7 +206,7 @@ namespace SOLMERENRoster
             // computation's sums.
             this.cache.Remove(person.OwnerName());
 
-            List<ComponentBase> components = tn.gss(this.GetEdges(), this.GetNodes(), this.group, true, person);
+            List<ComponentBase> components = RosterComponentFactory.CreateComponents(this.GetEdges(), this.GetNodes(), this.group, true, person);
 
             Stopwatch stopwatch;
 

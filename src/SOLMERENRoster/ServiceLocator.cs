@@ -5,17 +5,17 @@ namespace SOLMERENRoster {
     /// </summary>
     static class ServiceLocator {
         
-        private static SOLMERENRoster.Container container;
+        private static IServiceRegistry container;
         
         static ServiceLocator() {
-            ServiceLocator.SetContainer(new SOLMERENRoster.ServiceContainer());
+            ServiceLocator.SetContainer(new ServiceContainer());
         }
         
-        public static SOLMERENRoster.Container GetService() {
+        public static IServiceRegistry GetService() {
             return ServiceLocator.container;
         }
         
-        private static void SetContainer(SOLMERENRoster.Container value) {
+        private static void SetContainer(IServiceRegistry value) {
             ServiceLocator.container = value;
         }
     }

@@ -718,6 +718,11 @@ namespace SOLMERENRoster
     [MetadataAttribute("CSTD0013", "CSTW0013", "CST0016", Priority = 13)]
     sealed class SharedCallCounter : MetricBase
     {
+        public SharedCallCounter(EmployeeRosterItem owner, ElementState filter)
+            : base(owner, filter)
+        {
+        }
+
         public override uint GetVersion()
         {
             // isEnabled and version are reset on each call. With no snapshots the result is 0 and

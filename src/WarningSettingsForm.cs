@@ -7,9 +7,9 @@ using System.ComponentModel;
 
 /// <summary>
 /// Edits the warning flags and limits held in Settings.Default. Each limit's input is enabled only
-/// while its checkbox is ticked.
+/// while its checkbox is ticked. (Version B called this page WarningOptionsPanel.)
 /// </summary>
-internal sealed class WarningOptionsPanel : TooltipUserControl
+internal sealed class WarningSettingsForm : TooltipBaseForm
 {
 	private IContainer components;
 
@@ -31,7 +31,12 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 
 	private Label shiftsPerDayLabel;
 
-	private AutoSizeLabel infoLabel;
+	private AutoHeightLabel infoLabel;
+
+	public WarningSettingsForm()
+	{
+		this.InitializeComponent();
+	}
 
 	/// <summary>
 	/// Values outside a NumericUpDown's range throw here: minutes must be 15 to 480 and shifts per
@@ -54,7 +59,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 	/// This writes the controls back to Settings.Default without calling Save. The limits are
 	/// stored even while their warnings are switched off.
 	/// </summary>
-	public override void OnInitialized()
+	public override void OnBeforeLoad()
 	{
 		Settings.Default.UseBackToBackWarnings = this.backToBackCheck.Checked;
 		Settings.Default.MinMinutesOnAShift = (int)this.minMinutesInput.Value;
@@ -64,11 +69,11 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 		Settings.Default.UseMaxShiftsPerDayWarning = this.maxShiftsCheck.Checked;
 	}
 
-	public override void OnDataBound()
+	public override void OnAfterLoad()
 	{
 	}
 
-	public override void OnRecordsChanged()
+	public override void OnBeforeSave()
 	{
 		this.LoadSettings();
 	}
@@ -88,7 +93,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 
 	private void InitializeComponent()
 	{
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(WarningOptionsPanel));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(WarningSettingsForm));
 		this.backToBackCheck = new CheckBox();
 		this.warningsGroup = new GroupBox();
 		this.shiftsPerDayLabel = new Label();
@@ -98,7 +103,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 		this.minShiftTimeLabel = new Label();
 		this.minMinutesInput = new NumericUpDown();
 		this.minShiftTimeCheck = new CheckBox();
-		this.infoLabel = new AutoSizeLabel();
+		this.infoLabel = new AutoHeightLabel();
 		this.warningsGroup.SuspendLayout();
 		((ISupportInitialize)this.maxShiftsInput).BeginInit();
 		((ISupportInitialize)this.minMinutesInput).BeginInit();
@@ -109,7 +114,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 		this.backToBackCheck.Size = new System.Drawing.Size(131, 17);
 		this.backToBackCheck.TabIndex = 0;
 		this.backToBackCheck.Text = "Back to back warnings";
-		this.HelpTooltip.SetToolTip(this.backToBackCheck, "Turn on to get warnings when an operator is assigned multiple back-to-back shifts");
+		this.toolTip.SetToolTip(this.backToBackCheck, "Turn on to get warnings when an operator is assigned multiple back-to-back shifts");
 		this.backToBackCheck.UseVisualStyleBackColor = true;
 		this.warningsGroup.Controls.Add(this.shiftsPerDayLabel);
 		this.warningsGroup.Controls.Add(this.maxShiftsInput);
@@ -144,7 +149,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 		this.maxShiftsCheck.Size = new System.Drawing.Size(178, 17);
 		this.maxShiftsCheck.TabIndex = 4;
 		this.maxShiftsCheck.Text = "Maximum shifts assigned per day";
-		this.HelpTooltip.SetToolTip(this.maxShiftsCheck, "Turn on to get warnings when an operator is assigned multiple shifts in one day");
+		this.toolTip.SetToolTip(this.maxShiftsCheck, "Turn on to get warnings when an operator is assigned multiple shifts in one day");
 		this.maxShiftsCheck.UseVisualStyleBackColor = true;
 		this.maxShiftsCheck.CheckedChanged += delegate(object sender, EventArgs e)
 		{
@@ -156,7 +161,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 		this.notAvailableCheck.Size = new System.Drawing.Size(153, 17);
 		this.notAvailableCheck.TabIndex = 3;
 		this.notAvailableCheck.Text = "Operator not available";
-		this.HelpTooltip.SetToolTip(this.notAvailableCheck, componentResourceManager.GetString("_operatorNotAvailableCheck.ToolTip"));
+		this.toolTip.SetToolTip(this.notAvailableCheck, componentResourceManager.GetString("_operatorNotAvailableCheck.ToolTip"));
 		this.notAvailableCheck.UseVisualStyleBackColor = true;
 		this.minShiftTimeLabel.AutoSize = true;
 		this.minShiftTimeLabel.Location = new System.Drawing.Point(229, 66);
@@ -178,7 +183,7 @@ internal sealed class WarningOptionsPanel : TooltipUserControl
 		this.minShiftTimeCheck.Size = new System.Drawing.Size(173, 17);
 		this.minShiftTimeCheck.TabIndex = 1;
 		this.minShiftTimeCheck.Text = "Shifts shorter than";
-		this.HelpTooltip.SetToolTip(this.minShiftTimeCheck, "Turn on to get warnings when an operator is assigned a shift shorter than the specified duration");
+		this.toolTip.SetToolTip(this.minShiftTimeCheck, "Turn on to get warnings when an operator is assigned a shift shorter than the specified duration");
 		this.minShiftTimeCheck.UseVisualStyleBackColor = true;
 		this.minShiftTimeCheck.CheckedChanged += delegate(object sender, EventArgs e)
 		{

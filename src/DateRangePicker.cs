@@ -4,7 +4,22 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-sealed class DateRangeFilterControl : UserControl
+/// <summary>The ranges a DateRangePicker offers; Custom is the range between its two dates.</summary>
+internal enum BookingStatus
+{
+    All,
+    InPeriod,
+    NotEnded,
+    Future,
+    Past,
+    Custom
+}
+
+/// <summary>
+/// Picks a date range: a list of preset ranges, and two dates shown for the custom range. (Version
+/// B called this control DateRangeFilterControl.)
+/// </summary>
+sealed class DateRangePicker : UserControl
 {
     private EventHandler valueChanged;
     private IContainer components;
@@ -13,6 +28,12 @@ sealed class DateRangeFilterControl : UserControl
     DateTimePicker dateTo;
     Label label2;
     ComboBox pointTypesCombo;
+
+    public DateRangePicker()
+    {
+        InitializeComponent();
+        cir();
+    }
 
     public void AddValueChanged( EventHandler c )
     {
@@ -26,14 +47,14 @@ sealed class DateRangeFilterControl : UserControl
     /// SelectedIndex 0 is set after filling, so an empty dictionary makes that assignment throw;
     /// setting it raises DateTypeChanged.
     /// </summary>
-    public void BindCategories(Dictionary<CategoryKey, string> dict)
+    public void LoadPresets(Dictionary<BookingStatus, string> dict)
     {
         
         this.pointTypesCombo.Items.Clear();
-        foreach (KeyValuePair<CategoryKey, string> kvp in dict)
+        foreach (KeyValuePair<BookingStatus, string> kvp in dict)
         {
-            ComboItem<CategoryKey> item = new ComboItem<CategoryKey>();
-            item.SetKey(kvp.Key);
+            SelectableItem<BookingStatus> item = new SelectableItem<BookingStatus>();
+            item.SetValue(kvp.Key);
             item.Description = kvp.Value;
             this.pointTypesCombo.Items.Add(item);
         }
@@ -47,9 +68,9 @@ sealed class DateRangeFilterControl : UserControl
     {
         this.pointTypesCombo.SelectedIndex = i;
     }
-    public CategoryKey GetSelectedKey()
+    public BookingStatus GetSelectedKind()
     {
-        return ( pointTypesCombo.SelectedItem as ComboItem<CategoryKey> ).GetKey();
+        return ( pointTypesCombo.SelectedItem as SelectableItem<BookingStatus> ).GetValue();
     }
     /// <summary>
     /// Time of day is dropped, so both ends compare as whole dates.
@@ -62,23 +83,35 @@ sealed class DateRangeFilterControl : UserControl
     {
         return dateTo.Value.Date;
     }
-    public void SetDateFormat(bool b)
+    public void SetStartDate(DateTime value)
     {
-        
-        // When false, the custom format shows a fixed prompt text in both pickers instead of a
-        // date.
-        this.dateFrom.CustomFormat = b ? Config.DefaultDateTimePickerFormat(false) : "('Choose a start date')";
+        dateFrom.Value = value;
+    }
+    public void SetEndDate(DateTime value)
+    {
+        dateTo.Value = value;
+    }
+    public void SetRangeLabelVisible(bool value)
+    {
+        label1.Visible = value;
+    }
+    /// <summary>
+    /// Shows both dates in the short date format of the current settings.
+    /// </summary>
+    public void cir()
+    {
+        this.dateFrom.CustomFormat = DateTimeExtensions.GetDateFormat(DateFormat.Short);
         this.dateTo.CustomFormat = this.dateFrom.CustomFormat;
     }
 
     /// <summary>
-    /// Pickers and the "And" label are shown only for the ChristmasNewYear category; every category
-    /// change raises valueChanged.
+    /// Pickers and the "And" label are shown only for the custom range; every range change raises
+    /// valueChanged.
     /// </summary>
     private void DateTypeChanged(object o, EventArgs e)
     {
-        CategoryKey c = (pointTypesCombo.SelectedItem as ComboItem<CategoryKey>).GetKey();
-        bool v = c == CategoryKey.ChristmasNewYear;
+        BookingStatus c = (pointTypesCombo.SelectedItem as SelectableItem<BookingStatus>).GetValue();
+        bool v = c == BookingStatus.Custom;
         this.dateFrom.Visible = v;
         this.dateTo.Visible = v;
         this.label2.Visible = v;
@@ -131,7 +164,6 @@ sealed class DateRangeFilterControl : UserControl
         this.label2.Visible = false;
         this.dateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
         this.dateFrom.Location = new Point( 262, 3);
-        this.dateFrom.MaxDate = new DateTime( 2020, 12, 31, 0, 0, 0, 0);
         this.dateFrom.MinDate = new DateTime( 2008, 1, 1, 0, 0, 0, 0);
         this.dateFrom.Name = "dateFrom";
         this.dateFrom.Size = new Size(85, 20);

@@ -1,57 +1,43 @@
 using SOLMERENRoster.Properties;
 using System;
 using System.Collections.Generic;
-using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 /// <summary>
-/// UserControl that lists courses
+/// The main window's info panel: lists the document's holidays (appointments) that fall in the range picked
+/// in its header, and opens them for editing. (Version B called this panel RosterView.)
 /// </summary>
-internal sealed class RosterView : UserControl {
+internal sealed class RosterForm2 : UserControl {
 	private System.ComponentModel.IContainer components;
 	private OwnerDrawListView courseListView;
 	private ColumnHeader columnHeaderDate;
 	private ColumnHeader columnHeaderCourse;
 	private ColumnHeader columnHeaderLocation;
 	private Panel panelControls;
-	private DateRangeFilterControl dateRangeControl;
-	private PictureBox pictureBox2;
+	private DateRangePicker dateRangeControl;
 	private Label labelDateRange;
 	private ContextMenuStrip contextMenuStrip1;
 	private ToolStripMenuItem newToolStripMenuItem;
 	private ToolStripMenuItem editToolStripMenuItem;
-	private ToolStripMenuItem deleteToolStripMenuItem;
     /// <summary>
     /// Backing store for the virtual list. Its count must match VirtualListSize, because
     /// RetrieveVirtualItem indexes into it.
     /// </summary>
-    private List<Attachment2> courses;
+    private List<Appointment> courses;
 	private Color BackColour1 = Settings.Default.AppBackColour1;
 	private Color BackColour2 = Settings.Default.AppBackColour2;
-	/// <summary>
-	/// Constructs new RosterView
-	/// </summary>
-	public RosterView() {
-		InitializeComponent();
-        courses = new List<Attachment2>();
-        InitializeUI();
 
-        ImageList img = new ImageList();
-        img.Images.Add(Resources2.LoadBitmap31());
-        img.Images.Add(Resources2.LoadBitmap29());
-        img.ColorDepth = ColorDepth.Depth32Bit;
-        
-		// Date gets the first image and Location gets the second. Course has no header image.
-		courseListView.Columns[0].ImageIndex = 0;
-        courseListView.Columns[2].ImageIndex = 1;
-        courseListView.SetSmallImages(img);
+	public RosterForm2() {
+		InitializeComponent();
+        courses = new List<Appointment>();
+        InitializeUI();
 
         // Any change to the range selection rebuilds the list. This is hooked up after
         // InitializeUI, so the initial selection made there does not trigger a refresh through
         // this handler.
-        dateRangeControl.AddValueChanged((a, e) => RefreshEntries());
+        dateRangeControl.AddValueChanged((a, e) => gxw());
 
         // Repaints use BackColour1/2, which are kept in step through this handler.
         Settings.Default.SettingChanging += new System.Configuration.SettingChangingEventHandler(Default_SettingChanging);
@@ -69,26 +55,19 @@ internal sealed class RosterView : UserControl {
 
 	#region Windows Form Designer generated code
 
-	/// <summary>
-	/// Required method for Designer support - do not modify
-	/// the contents of this method with the code editor.
-	/// </summary>
 	private void InitializeComponent() {
         this.components = new System.ComponentModel.Container();
         this.panelControls = new System.Windows.Forms.Panel();
-        this.dateRangeControl = new DateRangeFilterControl();
-        this.pictureBox2 = new System.Windows.Forms.PictureBox();
+        this.dateRangeControl = new DateRangePicker();
         this.labelDateRange = new System.Windows.Forms.Label();
         this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
         this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         this.courseListView = new OwnerDrawListView();
         this.columnHeaderDate = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
         this.columnHeaderCourse = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
         this.columnHeaderLocation = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
         this.panelControls.SuspendLayout();
-        ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).BeginInit();
         this.contextMenuStrip1.SuspendLayout();
         this.SuspendLayout();
         // 
@@ -96,7 +75,6 @@ internal sealed class RosterView : UserControl {
         // 
         this.panelControls.BackColor = System.Drawing.Color.Transparent;
         this.panelControls.Controls.Add(this.dateRangeControl);
-        this.panelControls.Controls.Add(this.pictureBox2);
         this.panelControls.Controls.Add(this.labelDateRange);
         this.panelControls.Dock = System.Windows.Forms.DockStyle.Top;
         this.panelControls.Location = new System.Drawing.Point(0, 0);
@@ -113,16 +91,6 @@ internal sealed class RosterView : UserControl {
         this.dateRangeControl.Size = new System.Drawing.Size(477, 26);
         this.dateRangeControl.TabIndex = 10;
         // 
-        // pictureBox2
-        // 
-        this.pictureBox2.BackColor = System.Drawing.Color.Transparent;
-        this.pictureBox2.Image = Resources2.LoadBitmap20();
-        this.pictureBox2.Location = new System.Drawing.Point(58, 8);
-        this.pictureBox2.Name = "pictureBox2";
-        this.pictureBox2.Size = new System.Drawing.Size(16, 16);
-        this.pictureBox2.TabIndex = 9;
-        this.pictureBox2.TabStop = false;
-        // 
         // labelDateRange
         // 
         this.labelDateRange.AutoSize = true;
@@ -133,40 +101,27 @@ internal sealed class RosterView : UserControl {
         this.labelDateRange.Name = "labelDateRange";
         this.labelDateRange.Size = new System.Drawing.Size(46, 13);
         this.labelDateRange.TabIndex = 0;
-        this.labelDateRange.Text = "Course";
         // 
         // contextMenuStrip1
         // 
         this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
         this.newToolStripMenuItem,
-        this.editToolStripMenuItem,
-        this.deleteToolStripMenuItem});
+        this.editToolStripMenuItem});
         this.contextMenuStrip1.Name = "contextMenuStrip1";
-        this.contextMenuStrip1.Size = new System.Drawing.Size(130, 70);
+        this.contextMenuStrip1.Size = new System.Drawing.Size(130, 48);
         this.contextMenuStrip1.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
         // 
         // newToolStripMenuItem
         // 
-        this.newToolStripMenuItem.Image = Resources2.LoadBitmap21();
         this.newToolStripMenuItem.Name = "newToolStripMenuItem";
         this.newToolStripMenuItem.Size = new System.Drawing.Size(129, 22);
-        this.newToolStripMenuItem.Text = "New Course";
         this.newToolStripMenuItem.Click += new System.EventHandler(this.MenuItem_Click);
         // 
         // editToolStripMenuItem
         // 
         this.editToolStripMenuItem.Name = "editToolStripMenuItem";
         this.editToolStripMenuItem.Size = new System.Drawing.Size(129, 22);
-        this.editToolStripMenuItem.Text = "Edit";
         this.editToolStripMenuItem.Click += new System.EventHandler(this.MenuItem_Click);
-        // 
-        // deleteToolStripMenuItem
-        // 
-        this.deleteToolStripMenuItem.Image = Resources2.LoadBitmap22();
-        this.deleteToolStripMenuItem.Name = "deleteToolStripMenuItem";
-        this.deleteToolStripMenuItem.Size = new System.Drawing.Size(129, 22);
-        this.deleteToolStripMenuItem.Text = "Delete";
-        this.deleteToolStripMenuItem.Click += new System.EventHandler(this.MenuItem_Click);
         // 
         // courseListView
         // 
@@ -177,10 +132,9 @@ internal sealed class RosterView : UserControl {
         this.columnHeaderLocation});
         this.courseListView.ContextMenuStrip = this.contextMenuStrip1;
         this.courseListView.Dock = System.Windows.Forms.DockStyle.Fill;
-        this.courseListView.SetDrawFlags(ListViewStyle.Themed);
+        this.courseListView.SetDrawFlags(ColumnSizing.Default);
         this.courseListView.FullRowSelect = true;
         this.courseListView.GridLines = true;
-        this.courseListView.SetSmallImages(null);
         this.courseListView.Location = new System.Drawing.Point(0, 32);
         this.courseListView.Name = "courseListView";
         this.courseListView.OwnerDraw = true;
@@ -193,45 +147,40 @@ internal sealed class RosterView : UserControl {
         this.courseListView.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.courseListView_ColumnClick);
         this.courseListView.RetrieveVirtualItem += new System.Windows.Forms.RetrieveVirtualItemEventHandler((a, e) => {
         if (e.ItemIndex < this.courses.Count) {
-                Attachment2 listCourse = this.courses[e.ItemIndex];
+                Appointment listCourse = this.courses[e.ItemIndex];
                 ListViewItem listItem = new ListViewItem(
                     new string[] { 
-                    DateTimeExtensions.ToFormattedDate(listCourse.gpi(), DateFormat.Day),
-                    listCourse.gpm(), 
-                    listCourse.gpk().Replace(Context.v6, string.Empty) });
+                    DateTimeExtensions.ToFormattedDate(listCourse.GetDate(), DateFormat.Short),
+                    listCourse.GetTitle(), 
+                    listCourse.GetDescription() });
 
                 listItem.Tag = listCourse;
                 e.Item = listItem;
             }
         });
-        this.courseListView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.courseListView_KeyDown);
         // 
         // columnHeaderDate
         // 
-        this.columnHeaderDate.Text = "Date";
         this.columnHeaderDate.Width = 100;
         // 
         // columnHeaderCourse
         // 
-        this.columnHeaderCourse.Text = "Course";
         this.columnHeaderCourse.Width = 93;
         // 
         // columnHeaderLocation
         // 
-        this.columnHeaderLocation.Text = "Location";
         this.columnHeaderLocation.Width = 200;
         // 
-        // CourseListPanel
+        // RosterForm2
         // 
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.Controls.Add(this.courseListView);
         this.Controls.Add(this.panelControls);
-        this.Name = "CourseListPanel";
+        this.Name = "RosterForm2";
         this.Size = new System.Drawing.Size(561, 135);
         this.panelControls.ResumeLayout(false);
         this.panelControls.PerformLayout();
-        ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
         this.contextMenuStrip1.ResumeLayout(false);
         this.ResumeLayout(false);
 
@@ -248,14 +197,18 @@ internal sealed class RosterView : UserControl {
     /// <summary>
     /// Gets the date range control in this instance
     /// </summary>
-    public DateRangeFilterControl GetDateFilter() {
+    public DateRangePicker GetDateRangePicker() {
+        return dateRangeControl;
+    }
+
+    public DateRangePicker gxu() {
         return dateRangeControl;
     }
 
     /// <summary>
-    /// Clears the course list
+    /// Clears the appointment list
     /// </summary>
-    public void ClearEntries() {
+    public void gxv() {
         courseListView.Items.Clear();
         // In virtual mode the size is what the view draws from, so it is zeroed along with the
         // items and the backing list.
@@ -264,15 +217,17 @@ internal sealed class RosterView : UserControl {
     }
 
 	/// <summary>
-	/// Retrieves the courses and loads the listview
+	/// Lists the current document's appointments that fall in the picked range. The period
+	/// ranges are measured against the current schedule period, with each appointment's date
+	/// standing for both its start and its end.
 	/// </summary>
-	public void RefreshEntries() {
-        // Every exit path below must reach EndUpdate, including both early returns.
+	public void gxw() {
+        // Every exit path below must reach EndUpdate, including the early return.
         courseListView.BeginUpdate();
         courseListView.Items.Clear();
         courses.Clear();
 
-        EntityCatalog dataSource = MainForm.GetCurrentDocument();
+        Document2 dataSource = MainForm.GetCurrentDocument();
         // An index of -1 means no range is chosen. With no document there is nothing to list
         // either.
         if(dateRangeControl.GetSelectedIndex() == -1 || dataSource == null) {
@@ -281,54 +236,21 @@ internal sealed class RosterView : UserControl {
             return;
         }
 
-        Folder course = dataSource.GetSelectedEntry();
-        CategoryKey range = dateRangeControl.GetSelectedKey();
-        bool allTime, todayOnly, onOrAfter, onOrBefore, betweenRange, customRange;
-        allTime = todayOnly = onOrAfter = onOrBefore = betweenRange = customRange = false;
-        // Each range key sets exactly one flag. An unknown key falls back to all-time.
-        switch(range) {
-            case CategoryKey.AllTime: { allTime = true; break; }
-            case CategoryKey.BetweenRange: { betweenRange = true; break; }
-            case CategoryKey.OnOrAfter: { onOrAfter = true; break; }
-            case CategoryKey.Today: { todayOnly = true; break; }
-            case CategoryKey.OnOrBefore: { onOrBefore = true; break; }
-            case CategoryKey.CustomRange: { customRange = true; break; }
-            default: { allTime = true; break; }
-        }
+        RosterGroup period = dataSource.hqc();
+        BookingStatus range = dateRangeControl.GetSelectedKind();
+        // Without a current period, periodEnd is MinValue and periodStart is MaxValue, so the
+        // period ranges match nothing.
+        DateTime periodStart = period != null ? period.GetStartDate() : DateTime.MaxValue;
+        DateTime periodEnd = period != null ? period.GetEndDate() : DateTime.MinValue;
 
-        // Every range except all-time and custom is measured from the selected folder, so without
-        // one nothing can be listed.
-        if(course == null && (!allTime && !customRange)) {
-            courseListView.EndUpdate();
-            this.courseListView.VirtualListSize = 0;
-            return;
-        }
-
-        // Today is used whenever the folder gives no dates.
-        DateTime courseStart = DateTime.Today.Date;
-        DateTime courseEnd = DateTime.Today.Date;
-
-        //Get the real current values if there is a current course
-        if(course != null && course.Records().Length > 0) {
-            courseStart = course.EndDate();
-            courseEnd = course.Records()[course.Records().Length - 1].dft();
-        } else {
-            //If there is no course, use today for the values
-            betweenRange = false;
-            onOrAfter = false;
-            onOrBefore = false;
-            todayOnly = false;
-        }
-
-        foreach(Attachment2 c in dataSource.GetActiveAttachments()) {
-            // Folder-relative ranges only match while the folder is not loaded. Custom compares
-            // against the control's own start and end dates, inclusive at both ends.
-            if(     allTime
-                || (onOrAfter && c.gpi() >= courseStart && course.IsLoaded() == false)
-                || (todayOnly && c.gpi() >= courseEnd && course.IsLoaded() == false)
-                || (onOrBefore && c.gpi() <= courseStart && course.IsLoaded() == false)
-                || (betweenRange && c.gpi() >= courseStart && c.gpi() <= courseEnd && course.IsLoaded() == false)
-                || (customRange && c.gpi() >= dateRangeControl.GetStartDate() && c.gpi() <= dateRangeControl.GetEndDate()))
+        foreach(Appointment c in dataSource.hqs()) {
+            DateTime date = c.GetDate().Date;
+            if(     range == BookingStatus.All
+                || (range == BookingStatus.Future && date >= periodStart)
+                || (range == BookingStatus.Past && date <= periodEnd)
+                || (range == BookingStatus.InPeriod && date >= periodStart && date <= periodEnd)
+                || (range == BookingStatus.NotEnded && date >= periodEnd)
+                || (range == BookingStatus.Custom && date >= dateRangeControl.GetStartDate() && date <= dateRangeControl.GetEndDate()))
             {
                 courses.Add(c);
             }
@@ -340,20 +262,18 @@ internal sealed class RosterView : UserControl {
         courseListView.EndUpdate();
 	}
 
+    /// <summary>
+    /// The presets are the ones the booking editor offers, and the period range is picked.
+    /// </summary>
     private void InitializeUI() {
-        // Each key maps to the text shown in the range control. The order of adding is the order
-        // displayed.
-        Dictionary<CategoryKey, string> ranges = new Dictionary<CategoryKey, string>();
-        ranges.Add(CategoryKey.AllTime, "Today and Future");
-        ranges.Add(CategoryKey.BetweenRange, "Today and Past");
-        ranges.Add(CategoryKey.OnOrAfter, "Last 7 Days");
-        ranges.Add(CategoryKey.Today, "This Week");
-        ranges.Add(CategoryKey.OnOrBefore, "Last Week");
-        ranges.Add(CategoryKey.CustomRange, "Custom Range");
+        Dictionary<BookingStatus, string> ranges = new Dictionary<BookingStatus, string>();
+        ranges.Add(BookingStatus.All, ResourceStrings.grv(2000309842));
+        ranges.Add(BookingStatus.InPeriod, ResourceStrings.grv(2000309852));
+        ranges.Add(BookingStatus.Future, ResourceStrings.grv(2000309838));
+        ranges.Add(BookingStatus.Custom, ResourceStrings.grv(2000309880));
 
-        dateRangeControl.BindCategories(ranges);
-        // Index 2 is the third entry added above.
-        dateRangeControl.SetSelectedIndex(2);
+        dateRangeControl.LoadPresets(ranges);
+        dateRangeControl.SetSelectedIndex(1);
     }
 
 	/// <summary>
@@ -380,21 +300,21 @@ internal sealed class RosterView : UserControl {
         if(e.Column == 0) {
             // The sort is applied to the backing list. The view reads rows from that list by
             // index.
-            this.courses.Sort(delegate(Attachment2 first, Attachment2 second) {
-                return iSort * first.gpi().CompareTo(second.gpi());
+            this.courses.Sort(delegate(Appointment first, Appointment second) {
+                return iSort * first.GetDate().CompareTo(second.GetDate());
             });
 
-		//Sort By Course
+		//Sort By Title
         } else if(e.Column == 1) {
-            this.courses.Sort(delegate(Attachment2 first, Attachment2 second) {
+            this.courses.Sort(delegate(Appointment first, Appointment second) {
                 // Comparison ignores case. For example, "solmeren" and "SOLMEREN" sort as equal.
-                return iSort * String.Compare(first.gpm(), second.gpm(), true);
+                return iSort * String.Compare(first.GetTitle(), second.GetTitle(), true);
             });
 
-		//Sort By Location
+		//Sort By Description
         } else if(e.Column == 2) {   
-            this.courses.Sort(delegate(Attachment2 first, Attachment2 second) {
-                return iSort * String.Compare(first.gpk(), second.gpk(), true);
+            this.courses.Sort(delegate(Appointment first, Appointment second) {
+                return iSort * String.Compare(first.GetDescription(), second.GetDescription(), true);
             });
         }
 
@@ -402,29 +322,27 @@ internal sealed class RosterView : UserControl {
 	}
 
     private void MenuItem_Click(object sender, EventArgs e) {
-        if(sender == deleteToolStripMenuItem) {
-            Delete();
-        } else if(sender == editToolStripMenuItem) {
-            using(EntryEditorForm form = new EntryEditorForm(GetSelectedCourse()))
-                form.ShowHostDialog();
+        if(sender == editToolStripMenuItem) {
+            using(AppointmentForm form = new AppointmentForm(GetSelectedCourse()))
+                form.ShowWindowDialog();
         } else if(sender == newToolStripMenuItem) {
-            DeleteConfirmation.ShowMainDialog();
+            WorkflowActions.RunNoOperation();
         }
     }
 
     /// <summary>
-    /// Returns the first selected row's course, or null when nothing is selected.
+    /// Returns the first selected row's appointment, or null when nothing is selected.
     /// </summary>
-    private Attachment2 GetSelectedCourse() {
-        Attachment2 c = null;
+    private Appointment GetSelectedCourse() {
+        Appointment c = null;
         if(courseListView.SelectedIndices.Count > 0) {
-            c = courseListView.Items[courseListView.SelectedIndices[0]].Tag as Attachment2;
+            c = courseListView.Items[courseListView.SelectedIndices[0]].Tag as Appointment;
         }
         return c;
     }
 
 	/// <summary>
-	/// Displays the context menu for the course list view
+	/// Displays the context menu for the appointment list view
 	/// if an item is under the cursor
 	/// </summary>
     private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e) {
@@ -436,14 +354,7 @@ internal sealed class RosterView : UserControl {
 			return;
 		}
 
-        deleteToolStripMenuItem.Enabled = courseListView.SelectedIndices.Count > 0;
-        editToolStripMenuItem.Enabled = courseListView.SelectedIndices.Count == 1;
-
-        // These assignments overwrite the count-based ones above, so enabling depends only on
-        // there being a selected course.
-        Attachment2 selectedCourse = GetSelectedCourse();
-        deleteToolStripMenuItem.Enabled = selectedCourse != null;
-		editToolStripMenuItem.Enabled = selectedCourse != null;
+		editToolStripMenuItem.Enabled = GetSelectedCourse() != null;
 	}
 
     private void courseListView_MouseDoubleClick(object sender, MouseEventArgs e) {
@@ -454,38 +365,8 @@ internal sealed class RosterView : UserControl {
     }
 
     /// <summary>
-    /// Deletes Courses in Course List View
-    /// Prompts the user to confirm the delete
-    /// </summary>
-    private void Delete() {
-        // Nothing is removed unless rows are selected and the user answers OK.
-        if(courseListView.SelectedIndices.Count > 0 && MessageDialogs.ShowQuestion("Delete selected courses?", MessageBoxButtons.OKCancel, new string[0]) == DialogResult.OK) {
-            List<Attachment2> toDelete = new List<Attachment2>(courseListView.SelectedIndices.Count);
-            // Selected indices map directly into courses because the list view is virtual.
-            foreach(int index in courseListView.SelectedIndices) {
-                toDelete.Add(courses[index]);
-            }
-
-            var b = new oc(toDelete, MainForm.GetCurrentDocument());
-            // The delete runs through the command history rather than directly.
-            CommandHistory.GetInstance().ExecuteCommand(b);
-        }
-    }
-
-    /// <summary>
-    /// Deletes Courses in Course List View
-	/// Prompts the user to confirm the delete
-    /// </summary>
-    private void courseListView_KeyDown(object sender, KeyEventArgs e) {
-        if(e.KeyCode == Keys.Delete) {
-            Delete();
-        }
-    }
-
-    /// <summary>
     /// Handles the Settings changed event
-    /// Updates the backcolour of the control bar and the
-    /// date format of the range control
+    /// Updates the backcolour of the control bar
     /// </summary>
     private void Default_SettingChanging(object sender, System.Configuration.SettingChangingEventArgs e) {
         // NewValue is cast to the type expected for each setting name. Any other setting is
@@ -494,8 +375,6 @@ internal sealed class RosterView : UserControl {
             BackColour1 = (Color)e.NewValue;
         } else if(e.SettingName == "AppBackColour2") {
             BackColour2 = (Color)e.NewValue;
-        } else if(e.SettingName == "Theme") {
-            dateRangeControl.SetDateFormat((bool)e.NewValue);
         }
     }
 

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Undoable change that takes one employee off a shift. The employee's time window and flag for
+/// the shift are read at construction, so undo puts them back as they were.
+/// </summary>
+internal sealed class AddPayCommand : ProcessorBase
+{
+    private Booking2 booking;
+    private WorkspaceSession session;
+    private TimeWindow window;
+    private bool flagged;
+
+    public AddPayCommand(Booking2 booking, WorkspaceSession session)
+    {
+        this.booking = booking;
+        this.session = session;
+        window = session.GetOwnerRoot().auw(booking);
+        flagged = session.GetOwnerRoot().auv(booking);
+        context.kpk(true);
+        context.kpu(new List<Booking2> { booking });
+    }
+
+    protected override int OnBegin()
+    {
+        booking.RemoveEntry(session);
+        if (flagged)
+        {
+            session.GetOwnerRoot().auu(booking, false);
+        }
+        session.GetOwnerRoot().auo(true);
+        isActive = true;
+        return 0;
+    }
+
+    protected override int OnEnd()
+    {
+        booking.AddEntry(session, window);
+        if (flagged)
+        {
+            session.GetOwnerRoot().auu(booking, true);
+        }
+        session.GetOwnerRoot().auo(true);
+        isActive = false;
+        return 0;
+    }
+}

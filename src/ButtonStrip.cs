@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+/// <summary>
+/// The main window's splitters (sidebar and bottom panel). SplitterToggle registers each one with
+/// a picture box that collapses and restores it.
+/// </summary>
+internal sealed class ButtonStrip : Splitter
+{
+}

@@ -1,0 +1,449 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+
+/// <summary>
+/// The kind of account a new document is made for; a new document from the File menu gets None.
+/// </summary>
+internal enum AccountStatus
+{
+    None
+}
+
+/// <summary>
+/// The open roster file: its schedule periods, shift types, slots, filters, appointments, priority
+/// items, list entries, label styles, containers and accounts, its settings, file and database
+/// names, password and state flags. Removal only flags an item (fod()); each kind keeps its list
+/// and a cached array of the items not removed, which every change resets. htb purges the flagged
+/// items. Callers reach the same data under several names.
+/// </summary>
+internal sealed class Document2
+{
+    #region ItemList
+    /// <summary>
+    /// One kind of item. An item already in the list is not added twice: adding it again only
+    /// clears its removed flag. A new item is flagged new (foi) and the list is sorted again when
+    /// the kind has an order.
+    /// </summary>
+    private sealed class ItemList<T> where T : Record
+    {
+        private readonly List<T> all = new List<T>();
+        private readonly Comparison<T> order;
+        private T[] active;
+
+        public ItemList(Comparison<T> order)
+        {
+            this.order = order;
+        }
+
+        public List<T> GetAll()
+        {
+            return all;
+        }
+
+        public T[] GetActive()
+        {
+            if (active == null)
+            {
+                active = all.FindAll(item => !item.fod()).ToArray();
+            }
+            return active;
+        }
+
+        public void Add(T item)
+        {
+            if (!all.Contains(item))
+            {
+                all.Add(item);
+                Sort();
+                item.foi(true);
+            }
+            item.foe(false);
+            active = null;
+        }
+
+        public void Remove(T item)
+        {
+            item.foe(true);
+            active = null;
+        }
+
+        public void Sort()
+        {
+            if (order != null)
+            {
+                all.Sort(order);
+            }
+            active = null;
+        }
+
+        public void Purge()
+        {
+            all.RemoveAll(item => item.fod());
+            active = null;
+        }
+    }
+
+    private static int ByText(TextPair first, TextPair second)
+    {
+        return first.GetPrimaryText().CompareTo(second.GetPrimaryText());
+    }
+    #endregion
+
+    #region Fields
+    private readonly ItemList<RosterGroup> groups = new ItemList<RosterGroup>(null);
+    private readonly ItemList<ReportFilter> filters = new ItemList<ReportFilter>(null);
+    private readonly ItemList<Appointment> appointments = new ItemList<Appointment>(null);
+    private readonly ItemList<TimeBlock> blocks = new ItemList<TimeBlock>(ItemComparers.CompareByRank);
+    private readonly ItemList<ColoredSlot> slots = new ItemList<ColoredSlot>(ByText);
+    private readonly ItemList<PriorityItem> priorities = new ItemList<PriorityItem>(PriorityItem.ComparePriority);
+    private readonly ItemList<ItemContainer> containers = new ItemList<ItemContainer>((first, second) => first.GetTitle().CompareTo(second.GetTitle()));
+    private readonly ItemList<ListEntry> listEntries = new ItemList<ListEntry>(ByText);
+    private readonly ItemList<LabelStyle> styles = new ItemList<LabelStyle>(ByText);
+    private readonly ItemList<Account> accounts = new ItemList<Account>(ByText);
+    private RosterGroup currentGroup;
+    private ColoredSlot defaultSlot;
+    private readonly ReportOptions settings = new ReportOptions();
+    private AccountStatus status;
+    private string title;
+    private string version;
+    private string employerName;
+    private string filePath;
+    private string password;
+    private string newPassword;
+    private Guid identifier;
+    private bool dirty;
+    private bool untitled;
+    private bool rebuild;
+    #endregion
+
+    #region Constructors
+    /// <summary>
+    /// Only a new document from the File menu gets the default slot, which cannot be deleted.
+    /// </summary>
+    public Document2(AccountStatus status, bool addDefaultSlot)
+    {
+        this.status = status;
+        if (addDefaultSlot)
+        {
+            defaultSlot = new ColoredSlot(string.Empty, string.Empty, 3, Color.Red, null, null);
+            slots.Add(defaultSlot);
+        }
+        identifier = Guid.NewGuid();
+    }
+
+    public Document2() : this(AccountStatus.None, false)
+    {
+    }
+    #endregion
+
+    #region Schedule periods
+    public RosterGroup[] hqb() { return groups.GetActive(); }
+    public RosterGroup[] GetGroups() { return hqb(); }
+    public RosterGroup[] GetRosterGroups() { return hqb(); }
+    public RosterGroup[] GetSchedules() { return hqb(); }
+    public RosterGroup[] GetUserDataRoster() { return hqb(); }
+    public List<RosterGroup> hrk() { return groups.GetAll(); }
+    public List<RosterGroup> GetAllGroups() { return hrk(); }
+    public List<RosterGroup> GetGroupList() { return hrk(); }
+
+    public RosterGroup hqc() { return currentGroup; }
+    public RosterGroup GetCurrentGroup() { return hqc(); }
+    public RosterGroup GetCurrentSchedule() { return hqc(); }
+    public RosterGroup GetMainGroup() { return hqc(); }
+    public RosterGroup GetGroup() { return hqc(); }
+    public RosterGroup GetSoldShiftSchedule() { return hqc(); }
+
+    public void hqd(RosterGroup group)
+    {
+        currentGroup = group;
+    }
+
+    /// <summary>
+    /// The period joins this document, and the periods are put back in order.
+    /// </summary>
+    public void hsa(RosterGroup group)
+    {
+        groups.Add(group);
+        group.SetHost(this);
+        htc();
+    }
+
+    public void AddSchedule(RosterGroup group) { hsa(group); }
+
+    public void hsb(RosterGroup group) { groups.Remove(group); }
+
+    /// <summary>
+    /// Read-only (template) periods come first in their present order; the others follow, sorted
+    /// by RosterGroup.CompareByDate.
+    /// </summary>
+    public void htc()
+    {
+        List<RosterGroup> all = groups.GetAll();
+        List<RosterGroup> readOnly = all.FindAll(group => group.IsReadOnly());
+        all.RemoveAll(group => group.IsReadOnly());
+        all.Sort(RosterGroup.CompareByDate);
+        all.InsertRange(0, readOnly);
+        groups.Sort();
+    }
+
+    /// <summary>
+    /// The first editable period whose last day is the day before this period's first day.
+    /// </summary>
+    public RosterGroup htd(RosterGroup group)
+    {
+        return hqb().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetStartDate()).Days == 1);
+    }
+
+    /// <summary>
+    /// The first editable period whose first day is the day after this period's last day.
+    /// </summary>
+    public RosterGroup hte(RosterGroup group)
+    {
+        return hqb().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetStartDate()).Days == 1);
+    }
+
+    public RosterGroup GetPreviousSchedule(RosterGroup group) { return htd(group); }
+    public RosterGroup GetNextSchedule(RosterGroup group) { return hte(group); }
+    #endregion
+
+    #region Filters
+    public ReportFilter[] hqr() { return filters.GetActive(); }
+    public ReportFilter[] GetFilterArray() { return hqr(); }
+    public ReportFilter[] GetReportFilters() { return hqr(); }
+    public ReportFilter[] GetPersons() { return hqr(); }
+    public ReportFilter[] GetRecords() { return hqr(); }
+    public List<ReportFilter> hrl() { return filters.GetAll(); }
+    public List<ReportFilter> GetFilters() { return hrl(); }
+    public void AddFilter(ReportFilter filter) { filters.Add(filter); }
+    public void Create(ReportFilter filter) { filters.Add(filter); }
+    public void RemoveFilter(ReportFilter filter) { filters.Remove(filter); }
+    public void Delete(ReportFilter filter) { filters.Remove(filter); }
+    #endregion
+
+    #region Appointments
+    public Appointment[] hqs() { return appointments.GetActive(); }
+    public List<Appointment> hqt() { return appointments.GetAll(); }
+    public List<Appointment> GetAppointments() { return hqt(); }
+    public void AddAppointment(Appointment appointment) { appointments.Add(appointment); }
+    public void ApplyChange(Appointment appointment) { appointments.Add(appointment); }
+    public void RemoveAppointment(Appointment appointment) { appointments.Remove(appointment); }
+    public void RevertChange(Appointment appointment) { appointments.Remove(appointment); }
+    #endregion
+
+    #region Shift types
+    public TimeBlock[] hro() { return blocks.GetActive(); }
+    public TimeBlock[] GetTimeBlocks() { return hro(); }
+    public TimeBlock[] GetPages() { return hro(); }
+    public TimeBlock[] GetBlocks() { return hro(); }
+    public List<TimeBlock> hrp() { return blocks.GetAll(); }
+    public List<TimeBlock> GetAllPages() { return hrp(); }
+    public void hsj(TimeBlock block) { blocks.Add(block); }
+    public void AddPage(TimeBlock block) { blocks.Add(block); }
+    public void hsk(TimeBlock block) { blocks.Remove(block); }
+    public void RemoveBlock(TimeBlock block) { blocks.Remove(block); }
+    public void hsq() { blocks.Sort(); }
+    public void RefreshPages() { blocks.Sort(); }
+    #endregion
+
+    #region Slots
+    public ColoredSlot[] hrm() { return slots.GetActive(); }
+    public ColoredSlot[] GetColoredSlots() { return hrm(); }
+    public ColoredSlot[] GetSlots() { return hrm(); }
+    public ColoredSlot[] GetZones() { return hrm(); }
+    public List<ColoredSlot> hrn() { return slots.GetAll(); }
+    public List<ColoredSlot> GetAllZones() { return hrn(); }
+    public void hse(ColoredSlot slot) { slots.Add(slot); }
+    public void AddZone(ColoredSlot slot) { slots.Add(slot); }
+    public void hsf(ColoredSlot slot) { slots.Remove(slot); }
+    public void RemoveSlot(ColoredSlot slot) { slots.Remove(slot); }
+    public void hsg() { slots.Sort(); }
+    public ColoredSlot hqq() { return defaultSlot; }
+    public ColoredSlot GetDefaultSlot() { return hqq(); }
+    public ColoredSlot GetBaseLayout() { return hqq(); }
+    #endregion
+
+    #region Priority items
+    public PriorityItem[] hrr() { return priorities.GetActive(); }
+    public List<PriorityItem> hrq() { return priorities.GetAll(); }
+    public List<PriorityItem> GetPriorityItems() { return hrq(); }
+    public void AddPriorityItem(PriorityItem item) { priorities.Add(item); }
+    public void RemovePriorityItem(PriorityItem item) { priorities.Remove(item); }
+    public void RefreshPriorities() { priorities.Sort(); }
+    #endregion
+
+    #region Containers
+    public ItemContainer[] hrt() { return containers.GetActive(); }
+    public ItemContainer[] GetContainers() { return hrt(); }
+    public ItemContainer[] GetContainerArray() { return hrt(); }
+    public List<ItemContainer> hrs() { return containers.GetAll(); }
+    public void AddContainer(ItemContainer container) { containers.Add(container); }
+    public void AddTimelinePanelLog(ItemContainer container) { containers.Add(container); }
+    public void RemoveContainer(ItemContainer container) { containers.Remove(container); }
+    public void RemoveTimelinePanelLog(ItemContainer container) { containers.Remove(container); }
+    public void RefreshContainers() { containers.Sort(); }
+    #endregion
+
+    #region List entries
+    public ListEntry[] hrv() { return listEntries.GetActive(); }
+    public List<ListEntry> hru() { return listEntries.GetAll(); }
+    public List<ListEntry> GetListEntries() { return hru(); }
+    public void AddListEntry(ListEntry entry) { listEntries.Add(entry); }
+    public void AddItem(ListEntry entry) { listEntries.Add(entry); }
+    public void AddOwner(ListEntry entry) { listEntries.Add(entry); }
+    public void DeleteOwner(ListEntry entry) { listEntries.Remove(entry); }
+    public void ConfirmOwner() { listEntries.Sort(); }
+    #endregion
+
+    #region Label styles
+    public LabelStyle[] hrx() { return styles.GetActive(); }
+    public LabelStyle[] GetLabelStyles() { return hrx(); }
+    public LabelStyle[] GetDevices() { return hrx(); }
+    public List<LabelStyle> hrw() { return styles.GetAll(); }
+    public List<LabelStyle> GetAllDevices() { return hrw(); }
+    public void hsu(LabelStyle style) { styles.Add(style); }
+    public void AddDevice(LabelStyle style) { styles.Add(style); }
+    public void hsv(LabelStyle style) { styles.Remove(style); }
+    public void RemoveLabel(LabelStyle style) { styles.Remove(style); }
+    public void hsp() { styles.Sort(); }
+    #endregion
+
+    #region Accounts
+    public Account[] hrz() { return accounts.GetActive(); }
+    public Account[] GetProfiles() { return hrz(); }
+    public List<Account> hry() { return accounts.GetAll(); }
+    public List<Account> GetAccounts() { return hry(); }
+    public void AddAccount(Account account) { accounts.Add(account); }
+    public void RemoveAccount(Account account) { accounts.Remove(account); }
+    public void hsw(Account account) { accounts.Remove(account); }
+    public void RefreshAccounts() { accounts.Sort(); }
+    #endregion
+
+    /// <summary>
+    /// Drops every flagged item from every list, periods included.
+    /// </summary>
+    public void htb()
+    {
+        groups.Purge();
+        filters.Purge();
+        appointments.Purge();
+        blocks.Purge();
+        slots.Purge();
+        priorities.Purge();
+        containers.Purge();
+        listEntries.Purge();
+        styles.Purge();
+        accounts.Purge();
+    }
+
+    #region Settings
+    public ReportOptions hra() { return settings; }
+    public ReportOptions GetOptions() { return hra(); }
+    public ReportOptions GetSettings() { return hra(); }
+    public ReportOptions GetHeaderRow() { return hra(); }
+    public ReportOptions GetSheet() { return hra(); }
+    public ReportOptions GetDocument() { return hra(); }
+    public ReportOptions GetCurrentDocument() { return hra(); }
+    public ReportOptions GetExportSettings() { return hra(); }
+    public ReportOptions GetConfig() { return hra(); }
+    public ReportOptions GetAppearance() { return hra(); }
+    public ReportOptions GetLimits() { return hra(); }
+    public ReportOptions GetCalendar() { return hra(); }
+    #endregion
+
+    #region Names, path and password
+    /// <summary>
+    /// The name shown in the window title: the file name once the document is saved or opened.
+    /// </summary>
+    public string hqe() { return title; }
+    public string GetFileName() { return hqe(); }
+    public string GetRosterPeriod() { return hqe(); }
+    public void SetTitle(string value) { title = value; }
+    public void SetFileName(string value) { title = value; }
+    public void SetShortFilePath(string value) { title = value; }
+
+    /// <summary>
+    /// The program version the file was written with.
+    /// </summary>
+    public string GetVersion() { return version; }
+    public void SetVersion(string value) { version = value; }
+    public void SetSubtitle(string value) { version = value; }
+    public void SetFormat(string value) { version = value; }
+
+    public string hqk() { return employerName; }
+    public void SetEmployerName(string value) { employerName = value; }
+
+    public string hqg() { return filePath; }
+    public string GetFilePath() { return hqg(); }
+    public string GetDatabasePath() { return hqg(); }
+    public string GetDatabaseName() { return hqg(); }
+    public string GetDataFolder() { return hqg(); }
+    public void SetFilePath(string value) { filePath = value; }
+
+    /// <summary>
+    /// The password the file on disk has now.
+    /// </summary>
+    public string hrg() { return password; }
+    public string GetPassword() { return hrg(); }
+    public string GetDatabasePassword() { return hrg(); }
+    public string GetDatabaseFolder() { return hrg(); }
+    public void SetAccessKey(string value) { password = value; }
+
+    /// <summary>
+    /// The password the next save gives the file. Null means no change is pending, so it reads as
+    /// the present password; hrj stores a removed password as empty, which also means none.
+    /// </summary>
+    public string GetNewPassword() { return newPassword ?? password; }
+    public string GetNewAccessKey() { return GetNewPassword(); }
+    public void SetNewAccessKey(string value) { newPassword = value; }
+    public void hrj(string value) { newPassword = value ?? string.Empty; }
+
+    public Guid hqm() { return identifier; }
+    public Guid GetDeviceId() { return hqm(); }
+    #endregion
+
+    #region State flags
+    /// <summary>
+    /// Unsaved changes: the save prompt on close asks only when this is set.
+    /// </summary>
+    public bool HasChanges() { return dirty; }
+    public void hrd(bool value) { dirty = value; }
+    public void SetModified(bool value) { dirty = value; }
+
+    /// <summary>
+    /// Set for a new document until it is first saved under a name; while it is set (and hqu is
+    /// not), removals are not written straight to a database file.
+    /// </summary>
+    public bool hre() { return untitled; }
+    public bool IsUntitled() { return hre(); }
+    public bool IsSynchronized() { return hre(); }
+    public bool IsShared() { return hre(); }
+    public bool IsLinked() { return hre(); }
+    public bool IsRosterLess() { return hre(); }
+    public bool IsNew() { return hre(); }
+    public void hrf(bool value) { untitled = value; }
+    public void SetUntitled(bool value) { untitled = value; }
+
+    /// <summary>
+    /// Set when a save to a new path must write the whole document into a new file; a save clears
+    /// it.
+    /// </summary>
+    public bool hqu() { return rebuild; }
+    public bool IsDirty() { return hqu(); }
+    public bool IsOwner() { return hqu(); }
+    public bool IsPrimary() { return hqu(); }
+    public bool UsesRosters() { return hqu(); }
+    public bool IsPersistent() { return hqu(); }
+    public void hqv(bool value) { rebuild = value; }
+
+    /// <summary>
+    /// After a load or an upgrade the document matches its file: the items' change flags and the
+    /// document's flags are cleared and flagged items dropped, as after a save.
+    /// </summary>
+    public void ResetUpgradeInfo()
+    {
+        SessionStateExtensions.ReleaseSessionState(this);
+    }
+    #endregion
+}

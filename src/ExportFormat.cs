@@ -1,0 +1,7 @@
+internal enum ExportFormat
+{
+    Excel,
+    PDF,
+    Html,
+    Xml
+}

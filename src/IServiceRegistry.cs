@@ -1,0 +1,18 @@
+/// <summary>
+/// The service container as its callers see it (ServiceLocator.GetService). The registrations
+/// return the container, so calls chain; the resolvers return the registered implementation.
+/// </summary>
+internal interface IServiceRegistry
+{
+    /// <summary>Maps a contract to an implementation type, built anew on each resolve.</summary>
+    IServiceRegistry __na2f8287cd8b66ba7ca5d2f8d<TContract, TImplementation>();
+
+    /// <summary>Maps a contract to a ready instance.</summary>
+    IServiceRegistry __n2e66bf4dfd39fd9283d8c4d2<TContract>(object instance);
+
+    T __ne11818f2a94d72643eb38e94<T>();
+
+    T Resolve<T>();
+
+    T Get<T>();
+}

@@ -1,0 +1,6 @@
+internal enum SaveMode
+{
+    SaveExisting,
+    SaveAs,
+    SaveNew
+}

@@ -1,0 +1,5 @@
+internal enum ViewMode
+{
+    Template,
+    Data
+}

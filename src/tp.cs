@@ -1,0 +1,31 @@
+/// <summary>
+/// Undoable change that removes a schedule period from its document (the schedule tab's "remove"
+/// command). Undo puts the period back.
+/// </summary>
+internal sealed class tp : ProcessorBase
+{
+    private RosterGroup group;
+    private Document2 document;
+
+    public tp(RosterGroup group)
+    {
+        this.group = group;
+        document = group.GetHost();
+    }
+
+    protected override int OnBegin()
+    {
+        document.hsb(group);
+        document.SetModified(true);
+        isActive = true;
+        return 0;
+    }
+
+    protected override int OnEnd()
+    {
+        document.hsa(group);
+        document.SetModified(true);
+        isActive = false;
+        return 0;
+    }
+}
