@@ -6,9 +6,15 @@ using System.Collections.Generic;
 internal sealed class AggregateFailureException : Exception
 {
     /// <summary>
-    /// Null until SetInnerExceptions is called. The getter returns this same list, not a copy.
+    /// Starts empty; callers add the failures they wrap. The getter returns this same list, not a
+    /// copy.
     /// </summary>
     private List<Exception> thrownExceptions;
+
+    public AggregateFailureException(string message) : base(message)
+    {
+        this.thrownExceptions = new List<Exception>();
+    }
 
     public List<Exception> GetInnerExceptions() => this.thrownExceptions;
 

@@ -116,7 +116,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
             string[] args = new string[1];
             // Must match the minimum span set with SetMinSpanMinutes(15).
             args[0] = 15.ToString();
-            ShowWarning(LocalizedText.GetText(uData, args));
+            SetWindowStatus(LocalizedText.GetText(uData, args));
             return false;
         }
         if (!HasValidationErrors()) {

@@ -25,6 +25,19 @@ internal sealed class MetaHolder
     private string _title;
     private string[] _tags;
 
+    public MetaHolder()
+    {
+    }
+
+    /// <summary>
+    /// A message and the arguments of its placeholders.
+    /// </summary>
+    public MetaHolder(string title, params string[] tags)
+    {
+        _title = title;
+        _tags = tags;
+    }
+
     public string GetTitle()
     {
         return _title;

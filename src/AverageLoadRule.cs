@@ -4,6 +4,8 @@
 [Metadata("CSTD0007", "CSTW0007", "CST0004", Priority = 8, IsVisible = true)]
 sealed class AverageLoadRule : RecordEditorBase
 {
+    public AverageLoadRule(ShiftEditor model, ElementState state) : base(model, state) { }
+
     private double average;
 
     /// <summary>

@@ -169,6 +169,9 @@ internal sealed class Booking2 : Record, DataRepository
 
     public string OwnerName() { return GetKey(); }
 
+    public TimeBlock GetTimeBlock() { return GetStyle(); }
+    public TimeWindow GetTimeWindow() { return GetPeriod(); }
+
     public float GetHours()
     {
         return this.GetPeriod().GetDurationHours();

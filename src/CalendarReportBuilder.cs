@@ -19,6 +19,8 @@ sealed class CalendarReportBuilder : ReportBase2
     protected SessionOptions GetOptions () { return m_options; }
     protected void SetOptions (SessionOptions value) { m_options = value; }
 
+    ValidationReport ReportBase2.Export(ReportRequest request) => Create(request);
+
     /// <summary>
     /// Reads the host, palette, layout and date range from the request, builds the HTML page and
     /// returns it in a new report. The request must have at least one group, and its tag must be a

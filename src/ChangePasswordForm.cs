@@ -100,7 +100,7 @@ sealed partial class ChangePasswordForm : ValidatedUserControl
 			// same way before comparing. New mode has no old field, so it skips this check.
 			if (_mode != PasswordMode.New && SecretStore.EncryptDefault(txtOldPassword.Text) != _encryptedPassword)
 			{
-				GetWindow().ShowInformationMessage(SOLMERENRoster.Properties.Resources.IdentityErrorMessage);
+				GetWindow().ShowErrorMessage(SOLMERENRoster.Properties.Resources.IdentityErrorMessage);
 
 				isValid = false;
 				return isValid;

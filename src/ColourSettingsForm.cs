@@ -67,7 +67,7 @@ using System.Windows.Forms;
             SOLMERENRoster.Properties.Settings.Default.AppBackColour2 = this.bufferedBackColour2;
             SOLMERENRoster.Properties.Settings.Default.AppMiddleColour = this.bufferedMiddleColour;
 
-            this.GetContext().RefreshAppearance();
+            this.GetContext().RefreshViews();
         }
 
         public override void OnBeforeSave()
@@ -123,7 +123,7 @@ using System.Windows.Forms;
                     // Repaints only when the sender was one of the three known labels.
                     if (coloursChanged == true)
                     {
-                        this.GetContext().RefreshAppearance();
+                        this.GetContext().RefreshViews();
                     }
                 }
             }

@@ -104,15 +104,33 @@ abstract class ComponentState : ComponentBase {
 		}
 	}
 
-	public virtual bool IsReady() {
-		return true;
+	public virtual bool IsReady {
+		get {
+			return true;
+		}
 	}
+
+	// The ComponentBase view: the cost is the cached version, the texts the display name and
+	// the key, and a check counts as satisfied (and is left out of the warning lists) when it
+	// passed.
+	public uint GetId() { return Version; }
+	public uint GetCount() { return Version; }
+	public void Evaluate() { if ( !version.HasValue ) version = GetVersion(); }
+	public string GetDisplayName() { return DisplayName; }
+	public string GetCaption() { return DisplayName; }
+	public string GetStatusText() { return Key; }
+	public string GetDescription() { return Key; }
+	public bool IsSatisfied() { return IsActive; }
+	public bool IsDummy() { return IsActive; }
+	bool ComponentBase.IsActive() { return IsActive; }
+	public int __n9521d84afe2e9ceba0365d23() { return Priority; }
+	public bool __nd4d6032088692690420ba0f1() { return IsFiltered; }
 	#endregion
 	#region | METHODS |
 
 	//----
 
-	protected string FormatKey( string a, string[] e ) {
+	protected string FormatKey( string a, params string[] e ) {
 		return LocalizedText.GetTextUnflagged( a, e );
 	}
 	#endregion

@@ -98,7 +98,7 @@ internal sealed partial class ConfigurationForm : ValidatedUserControl {
             subitems.AddRange(new[] { item.GetPrimaryText(), item.GetSecondaryText() });
             if(item is TimeBlock) {
                 subitems.Add((item as TimeBlock).GetRow().ToString());
-                subitems.Add((item as TimeBlock).GetShift().GetName());
+                subitems.Add((item as TimeBlock).GetShift().FormatRange());
             } else if(item is ColoredSlot) {
                 subitems.Add((item as ColoredSlot).GetWeight().ToString());
             } else if(item is PriorityItem) {

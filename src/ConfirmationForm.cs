@@ -8,6 +8,11 @@ internal sealed class ConfirmationForm : ValidatedUserControl
 
     private Document2 output;
 
+    public ConfirmationForm()
+    {
+        InitializeComponent();
+    }
+
     public Document2 GetOutput()
     {
         return output;

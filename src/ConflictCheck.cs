@@ -7,6 +7,8 @@ using System.Globalization;
 [Metadata("CSTD0014", "CSTW0014", "CST0017", Priority = 14)]
 internal sealed class ConflictCheck : MetricBase
 {
+	public ConflictCheck(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
+
 	private int deviationCount;
 	private int violationCount;
 

@@ -7,6 +7,12 @@ internal sealed partial class ContactEditForm : ValidatedUserControl
 {
     private LabelStyle _template;
 
+    // --- add
+    public ContactEditForm()
+    {
+        InitializeComponent();
+    }
+
     // --- edit
     public ContactEditForm(LabelStyle template) : this()
     {

@@ -7,14 +7,14 @@ static class ControlValidation
     /// Stops at the first invalid control and shows its message in a warning dialog; later controls
     /// are not checked.
     /// </summary>
-    public static bool ValidateControls(IRecordEditor editor, IEnumerable<Control> controls)
+    public static bool ValidateControls(IFormHost editor, IEnumerable<Control> controls)
     {
         foreach (Control control in controls)
         {
             string message;
             if (!editor.ValidateControl(control, out message))
             {
-                MessageDialogs.ShowWarningMessage(message);
+                MessageDialogs.ShowWarning(message);
                 return false;
             }
         }
@@ -25,7 +25,7 @@ static class ControlValidation
     /// Like ValidateControls but reports through the editor and resets the editor state only when
     /// every control passes.
     /// </summary>
-    public static bool ValidateControlsAndNotify(IRecordEditor editor, IEnumerable<Control> controls)
+    public static bool ApplyControls(IFormHost editor, IEnumerable<Control> controls)
     {
         foreach (Control control in controls)
         {

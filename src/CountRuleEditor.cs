@@ -20,6 +20,20 @@ internal sealed partial class CountRuleEditor : UserControl, IEditable
     private bool isLoaded;
     private DataRepository dataSource;
 
+    public CountRuleEditor(DataRepository repository, ItemDescriptor descriptor, bool readOnly)
+    {
+        InitializeComponent();
+        Initialize(descriptor, repository);
+        this.ddl.Visible = !readOnly;
+    }
+
+    void IEditable.__n5ae35d7af7db463ca07adf0c(System.EventHandler handler) { AddChangedHandler(handler); }
+    void IEditable.__na48dc25b4046e2c7be69e719(ToolTip toolTip) { ApplyToolTips(toolTip); }
+    ItemDescriptor IEditable.__n290fb274da811344ce6899f0() { return GetOptions(); }
+    void IEditable.__n9f4f90877adabaa1a6d2dc48(ItemDescriptor descriptor, DataRepository repository) { Initialize(descriptor, repository); }
+    bool IEditable.__n3fd6b58e7900913c442e7a2e() { return IsLoaded(); }
+    void IEditable.__nab00175998b70c55f5c2d56f(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
+
     public void AddChangedHandler(System.EventHandler value)
     {
         Triggered = (System.EventHandler)System.Delegate.Combine(Triggered, value);

@@ -9,7 +9,7 @@ using System.Data.SqlServerCe;
     /// is static, so every caller in the program shares the same connection and the same command
     /// objects.
     /// </summary>
-    internal static class DataAccess
+    internal static partial class DataAccess
     {
         /// <summary>
         /// Built lazily on first use. It is tied to whatever connection was current at that moment,

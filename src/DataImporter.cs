@@ -28,6 +28,8 @@ internal sealed partial class DataImporter : ImporterBase
         }
     }
 
+    ValidationReport ImporterBase.Import(string path, DataKind kind, Document2 document) => ImportFile(path, kind, document);
+
     /// <summary>
     /// Imports one file of the given kind into the document and returns a report with one cell per
     /// row. IOExceptions are logged and reported rather than thrown.
@@ -701,6 +703,47 @@ internal sealed partial class DataImporter : ImporterBase
         catch (DetailedException arguF)
         {
             return arguF.Message;
+        }
+    }
+
+    /// <summary>
+    /// Columns: 0 the member's owner name, 1 the day as an ISO date, 2 the title of a shift on that
+    /// day, which becomes enabled for the member, as a constraint item in the XML import does.
+    /// </summary>
+    private string importConstraint(string[] ss, Document2 document)
+    {
+        RosterGroup group = document.GetGroup();
+        try
+        {
+            string ownerName = new StringValidator(ss[0], ResourceStrings.decode(2000338146)).ForbidEmpty().ForbidSubstring().MaxLength(20).GetValue();
+            WorkspaceSession session = group.GetEntries().FirstOrDefault(x => x.GetOwnerName() == ownerName);
+            if (session == null)
+            {
+                return string.Format(ResourceStrings.decode(2000338156), ownerName);
+            }
+
+            DayRecord day = group.GetShifts().FirstOrDefault(x => DateTimeExtensions.ToFormattedDate(x.GetDate(), DateFormat.IsoDate) == ss[1]);
+            if (day == null)
+            {
+                return string.Format(ResourceStrings.decode(2000337934), ss[1]);
+            }
+
+            string shiftName = new StringValidator(ss[2], ResourceStrings.decode(2000338146)).ForbidEmpty().GetValue();
+            Booking2 shift = day.GetActiveEntries().FirstOrDefault(x => x.GetTitle() == shiftName);
+            if (shift == null)
+            {
+                return string.Format(ResourceStrings.decode(2000337673), shiftName);
+            }
+
+            ChangeSet.StateChange change = new ChangeSet.StateChange();
+            change.SetTarget(shift);
+            change.SetEnabled(true);
+            new ChangeSet(session, new List<ChangeSet.ItemChange>(), new List<ChangeSet.StateChange> { change }).Begin();
+            return string.Empty;
+        }
+        catch (DetailedException e)
+        {
+            return e.Message;
         }
     }
 

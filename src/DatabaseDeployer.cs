@@ -27,6 +27,26 @@ internal sealed class DatabaseDeployer : ImportService
 
     private ConstraintWriter Constraints { get; set; }
 
+    public DatabaseDeployer(DataService data, ViewWriter views, RelationWriter relations, ChangeNotifier notifier, ExporterBase exporter, ConstraintWriter constraints)
+    {
+        Data = data;
+        Views = views;
+        Relations = relations;
+        Notifier = notifier;
+        Exporter = exporter;
+        Constraints = constraints;
+    }
+
+    ValidationReport ImportService.__neef47711e6f28b0c83493df7(RosterGroup group) { return OpenDatabase(group); }
+
+    ValidationReport ImportService.__n71ed2d79ea6723fb17fcc52f(Document2 document, string path) { return SaveToPath(document, path); }
+
+    ValidationReport ImportService.__needbaa50fe2a0cd6d7bd8a6a(Document2 document, string path, SaveMode mode, string message, bool skipCompact) { return SaveDocumentFile(document, path, mode, message, skipCompact); }
+
+    ValidationReport ImportService.LoadDocument(Document2 document, string path, string version) { return SaveToFile(document, path, version); }
+
+    ValidationReport ImportService.UpgradeGroup(RosterGroup group, string version) { return OpenDatabase(group, version); }
+
     public static string GetLastMessage()
     {
         return lastMessage;
@@ -390,14 +410,14 @@ internal sealed class DatabaseDeployer : ImportService
                     {
                         WriteGroup(document, next, userName);
                         List<Booking2> bookings = document.hqc().GetFirstShift().cpn();
-                        bookings.AddRange(next.GetLastShift().cpf().Where(b => b.GetPeriod().bcn()));
+                        bookings.AddRange(next.GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
                     }
 
                     if (previous != null)
                     {
                         WriteGroup(document, previous, userName);
                         List<Booking2> bookings = previous.GetFirstShift().cpn();
-                        bookings.AddRange(document.hqc().GetLastShift().cpf().Where(b => b.GetPeriod().bcn()));
+                        bookings.AddRange(document.hqc().GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
                         previous.SetLocked(true);
                     }
 

@@ -223,6 +223,7 @@ internal static class DatabaseHelper
                 using (SqlCeConnection conn = new SqlCeConnection(connection))
                 {
                     conn.Open();
+                    DataAccess.CreateSchema(conn);
                     ExecuteScriptResource(ResourceStrings.GetString(2000334477), conn);
                     conn.Close();
                 }

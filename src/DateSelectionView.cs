@@ -189,6 +189,11 @@ internal sealed partial class DateSelectionView : ValidatedUserControl
     {
         private bool isChecked;
 
+        public DateListItem(string text, bool isChecked) : base(text)
+        {
+            this.isChecked = isChecked;
+        }
+
         public bool IsChecked()
         {
             return isChecked;

@@ -294,4 +294,18 @@ sealed class DayRecord : Record
     }
     return 0;
   }
+  // The callers' other names: the day's period, its label, its entries. GetParent is the day after,
+  // which a changed overnight booking may have had to create.
+  public RosterGroup GetOwnerGroup() { return GetGroup(); }
+  public RosterGroup GetProject() { return GetGroup(); }
+  public RosterGroup GetProperties() { return GetGroup(); }
+  public DayRecord GetParent() { return GetNextDay(); }
+  public DateTime GetStartDate() { return GetDate(); }
+  public string GetName() { return GetDateLabel(); }
+  public string GetDisplayName() { return GetDateLabel(); }
+  public string GetAvailableOn() { return GetDateLabel(); }
+  public string GetDayInformation() { return FormatDate(DateFormat.DayOfWeek); }
+  public Booking2[] GetBookings() { return GetActiveEntries(); }
+  public Booking2[] cpf() { return GetActiveEntries(); }
+  public List<Booking2> cpn() { return GetAllEntries(); }
 }

@@ -8,6 +8,10 @@ using System.Linq;
 internal sealed class ResultException : Exception
 {
 	private ValidationReport _result;
+	public ResultException(ValidationReport result)
+	{
+		_result = result;
+	}
 	public ValidationReport GetResult()
 	{
 		return _result;
@@ -20,6 +24,10 @@ internal sealed class ResultException : Exception
 
 internal sealed class SqlCeFileValidator : SOLMERENRosterUtil
 {
+	ValidationReport jj.__nd2d74c8f1c89e79be2e29823(string path) { return ValidateFile(path); }
+
+	bool jj.__n86447b5979c0b9e44bf1c0f1(string path, string password) { return TryOpen(path, password); }
+
 	/// <summary>
 	/// Reports problems in the returned report instead of throwing.
 	/// </summary>

@@ -155,6 +155,12 @@ internal sealed class Document2
     public RosterGroup GetGroup() { return hqc(); }
     public RosterGroup GetSoldShiftSchedule() { return hqc(); }
 
+    /// <summary>
+    /// The drag-and-drop refusal names the current period through these.
+    /// </summary>
+    public Document2 GetConfig() { return this; }
+    public RosterGroup GetConn() { return hqc(); }
+
     public void hqd(RosterGroup group)
     {
         currentGroup = group;
@@ -346,7 +352,6 @@ internal sealed class Document2
     public ReportOptions GetDocument() { return hra(); }
     public ReportOptions GetCurrentDocument() { return hra(); }
     public ReportOptions GetExportSettings() { return hra(); }
-    public ReportOptions GetConfig() { return hra(); }
     public ReportOptions GetAppearance() { return hra(); }
     public ReportOptions GetLimits() { return hra(); }
     public ReportOptions GetCalendar() { return hra(); }

@@ -11,7 +11,7 @@ using MigraDocCore.DocumentObjectModel.Tables;
 /// </summary>
 sealed class DocumentTableFiller : ReportBuilder
 {
-	protected override void __n2b7bcb0899638310878ebede(RosterGroup group, System.Collections.Generic.List<DayRecord> days, MigraDocCore.DocumentObjectModel.Tables.Table table)
+	protected override void AddBody(RosterGroup group, System.Collections.Generic.List<DayRecord> days, MigraDocCore.DocumentObjectModel.Tables.Table table)
 	{
 		System.Collections.Generic.List<TimeBlock> blocks;
 		System.Collections.Generic.List<WorkspaceSession> members;

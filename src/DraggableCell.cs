@@ -18,6 +18,21 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
     private System.Windows.Forms.ToolStripMenuItem editTimeRangeMenuItem;
     #endregion
 
+    /// <summary>
+    /// The cell of one employee of a shift at (x, y): the employee's name on a transparent
+    /// background, which ApplyBackColor restores after drag feedback. The shift is the parent
+    /// ItemListPanel's.
+    /// </summary>
+    public DraggableCell(int x, int y, WorkspaceSession roster, Booking2 booking)
+    {
+        InitializeComponent();
+        SetRoster(roster);
+        SetBackColor(Color.Transparent);
+        ApplyBackColor();
+        Location = new Point(x, y);
+        Text = roster.GetOwnerName();
+    }
+
     #region [ Windows フォーム デザイナで生成されたコード ]
     protected override void Dispose(bool disposing)
     {

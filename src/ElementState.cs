@@ -11,8 +11,43 @@ sealed class ElementState
     private bool isLocked;
     private bool isHidden;
     private int priority;
-    private List<StateSnapshot> parts;
+    private List<StateSnapshot> parts = new List<StateSnapshot>();
     private bool isSelected;
+
+    public ElementState()
+    {
+    }
+
+    /// <summary>
+    /// A state with one part holding the value as its level and weight, so the first-part
+    /// accessors work at once.
+    /// </summary>
+    public ElementState(int value, int duration, bool isHidden, bool isLocked)
+    {
+        StateSnapshot part = new StateSnapshot();
+        part.SetLevel(value);
+        part.SetWeight(value);
+        parts.Add(part);
+        SetDuration(duration);
+        SetIsHidden(isHidden);
+        SetIsLocked(isLocked);
+    }
+
+    // The names the rule classes use: the duration is the weight a failed check is multiplied
+    // by, the first part holds the limit, the extras the objects a check reads.
+    public int djs() { return GetDuration(); }
+    public int GetRate() { return GetDuration(); }
+    public int GetWeight() { return GetDuration(); }
+    public int dju() { return GetFirstValue(); }
+    public int GetCount() { return GetFirstValue(); }
+    public int GetThreshold() { return GetFirstValue(); }
+    public float djw() { return GetFirstFloat(); }
+    public object[] djy() { return GetExtras(); }
+    public object[] GetItems() { return GetExtras(); }
+    public object[] GetParameters() { return GetExtras(); }
+    public object[] GetGroups() { return GetExtras(); }
+    public List<StateSnapshot> dkg() { return GetParts(); }
+    public List<StateSnapshot> GetSettings() { return GetParts(); }
 
     public int GetStart()
     {

@@ -228,7 +228,7 @@ internal static class EmailDispatcher
                 request.SetSource(target);
                 request.SetIsSorted(false);
 
-                emailMessage = string.Concat(emailMessage, ResourceStrings.GetString(2000291453), report.Render(request).GetContext());
+                emailMessage = string.Concat(emailMessage, ResourceStrings.GetString(2000291453), report.Export(request).GetContext());
 
                 keyMessage = keyMessage + ResourceStrings.GetString(2000337149) + LocalizedText.LookupTextOther(ResourceStrings.GetString(2000389283), new string[0]);
 

@@ -11,6 +11,28 @@ internal sealed class EmployeeRosterItem : EditorBase
     private DateTime[] dates;
     private TimeWindow[] conflicts;
 
+    /// <summary>
+    /// An employee of the period as the rules see it: no shifts linked yet and no blocked dates.
+    /// </summary>
+    public EmployeeRosterItem(WorkspaceSession session)
+    {
+        SetEmployee(session);
+        SetEntries(new List<ShiftEditor>());
+        SetDates(new DateTime[0]);
+        SetConflicts(new TimeWindow[0]);
+    }
+
+    /// <summary>
+    /// A copy for a cloned graph: its own reservations, and no links, which the graph adds.
+    /// </summary>
+    public EmployeeRosterItem(EmployeeRosterItem other) : this(other.GetEmployee())
+    {
+        SetSequence(other.GetSequence());
+        SetTemplate(new ReservationBook(other.GetTemplate()));
+        SetDates(other.GetDates());
+        SetConflicts(other.GetConflicts());
+    }
+
     public WorkspaceSession GetEmployee()
     {
         return employee;
@@ -115,6 +137,16 @@ internal sealed class EmployeeRosterItem : EditorBase
         var num = GetEntries().Count;
         return str + str2 + num.ToString();
     }
+
+    // The callers' other names for the employee, the shifts and the reservations.
+    public WorkspaceSession eqo() { return GetEmployee(); }
+    public WorkspaceSession GetSession() { return GetEmployee(); }
+    public List<ShiftEditor> eqq() { return GetEntries(); }
+    public List<ShiftEditor> GetShiftEditors() { return GetEntries(); }
+    public List<ShiftEditor> GetBookings() { return GetEntries(); }
+    public ReservationBook equ() { return GetTemplate(); }
+    public ReservationBook GetIndex() { return GetTemplate(); }
+    public ReservationBook GetAvailability() { return GetTemplate(); }
 
     public DataRepository Repository
     {

@@ -23,6 +23,15 @@ internal sealed partial class EntryEditDialog : ValidatedUserControl
     private Label colorLabel;
 
     private ListEntry entry;
+
+    /// <summary>
+    /// Adds a new entry.
+    /// </summary>
+    public EntryEditDialog()
+    {
+        this.InitializeComponent();
+    }
+
     /// <summary>
     /// Loads the entry's current values into the controls. Nothing is written back until the dialog
     /// closes with OK.

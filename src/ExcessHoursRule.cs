@@ -5,6 +5,8 @@
 [Metadata("CSTD0004", "CSTW0004", "CST0012", Priority = 5)]
 internal sealed class ExcessHoursRule : MetricBase
 {
+    public ExcessHoursRule(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
+
     public override uint GetVersion()
     {
         int num = filter.GetCount();

@@ -3,6 +3,11 @@ using System.Windows.Forms;
 
 
 sealed partial class ExpirationForm : TooltipBaseForm {
+    public ExpirationForm() {
+        InitializeComponent();
+        ProduceTimeForm();
+    }
+
     // Loads the current configuration into the dialog's controls
     private void ProduceTimeForm() {
         // Clamp first so the dialog never shows less than a quarter hour.

@@ -13,8 +13,8 @@ internal static class FontHelper
     private static extern IntPtr AddFontMemResourceEx(IntPtr p0, uint p1, IntPtr p2, [In] ref uint p3);
 
     /// <summary>
-    /// If both the file and the embedded resource fail, the exception escapes the static
-    /// initializer. Every later use of FontHelper then throws TypeInitializationException.
+    /// If both the file and the embedded resource fail, both errors are logged and the collection
+    /// stays empty.
     /// </summary>
     private static readonly PrivateFontCollection fontCollection = LoadFonts();
 
@@ -96,8 +96,9 @@ internal static class FontHelper
 
     private static Font CreateFont(float size)
     {
-        // Only the first loaded family is ever used.
-        var family = fontCollection.Families[0];
+        // Only the first loaded family is ever used. Without the icon font (absent from this
+        // build, see README) the glyphs are drawn in the default sans-serif family.
+        var family = fontCollection.Families.Length > 0 ? fontCollection.Families[0] : FontFamily.GenericSansSerif;
 
         return new Font(family, size, GraphicsUnit.Point);
     }
@@ -118,8 +119,7 @@ internal static class FontHelper
         }
         catch (Exception ex)
         {
-            // Falls back to the embedded copy. If that also fails, both errors are logged and the
-            // first one is rethrown.
+            // Falls back to the embedded copy. If that also fails, both errors are logged.
             try
             {
                 LoadEmbeddedFont(privateFontCollection);
@@ -131,7 +131,9 @@ internal static class FontHelper
                 ErrorLog.WriteLog(ex, ResourceStrings.grv(2000312095));
                 ErrorLog.WriteLog(ex2, ResourceStrings.grv(2000312101));
             }
-            throw;
+            // Neither copy loaded (gdi32, which the embedded copy needs, is absent under Mono):
+            // the collection stays empty and CreateFont falls back.
+            return privateFontCollection;
         }
     }
 

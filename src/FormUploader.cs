@@ -49,7 +49,8 @@ internal static class FormUploader
 		UploadState userState = new UploadState();
 		userState.SetErrorCallback(onError);
 		userState.SetSuccessCallback(onSuccess);
-		webClient.UploadDataAsync(new System.Uri(ResourceStrings.grv(2000292980)), ResourceStrings.grv(2000292794), bytes, userState);
+		// The server's address comes from the ServerAddress setting, not from the code.
+		webClient.UploadDataAsync(new System.Uri(new System.Uri(SOLMERENRoster.Properties.Settings.Default.ServerAddress), "publish"), ResourceStrings.grv(2000292794), bytes, userState);
 	}
 	
 	private sealed class UploadState

@@ -190,7 +190,7 @@ internal static class MemberHelpers
         {
             foreach (WorkspaceSession session in GetSortedMembers(currentGroup))
             {
-                float pay = PayCalculator.CalculateEntryPay(currentGroup, session, out float hours);
+                float pay = (float)PayCalculator.CalculateEntryPay(currentGroup, session, out float hours);
                 float holidayHours = 0f;
 
                 foreach (Booking item in session.GetOwner().GetFilteredItems())

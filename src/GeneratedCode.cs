@@ -11,6 +11,10 @@ using System.Data.SqlServerCe;
 /// </summary>
 internal sealed class RosterExporter : ConstraintWriter
 {
+    void ConstraintWriter.__ncadcb537c323a743f91a587b(Document2 document, bool saveAll) { SaveEntries(document, saveAll); }
+
+    void ConstraintWriter.__nfca4b0a1b6e4e03d3f24b4a7(Document2 document, string version) { LoadEntries(document, version); }
+
     public void SaveEntries(Document2 document, bool saveAll)
     {
         DataAccess.ajk(null);
@@ -301,6 +305,8 @@ internal static class PayCalculator
 internal sealed class ValidationCheck : MetricBase
 {
     private double actualHours;
+
+    public ValidationCheck(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
 
     public override uint GetVersion()
     {

@@ -11,7 +11,7 @@ sealed class GridModel
     bool _locked;
     bool _readOnly;
     int _priority;
-    List<CacheRule> _cells;
+    List<StateSnapshot> _cells;
     bool _dirty;
 
     public int RowIndex() => _rowIndex;
@@ -25,13 +25,13 @@ sealed class GridModel
     /// <summary>
     /// These first-cell members need at least one cell, otherwise indexing [0] throws.
     /// </summary>
-    public int GetFirstCellWidth() => Cells()[0].GetWidth();
+    public int GetFirstCellWidth() => Cells()[0].GetLevel();
 
-    public void SetFirstCellWidth(int value) => Cells()[0].SetWidth(value);
+    public void SetFirstCellWidth(int value) => Cells()[0].SetLevel(value);
 
-    public float GetFirstCellRatio() => Cells()[0].GetRatio();
+    public float GetFirstCellRatio() => Cells()[0].GetWeight();
 
-    public void SetFirstCellRatio(float value) => Cells()[0].SetRatio(value);
+    public void SetFirstCellRatio(float value) => Cells()[0].SetWeight(value);
 
     public object[] CellValues() => _cellValues;
 
@@ -49,9 +49,9 @@ sealed class GridModel
 
     public void SetPriority(int value) => _priority = value;
 
-    public List<CacheRule> Cells() => _cells;
+    public List<StateSnapshot> Cells() => _cells;
 
-    void SetCells(List<CacheRule> value) => _cells = value;
+    void SetCells(List<StateSnapshot> value) => _cells = value;
 
     public bool IsDirtyState() => _dirty;
 
@@ -66,7 +66,7 @@ sealed class GridModel
         var clone = new GridModel();
         // Adds into clone.Cells(), which new GridModel() never assigns, so this relies on _cells
         // being non-null.
-        foreach (CacheRule cell in Cells())
+        foreach (StateSnapshot cell in Cells())
             clone.Cells().Add(cell.Clone());
 
         clone.SetLocked(IsLockedState());

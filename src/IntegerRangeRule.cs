@@ -1,5 +1,14 @@
 sealed class IntegerRangeRule : LabeledValue<int>
 {
+    public IntegerRangeRule(int value, string key) : base(value, key)
+    {
+    }
+
+    public IntegerRangeRule Between(int min, int max)
+    {
+        return EnsureInRange(min, max);
+    }
+
     /// <summary>
     /// Both bounds are inclusive. An out-of-range value throws with the name and both bounds;
     /// otherwise the rule returns itself for chaining.

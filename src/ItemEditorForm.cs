@@ -56,7 +56,7 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
 
         rangeSelector.RefreshModeOptions();
         LoadStudents();
-        cbxDsName.SelectItem<LabelStyle>(m_Class.GetKind());
+        ComboHelper.Select<LabelStyle>(cbxDsName, m_Class.GetKind());
     }
 
 
@@ -79,7 +79,7 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
         {
             var msg = "NumberOfSectionsOutOfRange";
             var limits = new[] { 15.ToString() };
-            this.DisplayWarning(LocalizedText.GetText(msg, limits));
+            this.SetWindowStatus(LocalizedText.GetText(msg, limits));
 
             return false;
         }
@@ -100,7 +100,7 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
 
         // Code and title are trimmed here, matching how the duplicate check compares them.
         var c = new EntryEditCommand(txtId.Text.Trim(), txtTitle.Text.Trim(), rangeSelector.GetRange(), clrLabel.BackColor,
-            m_Class, cbxDsName.GetSelectedItem<LabelStyle>(), (int)nupLimit.Value, preferred.ToArray(),
+            m_Class, ComboHelper.GetSelectedItem<LabelStyle>(cbxDsName), (int)nupLimit.Value, preferred.ToArray(),
             excluded.ToArray(), cbxAlwaysInclude.Checked, (int)nupOldClassPrfc.Value, GetConfiguration());
 
         CommandHistory.GetInstance().Execute(c);
@@ -115,11 +115,11 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
         var error = string.Empty;
         string incorrectControl = null;
 
-        if (ctr == txtId && txtId.IsEmpty())
+        if (ctr == txtId && ComboHelper.IsEmpty(txtId))
         {
             error = "IdCannotBeBlank";
         }
-        else if (ctr == txtTitle && txtTitle.IsEmpty())
+        else if (ctr == txtTitle && ComboHelper.IsEmpty(txtTitle))
         {
             error = "TitleCannotBeBlank";
         }
@@ -241,7 +241,7 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
 
     private void OnAdd_DataSetNameClick(object sender, EventArgs e)
     {
-        var selected = cbxDsName.GetSelectedItem<LabelStyle>();
+        var selected = ComboHelper.GetSelectedItem<LabelStyle>(cbxDsName);
         using (var new_ds_name = new ContactEditForm())
         {
             if (new_ds_name.ShowWindowDialog() != DialogResult.OK) return;
@@ -254,7 +254,7 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
     {
         var combo_list = GetConfiguration().GetLabelStyles().ToList();
 
-        cbxDsName.PopulateComboBoxWith(combo_list, ds, true);
+        ComboHelper.Fill<LabelStyle>(cbxDsName, combo_list, ds, true);
     }
 
     private void cbxPrevClasses_CheckedChanged(object sender, EventArgs e)

@@ -136,6 +136,18 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
 
     #region Methods
 
+    RosterGroup IEditorView.__nbc5122ce8e074df3624737c8() { return this.Schedule; }
+    ToolTip IEditorView.__n400d2de26561653abf16a0cc() { return this.Tooltip; }
+    void IEditorView.__nda13f179c1d98cdc8a45e0c0(ChangeKind kind, ButtonState state) { this.AddPendingChanges(kind, state); }
+    ReportFilter Controller.CurrentItem() { return this.CurrentItem; }
+    ReportFilter Controller.GetCurrentRecord() { return this.CurrentItem; }
+    RosterGroup Controller.Schedule() { return this.Schedule; }
+    RosterGroup Controller.GetWorkspace() { return this.Schedule; }
+    Document2 Controller.Host() { return this.Host; }
+    Document2 Controller.GetDocument() { return this.Host; }
+    ItemSource Controller.__n1c9ae0764b8afab1d2438346() { return this.changes; }
+    void Controller.MarkChanged(ChangeKind kind, ButtonState state) { this.AddPendingChanges(kind, state); }
+
     public void SetBusy(bool value)
     {
         this.busy = value;
@@ -230,7 +242,7 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
 
         ReportFilter item = selectedItem.GetValue();
         // Pending grid edits are committed first so they count in the actions check below.
-        this.GetWindow().CommitPendingEdits();
+        this.GetWindow().Validate();
         // The prompt appears only when actions equals Modified exactly.
         if (this.actions == ChangeKind.Modified)
         {

@@ -14,6 +14,11 @@ using CG = SOLMERENRoster.Properties.Resources;
 
         #endregion
 
+        public ItemEventArgs(RosterGroup item)
+        {
+            this.SetSelectedItem(item);
+        }
+
         #region Getter / Setter Properties
 
         public RosterGroup GetSelectedItem()

@@ -9,6 +9,19 @@ internal sealed class ItemLabel : GradientLabel
 	private System.ComponentModel.IContainer components;
 	private DayRecord item;
 
+	/// <summary>
+	/// The label of day at (left, top), with a grey gradient.
+	/// </summary>
+	public ItemLabel(int left, int top, DayRecord day)
+	{
+		InitializeComponent();
+		SetStartColor(Color.Gray);
+		SetEndColor(Color.LightGray);
+		SetItem(day);
+		UpdateText();
+		Location = new Point(left, top);
+	}
+
 	public DayRecord GetItem()
 	{
 		return this.item;

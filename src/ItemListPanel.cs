@@ -742,6 +742,22 @@ internal sealed class ItemListPanel : TextFormatPanel
         this.ShowNotification(this.FormatTitle(status_, status__));
     }
 
+    /// <summary>
+    /// The shift of this panel (the same as GetWorkspace).
+    /// </summary>
+    public Booking2 dqu ()
+    {
+        return this.booking;
+    }
+
+    /// <summary>
+    /// A cell dropped outside any shift: its employee leaves this shift, as with ShowItemDetails.
+    /// </summary>
+    public void drv (DraggableCell box)
+    {
+        this.ShowItemDetails(box);
+    }
+
     public void ShowItemDetails (DraggableCell box)
     {
         AddPayCommand popup = new AddPayCommand(this.booking, box.GetRoster());

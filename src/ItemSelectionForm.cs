@@ -132,10 +132,10 @@ internal sealed class ItemSelectionForm : System.Windows.Forms.Form
         }
 
         // Every change publishes the whole current selection, not just the change.
-        MessageBus bus = ServiceLocator.GetService().Resolve<MessageBus>();
+        gw bus = ServiceLocator.GetService().Resolve<gw>();
         ItemHolder holder = new ItemHolder();
         holder.SetItems(selectedBlocks.ToArray());
-        bus.Publish<ItemHolder>(holder);
+        bus.__n80caa47b6c075d3080387440<ItemHolder>(holder);
 
         selectionLabel.Text = string.Format(ResourceStrings.GetString(2000393669), selectedBlocks.Count, document.GetTimeBlocks().Length);
 
@@ -164,10 +164,10 @@ internal sealed class ItemSelectionForm : System.Windows.Forms.Form
 
         RefreshItems();
 
-        MessageBus bus = ServiceLocator.GetService().Resolve<MessageBus>();
+        gw bus = ServiceLocator.GetService().Resolve<gw>();
         ItemHolder holder = new ItemHolder();
         holder.SetItems(selectedBlocks.ToArray());
-        bus.Publish<ItemHolder>(holder);
+        bus.__n80caa47b6c075d3080387440<ItemHolder>(holder);
 
         updatingList = false;
     }

@@ -5,6 +5,8 @@ using System.Linq;
 [Metadata("CSTD0025", "CSTW0027", "CST0020", Priority = 17)]
 internal sealed class ShortTurnaroundRule : MetricBase
 {
+    public ShortTurnaroundRule(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
+
     private int countOfDaysWithIssues;
 
     private int totalScheduledBackToBackJobsCount;
@@ -131,6 +133,11 @@ internal sealed class RecordLookupService : DocumentStore
 {
     private static DataContext context;
 
+    static RecordLookupService()
+    {
+        SetContext(ServiceLocator.GetService().Resolve<DataContext>());
+    }
+
     private static DataContext GetContext()
     {
         return context;
@@ -158,6 +165,12 @@ internal sealed class RecordLookupService : DocumentStore
         DataContext dataContext = GetContext();
         return dataContext.LoadRecords(key, section, value);
     }
+
+    bool DocumentStore.NeedsRepair(string path, string password, string version) { return CheckAccess(path, password, version); }
+
+    bool DocumentStore.RequiresUpgrade(string path, string password, string version) { return CheckAccess(path, password, version); }
+
+    ValidationReport DocumentStore.Upgrade(string path, string password, string version, CatalogContext catalog) { return FindRecords(path, password, version, catalog); }
 }
 
 internal sealed class PageSettings

@@ -7,6 +7,16 @@ internal sealed class LabelArguments
 
     private string[] labelArguments;
 
+    public LabelArguments()
+    {
+    }
+
+    public LabelArguments( string label, params string[] labelArguments )
+    {
+        this.label = label;
+        this.labelArguments = labelArguments;
+    }
+
     public string GetLabel()
     {
         return this.label;

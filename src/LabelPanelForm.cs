@@ -6,6 +6,11 @@ internal sealed class LabelPanelForm : ValidatedUserControl
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.Label label;
 
+    public LabelPanelForm()
+    {
+        InitializeComponent();
+    }
+
     /// <summary>
     /// Disposes the designer components only on explicit disposal, never on the finalizer path.
     /// </summary>

@@ -12,6 +12,9 @@ class LabeledValue<T>
     this.value = value;
   }
 
+  // The name the value is read under by ValueValidator.
+  protected T cqx { get { return value; } }
+
   public T GetValue()
   {
     return value;

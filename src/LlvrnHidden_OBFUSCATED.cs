@@ -8,6 +8,10 @@ internal sealed class DetailedException : Exception
 {
 	private string detailText;
 
+	public DetailedException(string message) : base(message)
+	{
+	}
+
 	/// <summary>
 	/// Gets the detail text associated with the exception.
 	/// </summary>
@@ -30,23 +34,27 @@ internal sealed class StreakScorer : MetricBase
 
 	private int maxConsecutiveSqlRestOp;
 
+	public StreakScorer(EmployeeRosterItem owner, ElementState filter) : base(owner, filter)
+	{
+	}
+
 	/// <summary>
 	/// Counts the days that go beyond the allowed run of consecutive flagged days.
 	/// </summary>
 	/// <returns>Something bigger than 0 if the validation fails; 0 otherwise.</returns>
 	public override uint GetVersion()
 	{
-		var numberOfSqlRest = ScoreContext.GetMaxConsecutiveSqlRestOp();
+		var numberOfSqlRest = this.filter.GetFirstValue();
 		this.count = numberOfSqlRest;
 		this.isEnabled = true;
 		this.version = new uint?(0U);
 		// Only the first entry of the simulation list is scored, and it is cast to RosterGroup.
-		var simulation_list = ScoreContext.GetSimulationList()[0] as RosterGroup;
+		var simulation_list = this.filter.GetExtras()[0] as RosterGroup;
 		this.maxConsecutiveSqlRestOp = 0;
 		var zero = 0;
 		foreach (var cell in simulation_list.GetShifts())
 		{
-			if (Registry2.GetInstance().IsASqlRestBlock(cell))
+			if (this.owner.GetTemplate().HasEntryFor(cell))
 			{
 				zero++;
 				// This is true once per run, on the first day past the limit, so it counts runs
@@ -73,7 +81,7 @@ internal sealed class StreakScorer : MetricBase
 
 		if (this.maxConsecutiveSqlRestOp > 0)
 		{
-			this.version = new uint?((uint)(this.maxConsecutiveSqlRestOp * ScoreContext.GetRestPreResidentWeight()));
+			this.version = new uint?((uint)(this.maxConsecutiveSqlRestOp * this.filter.GetDuration()));
 			this.isEnabled = false;
 		}
 
@@ -280,6 +288,13 @@ internal sealed class ProxySettingsPage : TooltipBaseForm
 	private global::System.Windows.Forms.TextBox textBoxProxyHost;
 
 	private Button buttonTestProxy;
+
+	public ProxySettingsPage()
+		: base(false)
+	{
+		this.InitializeComponent();
+		this.LoadSettings();
+	}
 
 	private void LoadSettings()
 	{
@@ -520,7 +535,7 @@ internal sealed class ProxyCommand : ProcessorBase
 		}
 		// An overnight booking is also listed in the next day's entries. Both lists must be edited
 		// together in OnBegin and OnEnd.
-		this.nextDay = this.booking.GetPeriod().IsOvernight() ? this.booking.GetSchedule().GetNextDay() : null;
+		this.nextDay = this.booking.GetPeriod().IsStartDaySet() ? this.booking.GetSchedule().GetNextDay() : null;
 		if (this.nextDay == null)
 		{
 			context.AddChangedDay(this.booking.GetSchedule());

@@ -59,6 +59,15 @@ internal sealed class ProgressState
 {
     private float progress;
     private bool completed;
+    public ProgressState(float progress, bool completed = false)
+    {
+      this.progress = progress;
+      this.completed = completed;
+    }
+    public float dsr()
+    {
+      return this.progress;
+    }
     public float GetProgress()
     {
       return this.progress;
@@ -80,6 +89,10 @@ internal sealed class ProgressState
 [MetadataAttribute("CSTD0008", "CSTW0008", "CST0002", Priority = 10)]
 internal sealed class QueueWaitEstimator : RecordEditorBase
 {
+    public QueueWaitEstimator(ShiftEditor model, ElementState state) : base(model, state)
+    {
+    }
+
     public override uint GetVersion()
     {
       int num = this.filter.dju();
@@ -364,13 +377,13 @@ internal sealed class LabeledSlider : System.Windows.Forms.Label
     protected void RaiseValueChanged(SelectionEventArgs e)
     {
       if (this.valueChanged != null)
-        this.valueChanged((object) this, e);
+        this.valueChanged(this, e);
     }
 
     protected void RaiseValueCommitted(SelectionEventArgs e)
     {
       if (this.valueCommitted != null)
-        this.valueCommitted((object) this, e);
+        this.valueCommitted(this, e);
     }
 }
 
@@ -499,7 +512,7 @@ internal static class LocalizedText
     private static System.Resources.ResourceManager flaggedResources;
     private static System.Resources.ResourceManager otherResources;
 
-    public static string GetText(string str, string[] param)
+    public static string GetText(string str, params string[] param)
     {
       string key = str;
       // This path always includes the key in the result.
@@ -533,15 +546,15 @@ internal static class LocalizedText
     {
       if (LocalizedText.resources == null)
         LocalizedText.resources = new System.Resources.ResourceManager(ResourceStrings.grv(2000332251), typeof (LocalizedText).Assembly);
-      string name = LocalizedText.resources.GetString(str);
+      string name = LocalizedText.Find(LocalizedText.resources, str);
       return LocalizedText.FormatText(str, name, includeMethodName, param);
     }
 
-    public static string LookupTextAlt(string key, string[] args)
+    public static string LookupTextAlt(string key, params string[] args)
     {
       if (LocalizedText.altResources == null)
         LocalizedText.altResources = new System.Resources.ResourceManager(ResourceStrings.grv(2000332270), typeof (LocalizedText).Assembly);
-      string name = LocalizedText.altResources.GetString(key);
+      string name = LocalizedText.Find(LocalizedText.altResources, key);
       return LocalizedText.FormatText(key, name, false, args);
     }
 
@@ -549,11 +562,11 @@ internal static class LocalizedText
     {
       if (LocalizedText.flaggedResources == null)
         LocalizedText.flaggedResources = new System.Resources.ResourceManager(ResourceStrings.grv(2000332067), typeof (LocalizedText).Assembly);
-      string name = LocalizedText.flaggedResources.GetString(key);
+      string name = LocalizedText.Find(LocalizedText.flaggedResources, key);
       return LocalizedText.FormatText(key, name, includeKey, args);
     }
 
-    public static string GetTextUnflagged(string str, string[] param)
+    public static string GetTextUnflagged(string str, params string[] param)
     {
       string key = str;
       string[] args = param;
@@ -561,12 +574,29 @@ internal static class LocalizedText
       return LocalizedText.LookupTextFlagged(key, false, args);
     }
 
-    public static string LookupTextOther(string key, string[] args)
+    public static string LookupTextOther(string key, params string[] args)
     {
       if (LocalizedText.otherResources == null)
         LocalizedText.otherResources = new System.Resources.ResourceManager(ResourceStrings.grv(2000332152), typeof (LocalizedText).Assembly);
-      string name = LocalizedText.otherResources.GetString(key);
+      string name = LocalizedText.Find(LocalizedText.otherResources, key);
       return LocalizedText.FormatText(key, name, false, args);
+    }
+
+    /// <summary>
+    /// The four resource sets are absent from this build (their names are hidden, see README): a
+    /// key looked up in an absent set has no entry, and FormatText falls back as for any missing
+    /// entry.
+    /// </summary>
+    private static string Find(System.Resources.ResourceManager manager, string key)
+    {
+      try
+      {
+        return manager.GetString(key);
+      }
+      catch (System.Resources.MissingManifestResourceException)
+      {
+        return null;
+      }
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ internal sealed class MailSender
         bool useSsl = true;
         switch (email.GetProvider())
         {
-            case MailProvider.GMail:
+            case MailProvider.Gmail:
                 port = 587;
                 server = "smtp.gmail.com";
                 break;

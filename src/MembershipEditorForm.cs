@@ -283,7 +283,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
         this.GroupBox.Visible = true;
 
         ItemContainer group = selItem.GetValue();
-        this.GetWindow().SyncView();
+        this.GetWindow().Validate();
         this.SelectedGroup = group;
         this.UpdateGroupBox(this.SelectedGroup);
 
@@ -329,7 +329,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
         this.GroupsList.BeginUpdate();
         this.GroupsList.Items.Clear();
 
-        List<ItemContainer> tmp = new List<ItemContainer>(this.GetConfiguration().GetGroups());
+        List<ItemContainer> tmp = new List<ItemContainer>(this.GetConfiguration().GetContainers());
         tmp.Sort((a, e) => a.GetTitle().CompareTo(e.GetTitle()));
 
         this.GroupsList.Items.AddRange(
@@ -367,7 +367,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
         else
             this.GroupBox.Visible = false;
 
-        if (this.GetConfiguration().GetGroups().Length > 0)
+        if (this.GetConfiguration().GetContainers().Length > 0)
         {
             // Clearing index 0 first makes the next assignment raise SelectedIndexChanged even
             // when index 0 was already selected.
@@ -378,7 +378,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
         }
         else this.GroupBox.Visible = false;
 
-        this.DelGroupBtn.Enabled = this.GetConfiguration().GetGroups().Length > 0;
+        this.DelGroupBtn.Enabled = this.GetConfiguration().GetContainers().Length > 0;
         this.GetWindow().Invalidate(true);
     }
 
@@ -397,7 +397,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
 
         // Titles are compared exactly and case-sensitively. Keeping the edited group's own name is
         // allowed.
-        ItemContainer existingGroup = this.GetConfiguration().GetGroups()
+        ItemContainer existingGroup = this.GetConfiguration().GetContainers()
             .FirstOrDefault(g => g.GetTitle() == name);
 
         if (existingGroup != null && existingGroup != this.SelectedGroup)

@@ -62,7 +62,7 @@ using System.Windows.Forms;
             MessageBox.Show(message, ResourceStrings.GetString(2000336770), MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
-        public static void ShowWarningFormatted(String key, String[] args)
+        public static void ShowWarningFormatted(String key, params String[] args)
         {
             ShowWarning(LocalizedText.GetText(key, args));
         }
@@ -75,7 +75,7 @@ using System.Windows.Forms;
             return ShowWithButtons(key, MessageBoxButtons.YesNo, args);
         }
 
-        public static DialogResult ShowWithButtons(String key, MessageBoxButtons buttons, String[] args)
+        public static DialogResult ShowWithButtons(String key, MessageBoxButtons buttons, params String[] args)
         {
             return MessageBox.Show(LocalizedText.LookupTextFlagged(key, false, args), ResourceStrings.GetString(2000336770), buttons, MessageBoxIcon.Warning);
         }

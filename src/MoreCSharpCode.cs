@@ -15,6 +15,22 @@ internal sealed class RosterFileService : IRosterValidator
 
     private jj Store { get; set; }
 
+    public RosterFileService(ImportService importer, jj store)
+    {
+        Importer = importer;
+        Store = store;
+    }
+
+    ValidationReport IRosterValidator.Save(Document2 document, string path, bool copyOnly) { return SaveRosterAs(document, path, copyOnly); }
+
+    ValidationReport IRosterValidator.ImportRosterSchedule(Document2 document, string path, bool copyOnly) { return SaveRosterAs(document, path, copyOnly); }
+
+    ValidationReport IRosterValidator.Load(Document2 document, string path) { return SaveRosterChecked(document, path); }
+
+    ValidationReport IRosterValidator.CheckProtection(string path) { return __nd2c68cc6edda8077bb8d6939(path); }
+
+    bool IRosterValidator.VerifyKey(string path, string password) { return CheckFileAccess(path, password); }
+
     /// <summary>
     /// Page and selection state are reset only after a successful load. Exception types other than
     /// the two caught here reach the caller.

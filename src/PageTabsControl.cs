@@ -189,6 +189,50 @@ sealed class PageTabsControl : UserControl
         return this.items;
     }
 
+    /// <summary>
+    /// The shift types the views show (the filter), or null for all; the same as GetItems.
+    /// </summary>
+    public TimeBlock[] jfv()
+    {
+        return this.items;
+    }
+
+    public TimeBlock[] GetSelectedBlocks()
+    {
+        return this.items;
+    }
+
+    /// <summary>
+    /// Flags every view to lay out its labels and item panels again on its next LoadView, after the
+    /// time, date or currency settings changed.
+    /// </summary>
+    public void LoadTypesFromSettings()
+    {
+        foreach (System.Windows.Forms.TabPage page in this.pageTabs.TabPages)
+        {
+            TimelineView view = page.Controls[0] as TimelineView;
+            view.SetHasPending(true);
+            view.SetIsUpdating(true);
+        }
+    }
+
+    /// <summary>
+    /// Removes every tab (the document closed) and shows the link that adds a schedule.
+    /// </summary>
+    public void jfz()
+    {
+        this.suppressTabEvents = true;
+        this.loadedViews.Clear();
+        while (this.pageTabs.TabPages.Count > 0)
+        {
+            System.Windows.Forms.TabPage page = this.pageTabs.TabPages[0];
+            this.pageTabs.TabPages.Remove(page);
+            page.Dispose();
+        }
+        this.suppressTabEvents = false;
+        this.ShowNoScheduleLabel();
+    }
+
     public void SetItems(TimeBlock[] value)
     {
         this.items = value;
@@ -255,7 +299,7 @@ sealed class PageTabsControl : UserControl
         }
     }
 
-    public void HideAllPages()
+    public void Redraw()
     {
         foreach (System.Windows.Forms.TabPage page in this.pageTabs.TabPages)
         {
@@ -283,7 +327,7 @@ sealed class PageTabsControl : UserControl
     /// <summary>
     /// Flags every view so each resets its layout on its next LoadView.
     /// </summary>
-    public void ShowAllPages()
+    public void RefreshLayout()
     {
         foreach (System.Windows.Forms.TabPage page in this.pageTabs.TabPages)
         {
@@ -295,7 +339,7 @@ sealed class PageTabsControl : UserControl
     /// <summary>
     /// Flags the view so its next LoadView does a full rebuild.
     /// </summary>
-    public void ActivatePageContent(RosterGroup group)
+    public void RefreshGroup(RosterGroup group)
     {
         TimelineView view = null;
         foreach (System.Windows.Forms.TabPage page in this.pageTabs.TabPages)

@@ -1,6 +1,8 @@
 [Metadata("CSTD0003", "CSTW0003", "CST0001", Priority = 0)]
 internal sealed class PairScorer : MetricBase
 {
+    public PairScorer(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
+
     /// <summary>
     /// Counts overlapping assignments and returns a penalty. It is zero within the limit, otherwise
     /// the excess times the weight. For example, 5 clashes with limit 3 and weight 10 give 20.

@@ -44,6 +44,8 @@ internal abstract class PdfReport : ReportBase2
         this.m_ManagerSignature = a;
     }
 
+    ValidationReport ReportBase2.Export(ReportRequest request) => CreatePdf(request);
+
     /// <summary>
     /// The export settings are stored before any page is built, because pages read the colour
     /// scheme through the getters.

@@ -5,6 +5,8 @@ using System.Linq;
 [Metadata("CSTD0011", "CSTW0011", "CST0014", Priority = 11)]
 internal sealed class ProgressCalculator : MetricBase
 {
+    public ProgressCalculator(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
+
     private List<int> weeklyShortfalls;
 
     private bool requireConsecutive;

@@ -353,6 +353,16 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
             MessageDialogs.ShowWarning(item);
     }
 
+    void IFormHost.ShowInfo(string message)
+    {
+        ShowValidationError(message);
+    }
+
+    void IFormHost.ResetState()
+    {
+        RefreshPreview();
+    }
+
     /// <summary>
     /// Hide the error message of the dialog for a new entry.
     /// </summary>

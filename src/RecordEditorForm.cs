@@ -99,6 +99,19 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 		return changeSource;
 	}
 
+	RosterGroup IEditorView.__nbc5122ce8e074df3624737c8() { return CurrentSlot(); }
+	ToolTip IEditorView.__n400d2de26561653abf16a0cc() { return GetToolTip3(); }
+	void IEditorView.__nda13f179c1d98cdc8a45e0c0(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
+	ReportFilter Controller.CurrentItem() { return CurrentEmployee(); }
+	ReportFilter Controller.GetCurrentRecord() { return CurrentEmployee(); }
+	RosterGroup Controller.Schedule() { return CurrentSlot(); }
+	RosterGroup Controller.GetWorkspace() { return CurrentSlot(); }
+	Document2 Controller.Host() { return GetRepository(); }
+	Document2 Controller.GetDocument() { return GetRepository(); }
+	ItemSource Controller.__n1c9ae0764b8afab1d2438346() { return changeSource; }
+	void Controller.AddPendingChanges(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
+	void Controller.MarkChanged(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
+
 	public RecordEditorForm(bool cacheMode)
 	{
 		InitializeComponent();
@@ -231,7 +244,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 			}
 			employee = item.GetValue();
 		}
-		GetWindow().fud();
+		GetWindow().Validate();
 		if (pendingChanges == ChangeKind.Modified)
 		{
 			DialogResult dialogResult = MessageDialogs.ShowWithButtons(ResourceStrings.grv(2000309313), MessageBoxButtons.YesNoCancel, new string[0]);
@@ -592,7 +605,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 				this.editForm.Visible = false;
 				this.cacheList.Visible = true;
 			}
-			this.GetWindow().fuf();
+			this.GetWindow().RefreshLayout();
 			this.GetHelpButton().Enabled = false;
 			this.UpdateTitle();
 			this.GetWindow().Invalidate(true);

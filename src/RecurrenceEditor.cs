@@ -5,6 +5,12 @@ using System.Windows.Forms;
 internal sealed partial class RecurrenceEditor : ValidatedUserControl
 {
 	bool _Initialised;
+
+	public RecurrenceEditor(Appointment pattern)
+	{
+		InitializeComponent();
+		InitComponentsForForm(pattern);
+	}
 	
 	private void InitComponentsForForm(Appointment newJobPattern)
 	{

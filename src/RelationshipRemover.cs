@@ -14,6 +14,36 @@ using System.Text;
 
         #endregion
 
+        /// <summary>
+        /// Removes an employee from the document: a child command takes the employee out of each
+        /// loaded period, and the rule parts that name the employee are recorded for removal.
+        /// </summary>
+        public RelationshipRemover(ReportFilter filter, Document2 document) : base(filter.GetOwnerName())
+        {
+            this.filter = filter;
+            this.document = document;
+            this.removedSnapshots = new Dictionary<ElementState, List<StateSnapshot>>();
+            RemoveRowsTask.CollectParts(document.GetSettings().GetAttributes(), IsSnapshotOfFilter, removedSnapshots);
+            foreach (RosterGroup group in document.GetGroups().Where(GroupHasShifts))
+            {
+                foreach (WorkspaceSession session in group.GetEntries())
+                {
+                    if (IsSessionForFilter(session))
+                    {
+                        AddItem(new AttachCommand(session, group));
+                    }
+                    RemoveRowsTask.CollectParts(session.GetAttributes(), IsSnapshotOfFilter, removedSnapshots);
+                }
+                foreach (DayRecord day in group.GetShifts())
+                {
+                    foreach (Booking2 booking in day.GetActiveEntries())
+                    {
+                        RemoveRowsTask.CollectParts(booking.GetAttributes(), IsSnapshotForFilter, removedSnapshots);
+                    }
+                }
+            }
+        }
+
         #region Override Methods
 
         /// <summary>

@@ -89,7 +89,7 @@ internal sealed class RenameDialog : ValidatedUserControl {
                 // Cancelling the close keeps the dialog open for another name; the return skips
                 // the rename.
                 e.Cancel = true;
-                GetWindow().ftx("A group with this name already exists.");
+                GetWindow().ShowErrorMessage("A group with this name already exists.");
                 return;
             }
             // The text is stored as typed, including any surrounding spaces the checks ignored.

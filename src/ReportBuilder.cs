@@ -54,6 +54,8 @@ internal abstract class ReportBuilder : ReportBase2
         this.layout = value;
     }
 
+    ValidationReport ReportBase2.Export(ReportRequest request) => CreatePdf(request);
+
     /// <summary>
     /// All groups go into one document. The file is opened after saving only if the save succeeds;
     /// the returned report has no errors in that case.

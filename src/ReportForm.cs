@@ -88,7 +88,7 @@ internal sealed partial class ReportForm : Form {
     });
     e.SetIsSorted(false);
     e.SetTag(GetReportTag());
-    ValidationReport result=report.__nd9bffe01bfaa9d8ed09ab2cb(e);
+    ValidationReport result=report.Export(e);
     // Assigning DocumentText raises DocumentCompleted again, which attaches the handler to the new
     // document.
     webBrowser.DocumentText=(string)result.GetContext();

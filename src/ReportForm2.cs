@@ -269,7 +269,7 @@ internal sealed class ReportForm2 : ValidatedUserControl
             return true;
         }
 
-        ShowError(LocalizedText.GetText(ResourceStrings.GetString(2000393376)));
+        ShowErrorMessage(LocalizedText.GetText(ResourceStrings.GetString(2000393376)));
         return false;
     }
 

@@ -133,4 +133,17 @@ internal sealed class ReportRequest
     {
         return GetSource() != null;
     }
+
+    // The writers read the layout, the palette and the source under these names too.
+    public SessionOptions ifl() { return GetLayout(); }
+
+    public SessionOptions GetOptions() { return GetLayout(); }
+
+    public SessionOptions GetDisplay() { return GetLayout(); }
+
+    public ColorScheme ExcelHeading() { return GetPalette(); }
+
+    public bool ifv() { return HasSource(); }
+
+    public ReportFilter ifn() { return GetSource(); }
 }

@@ -221,4 +221,34 @@ internal sealed class ReportSection
     public List<DayRecord> kpz() { return GetColumns(); }
     public List<RosterGroup> kqd() { return GetFilters(); }
     public List<RosterGroup> kqf() { return GetGroups(); }
+
+    // The commands' own names for the same flags and lists: kpk = the roster changed, kpm = totals
+    // to refresh, kps = the whole view to rebuild; the booking, days and periods to redraw.
+    public void SetModified(bool a) { kpk(a); }
+    public void SetChanged(bool a) { kpk(a); }
+    public void SetRequiresSave(bool a) { kpk(a); }
+    public void SetDirty(bool a) { kpk(a); }
+    public void SetDataDirty(bool a) { kpk(a); }
+    public void SetPending(bool a) { kpk(a); }
+    public void SetCanRedo(bool a) { kpk(a); }
+    public void SetRefreshSchedule(bool a) { kpk(a); }
+    public void SetRefreshNeeded(bool a) { kpm(a); }
+    public void SetRequiresRefresh(bool a) { kpm(a); }
+    public void SetRefreshTotals(bool a) { kpm(a); }
+    public void SetRefreshEntries(bool a) { kpm(a); }
+    public void SetCanUndo(bool a) { kpm(a); }
+    public void SetLayoutChanged(bool a) { kps(a); }
+    public void SetLayoutDirty(bool a) { kps(a); }
+    public void SetAccountsChanged(bool a) { kps(a); }
+    public void Track(Booking2 a) { kpw(a); }
+    public void Register(Booking2 a) { kpw(a); }
+    public void SetEntries(List<Booking2> a) { kpu(a); }
+    public void SetAffectedItems(List<Booking2> a) { kpu(a); }
+    public List<Booking2> GetPendingItems() { return kpt(); }
+    public void AddChangedDay(DayRecord a) { kpy(a); }
+    public List<DayRecord> GetChangedDays() { return kpz(); }
+    public List<RosterGroup> GetChangedGroups() { return kqf(); }
+    public List<RosterGroup> GetPendingSchedules() { return kqf(); }
+    public void AddGroups(List<RosterGroup> a) { kqf().AddRange(a); }
+    public void SetSolverID(EmployeeSortOrder? a) { SetGroupingMode(a); }
 }

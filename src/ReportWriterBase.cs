@@ -26,6 +26,8 @@ internal abstract class ReportWriterBase : ReportBase2
     protected SessionOptions GetLayout() { return this.sessionOptions; }
     protected void SetLayout(SessionOptions value) { this.sessionOptions = value; }
 
+    ValidationReport ReportBase2.Export(ReportRequest request) => CreateReport(request);
+
     /// <summary>
     /// Builds the HTML for every group in the request, in order. The request must hold at least one
     /// group.

@@ -255,6 +255,11 @@ internal sealed class RosterDialog : Form
         iconMessage[3].Visible = false;
     }
 
+    public void ClearStatus()
+    {
+        HideAllMessages();
+    }
+
     public void ShowMessage(MessageKind kind, string message)
     {
         // Kinds outside these four are ignored.
@@ -278,6 +283,11 @@ internal sealed class RosterDialog : Form
         }
     }
 
+    public void ShowMessage(string textKey)
+    {
+        ShowFormattedError(textKey);
+    }
+
     public void AddToBanner(Control control)
     {
         selectPanel.Controls.Add(control);
@@ -293,6 +303,11 @@ internal sealed class RosterDialog : Form
         flowLayoutPanel.Controls.SetChildIndex(button, index);
     }
 
+    public void AddButton(Button button, int index)
+    {
+        InsertButton(button, index);
+    }
+
     /// <summary>
     /// Also hides the banner.
     /// </summary>
@@ -300,6 +315,27 @@ internal sealed class RosterDialog : Form
     {
         selectPanel.Visible = false;
         MinimumSize = size;
+    }
+
+    public void SetPreferredSize(Size size)
+    {
+        SetMinimumSize(size);
+    }
+
+    /// <summary>
+    /// A fixed-size window cannot be resized by the user; otherwise it gets a sizable border.
+    /// </summary>
+    public void SetFixedSize(bool value)
+    {
+        FormBorderStyle = value ? FormBorderStyle.FixedDialog : FormBorderStyle.Sizable;
+    }
+
+    /// <summary>
+    /// Lays the window out again after its content showed or hid parts.
+    /// </summary>
+    public void RefreshLayout()
+    {
+        PerformLayout();
     }
 
     public bool IsFooterVisible()

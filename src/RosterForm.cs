@@ -369,7 +369,7 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
     /// <param name="sender"></param>
     /// <param name="errorMessage"></param>
     /// <returns></returns>
-    public bool ValidateField(Control sender, out string errorMessage)
+    public bool ValidateControl(Control sender, out string errorMessage)
     {
         // Always succeeds, with an empty message.
         errorMessage = string.Empty;
@@ -381,12 +381,12 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
     /// Shows the name error message.
     /// </summary>
     /// <param name="x"></param>
-    public void ShowNameErrorMessage(string x)
+    public void ShowInfo(string x)
     {
         MessageDialogs.ShowWarning( x );
     }
 
-    public void DoNothing()
+    public void ResetState()
     {
     }
 

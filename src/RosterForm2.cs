@@ -209,9 +209,8 @@ internal sealed class RosterForm2 : UserControl {
     /// Clears the appointment list
     /// </summary>
     public void gxv() {
-        courseListView.Items.Clear();
         // In virtual mode the size is what the view draws from, so it is zeroed along with the
-        // items and the backing list.
+        // backing list (a virtual list holds no items of its own; Mono refuses Items.Clear on one).
         courseListView.VirtualListSize = 0;
         courses.Clear();
     }
@@ -224,7 +223,6 @@ internal sealed class RosterForm2 : UserControl {
 	public void gxw() {
         // Every exit path below must reach EndUpdate, including the early return.
         courseListView.BeginUpdate();
-        courseListView.Items.Clear();
         courses.Clear();
 
         Document2 dataSource = MainForm.GetCurrentDocument();

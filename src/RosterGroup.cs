@@ -395,6 +395,32 @@ internal sealed class RosterGroup : Record
         return GetHost().hte(this);
     }
 
+    public string GetDBName()
+    {
+        return GetName();
+    }
+
+    /// <summary>
+    /// The employee groups a whole group can be put on a shift from are the document's.
+    /// </summary>
+    public ItemContainer[] GetGroups()
+    {
+        return GetHost().hrt();
+    }
+
+    public WorkspaceSession[] GetPastAssignmentsEndDates()
+    {
+        return GetEntries();
+    }
+
+    /// <summary>
+    /// A template period has no real dates, so an employee's leave is not checked against it.
+    /// </summary>
+    public bool IsTokenIgnored()
+    {
+        return IsReadOnly();
+    }
+
     /// <summary>
     /// Comparison for List.Sort: removed periods first, the others by their first date.
     /// </summary>

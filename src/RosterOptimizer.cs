@@ -37,7 +37,7 @@ internal sealed class RosterOptimizer
         tasks = null;
         List<ShiftEditor> editors = null;
         List<EmployeeRosterItem> items = null;
-        RosterDataLoader.Load(group, out items, out editors);
+        RosterComponentFactory.BuildItems(group, out items, out editors);
         // Shuffles items and editors, then renumbers them 0..n-1, so that sequence and priority
         // follow the new random order.
         if (this.settings.GetIsVisible())

@@ -429,8 +429,11 @@ internal sealed class RosterPanel : UserControl
         // an index the emptied lists no longer hold.
         StaffListView.VirtualListSize = 0;
         TeamListView.VirtualListSize = 0;
-        StaffListView.Items.Clear();
-        TeamListView.Items.Clear();
+        // A virtual list holds no items of its own, and Mono refuses Items.Clear on one.
+        if (!StaffListView.VirtualMode)
+            StaffListView.Items.Clear();
+        if (!TeamListView.VirtualMode)
+            TeamListView.Items.Clear();
         Selections.Clear();
         TeamStaff.Clear();
     }
@@ -438,7 +441,8 @@ internal sealed class RosterPanel : UserControl
     public void ClearEventItems()
     {
         SubListView.VirtualListSize = 0;
-        SubListView.Items.Clear();
+        if (!SubListView.VirtualMode)
+            SubListView.Items.Clear();
         SubAvailability.Clear();
     }
 

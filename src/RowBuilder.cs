@@ -6,7 +6,7 @@ using System.Collections.Generic;
 internal sealed class RowBuilder : ReportBuilder
 {
     //adds a heading row for each time block followed by a row for each member assigned to it
-    protected override void __n2b7bcb0899638310878ebede(RosterGroup group,
+    protected override void AddBody(RosterGroup group,
         List<DayRecord> days, MigraDocCore.DocumentObjectModel.Tables.Table
         table)
     {

@@ -260,7 +260,7 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
         {
             if (this.GetConfiguration().GetRosterGroups().Any(g => g.GetCreatedDate() == startDate))
             {
-                this.ShowErrorStatus(
+                this.ShowErrorMessage(
                     LocalizedText.GetText(
                         ResourceStrings.WingSameStartingDate,
                         new[] { DateTimeExtensions.ToFormattedDate(startDate, DateFormat.CalendarHeader) }));
@@ -296,7 +296,7 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
             // so the 29 to 31 day lengths report 4.
             if (realEnd >= realStart.AddDays(total))
             {
-                this.ShowErrorStatus(
+                this.ShowErrorMessage(
                     LocalizedText.GetText(ResourceStrings.RosterTooLong, new[] { (total / 7).ToString() }));
                 return false;
             }

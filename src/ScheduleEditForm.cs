@@ -130,7 +130,7 @@ internal sealed class ScheduleEditForm : ValidatedUserControl
             string messageKey = ResourceStrings . Get ( 2000309313 ) ;
             string [ ] messageArgs = new string [ 1 ] ;
             messageArgs [ 0 ] = minSpanMinutes . ToString ( ) ;
-            this . SetValidationMessage ( LocalizedText . GetText ( messageKey , messageArgs ) ) ;
+            this . ShowErrorMessage ( LocalizedText . GetText ( messageKey , messageArgs ) ) ;
             this . warningsGroupBox . Visible = false ;
             this . Invalidate ( true ) ;
         }

@@ -823,7 +823,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
             printOptions.SetIsCompact(this.otherFormRadioButton.Checked);
             printOptions.SetIsSorted(false);
 
-			messageText += exporter.ExportForEmail(printOptions).GetExportedText();
+			messageText += exporter.Export(printOptions).GetContext();
 			titleText += (this.FormatMessage("PUBLISH_HEADER_TEXT", new string[0]));
 		}
 	}

@@ -18,7 +18,7 @@ internal sealed class ScheduleReport : ReportBase
 
     private static DataService GetDataService()
     {
-        return _dataService;
+        return _dataService ?? (_dataService = ServiceLocator.GetService().Resolve<DataService>());
     }
 
     private static void SetDataService(DataService dataService)
@@ -28,13 +28,21 @@ internal sealed class ScheduleReport : ReportBase
 
     private static RelationWriter GetRelationWriter()
     {
-        return _relationWriter;
+        return _relationWriter ?? (_relationWriter = ServiceLocator.GetService().Resolve<RelationWriter>());
     }
 
     private static void SetRelationWriter(RelationWriter relationWriter)
     {
         _relationWriter = relationWriter;
     }
+
+    ValidationReport ReportBase.__nfc31f3ea215bd0e1027f65d2(ReportFilter filter, Document2 document) => BuildAvailabilitySlots(filter, document);
+
+    ScheduleOptions ReportBase.BuildOptions(Booking2 booking) => ComputeUtilization(booking);
+
+    DataTable ReportBase.GetReferences(TimeBlock block, Document2 document) => BuildResultTable(block, document);
+
+    List<ScheduleOptions> ReportBase.__na3b571e16b853885852f73fa(RosterGroup group) => GetIntervalReports(group);
 
     public DataTable BuildResultTable(TimeBlock block, Document2 document)
     {

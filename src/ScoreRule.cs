@@ -9,6 +9,8 @@
     IsVisible = true)]
 internal sealed class ScoreRule : MetricBase
 {
+    public ScoreRule(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
+
 
     private double bbl;
 

@@ -8,6 +8,8 @@ using System.Globalization;
 [Metadata("CSTD0015", "CSTW0015", "CST0018", Priority = 15)]
 sealed class ScoreRule2 : RecordEditorBase
 {
+    public ScoreRule2(ShiftEditor model, ElementState state) : base(model, state) { }
+
     private int blank;
     private int positions;
 

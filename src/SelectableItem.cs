@@ -9,6 +9,16 @@ sealed class SelectableItem<T0>
     private string description;
     private bool selected;
 
+    public SelectableItem()
+    {
+    }
+
+    public SelectableItem(T0 value, string description)
+    {
+        this.value = value;
+        this.description = description;
+    }
+
     // Methods
     public T0 GetValue()
     {

@@ -7,6 +7,20 @@ internal sealed class ShiftEditor : EditorBase
     private List<EmployeeRosterItem> m_Entries;
     private int m_Priority;
 
+    public ShiftEditor(Booking2 assignment)
+    {
+        this.SetAssignment(assignment);
+        this.SetEntries(new List<EmployeeRosterItem>());
+    }
+
+    /// <summary>
+    /// A copy for a cloned graph, without links: the graph adds them.
+    /// </summary>
+    public ShiftEditor(ShiftEditor other) : this(other.GetAssignment())
+    {
+        this.SetPriority(other.GetPriority());
+    }
+
     public Booking2 GetAssignment()
     {
         return this.m_Assignment;
@@ -36,6 +50,9 @@ internal sealed class ShiftEditor : EditorBase
     {
         this.m_Priority = a;
     }
+
+    public Booking2 GetItem() { return this.GetAssignment(); }
+    public List<EmployeeRosterItem> iwq() { return this.GetEntries(); }
 
     [System.Runtime.CompilerServices.SpecialName]
     public DataRepository GetRecord()

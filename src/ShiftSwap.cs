@@ -4,6 +4,13 @@ internal sealed partial class ShiftSwap
     private WorkspaceSession[] m_Workers;
     private Booking2[] m_Assignments;
 
+    public ShiftSwap(SwapAction action, WorkspaceSession[] workers, Booking2[] assignments)
+    {
+        SetSwapAction(action);
+        SetWorkers(workers);
+        SetAssignments(assignments);
+    }
+
     public SwapAction GetSwapAction()
     {
         return this.m_SwapAction;

@@ -1,4 +1,10 @@
 internal sealed class SqlCeDatabaseHelper : DataContext {
+    bool DataContext.CheckAccess(string path, string password, string version) { return QueryScalarMatches(path, password, version); }
+
+    ValidationReport DataContext.FindRecords(string path, string password, string version, CatalogContext catalog) { return UpgradeDatabase(path, password, version, catalog); }
+
+    ValidationReport DataContext.LoadRecords(string path, string employerName, string version) { return ImportFile(path, employerName, version); }
+
     /// <summary>
     /// Returns true when the version stored in the file is numerically below version. The last
     /// message names the file until the query succeeds, so an exception leaves it pointing at this

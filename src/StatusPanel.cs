@@ -10,6 +10,17 @@ internal sealed class StatusPanel : GradientPanel
 
     private MessageKind level;
 
+    /// <summary>
+    /// A hidden panel for messages of the given kind; the text colour follows the kind.
+    /// </summary>
+    public StatusPanel(MessageKind level)
+    {
+        this.SetLevel(level);
+        this.InitializeComponent();
+        this.InitializeLabel();
+        this.Controls.Add(this.label);
+    }
+
     public MessageKind GetLevel()
     {
         return this.level;

@@ -6,6 +6,22 @@ static class StringExtensions
     }
 
     /// <summary>
+    /// The text with its first letter upper-cased in the current culture.
+    /// </summary>
+    public static string Capitalize(this string value)
+    {
+        return string.IsNullOrEmpty(value) ? value : char.ToUpper(value[0]) + value.Substring(1);
+    }
+
+    /// <summary>
+    /// Null, empty or only white space.
+    /// </summary>
+    public static bool IsBlank(this string value)
+    {
+        return string.IsNullOrWhiteSpace(value);
+    }
+
+    /// <summary>
     /// Maps null to the empty string and returns any other value unchanged.
     /// </summary>
     public static string OrEmpty(this string value)

@@ -7,6 +7,10 @@ using System.Linq;
 /// </summary>
 class StringValidator : LabeledValue<string>
 {
+    public StringValidator(string value, string key) : base(value, key)
+    {
+    }
+
     public StringValidator ForbidEmpty()
     {
         if (StringExtensions.IsBlank(value))

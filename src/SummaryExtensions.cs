@@ -10,8 +10,8 @@ internal static class SummaryExtensions
 
         SessionOptions options = request.GetLayout();
 
-        values.Add(ResourceStrings.grv(2000341347), StringExtensions.NullToEmpty(options.GetTitle()));
-        values.Add(ResourceStrings.grv(2000341150), StringExtensions.NullToEmpty(options.GetDescription()));
+        values.Add(ResourceStrings.grv(2000341347), StringExtensions.OrEmpty(options.GetTitle()));
+        values.Add(ResourceStrings.grv(2000341150), StringExtensions.OrEmpty(options.GetDescription()));
         values.Add(ResourceStrings.grv(2000341173), options.GetVisible().ToString());
         values.Add(ResourceStrings.grv(2000341202), options.GetLocked().ToString());
         values.Add(ResourceStrings.grv(2000341192), options.GetHidden().ToString());

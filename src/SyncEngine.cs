@@ -15,11 +15,31 @@ using System.Data.SqlServerCe;
 internal sealed class SyncEngine : DataService
 {
     /// <summary>
-    /// Query bounds for QueryRanges, parsed once when the class is initialised. A resource string
-    /// that does not parse makes the type unusable.
+    /// Query bounds for QueryRanges, parsed from resource strings when the query runs. A string
+    /// that does not parse fails that query, not the type.
     /// </summary>
-    private static DateTime MinimumDate = DateTime.Parse(ResourceStrings.GetString(2000303285));
-    private static DateTime MaximumDate = DateTime.Parse(ResourceStrings.GetString(2000303274));
+    private static DateTime MinimumDate { get { return DateTime.Parse(ResourceStrings.GetString(2000303285)); } }
+    private static DateTime MaximumDate { get { return DateTime.Parse(ResourceStrings.GetString(2000303274)); } }
+
+    // DataService: the save transaction writes filters first, then sessions and their links,
+    // bindings, bookings, notes and containers; opening reads filters before their bookings,
+    // notes and containers, and a group's sessions before their links and bindings.
+    void DataService.__n23b34f2f9e812dc56d55324b(Document2 document, bool saveAll) { SubmitUnitChanges(document, saveAll); }
+    void DataService.__n3d9344c70cbcf22a9721aafe(Document2 document, bool saveAll) { SaveSessions(document, saveAll); }
+    void DataService.__n72247a7d169d0890ab1dc5a4(Document2 document, bool saveAll) { SaveSessionLinks(document, saveAll); }
+    void DataService.__n56ffdd2b5c8d40d7e84fce30(Document2 document, bool saveAll) { SyncBindingRecords(document, saveAll); }
+    void DataService.__n4d6867d173a4b77ccea57921(Document2 document, bool saveAll) { SyncScheduleRecords(document, saveAll); }
+    void DataService.__n4eaffff4f3d5265ce63ab78a(Document2 document, bool saveAll) { SaveContentHolders(document, saveAll); }
+    void DataService.__n23b890bef7b6b96edbab4d2f(Document2 document, bool saveAll) { SaveContainers(document, saveAll); }
+    void DataService.__n4cd765b004730773f054132d(Document2 document, string version) { ReloadUnits(document, version); }
+    void DataService.__n68972536d94a176fa2bb6bd7(Document2 document) { LoadSchedules(document); }
+    void DataService.__nd998ff20c267d3447fd0e4f8(Document2 document) { LoadNotes(document); }
+    void DataService.__nd081a935132f8446170d54d5(Document2 document) { LoadGroups(document); }
+    void DataService.__na0307508b0f9f885f28b0c85(Document2 document, RosterGroup group, string version) { ReloadItems(document, group, version); }
+    void DataService.__n46bdd28b6fd35d978a0994f2(Document2 document, RosterGroup group) { LoadSessionLinks(document, group); }
+    void DataService.__n84cefb5a02a43d028b93accb(Document2 document, RosterGroup group) { LoadAssignments(document, group); }
+    ValidationReport DataService.QueryStates(ReportFilter filter, DateTime? from, DateTime? to, Document2 document) { return QueryRanges(filter, from, to, document); }
+    void DataService.DeleteFilter(ReportFilter filter, Document2 document) { ResetWithConnection(filter, document); }
 
     /// <summary>
     /// Saves sessions only for groups that have shifts and are expanded, new, or covered by
@@ -268,7 +288,7 @@ internal sealed class SyncEngine : DataService
                             // LoadSessionLinks treats only 1 as assigned.
                             Int32 linkType = ((session.GetOwnerSchema().IsAssigned(entry)) ? (1) : (2));
 
-                            DataAccess.InsertSessionEntryLink(new Int32?(session.GetId()), new Int32?(entry.GetId()), new Int32?(linkType), new Int32?(group.GetId()));
+                            DataAccess.InsertSessionEntryLink(new Int32?(session.GetId()), new Int32?(entry.GetDatabaseId()), new Int32?(linkType), new Int32?(group.GetId()));
                         }
                     }
                 }
@@ -329,7 +349,7 @@ internal sealed class SyncEngine : DataService
                             ScheduleRules.EnsureValid(session, entry);
 
                             TimeWindow window = session.GetOwnerRoot().GetBindingWindow(entry);
-                            DataAccess.InsertSessionBinding(new Int32?(entry.GetId()), new Int32?(session.GetId()), window.GetStart(), window.GetEnd(), new Int32?(group.GetId()), new Boolean?(session.GetOwnerRoot().IsFlagged(entry)));
+                            DataAccess.InsertSessionBinding(new Int32?(entry.GetDatabaseId()), new Int32?(session.GetId()), window.GetStart(), window.GetEnd(), new Int32?(group.GetId()), new Boolean?(session.GetOwnerRoot().IsFlagged(entry)));
                         }
                     }
                 }

@@ -190,5 +190,16 @@ internal sealed class TimeBlock : TextPair
     }
 
     #endregion
+    #region Other names
+    /// <summary>
+    /// The minutes are the unpaid break; rule parts refer to the block by its id (the level).
+    /// </summary>
+    public float GetBreakHours() { return GetHours(); }
+    public float GetTargetHours() { return GetShift().GetDurationHours(); }
+    public int GetExtraCount() { return (GetShift().GetEnd().Date - GetShift().GetStart().Date).Days; }
+    public int GetLevel() { return GetId(); }
+    public bool azj(ColoredSlot slot) { return CanAssign(slot); }
+
+    #endregion
 }
 #endregion

@@ -257,7 +257,7 @@ internal sealed class TimeRangeBar : Panel
         }
 
         // rowFilter must be set before this path is reached.
-        return GetRowFilter().GetSession().GetOwnerSchema().CanHold(booking);
+        return GetRowFilter().Model().GetOwnerSchema().CanHold(booking);
     }
 
     public void ApplyTooltips(ToolTip tt)

@@ -115,7 +115,7 @@ internal sealed class TimelineView : TextFormatPanel
         compactMode = false;
 
         // Each DragOver on the board can scroll it by one line.
-        boardPanel.DragOver += new DragEventHandler((sender, e) => ScrollOnDrag(e));
+        boardPanel.DragOver += new System.Windows.Forms.DragEventHandler((sender, e) => ScrollOnDrag(e));
 
         // Detach the empty board link until needed.
         topLabelPanel.Controls.Remove(emptyBoardLink);
@@ -131,7 +131,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// <summary>
     /// Gets the board panel.
     /// </summary>
-    public Panel GetTimelinePanel()
+    public Panel GetCanvas()
     {
         return boardPanel;
     }
@@ -579,7 +579,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// <summary>
     /// Replaces the tooltips of all item panels and cells.
     /// </summary>
-    public void ApplyTooltips(Dictionary<Booking2, string> itemTips, Dictionary<WorkspaceSession, string> cellTips)
+    public void DisplayQualificationMathsDifferences(Dictionary<Booking2, string> itemTips, Dictionary<WorkspaceSession, string> cellTips)
     {
         // Remove all original tooltips.
         toolTip.RemoveAll();
@@ -636,7 +636,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// Selects all item panels in the board.
     /// </summary>
     /// <returns>The list of all item panels in the board.</returns>
-    public List<ItemListPanel> GetItemControls()
+    public List<ItemListPanel> GetPanels()
     {
         List<ItemListPanel> panels = new List<ItemListPanel>();
 
@@ -657,6 +657,40 @@ internal sealed class TimelineView : TextFormatPanel
         }
 
         return panels;
+    }
+
+    /// <summary>
+    /// Collapses every expanded item panel (a click on one panel expands only that one).
+    /// </summary>
+    public void ClearSelection()
+    {
+        GetPanels().ForEach(panel => panel.TryCollapse(true));
+    }
+
+    /// <summary>
+    /// Rebuilds the board after its time scale changed.
+    /// </summary>
+    public void Recalculate(bool showStatus)
+    {
+        Rebuild(showStatus);
+    }
+
+    /// <summary>
+    /// Lays out the labels and the item panels again after the time, date or currency settings
+    /// changed.
+    /// </summary>
+    public void ApplyFilter()
+    {
+        ResetLayout();
+        ClearItems();
+    }
+
+    /// <summary>
+    /// Rebuilds the labels after the settings were reset to their defaults.
+    /// </summary>
+    public void RefreshContent()
+    {
+        ResetLayout();
     }
 
     /// <summary>
@@ -1076,7 +1110,8 @@ internal sealed class TimelineView : TextFormatPanel
         {
             DraggableCell cell = e.AssociatedControl as DraggableCell;
             // A DraggableCell is expected directly inside an ItemListPanel, which is where
-            // ApplyTooltips finds them. Any other parent makes this cast null and the call throws.
+            // DisplayQualificationMathsDifferences finds them. Any other parent makes this cast
+            // null and the call throws.
             title = FormatLabel(ResourceStrings.grv(2000308452), new string[] { cell.GetRoster().GetOwnerName(), cell.GetRoster().GetOwnerRoot().auw((cell.Parent as ItemListPanel).GetWorkspace()).FormatRange() });
         }
 
@@ -1088,8 +1123,8 @@ internal sealed class TimelineView : TextFormatPanel
         // Align tool tip with displaying icon.
         if (toolTip.GetToolTip(e.AssociatedControl) == MessageTexts.MessageTextNine)
         {
-            // Controls carrying the fallback text from ApplyTooltips show the Info icon, and any
-            // specific tooltip shows Warning.
+            // Controls carrying the fallback text from DisplayQualificationMathsDifferences show the
+            // Info icon, and any specific tooltip shows Warning.
             toolTip.ToolTipIcon = ToolTipIcon.Info;
         }
         else

@@ -28,22 +28,22 @@ sealed class ToggleLabel : Label
   {
     foreach( Control control in this.parent.Controls )
     {
-      Group group = control as Group;
+      TimeRangeBar group = control as TimeRangeBar;
       if( group != null )
-        if( group.iid( ) == Tag )
+        if( group.GetSchedule( ) == Tag )
           foreach( Control child in group.Controls )
           {
-            ToggleLabel2 toggle = child as ToggleLabel2;
+            StatusLabel toggle = child as StatusLabel;
             // Only toggles for this tag and without a part are changed; selecting also needs the
             // group's check to pass, clearing does not.
-            if( toggle != null && toggle.Item( ).Source( ) == Tag && !toggle.HasPart( ) )
+            if( toggle != null && toggle.GetCell( ).GetSchedule( ) == Tag && !toggle.HasConflict( ) )
               if( this.enabled )
               {
-                if( group.iip( toggle.Item( ), group.iig( ) ) )
-                  toggle.SetSelected( true );
+                if( group.CanAssign( toggle.GetCell( ), group.BuildRange( ) ) )
+                  toggle.SetChecked( true );
               }
               else
-                toggle.SetSelected( false );
+                toggle.SetChecked( false );
           }
     }
   }

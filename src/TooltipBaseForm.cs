@@ -11,6 +11,23 @@ class TooltipBaseForm : TextFormatPanel, IFormHost {
     private ReportOptions m_Navigator;
     private bool m_IsDirty;
 
+    public TooltipBaseForm() : this(false) {
+    }
+
+    /// <summary>
+    /// Pages that pass true are not saved again after the settings are reset to their defaults
+    /// (SettingsForm.ResetButton_Click skips them). Every page sees the open document, if any.
+    /// </summary>
+    public TooltipBaseForm(bool isDirty) {
+        InitializeComponent();
+        SetTooltips(new Dictionary<Control, string>());
+        SetPresenter(MainForm.GetCurrentDocument());
+        if (GetPresenter() != null) {
+            SetNavigator(GetPresenter().GetSettings());
+        }
+        SetIsDirty(isDirty);
+    }
+
     /// <inheritdoc/>
     protected override void Dispose(bool disposing) {
         if (disposing && (components != null)) {
@@ -102,6 +119,18 @@ class TooltipBaseForm : TextFormatPanel, IFormHost {
     }
 
     public void OnReset() {
+    }
+
+    bool IFormHost.ValidateControl(Control control, out string message) {
+        return TryGetControlError(control, out message);
+    }
+
+    void IFormHost.ShowInfo(string message) {
+        ShowWarning(message);
+    }
+
+    void IFormHost.ResetState() {
+        OnReset();
     }
 
     /// <summary>Collects the tool tips of this control and all of its children.</summary>

@@ -299,8 +299,44 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
     {
     }
 
+    /// <summary>
+    /// Runs when the window's third button (Apply, Add, Send...) is clicked. The pages override
+    /// this one hook under the names below, each page under one of them.
+    /// </summary>
     protected virtual void OnWindowSaved()
     {
+        this.OnAccept();
+        this.OnAcceptClicked();
+        this.ApplyChanges();
+        this.EnableDisableControls();
+        this.EnablePageAfterUnlocked();
+        this.OnDefaultNewEvent();
+        this.OnShowing();
+        this.OnWindowShown();
+        this.ResetForNextUse();
+        this.__nfde139fd5fc3286b4e31ad5c();
+    }
+
+    protected virtual void OnAccept() { }
+    protected virtual void OnAcceptClicked() { }
+    protected virtual void ApplyChanges() { }
+    protected virtual void EnableDisableControls() { }
+    protected virtual void EnablePageAfterUnlocked() { }
+    protected virtual void OnDefaultNewEvent() { }
+    protected virtual void OnShowing() { }
+    protected virtual void OnWindowShown() { }
+    protected virtual void ResetForNextUse() { }
+    protected virtual void __nfde139fd5fc3286b4e31ad5c() { }
+
+    // A failed check shows in the window's error row, which the next pass hides again.
+    void IFormHost.ShowInfo(string message)
+    {
+        this.ShowErrorMessage(message);
+    }
+
+    void IFormHost.ResetState()
+    {
+        this.LoadWindowData();
     }
 
     /// <summary>
@@ -313,12 +349,12 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
         return true;
     }
 
-    protected string FormatMessage(string key, string[] args)
+    protected string FormatMessage(string key, params string[] args)
     {
         return LocalizedText.LookupTextOther(key, args);
     }
 
-    protected string FormatText(string key, string[] args)
+    protected string FormatText(string key, params string[] args)
     {
         return LocalizedText.GetText(key, args);
     }

@@ -144,7 +144,7 @@ internal sealed partial class ValidationForm : ValidatedUserControl
     {
         if (StringExtensions.IsBlank(LblFileName.Text) || !File.Exists(LblFileName.Text))
         {
-            ShowValidationError(LocalizedText.GetText(ResourceStrings.GetString(2000393271), new string[0]));
+            ShowErrorMessage(LocalizedText.GetText(ResourceStrings.GetString(2000393271), new string[0]));
             return false;
         }
 

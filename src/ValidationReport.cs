@@ -10,6 +10,32 @@ internal sealed partial class ValidationReport
     private List<Exception> exceptions;
 
     /// <summary>
+    /// An empty report: no warnings, no errors, and dirty set, which callers read as success.
+    /// </summary>
+    public ValidationReport()
+    {
+        SetWarnings(new List<MetaHolder>());
+        SetErrors(new List<LabelArguments>());
+        SetExceptions(new List<Exception>());
+        SetDirty(true);
+    }
+
+    public ValidationReport(string str, bool check, Exception exception) : this(str, check)
+    {
+        GetExceptions().Add(exception);
+    }
+
+    public ValidationReport(MetaHolder warning) : this()
+    {
+        AddWarning(warning);
+    }
+
+    public ValidationReport(MetaHolder warning, Exception exception) : this(warning)
+    {
+        GetExceptions().Add(exception);
+    }
+
+    /// <summary>
     /// Relies on this() leaving non-null lists behind. check true records str as a warning, and
     /// false records it as an error. dirty starts false.
     /// </summary>

@@ -1,11 +1,16 @@
 using System;
 
 /// <summary>
-/// Event payload holding one value. It is default(T) until set.
+/// Event payload holding one value.
 /// </summary>
 internal sealed class ValueEventArgs<T> : EventArgs
 {
     private T value;
+
+    public ValueEventArgs(T value)
+    {
+        this.value = value;
+    }
 
     public T GetValue()
     {

@@ -1,5 +1,9 @@
 internal sealed class ValueValidator : StringValidator
 {
+	public ValueValidator(string value, string key) : base(value, key)
+	{
+	}
+
 	/// <summary>
 	/// Null or empty passes. Returns this so checks can be chained.
 	/// </summary>

@@ -29,14 +29,14 @@ internal static class PreviewManager
         MainForm form = MainForm.GetInstance();
         if (popup == null)
         {
-            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().GetSettings());
+            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().hqc());
             form.Controls.Add(popup);
             popup.LocationChanged += new EventHandler(OnPopupMoved);
         }
-        else if ((object)popup.GetSettings() != (object)MainForm.GetCurrentDocument().GetSettings())
+        else if ((object)popup.GetSettings() != (object)MainForm.GetCurrentDocument().hqc())
         {
             ClosePreview();
-            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().GetSettings());
+            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().hqc());
             form.Controls.Add(popup);
             popup.LocationChanged += new EventHandler(OnPopupMoved);
         }

@@ -135,5 +135,8 @@ using CG = SOLMERENRoster.Properties.Resources;
             this.GetOwnerRoot().RemoveItem(item);
         }
 
+        public String jcj() { return this.GetOwnerName(); }
+        public ColoredSlot jcr() { return this.GetOwnerLayout(); }
+
         #endregion
     }

@@ -19,4 +19,9 @@ internal static class XmlNodeExtensions
         parent.Attributes.Append(attribute);
         return parent;
     }
+
+    public static XmlNode AppendAttribute(this XmlNode parent, string name, string value)
+    {
+        return SetAttribute(parent, name, value);
+    }
 }

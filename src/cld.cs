@@ -25,6 +25,18 @@ internal sealed partial class AutoHeightLabel : Label
         base.OnSizeChanged(e);
         FitHeight();
     }
+    /// <summary>
+    /// Sets the height to the text's height when wrapped at the current width; the flag keeps the
+    /// resize this causes from fitting again.
+    /// </summary>
+    void FitHeight()
+    {
+        if (resizing)
+            return;
+        resizing = true;
+        Height = TextRenderer.MeasureText(Text, Font, new System.Drawing.Size(Width, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical;
+        resizing = false;
+    }
 }
 /// <summary>
 /// shortnamed to be easier in code

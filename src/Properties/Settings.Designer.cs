@@ -494,6 +494,22 @@ namespace SOLMERENRoster.Properties {
             }
         }
         
+        /// <summary>
+        /// The maker's licence, update and publishing server (UpdateClient, FormUploader). Not in the
+        /// code: it points at this machine, where stubs/MakerServer stands in for that server.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8080/")]
+        public string ServerAddress {
+            get {
+                return ((string)(this["ServerAddress"]));
+            }
+            set {
+                this["ServerAddress"] = value;
+            }
+        }
+        
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]

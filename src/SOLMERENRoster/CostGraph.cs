@@ -223,7 +223,7 @@ namespace SOLMERENRoster
 
                 // Example: a cost of 7 from a component that is neither active nor filtered adds
                 // 7000 to total and 7 to rawTotal, and marks the graph inexact.
-                if (!(component.IsActive) && !(component.HasFilter))
+                if (!(component.IsActive()) && !(component.HasFilter))
                 {
                     this.isExact = false;
                     weightedCost *= 1000;

@@ -141,7 +141,7 @@ namespace WelvaLin.SOLMERENRoster
 			this.rbReplaceFile = new System.Windows.Forms.RadioButton();
 			this.rbAppendFile = new System.Windows.Forms.RadioButton();
 			this.grpFormat = new System.Windows.Forms.GroupBox();
-			this.symFormat = new WelvaLin.SOLMERENRoster.SymbolBox();
+			this.symFormat = new SymbolBox();
 			this.rbXml = new System.Windows.Forms.RadioButton();
 			this.picIcon3 = new System.Windows.Forms.PictureBox();
 			this.picIcon1 = new System.Windows.Forms.PictureBox();
@@ -706,7 +706,7 @@ namespace WelvaLin.SOLMERENRoster
 				// Every export is sorted, whatever the options dialog set.
 				options.SetIsSorted(true);
 
-				ValidationReport result = report.Generate(options);
+				ValidationReport result = report.Export(options);
 
 				if (result.IsDirty() == false)
 				{

@@ -1,0 +1,31 @@
+using System;
+
+/// <summary>
+/// The message bus (MessageBus): handlers subscribe per message type and receive each message
+/// dispatched as that type.
+/// </summary>
+internal interface gw
+{
+    void __n80caa47b6c075d3080387440<T>(T message) where T : IMessage;
+
+    void __n3599dde894b7683e878f4da5<T>(Action<T> handler);
+}
+
+internal interface IMessageBus : gw
+{
+    void Dispatch<T>(T message) where T : IMessage;
+
+    void Subscribe<T>(Action<T> handler);
+
+    void Unsubscribe<T>(Action<T> handler);
+}
+
+/// <summary>A message sent on the bus.</summary>
+internal interface IMessage
+{
+}
+
+/// <summary>The message MainForm sends when the board's items change (ItemHolder).</summary>
+internal abstract class SettingsGroup : IMessage
+{
+}
