@@ -5,6 +5,7 @@ using System.Linq;
 using System.Transactions;
 using Xunit;
 
+[Collection("Shared statics")]
 public class DataAccessTests
 {
     private static object ChangeToken(string connectionString, int id)

@@ -2,6 +2,7 @@ using System.Drawing;
 using SOLMERENRoster.Properties;
 using Xunit;
 
+[Collection("Shared statics")]
 public class SettingsTests
 {
     [Fact]

@@ -1,0 +1,129 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SOLMERENRoster;
+using SOLMERENRoster.Properties;
+using Xunit;
+
+[Collection("Shared statics")]
+public class StorageTests : IDisposable
+{
+    private readonly string separator = Settings.Default.HourMinutesSeparator;
+
+    public StorageTests()
+    {
+        // As in RosterModelTests: the assignment command names its times with the user's separator.
+        Settings.Default.HourMinutesSeparator = " : ";
+        CommandHistory.GetInstance().Clear();
+        MappingConfig.RegisterMappings();
+    }
+
+    public void Dispose()
+    {
+        CommandHistory.GetInstance().Clear();
+        Settings.Default.HourMinutesSeparator = separator;
+    }
+
+    private static string CreateRosterFile()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "RosterTests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string connectionString = "Data Source=" + Path.Combine(folder, "roster.sdf");
+        using (var engine = new SqlCeEngine(connectionString))
+        {
+            engine.CreateDatabase();
+        }
+        using (var connection = new SqlCeConnection(connectionString))
+        {
+            connection.Open();
+            DataAccess.CreateSchema(connection);
+        }
+        return connectionString;
+    }
+
+    [Fact]
+    public void RosterRowsWrittenAsTheWritersDoOpenBackWithPeriodShiftEmployeeAndAssignment()
+    {
+        var roster = new TestRoster();
+        Document2 document = roster.Document;
+        string connectionString = CreateRosterFile();
+        var writer = ServiceLocator.GetService().Resolve<DataService>();
+        using (var connection = new SqlCeConnection(connectionString))
+        {
+            connection.Open();
+            DataAccess.SetConnection(connection);
+            try
+            {
+                // Each writer of these rows reads the row's stamp back with a hidden table and
+                // column name, so the test makes the writer's own insert and keeps the id as it does.
+                ColoredSlot zone = document.GetDefaultSlot();
+                zone.SetId(DataAccess.InsertZone(zone.GetPrimaryText(), zone.GetSecondaryText(), zone.GetWeight(), zone.GetColor().ToArgb(), zone.GetGuid().ToString()));
+                TimeBlock block = roster.Day;
+                block.SetId(DataAccess.InsertPage(block.GetPrimaryText(), block.GetSecondaryText(), block.GetShift().GetStart(), block.GetShift().GetEnd(),
+                    block.GetBarColor().ToArgb(), null, block.GetMinutes(), block.IsLocked(), block.GetRow(), block.GetGuid().ToString()));
+                ReportFilter ann = roster.Ann;
+                ann.SetId(DataAccess.InsertFilter(ann.GetTitle(), ann.GetSubtitle(), ann.GetOwnerName(), ann.GetIsEnabled(), ann.GetKeyword(), ann.GetCategory(),
+                    ann.GetPageSize(), ann.GetMinAmount(), ann.GetMaxAmount(), ann.GetKind().GetId(), 1, ann.GetCode(), ann.GetPayload(), ann.GetNote(), ann.GetSince(), ann.GetRowGuid().ToString()));
+                RosterGroup week = roster.Week;
+                week.fom(DataAccess.aji(week.GetName(), week.IsReadOnly(), week.GetSortOrder(), week.GetCreatedDate(), week.GetEndDate(), week.GetStartDate(), null, week.fon().ToString()));
+                foreach (DayRecord day in week.GetShiftList())
+                {
+                    day.SetStoredId(DataAccess.InsertDay(day.GetDate(), week.GetStoredId(), day.GetGuid().ToString()));
+                }
+                Booking2 shift = roster.Shift;
+                shift.SetStoredId(DataAccess.InsertBooking(shift.GetTitle(), shift.GetPeriod().GetStart(), shift.GetPeriod().GetEnd(), shift.IsLocked(), null, shift.GetNotes(),
+                    block.GetStoredId(), shift.GetSchedule().GetStoredId(), null, shift.GetGuid().ToString()));
+                WorkspaceSession session = roster.Session;
+                session.SetId(DataAccess.InsertSession(ann.GetId(), week.GetId(), session.IsEnabled(), session.GetRowGuid().ToString()));
+
+                // The writers of the employee's days and assignments read no stamp and run as the save does.
+                writer.__n72247a7d169d0890ab1dc5a4(document, true);
+                writer.__n56ffdd2b5c8d40d7e84fce30(document, true);
+            }
+            finally
+            {
+                DataAccess.CloseConnection();
+            }
+        }
+
+        // The open path: ImportService.LoadDocument reaches WriteDocument only through
+        // DatabaseHelper, whose static constructor fails on the hidden default password.
+        var opened = new Document2();
+        var deployer = ServiceLocator.GetService().Resolve<ImportService>();
+        typeof(DatabaseDeployer).GetMethod("WriteDocument", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(deployer, new object[] { opened, connectionString, "" });
+
+        RosterGroup period = opened.hqc();
+        Assert.Equal("W1", Assert.Single(opened.hqb()).GetName());
+        Assert.Equal(TestRoster.Dates(TestRoster.Monday), period.GetShifts().Select(d => d.GetDate()));
+        ReportFilter employee = Assert.Single(opened.hqr());
+        Assert.Equal("ann", employee.GetOwnerName());
+        Assert.Equal(20m, employee.GetMaxAmount());
+        Booking2 loaded = Assert.Single(period.GetFirstShift().GetActiveEntries());
+        Assert.Equal("Morning", loaded.GetTitle());
+        Assert.Equal("D", loaded.GetStyle().GetPrimaryText());
+        WorkspaceSession member = Assert.Single(period.GetEntries());
+        Assert.Same(employee, member.GetOwner());
+        Assert.Same(member, Assert.Single(loaded.GetEntries()));
+        Assert.True(member.GetOwnerSchema().IsAssigned(loaded));
+        float hours;
+        Assert.Equal(150m, PayCalculator.CalculateTotalPay(period, out hours));
+    }
+
+    [Fact]
+    public void SaveRefusesAnOverlongPathBeforeTouchingAFile()
+    {
+        var roster = new TestRoster();
+        string folder = Path.Combine(Path.GetTempPath(), "RosterTests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        var validator = ServiceLocator.GetService().Resolve<IRosterValidator>();
+
+        ValidationReport report = validator.Save(roster.Document, Path.Combine(folder, new string('x', 260 - folder.Length) + ".sdf"), false);
+
+        Assert.False(report.IsDirty());
+        Assert.True(report.HasWarnings());
+        Assert.Empty(Directory.GetFileSystemEntries(folder));
+    }
+}
