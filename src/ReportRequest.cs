@@ -16,6 +16,16 @@ internal sealed class ReportRequest
     private bool isDraft;
     private object tag;
 
+    /// <summary>
+    /// ExportDialog exports with a new request as it is, and the roster's settings start with one:
+    /// the writers read its palette and layout, so a request starts with blank ones.
+    /// </summary>
+    public ReportRequest()
+    {
+        this.palette = new ColorScheme();
+        this.layout = new SessionOptions();
+    }
+
     public string GetOutputPath()
     {
         return this.outputPath;

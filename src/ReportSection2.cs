@@ -15,6 +15,11 @@ internal sealed class ReportSection2
     private System.Collections.Generic.List<ItemMetadata> cells;
     private string title;
 
+    public ReportSection2()
+    {
+        SetCells(new System.Collections.Generic.List<ItemMetadata>());
+    }
+
     /// <summary>
     /// Gets the section id.
     /// </summary>
