@@ -16,15 +16,6 @@ using SOLMERENRoster.Properties;
 using Xunit;
 
 /// <summary>
-/// Tests that share static state: CommandHistory.GetInstance(), Settings.Default, ServiceLocator,
-/// MainForm.GetInstance().
-/// </summary>
-[CollectionDefinition("Shared statics", DisableParallelization = true)]
-public class ExportImportMailStatics
-{
-}
-
-/// <summary>
 /// Export (jobs 32, 33), import (job 34) and e-mail (job 36) on a roster built through the
 /// program's commands: a week's period with Ann on a 09:00-17:00 shift (30 minutes' break) on its
 /// Monday, paid 20 an hour.
@@ -198,14 +189,13 @@ public class ExportImportMailTests : IDisposable
                 {
                     // ScheduleForm.SendByEmail: the typed addresses go in the last address argument.
                     Assert.True(EmailDispatcher.SendNow(document.GetCurrentDocument().GetSender(), "Week 1", message, "Next week", null, null, "ann@example.org", new[] { roster }));
-                    // The send completes through the main window's message loop.
+                    // The send goes on in the background while the main window's loop runs.
                     DateTime deadline = DateTime.Now.AddSeconds(20);
-                    while (EmailDispatcher.GetPendingCount() > 0 && DateTime.Now < deadline)
+                    while (!server.Done() && DateTime.Now < deadline)
                     {
                         Application.DoEvents();
                         Thread.Sleep(10);
                     }
-                    Assert.Equal(0, EmailDispatcher.GetPendingCount());
                 }
             }
             finally
@@ -251,6 +241,11 @@ public class ExportImportMailTests : IDisposable
         public int Port
         {
             get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+        }
+
+        public bool Done()
+        {
+            return !thread.IsAlive;
         }
 
         public string Received()

@@ -6,9 +6,10 @@ using SOLMERENRoster.Properties;
 using Xunit;
 
 /// <summary>
-/// Tests that share static state: CommandHistory.GetInstance(), Settings.Default, DataAccess.
+/// Tests that share static state: CommandHistory.GetInstance(), Settings.Default, DataAccess,
+/// ServiceLocator, MainForm.GetInstance().
 /// </summary>
-[CollectionDefinition("Shared statics")]
+[CollectionDefinition("Shared statics", DisableParallelization = true)]
 public class SharedStatics
 {
 }
