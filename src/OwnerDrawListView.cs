@@ -143,7 +143,9 @@ internal sealed class OwnerDrawListView : ListView
 			int msg = m.Msg;
 			if (msg == 15)
 			{
-				if (base.View == System.Windows.Forms.View.Details && this.Columns.Count > 0 && !this.IsAutoSizeSuppressed())
+				// Not for a virtual list: Mono sizes a -2 column from the items, which a virtual list
+				// refuses to enumerate.
+				if (base.View == System.Windows.Forms.View.Details && this.Columns.Count > 0 && !this.IsAutoSizeSuppressed() && !this.VirtualMode)
 				{
 					this.Columns[this.Columns.Count - 1].Width = -2;
 				}
