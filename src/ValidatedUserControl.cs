@@ -288,8 +288,10 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
         }
         this.GetToolTip2().RemoveAll();
         this.GetToolTip2().Dispose();
-        // The dialog created in the constructor belongs to this control and is disposed with it.
-        this.GetWindow().Dispose();
+        // The dialog created in the constructor belongs to this control and is disposed with it,
+        // unless the dialog's own disposal is what disposes this control.
+        if (!this.GetWindow().Disposing)
+            this.GetWindow().Dispose();
         this.helpProvider.Dispose();
         this.GetValidatedControls().Clear();
         base.Dispose(disposing);
