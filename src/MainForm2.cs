@@ -162,24 +162,32 @@ internal sealed class MainForm2
         if (MainForm.GetCurrentDocument() != null)
         {
             ReportSection changes = args.GetServiceResult().SyncToHQStatus();
-            TimelineView view = main.GetSelection();
-            List<DayRecord> days = changes.GetItems().Concat(new[] { changes.GetTitle() }).Where(item => item != null).Select(item => item.GetSchedule())
-                .Concat(changes.GetColumns()).Concat(new[] { changes.GetKeyColumn() }).Where(day => day != null).Distinct().ToList();
-            if (view != null)
+            // Drawn once the handler that ran the command has returned: a drop on a shift box goes
+            // on with that box after its command (ItemListPanel.BuildDropCommand), so its row is not
+            // rebuilt under it.
+            main.BeginInvoke((Action)delegate
             {
-                if (changes.GetHasNotes())
-                    view.Rebuild(true);
-                else
-                    view.RefreshRows(days);
-            }
-            foreach (RosterGroup group in changes.GetGroups().Concat(days.Select(day => day.GetGroup())).Distinct())
-            {
-                if (view == null || group != view.GetSession())
-                    main.GetRosterView().RefreshGroup(group);
-            }
-            main.RefreshDetails();
-            main.RefreshSummary();
-            main.UpdateTitle();
+                if (MainForm.GetCurrentDocument() == null)
+                    return;
+                TimelineView view = main.GetSelection();
+                List<DayRecord> days = changes.GetItems().Concat(new[] { changes.GetTitle() }).Where(item => item != null).Select(item => item.GetSchedule())
+                    .Concat(changes.GetColumns()).Concat(new[] { changes.GetKeyColumn() }).Where(day => day != null).Distinct().ToList();
+                if (view != null)
+                {
+                    if (changes.GetHasNotes())
+                        view.Rebuild(true);
+                    else
+                        view.RefreshRows(days);
+                }
+                foreach (RosterGroup group in changes.GetGroups().Concat(days.Select(day => day.GetGroup())).Distinct())
+                {
+                    if (view == null || group != view.GetSession())
+                        main.GetRosterView().RefreshGroup(group);
+                }
+                main.RefreshDetails();
+                main.RefreshSummary();
+                main.UpdateTitle();
+            });
         }
         ijx();
     }
