@@ -32,7 +32,8 @@ internal static class FileNameHelper
             {
                 foreach (string file in Directory.GetFiles(tempPath))
                 {
-                    if (Regex.IsMatch(file, pattern))
+                    // The pattern is a hidden string; blank in this build, it would match every file.
+                    if (pattern.Length > 0 && Regex.IsMatch(file, pattern))
                     {
                         try
                         {

@@ -11,6 +11,9 @@ internal sealed partial class MainForm : Form
         // before any handler below can run.
         instance = this;
 
+        // The container's docking was kept in the resource file, which is not in the source.
+        toolStripContainer.Dock = DockStyle.Fill;
+
         // Docking follows z-order from the highest index down, so rosterPanel docks first, then
         // its splitter, and pageTabs last.
         mainPanel.Controls.SetChildIndex(pageTabs, 0);
