@@ -23,6 +23,7 @@ internal sealed class SplashForm : Form
 
 	private System.Windows.Forms.Timer timer;
 	private static bool wakeWindow = false;
+	private static readonly ManualResetEvent shown = new ManualResetEvent(false);
 
 	public SplashForm()
 	{
@@ -160,11 +161,15 @@ internal sealed class SplashForm : Form
 		// A background thread, so the splash never keeps the process alive.
 		thread.IsBackground = true;
 		thread.Start();
+		// Under Mono, text drawing (libgdiplus, pango) is not safe on two threads at once: the
+		// caller makes its windows once the splash has made and shown its own.
+		shown.WaitOne();
 	}
 
 	private void SplashForm_Shown(object sender, System.EventArgs e)
 	{
 		Activate();
+		shown.Set();
 	}
 
 	static void ThreadStart()
