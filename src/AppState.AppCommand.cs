@@ -1,6 +1,9 @@
 static partial class AppState {
     /// <summary>
     /// The step that the wizard takes once the current screen closes (see RunPendingStep).
+    /// RosterDialog names two of them for its buttons: its no button, shown only on the screens
+    /// that StepBack leaves, goes back (Cancel); its yes button on the last screen ends the session
+    /// (Finish, which ResetSession does).
     /// </summary>
     internal enum AppCommand {
         None,
@@ -8,7 +11,7 @@ static partial class AppState {
         Back,
         Restart,
         Close,
-        Cancel,
-        Finish
+        Cancel = Back,
+        Finish = Restart
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SOLMERENRoster.Properties;
 
-[Mapping(DiagnosticLevel.Info, "WIZ0006")]
+[Mapping(DiagnosticLevel.Assignments, "WIZ0006")]
 sealed partial class AssignmentForm : ValidatedUserControl {
     private DateFormat m_DateFormat;
 

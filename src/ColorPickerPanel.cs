@@ -32,6 +32,11 @@ internal sealed class ColorPickerPanel : UserControl
 	private GroupBox groupBoxMain2;
 	private ColorChangedHandler cbpmChanged;
 
+	public ColorPickerPanel()
+	{
+		InitializeComponent();
+	}
+
 	protected override void Dispose( bool disposing )
 	{
 		if( disposing && components != null )

@@ -8,6 +8,11 @@ using System.Windows.Forms;
         ///  Clean up any resources being used.
         /// </summary>
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        public ColourSettingsForm()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && ((components != null)))

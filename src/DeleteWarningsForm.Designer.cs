@@ -20,6 +20,11 @@ sealed partial class DeleteWarningsForm {
 
 	#region Dispose
 
+	public DeleteWarningsForm()
+	{
+		InitializeComponent();
+	}
+
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing && this.components != null) {

@@ -40,7 +40,7 @@ internal sealed class DerivedStore : ValidatedUserControl, Controller
         this.session = employee;
         this.group = group;
         this.changes = new ItemSource(employee.GetOwnerName());
-        this.SetWindowText(employee.GetOwnerName());
+        this.MasterFormTitle = employee.GetOwnerName();
 
         this.recordEditForm.SetController(this);
         this.recordEditForm.RegisterHelpTexts(this.GetTooltipTexts());

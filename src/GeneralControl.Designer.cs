@@ -509,6 +509,11 @@ public sealed class CheckBoxPanel : UserControl
         }
     }
 
+    public CheckBoxPanel()
+    {
+        InitializeComponent();
+    }
+
     protected override void Dispose(bool disposing)
     {
         if (disposing && components != null)

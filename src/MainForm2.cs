@@ -8,8 +8,8 @@ using System.Windows.Forms;
 /// The main window's menu bar and toolbar, which MainForm puts in its top panel. Each item starts a
 /// job through the handler the program has for it (MainForm's document commands, DocumentFiles,
 /// CommandHistory, WorkflowActions and the dialogs), and is enabled only while that job can run:
-/// with a roster open, with a schedule period shown, or with a command to undo or redo. The
-/// captions are plain words; this class has no hidden strings.
+/// with a roster open, with a schedule period shown, with employees to edit, or with a command to
+/// undo or redo. The captions are plain words; this class has no hidden strings.
 /// </summary>
 internal sealed class MainForm2
 {
@@ -27,13 +27,18 @@ internal sealed class MainForm2
     {
         Func<bool> document = () => MainForm.GetCurrentDocument() != null;
         Func<bool> period = () => document() && MainForm.GetCurrentDocument().hqc() != null;
+        // The groups and shift-request editors refuse to open on an empty list.
+        Func<bool> persons = () => document() && MainForm.GetCurrentDocument().GetPersons().Length > 0;
+        Func<bool> requests = () => document() && MainForm.GetCurrentDocument().GetReportFilters().Length > 0;
         Func<bool> canUndo = () => CommandHistory.GetInstance().HasUndo();
         Func<bool> canRedo = () => CommandHistory.GetInstance().HasRedo();
         Action undo = () => CommandHistory.GetInstance().Undo(1);
         Action redo = () => CommandHistory.GetInstance().Redo(1);
         Action addPeriod = Dialog(() => new ScheduleDialog());
         Action employees = Dialog(() => new RecordEditorForm(false));
-        Action scheduleReport = () => OpenReport(ReportKind.Schedule, ViewKind.ScheduleView);
+        // The report options in their report-checking mode, which open the report of the period
+        // shown as the window appears.
+        Action scheduleReport = Dialog(() => new ChoiceDialog(ViewKind.ShiftView, MainForm.GetCurrentDocument().hra().byi(), true));
         Action autoRoster = Dialog(() => new ProgressDialog());
 
         mainMenu.ShowItemToolTips = true;
@@ -59,8 +64,8 @@ internal sealed class MainForm2
                 Item("&Add schedule period...", Keys.None, document, addPeriod),
                 Item("&Configuration...", Keys.None, document, Dialog(() => new ConfigurationForm())),
                 Item("&Employees...", Keys.None, document, employees),
-                Item("&Groups...", Keys.None, document, Dialog(() => new MembershipEditorForm())),
-                Item("Shift &requests...", Keys.None, document, Dialog(() => new ItemEditorForm2())),
+                Item("&Groups...", Keys.None, persons, Dialog(() => new MembershipEditorForm())),
+                Item("Shift &requests...", Keys.None, requests, Dialog(() => new ItemEditorForm2())),
                 Item("New shift &type...", Keys.None, document, Dialog(() => new ItemEditorForm())),
                 Item("New &location...", Keys.None, document, Dialog(() => new ContactEditForm())),
                 Item("&Holidays...", Keys.None, document, WorkflowActions.RunNoOperation),

@@ -57,6 +57,11 @@ public sealed class OptionPairControl : UserControl
             this.eventHandler.Invoke(sender, e);
     }
 
+    public OptionPairControl()
+    {
+        InitializeComponent();
+    }
+
     protected override void Dispose(bool disposing)
     {
         if (disposing && (this.components != null))

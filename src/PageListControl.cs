@@ -85,6 +85,11 @@ internal sealed class PageListControl : UserControl
 	/// Clears up the resources used by this control
 	/// </summary>
 	/// <param name="disposing">true when disposing managed resources</param>
+	public PageListControl()
+	{
+		InitializeComponent();
+	}
+
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing && components != null)

@@ -21,6 +21,11 @@ sealed partial class PublicHolidaysForm
 
 	#region Generated Code
 
+	public PublicHolidaysForm()
+	{
+		InitializeComponent();
+	}
+
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing && (components != null))

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-[MappingAttribute(DiagnosticLevel.Warning, "WIZ0005")]
+[MappingAttribute(DiagnosticLevel.Records, "WIZ0005")]
 internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Controller
 {
 	private int previousIndex;

@@ -18,12 +18,14 @@ internal sealed class ReportRequest
 
     /// <summary>
     /// ExportDialog exports with a new request as it is, and the roster's settings start with one:
-    /// the writers read its palette and layout, so a request starts with blank ones.
+    /// the writers read its palette and layout, so a request starts with blank ones. The layout's
+    /// name-column width starts at the least the report options (SettingsPanel2) take, 4.
     /// </summary>
     public ReportRequest()
     {
         this.palette = new ColorScheme();
         this.layout = new SessionOptions();
+        this.layout.SetPosition(4);
     }
 
     public string GetOutputPath()

@@ -94,6 +94,10 @@ sealed class RosterGridControl : UserControl {
         }
     }
 
+    public RosterGridControl() {
+        InitializeComponent();
+    }
+
     protected override void Dispose(bool disposing) {
         if (disposing && (this.components != null))
             components.Dispose();

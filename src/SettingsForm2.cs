@@ -86,6 +86,11 @@ internal sealed class SettingsForm2 : ValidatedUserControl
         CommandHistory.GetInstance().Execute(options);
     }
 
+    public SettingsForm2()
+    {
+        InitializeComponent();
+    }
+
     protected override void Dispose(bool disposing)
     {
         if (disposing && components != null)

@@ -294,7 +294,7 @@ namespace SOLMERENRoster.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute(":")]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string HourMinutesSeparator {
             get {
                 return ((string)(this["HourMinutesSeparator"]));

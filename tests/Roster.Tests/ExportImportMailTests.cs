@@ -25,16 +25,12 @@ public class ExportImportMailTests : IDisposable
 {
     private static readonly DateTime Monday = new DateTime(2024, 1, 1);
     private readonly CommandHistory history = CommandHistory.GetInstance();
-    private readonly string separator = Settings.Default.HourMinutesSeparator;
     private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
     private readonly Document2 document;
     private readonly RosterGroup week;
 
     public ExportImportMailTests()
     {
-        // The hour/minute time patterns are hidden strings, so ToDisplayTime throws on ":" alone;
-        // a user's own separator lets the assignment command name its times.
-        Settings.Default.HourMinutesSeparator = " : ";
         history.Clear();
         Directory.CreateDirectory(folder);
 
@@ -56,7 +52,6 @@ public class ExportImportMailTests : IDisposable
     public void Dispose()
     {
         history.Clear();
-        Settings.Default.HourMinutesSeparator = separator;
         Directory.Delete(folder, true);
     }
 

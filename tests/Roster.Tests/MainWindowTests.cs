@@ -17,7 +17,6 @@ public class MainWindowTests : IDisposable
 {
     private static readonly DateTime Monday = TestRoster.Monday;
     private readonly CommandHistory history = CommandHistory.GetInstance();
-    private readonly string separator = Settings.Default.HourMinutesSeparator;
     private readonly MainForm window;
 
     public MainWindowTests()
@@ -27,10 +26,6 @@ public class MainWindowTests : IDisposable
         // A start after a clean exit shows no recovery dialog.
         Settings.Default.ExitedNormally = true;
         window = new MainForm(new string[0]);
-        // The hour/minute time patterns are hidden strings, so ToDisplayTime throws on ":" alone;
-        // a user's own separator lets the board label its hours. Set after the start, which
-        // reloads the settings.
-        Settings.Default.HourMinutesSeparator = " : ";
         window.Show();
         Application.DoEvents();
     }
@@ -43,9 +38,11 @@ public class MainWindowTests : IDisposable
         window.Dispose();
         SelectionState2.ClearSelection();
         history.Clear();
+        // A wizard that stopped part way leaves its session open.
+        AppState.SetIsActive(false);
+        AppState.SetState(DiagnosticLevel.None);
         // The window's start counted a run and saved the settings.
         Settings.Default.Reset();
-        Settings.Default.HourMinutesSeparator = separator;
     }
 
     private ToolStripItem Tool(string text)
@@ -58,11 +55,23 @@ public class MainWindowTests : IDisposable
         return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
     }
 
+    private ToolStripItem Menu(string menu, string item)
+    {
+        ToolStripMenuItem top = window.GetToolbars().GetMainMenu().Items.Cast<ToolStripMenuItem>().Single(entry => entry.Text.Replace("&", "") == menu);
+        return top.DropDownItems.Cast<ToolStripItem>().Single(entry => entry.Text.Replace("&", "") == item);
+    }
+
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
     /// <summary>
-    /// Runs a step while a timer answers the dialogs it opens: OK on the program's own dialog
-    /// window (closed if it stays open), and a close on any message box, whose kind is returned.
+    /// Runs a step while a timer answers the dialogs it opens: Enter on the program's own dialog
+    /// window, once fill has had its page (closed if it stays open), and a close on any message
+    /// box, whose kind is returned.
     /// </summary>
-    private static string[] AnswerDialogsDuring(Action action)
+    private static string[] AnswerDialogsDuring(Action action, Action<ValidatedUserControl> fill = null)
     {
         List<string> messages = new List<string>();
         HashSet<Form> answered = new HashSet<Form>();
@@ -77,7 +86,8 @@ public class MainWindowTests : IDisposable
                     // answer opens is then answered by a later tick.
                     if (form is RosterDialog && answered.Add(form))
                     {
-                        form.BeginInvoke((Action)((RosterDialog)form).GetOkButton().PerformClick);
+                        fill?.Invoke(((RosterDialog)form).GetItemView());
+                        form.BeginInvoke((Action)form.AcceptButton.PerformClick);
                     }
                     else if (form is RosterDialog)
                     {
@@ -87,6 +97,12 @@ public class MainWindowTests : IDisposable
                     else if (form.GetType().Name == "MessageBoxForm")
                     {
                         messages.Add(form.GetType().GetField("alert_type", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form).ToString());
+                        form.Close();
+                    }
+                    else if (form is ThreadExceptionDialog)
+                    {
+                        // An exception that reached the message loop of a dialog.
+                        messages.Add(form.Text);
                         form.Close();
                     }
                 }
@@ -238,5 +254,91 @@ public class MainWindowTests : IDisposable
         Assert.Empty(shift.GetEntries());
         Assert.Empty(window.GetSelection().GetPanels().Single().Controls.OfType<DraggableCell>());
         Assert.Same(shift, monday.GetActiveEntries().Single());
+    }
+
+    [Fact]
+    public void ConfigurationOpensOnARosterWithAPeriod()
+    {
+        TimeBlock type;
+        NewRosterWithAPeriod(out type);
+        Assert.Empty(AnswerDialogsDuring(Menu("Roster", "Configuration...").PerformClick));
+    }
+
+    [Fact]
+    public void GroupsAndShiftRequestsAreOfferedOnceTheRosterHasEmployees()
+    {
+        Assert.Empty(AnswerDialogsDuring(Tool("New").PerformClick));
+        Assert.False(Menu("Roster", "Groups...").Enabled);
+        Assert.False(Menu("Roster", "Shift requests...").Enabled);
+
+        Document2 document = MainForm.GetCurrentDocument();
+        history.Execute(new AddShiftCommand("Ann", "Smith", "ann", document.GetDefaultSlot(), 1, false, true, null, 20m, "", "", "", null, null, null, document));
+        List<Type> opened = new List<Type>();
+        foreach (string item in new[] { "Groups...", "Shift requests..." })
+        {
+            Assert.True(Menu("Roster", item).Enabled);
+            Assert.Empty(AnswerDialogsDuring(Menu("Roster", item).PerformClick, page => opened.Add(page.GetType())));
+        }
+        Assert.Equal(new[] { typeof(MembershipEditorForm), typeof(ItemEditorForm2) }, opened);
+    }
+
+    [Fact]
+    public void EmployeePropertiesOpenOnEveryTabAndShiftPropertiesOnItsItemsTabWithNoWarning()
+    {
+        TimeBlock type;
+        DayRecord monday = NewRosterWithAPeriod(out type).GetFirstShift();
+        WorkspaceSession ann = MainForm.GetCurrentDocument().hqc().GetEntries().Single();
+        foreach (OpenTarget tab in new[] { OpenTarget.First, OpenTarget.Second, OpenTarget.Third, OpenTarget.Fourth })
+        {
+            Assert.Empty(AnswerDialogsDuring(() => WorkflowActions.ExecuteEmployeeOperation(ann, tab)));
+        }
+        DropShiftType(Row(monday), type);
+        Assert.Empty(AnswerDialogsDuring(() => WorkflowActions.ExecuteShiftOperation(monday.GetActiveEntries().Single(), OpenMode.Items)));
+    }
+
+    /// <summary>
+    /// The report window's WebBrowser has no engine under Mono, so the page it was given is made
+    /// again from the request the window holds, as ReportForm.LoadReport makes it.
+    /// </summary>
+    [Fact]
+    public void ScheduleReportShowsThePeriodsDaysInTheReportWindow()
+    {
+        TimeBlock type;
+        RosterGroup week = NewRosterWithAPeriod(out type);
+        Assert.Empty(AnswerDialogsDuring(Tool("Schedule report").PerformClick));
+        ReportForm report = Application.OpenForms.OfType<ReportForm>().Single();
+        try
+        {
+            ReportForm.ReportState state = Field<ReportForm.ReportState>(report, "state");
+            Assert.Same(week, state.GetReport());
+            string html = (string)ReportFactory.Create(state.GetFilter(), ExportFormat.Html, state.GetView()).Export(state.GetOptions()).GetContext();
+            Assert.All(TestRoster.Dates(Monday), day => Assert.Contains(day.ToString(), html));
+        }
+        finally
+        {
+            report.Close();
+        }
+    }
+
+    [Fact]
+    public void TheSetupWizardRunsFromNewThroughEachScreenToItsEnd()
+    {
+        List<Type> screens = new List<Type>();
+        AnswerDialogsDuring(Tool("New").PerformClick, page =>
+        {
+            screens.Add(page.GetType());
+            // The user ticks New's check box, and the days of the wizard's schedule period.
+            if (page is ConfirmationForm)
+                Field<CheckBox>(page, "optionCheckBox").Checked = true;
+            if (page is ScheduleDialog)
+            {
+                CheckedListBox days = Field<CheckedListBox>(page, "clbImportDay");
+                for (int i = 0; i < days.Items.Count; i++)
+                    days.SetItemChecked(i, true);
+            }
+        });
+        Assert.Equal(new[] { typeof(ConfirmationForm), typeof(ErrorDialog), typeof(ScheduleDialog), typeof(ConfigurationForm), typeof(RecordEditorForm), typeof(AssignmentForm), typeof(ErrorDialog) }, screens);
+        Assert.NotNull(MainForm.GetCurrentDocument().hqc());
+        Assert.False(AppState.GetIsActive());
     }
 }

@@ -62,20 +62,15 @@ public class RosterModelTests : IDisposable
 {
     private static readonly DateTime Monday = TestRoster.Monday;
     private readonly CommandHistory history = CommandHistory.GetInstance();
-    private readonly string separator = Settings.Default.HourMinutesSeparator;
 
     public RosterModelTests()
     {
-        // The hour/minute time patterns are hidden strings, so ToDisplayTime throws on ":" alone;
-        // a user's own separator lets the assignment command name its times.
-        Settings.Default.HourMinutesSeparator = " : ";
         history.Clear();
     }
 
     public void Dispose()
     {
         history.Clear();
-        Settings.Default.HourMinutesSeparator = separator;
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public class SettingsTests
             Assert.Equal("EUR", settings.CurrencySymbol);
             Assert.True(settings.MessageIDs.Contains("42"));
             Assert.Equal(Color.SteelBlue.ToArgb(), settings.AppBackColour1.ToArgb());
-            Assert.Equal(":", settings.HourMinutesSeparator);
+            Assert.Equal(string.Empty, settings.HourMinutesSeparator);
         }
         finally
         {

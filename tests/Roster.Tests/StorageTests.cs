@@ -10,12 +10,8 @@ using Xunit;
 [Collection("Shared statics")]
 public class StorageTests : IDisposable
 {
-    private readonly string separator = Settings.Default.HourMinutesSeparator;
-
     public StorageTests()
     {
-        // As in RosterModelTests: the assignment command names its times with the user's separator.
-        Settings.Default.HourMinutesSeparator = " : ";
         CommandHistory.GetInstance().Clear();
         MappingConfig.RegisterMappings();
     }
@@ -23,7 +19,6 @@ public class StorageTests : IDisposable
     public void Dispose()
     {
         CommandHistory.GetInstance().Clear();
-        Settings.Default.HourMinutesSeparator = separator;
     }
 
     private static string CreateRosterFile()
