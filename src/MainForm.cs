@@ -13,6 +13,13 @@ internal sealed partial class MainForm : Form
 
         // The container's docking was kept in the resource file, which is not in the source.
         toolStripContainer.Dock = DockStyle.Fill;
+        // So was the panels': the side bar (its header, the entry list and the totals at its foot)
+        // and the roster panel dock to the edges, each beside its splitter, and the board fills
+        // what is left.
+        contentPanel.Dock = mainPanel.Dock = pageTabs.Dock = entryList.Dock = summaryGroupBox.Dock = DockStyle.Fill;
+        sidebarPanel.Dock = sidebarSplitter.Dock = DockStyle.Left;
+        rosterPanel.Dock = rosterSplitter.Dock = summaryPanel.Dock = DockStyle.Bottom;
+        sidebarHeaderPanel.Dock = DockStyle.Top;
 
         // Docking follows z-order from the highest index down, so rosterPanel docks first, then
         // its splitter, and pageTabs last.

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Windows.Forms;
 
 /// <summary>
@@ -12,6 +13,9 @@ internal sealed class OwnerDrawListView : ListView
 	private ImageList imageList;
 	private bool autoSizeSuppressed;
 	private ColumnSizing drawFlags;
+	// The client width and the other columns' widths that the last column was last sized for.
+	private int sizedForWidth = -1;
+	private int sizedForColumns = -1;
 	public OwnerDrawListView()
 	{
 		ColumnWidthChanging += HandleColumnWidthChanging;
@@ -147,7 +151,15 @@ internal sealed class OwnerDrawListView : ListView
 				// refuses to enumerate.
 				if (base.View == System.Windows.Forms.View.Details && this.Columns.Count > 0 && !this.IsAutoSizeSuppressed() && !this.VirtualMode)
 				{
-					this.Columns[this.Columns.Count - 1].Width = -2;
+					// Mono lays the list out again, and paints it again, on every width it is given,
+					// so the width is given once for each client width and set of other columns.
+					int others = this.Columns.Cast<System.Windows.Forms.ColumnHeader>().Sum(column => column.Width) - this.Columns[this.Columns.Count - 1].Width;
+					if (this.ClientSize.Width != sizedForWidth || others != sizedForColumns)
+					{
+						sizedForWidth = this.ClientSize.Width;
+						sizedForColumns = others;
+						this.Columns[this.Columns.Count - 1].Width = -2;
+					}
 				}
 			}
 		}
