@@ -15,6 +15,9 @@ internal static class Program
     [STAThread]
     internal static void Main(string[] args)
     {
+        // Mono's X input method is not safe from two threads, and the splash runs its own loop
+        // while the main window is shown; this must be set before the first window is made.
+        Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
         // handle application exceptions
         Application.ThreadException += OnThreadException;
         // This must run before any window is created, or it throws. CatchException sends UI-thread
