@@ -104,6 +104,13 @@ internal sealed class TimelineView : TextFormatPanel
         InitializeComponent();
 
         Dock = DockStyle.Fill;
+        // The panels' places were kept under hidden resource names: the day labels along the
+        // top, the hours down the left and the board filling the rest.
+        topLabelPanel.Height = 27;
+        timePanel.Width = TopLabelOffset;
+        topLabelPanel.Dock = DockStyle.Top;
+        timePanel.Dock = DockStyle.Left;
+        boardPanel.Dock = DockStyle.Fill;
         rosterGroup = group;
 
         toolTip.Popup += new PopupEventHandler(OnToolTipPopup);
