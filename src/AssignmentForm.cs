@@ -10,6 +10,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
     /// <summary>Initializes a new instance of the <see cref="AssignmentForm"/> class to add a new shift.</summary>
     public AssignmentForm(DayRecord monthInfo, TimeBlock preselect) {
         InitializeComponent();
+        HiddenLayout.Place(this);
 
         // The same GetTheme().ckd() flag also picks the minute-step picker mode further down, so
         // the date style and time step change together.

@@ -115,6 +115,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 	public RecordEditorForm(bool cacheMode)
 	{
 		InitializeComponent();
+		HiddenLayout.Place(this);
 		useCache = cacheMode;
 		SetCurrentSlot(GetConfiguration() != null ? GetConfiguration().hqc() : null);
 		changeSource = new ItemSource(ResourceStrings.grv(2000392929));

@@ -57,6 +57,7 @@ namespace WelvaLin.SOLMERENRoster
 		public ExportDialog()
 		{
 			InitializeComponent();
+			HiddenLayout.Place(this);
 
 			GetWindow().AcceptButton = GetHelpButton();
 
