@@ -38,7 +38,8 @@ public class DialogLayoutTests : IDisposable
             Application.DoEvents();
             Rectangle client = window.RectangleToScreen(window.ClientRectangle);
             CheckChildren(page, client, faults);
-            Button ok = window.GetOkButton();
+            // The export dialog hides OK and makes its own button the window's accept button.
+            Button ok = (Button)window.AcceptButton;
             if (!ok.Visible || !client.Contains(ok.Parent.RectangleToScreen(ok.Bounds)))
                 faults.Add("OK hidden");
             window.BeginInvoke((Action)window.Close);
@@ -76,5 +77,16 @@ public class DialogLayoutTests : IDisposable
     {
         Assert.Empty(LayoutFaults(new ScheduleDialog()));
         Assert.Empty(LayoutFaults(new ContactEditForm()));
+    }
+
+    /// <summary>
+    /// Their resource names are hidden, so their controls are placed in code.
+    /// </summary>
+    [Fact]
+    public void ShiftEmployeesAndExportDialogsShowTheirControlsApartInsideTheWindowWithOk()
+    {
+        Assert.Empty(LayoutFaults(new AssignmentForm(MainForm.GetCurrentDocument().hqc().GetFirstShift(), null)));
+        Assert.Empty(LayoutFaults(new RecordEditorForm(false)));
+        Assert.Empty(LayoutFaults(new WelvaLin.SOLMERENRoster.ExportDialog()));
     }
 }

@@ -221,6 +221,46 @@ public class MainWindowTests : IDisposable
     }
 
     [Fact]
+    public void ThePeriodsDayColumnsShowInTheBoardClearOfItsHoursAndDayLabels()
+    {
+        TimeBlock type;
+        DayRecord monday = NewRosterWithAPeriod(out type).GetFirstShift();
+        TimelineView board = window.GetSelection();
+        Control boardPanel = Field<Control>(board, "boardPanel");
+        Rectangle visible = boardPanel.RectangleToScreen(boardPanel.ClientRectangle);
+        Rectangle column = Rectangle.Intersect(visible, Row(monday).RectangleToScreen(Row(monday).ClientRectangle));
+        Assert.True(column.Width > 100 && column.Height > 100, "Monday's column shows " + column.Size);
+        foreach (string other in new[] { "timePanel", "topLabelPanel" })
+        {
+            Control panel = Field<Control>(board, other);
+            Assert.False(panel.RectangleToScreen(panel.ClientRectangle).IntersectsWith(column), other + " covers Monday's column");
+        }
+    }
+
+    /// <summary>
+    /// The day's menu item to add a shift; the user clicks into the form's name box and types.
+    /// </summary>
+    [Fact]
+    public void AShiftNamedInTheAddShiftFormShowsOnTheDay()
+    {
+        TimeBlock type;
+        DayRecord monday = NewRosterWithAPeriod(out type).GetFirstShift();
+        Control clicked = null;
+        TextBox name = null;
+        Assert.Empty(AnswerDialogsDuring(() => WorkflowActions.RunDefault(monday), page =>
+        {
+            name = Field<TextBox>(page, "ssShiftDate");
+            clicked = page.GetChildAtPoint(new Point(name.Left + name.Width / 2, name.Top + name.Height / 2), GetChildAtPointSkip.Invisible);
+            if (clicked == name)
+                name.Text = "Early";
+        }));
+        Application.DoEvents();
+        Assert.Same(name, clicked);
+        Assert.Equal("Early", monday.GetActiveEntries().Single().GetTitle());
+        Assert.Single(window.GetSelection().GetPanels());
+    }
+
+    [Fact]
     public void TheBoardRefusesASecondShiftOfATypeOnADayAndAnEmployeeTwiceOnAShift()
     {
         TimeBlock type;
