@@ -14,6 +14,20 @@ internal sealed class BookingForm : TextFormatPanel
     public BookingForm()
     {
         InitializeComponent();
+        HiddenLayout.Place(this, 745);
+        HiddenLayout.Place(_deadLineGroupBox, 545);
+        _subPeriodSelect.Location = new System.Drawing.Point(6, 6);
+        _eventsInRange.Location = new System.Drawing.Point(6, 41);
+        _addEvent.Location = new System.Drawing.Point(6, 167);
+        _editEvent.Location = new System.Drawing.Point(87, 167);
+        _deleteEvent.Location = new System.Drawing.Point(168, 167);
+        _calendar.Location = new System.Drawing.Point(6, 196);
+        _deadLineGroupBox.Location = new System.Drawing.Point(182, 196);
+        label2.SetBounds(6, 336, 170, 23);
+        label1.SetBounds(6, 365, 170, 23);
+        _events.Height = 442;
+        panel8.Location = _events.Location;
+        ClientSize = new System.Drawing.Size(745, 454);
         // CalendarDateSelected reads only e.Start, so exactly one day is selectable.
         _calendar.MaxSelectionCount = 1;
 

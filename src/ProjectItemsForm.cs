@@ -30,6 +30,7 @@ internal sealed class ProjectItemsForm : ValidatedUserControl
     public ProjectItemsForm(DayRecord record)
     {
         this.InitializeComponent();
+        HiddenLayout.Place(this);
         this.currentRecord = record;
         int selected = 0;
         int index = 0;

@@ -96,6 +96,7 @@ sealed class RosterGridControl : UserControl {
 
     public RosterGridControl() {
         InitializeComponent();
+        HiddenLayout.Place(this);
     }
 
     protected override void Dispose(bool disposing) {

@@ -45,6 +45,12 @@ internal sealed class ScheduleEditForm : ValidatedUserControl
     public ScheduleEditForm ( Booking2 booking , WorkspaceSession session , TimeWindow range , Booking2 sourceBooking , bool hideSessionList )
     {
         InitializeComponent ( ) ;
+        HiddenLayout . Place ( this ) ;
+        if ( hideSessionList )
+        {
+            this . mainPanel . Top = this . sessionList . Top ;
+            this . Height = this . mainPanel . Bottom + 6 ;
+        }
         this . booking = booking ;
         this . session = session ;
         this . sourceBooking = sourceBooking ;

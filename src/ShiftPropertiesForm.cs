@@ -36,6 +36,11 @@ internal sealed class ShiftPropertiesForm : ValidatedUserControl, IEditorView {
     public ShiftPropertiesForm(Booking2 booking, OpenMode mode) {
         TabPage used;
         this.InitializeComponent();
+        HiddenLayout.Place(this);
+        this.layoutPanel.Dock = DockStyle.Fill;
+        this.treePanel.Dock = DockStyle.Fill;
+        this.tree.Dock = DockStyle.Fill;
+        this.tabControl.Dock = DockStyle.Fill;
         this.GetWindow().FormBorderStyle = FormBorderStyle.Sizable;
         this.GetWindow().AutoSize = false;
         this.GetWindow().AutoSizeMode = AutoSizeMode.GrowOnly;
