@@ -96,7 +96,8 @@ sealed class RosterGridControl : UserControl {
 
     public RosterGridControl() {
         InitializeComponent();
-        HiddenLayout.Place(this);
+        HiddenLayout.Place(this, 400);
+        ClientSize = new Size(400, 300);
     }
 
     protected override void Dispose(bool disposing) {
