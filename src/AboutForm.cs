@@ -29,6 +29,7 @@ internal sealed class AboutForm : ValidatedUserControl
 	public AboutForm()
 	{
 		InitializeComponent();
+		HiddenLayout.Place(this);
 		// OK doubles as cancel button, so Escape closes the box.
 		GetWindow().CancelButton = GetOkButton();
 		GetWindow().ShowIcon = false;

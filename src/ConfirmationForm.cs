@@ -11,6 +11,7 @@ internal sealed class ConfirmationForm : ValidatedUserControl
     public ConfirmationForm()
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
     }
 
     public Document2 GetOutput()

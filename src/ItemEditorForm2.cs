@@ -35,6 +35,7 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
     public ItemEditorForm2()
     {
         this.InitializeComponent();
+        HiddenLayout.Place(this);
         this.SetSchedule(this.GetConfiguration() != null ? this.GetConfiguration().GetCurrentSchedule() : null);
         this.InitChangeSet();
         this.bookingForm.SetController(this);

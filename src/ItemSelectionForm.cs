@@ -27,6 +27,7 @@ internal sealed class ItemSelectionForm : System.Windows.Forms.Form
     public ItemSelectionForm(Document2 source)
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
 
         document = source;
 

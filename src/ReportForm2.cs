@@ -32,6 +32,7 @@ internal sealed class ReportForm2 : ValidatedUserControl
     public ReportForm2(DataKind kind)
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
         dataKind = kind;
         // OK is hidden, so Enter goes to the help button.
         GetWindow().AcceptButton = GetHelpButton();
