@@ -14,7 +14,9 @@ internal sealed class ChoiceDialog : ValidatedUserControl
     public ChoiceDialog(ViewKind lvReportType, ReportRequest perm, bool reportChecker)
     {
         this.InitializeComponent();
+        HiddenLayout.Place(this);
         this.view = new ScheduleView(this.GetTheme(), lvReportType, perm);
+        this.contentPanel.Size = this.view.Size;
         this.contentPanel.Controls.Add(this.view);
         this.view.BackColor = System.Drawing.Color.Transparent;
         this.view.Dock = DockStyle.Fill;
@@ -27,6 +29,7 @@ internal sealed class ChoiceDialog : ValidatedUserControl
         this.GetHelpButton().Visible = false;
         // Index 0 places Apply first among the window's buttons.
         this.GetWindow().InsertButton(this.applyButton, 0);
+        HiddenLayout.Place(this);
         if (reportChecker)
         {
             // In this mode Apply is clicked automatically once the window appears, so the model is

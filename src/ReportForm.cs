@@ -6,6 +6,10 @@ using Microsoft.CSharp.RuntimeBinder;
 internal sealed partial class ReportForm : Form {
   public ReportForm() {
     InitializeComponent();
+    HiddenLayout.Place(this);
+    webBrowser.Dock=DockStyle.Fill;
+    flowLayoutPanel.Dock=DockStyle.Top;
+    flowLayoutPanel.Height*=2;
     Icon=ImageResources.ResourceIcon01();
     Text=LocalizedText.LookupTextOther(ResourceStrings.grv(2000395630));
     labelOverstaffing.Text=LocalizedText.LookupTextOther(ResourceStrings.grv(2000297049));
