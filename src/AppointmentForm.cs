@@ -50,6 +50,7 @@ internal sealed class AppointmentForm : ValidatedUserControl
 	public AppointmentForm()
 	{
 		this.InitializeComponent();
+		HiddenLayout.Place( this );
 		//Set the accept button.
 		this.GetWindow().AcceptButton = null;
 		//Set the form title.

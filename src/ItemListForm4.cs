@@ -20,6 +20,9 @@ internal sealed class ItemListForm4 : ValidatedUserControl
     public ItemListForm4()
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
+        headerPanel.Top = flowPanel.Top;
+        flowPanel.SetBounds(flowPanel.Left, headerPanel.Bottom + 6, headerPanel.Width, 200);
 
         GetWindow().FormBorderStyle = FormBorderStyle.FixedToolWindow;
 

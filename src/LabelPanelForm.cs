@@ -9,6 +9,7 @@ internal sealed class LabelPanelForm : ValidatedUserControl
     public LabelPanelForm()
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ internal sealed class ListFileDialog : ValidatedUserControl {
 
     public ListFileDialog() {
         InitializeComponent();
+        HiddenLayout.Place(this);
         // Enter triggers the cancel button, and the OK and help buttons are hidden below, so
         // closing is the only default action.
         GetWindow().AcceptButton = GetCancelButton();

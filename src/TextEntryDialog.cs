@@ -13,6 +13,7 @@ internal sealed class TextEntryDialog : ValidatedUserControl
 	public TextEntryDialog()
 	{
 		InitializeComponent();
+		HiddenLayout.Place(this);
 		textBox.TextChanged += new EventHandler(textBox_TextChanged);
 		GetHelpButton().Visible = false;
 		// OK starts disabled and is enabled only while the box holds text.

@@ -15,6 +15,7 @@ internal sealed partial class ValidationForm : ValidatedUserControl
     public ValidationForm()
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
         // The help button is the accept button, so Enter triggers it; the OK button stays hidden.
         GetWindow().AcceptButton = GetHelpButton();
         GetOkButton().Visible = false;
