@@ -636,6 +636,7 @@ internal sealed class ScheduleView : System.Windows.Forms.UserControl
     public ScheduleView(RosterGroup OWNER, ViewKind RUNTIME, ReportRequest DATA)
     {
       this.InitializeComponent();
+      HiddenLayout.Place(this);
       this.AutoScroll = true;
       this.group = OWNER;
       this.colors = DATA.GetPalette();

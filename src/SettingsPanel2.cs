@@ -38,6 +38,7 @@ internal sealed class SettingsPanel2 : TextFormatPanel
     public SettingsPanel2()
     {
         InitializeComponent();
+        HiddenLayout.Place(this);
 
         var first = new ComboItem();
         first.SetValue( ResourceStrings.Get( 2000305771 ) );
