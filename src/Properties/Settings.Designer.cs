@@ -524,7 +524,7 @@ namespace SOLMERENRoster.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("600, 400")]
+        [global::System.Configuration.DefaultSettingValueAttribute("825, 400")]
         public global::System.Drawing.Size ShiftPropertiesFormSize {
             get {
                 return ((global::System.Drawing.Size)(this["ShiftPropertiesFormSize"]));
