@@ -61,11 +61,7 @@ internal sealed class EntryEditorForm : TextFormatPanel
     public EntryEditorForm()
     {
         this.InitializeComponent();
-        HiddenLayout.Place(this, 290);
-        foreach (Control control in this.Controls)
-            if (control.Top > 596)
-                control.Location = new Point(control.Left + 292, control.Top - 596);
-        this.pnlCalendar.SetBounds(298, 537, 290, 100);
+        HiddenLayout.Place(this, 290, 564);
         this.txtAdversarySiteID.MaxLength = 20;
         this.imLWLArrowUD = new ImageList();
         this.imLWLArrowUD.Images.Add(ImageResources.ResourceBitmap01());

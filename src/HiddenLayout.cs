@@ -17,11 +17,22 @@ internal static class HiddenLayout
 
     /// <summary>
     /// Places the controls of <paramref name="container"/> and sizes it to hold them,
-    /// <paramref name="width"/> wide.
+    /// <paramref name="width"/> wide. Given a <paramref name="height"/>, the controls that start
+    /// below it go on in a second column to the right.
     /// </summary>
-    internal static void Place(Control container, int width = 420)
+    internal static void Place(Control container, int width = 420, int height = 0)
     {
-        container.ClientSize = Stack(container, width);
+        Size size = Stack(container, width);
+        if (height > 0 && size.Height > height)
+        {
+            foreach (Control control in container.Controls)
+            {
+                if (control.Top > height)
+                    control.Location = new Point(control.Left + size.Width, control.Top - height);
+            }
+            size = new Size(2 * size.Width, container.Controls.Cast<Control>().Max(control => control.Bottom) + Gap);
+        }
+        container.ClientSize = size;
     }
 
     /// <summary>
@@ -89,7 +100,8 @@ internal static class HiddenLayout
             }
             else if (IsFiller(control))
                 h = FillerHeight;
-            else if (IsHolder(control))
+            // A panel that the code fills later keeps its own height.
+            else if (IsHolder(control) && control.Controls.Cast<Control>().Any(child => child.Dock == DockStyle.None))
             {
                 Size size = Stack(control, w);
                 h = size.Height;

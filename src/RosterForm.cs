@@ -43,10 +43,7 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
     public RosterForm()
     {
         InitializeComponents();
-        HiddenLayout.Place(this, 360);
-        foreach (Control control in Controls)
-            if (control.Top > 308)
-                control.Location = new Point(control.Left + 366, control.Top - 308);
+        HiddenLayout.Place(this, 360, 308);
         _rosterDataGrid.Height = 290;
         // Image 0 stands for the enabled state and image 1 for the disabled state. HandleRefresh
         // and the check-box handler both rely on this order.
