@@ -57,6 +57,10 @@ internal static class Program
             // SetCompatibleTextRenderingDefault throws once a window exists.
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+            // Mono keeps one Windows Forms context per process, made by the thread of the first
+            // control; make it on this thread, or workers' and async calls' reports go to the
+            // splash's thread, which has ended.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             SplashForm.ShowSplash();
             System.Windows.Forms.Application.Run(new MainForm(args));
         }
