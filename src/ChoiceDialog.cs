@@ -14,7 +14,6 @@ internal sealed class ChoiceDialog : ValidatedUserControl
     public ChoiceDialog(ViewKind lvReportType, ReportRequest perm, bool reportChecker)
     {
         this.InitializeComponent();
-        HiddenLayout.Place(this);
         this.view = new ScheduleView(this.GetTheme(), lvReportType, perm);
         this.contentPanel.Size = this.view.Size;
         this.contentPanel.Controls.Add(this.view);

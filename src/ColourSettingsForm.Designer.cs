@@ -4,15 +4,15 @@ using System.Windows.Forms;
 
     internal partial class ColourSettingsForm
     {
-        /// <summary>
-        ///  Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         public ColourSettingsForm()
         {
             InitializeComponent();
         }
 
+        /// <summary>
+        ///  Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
             if (disposing && ((components != null)))

@@ -35,7 +35,6 @@ internal sealed partial class ItemListForm5 : TextFormatPanel, IEditable
 		// Designer setup must run first so the grid, filter and check box panels exist before rows
 		// and the repository are bound.
 		InitializeComponent();
-		HiddenLayout.Place(this);
 		HiddenLayout.Place(m_ButtonPanel, 250);
 		HiddenLayout.Place(this);
 

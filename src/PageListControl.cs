@@ -81,15 +81,15 @@ internal sealed class PageListControl : UserControl
 
 	#region Private Methods
 
-	/// <summary>
-	/// Clears up the resources used by this control
-	/// </summary>
-	/// <param name="disposing">true when disposing managed resources</param>
 	public PageListControl()
 	{
 		InitializeComponent();
 	}
 
+	/// <summary>
+	/// Clears up the resources used by this control
+	/// </summary>
+	/// <param name="disposing">true when disposing managed resources</param>
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing && components != null)
