@@ -169,12 +169,15 @@ internal sealed class AppointmentForm : ValidatedUserControl
         Appointment target = this.original;
 		Appointment schedule;
 		// A recurrence chosen in the editor takes precedence. Otherwise the default copies the
-		// original's schedule, or is one-off when adding.
+		// original's schedule, or is one-off when adding or when the recurring box is unticked.
 		if(this.recurrence != null){
 			schedule = this.recurrence;
 		}
 		else {
 			schedule = this.CreateDefaultRecurrence();
+		}
+		if (!this.recurringCheckBox.Checked) {
+			schedule.SetFrequency(FrequencyType.OneOffFrequency);
 		}
 
 		// The target is null when adding a new holiday.
