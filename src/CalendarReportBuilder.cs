@@ -147,7 +147,7 @@ sealed class CalendarReportBuilder : ReportBase2
                 html.OpenTag(HtmlTag.Td);
                 // A booking fills every day from its start date to its end date, including both
                 // ends. The time of day is ignored. A day with no bookings stays an empty cell.
-                Booking[] arrBookings = filter.GetFilteredItems().Where(booking => booking.GetStartDate().Date <= dOn && booking.GetEndDate().Date >= dOn).ToArray();
+                Booking[] arrBookings = filter.GetFilteredItems().Where(booking => booking.GetStartDate().Date <= dOn.Date && booking.GetEndDate().Date >= dOn.Date).ToArray();
                 foreach (Booking booking in arrBookings)
                 {
                     html.AddAttribute(HtmlAttribute.Class, ResourceStrings.Get(2000291477));
