@@ -25,7 +25,7 @@ abstract class ColumnBase : Binding
 
     public string TitleText => title;
 
-    public bool CanEdit => model.IsReadOnlyState();
+    public bool CanEdit => !model.IsReadOnlyState();
 
     public bool IsLocked => model.IsLockedState();
 
