@@ -16,6 +16,7 @@ internal sealed class ConflictCheck : MetricBase
 	{
 		// The check starts disabled and is enabled only when no deviation is found.
 		isEnabled = false;
+		deviationCount = 0;
 		if (filter.GetParts().Count > 0)
 		{
 			Dictionary<TimeBlock, ConflictTally> tallies = new Dictionary<TimeBlock, ConflictTally>(filter.GetParts().Count);
