@@ -103,7 +103,14 @@ public static class ControlRedraw
             }
         }
 
-        vrd__methodControlRedrawStack[inControl] = stack;
+        if (stack == 0)
+        {
+            vrd__methodControlRedrawStack.Remove(inControl);
+        }
+        else
+        {
+            vrd__methodControlRedrawStack[inControl] = stack;
+        }
     }
 
     #endregion
