@@ -389,7 +389,7 @@ internal sealed class DataSyncJob : ChangeNotifier
                     zone.IsNew(),
                     zone.IsDeleted(),
                     insertAll));
-                DataAccess.InsertRelation(page.GetKey(), zone.GetKey(), false, true);
+                DataAccess.InsertRelation(page.GetKey(), zone.GetKey(), true, false);
             }
         }
 
@@ -651,6 +651,8 @@ internal sealed class DataSyncJob : ChangeNotifier
                 DataAccess.OpenConnection(connection);
 
                 DeleteZone(zone);
+                DataAccess.DeleteZone(zone.GetId());
+                zone.SetId(0);
             }
             finally
             {
