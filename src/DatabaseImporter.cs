@@ -80,7 +80,15 @@ internal sealed class DatabaseImporter : DocumentService
             return result;
         }
 
-        LoadCatalog(catalog, connectionString, suffix);
+        try
+        {
+            LoadCatalog(catalog, connectionString, suffix);
+        }
+        catch (Exception exception)
+        {
+            ErrorLogger.LogError(exception);
+            return new ResultLog(Strings.Get(607516058), true, exception);
+        }
 
         return new ResultLog();
     }
