@@ -153,11 +153,25 @@ internal sealed partial class DateRangeSelector : TextFormatPanel
     public void SetLimits(TimeWindow period)
     {
         updateStart = true;
-        // MinDate is assigned before MaxDate, so a window lying wholly after the current MaxDate
-        // is refused by the picker.
-        StartTimeDateTimePicker.MinDate = period.GetStart();
-        StartTimeDateTimePicker.MaxDate = period.GetEnd();
-        updateStart = false;
+        try
+        {
+            // MinDate is assigned before MaxDate, except for a window lying wholly after the
+            // current MaxDate, where MaxDate goes first so the picker never sees MinDate above it.
+            if (period.GetStart() > StartTimeDateTimePicker.MaxDate)
+            {
+                StartTimeDateTimePicker.MaxDate = period.GetEnd();
+                StartTimeDateTimePicker.MinDate = period.GetStart();
+            }
+            else
+            {
+                StartTimeDateTimePicker.MinDate = period.GetStart();
+                StartTimeDateTimePicker.MaxDate = period.GetEnd();
+            }
+        }
+        finally
+        {
+            updateStart = false;
+        }
     }
 
     /// <summary>
