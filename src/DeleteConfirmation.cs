@@ -164,7 +164,7 @@ internal static class DeleteConfirmation
         if (!IsEmployeeListed(staffRoster))
         {
             MessageDialogs.ShowFormattedWarning(Strings.Program_EmployeeNotInFolderMessage,
-                                                new string[] { MainForm.GetCurrentDocument().GetCurrentFolder().NavigateUp().Name() });
+                                                new string[] { GetParentFolderName() });
             return false;
         }
         return true;
@@ -175,10 +175,19 @@ internal static class DeleteConfirmation
         if (!IsShiftInCurrentSchedule(shift))
         {
             MessageDialogs.ShowFormattedWarning(Strings.Program_ShiftNotInFolderMessage,
-                                                new string[] { MainForm.GetCurrentDocument().GetCurrentFolder().NavigateUp().Name() });
+                                                new string[] { GetParentFolderName() });
             return false;
         }
         return true;
+    }
+
+    private static string GetParentFolderName()
+    {
+        if (MainForm.GetCurrentDocument() == null || MainForm.GetCurrentDocument().GetCurrentFolder() == null)
+        {
+            return string.Empty;
+        }
+        return MainForm.GetCurrentDocument().GetCurrentFolder().NavigateUp().Name();
     }
 
     /// <summary>
