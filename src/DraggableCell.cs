@@ -128,6 +128,12 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
         this.editTimeRangeMenuItem.Click += new System.EventHandler((sender, e) =>
         {
             Booking2 workspace = this.GetItemList().GetWorkspace();
+            if (this.GetRoster().IsEnabled()
+                || this.GetItemList().IsReadOnly()
+                || this.GetRoster().GetOwnerRoot().auv(workspace))
+            {
+                return;
+            }
             if (!WorkflowActions.ContainsEmployee(this.GetRoster()))
             {
                 return;
@@ -313,6 +319,10 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
         bool canEdit = !(this.GetRoster().IsEnabled()
             || this.GetItemList().IsReadOnly()
             || this.GetRoster().GetOwnerRoot().auv(this.GetItemList().GetWorkspace()));
+        foreach (ToolStripItem i in this.contextMenu.Items)
+        {
+            i.Enabled = true;
+        }
         this.showDetailsMenuItem.Enabled = canEdit;
         this.editTimeRangeMenuItem.Enabled = canEdit;
         if (!WorkflowActions.ContainsEmployee(this.GetRoster()))
