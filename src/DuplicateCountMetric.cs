@@ -21,6 +21,7 @@ internal sealed class DuplicateCountMetric : MetricBase
     {
         isEnabled = true;
         version = 0;
+        matchCount = 0;
         if (filter.GetParts().Count > 0)
         {
             List<TimeBlock> blocks = new List<TimeBlock>(filter.GetParts().Count);
