@@ -287,9 +287,9 @@ internal sealed class EmployeePropertiesForm :ValidatingUserControl, IRecordCont
          this.ongoingEmpDelAction.Undo ();
       }
 
-      // Recorded history goes to the global CommandHistory even when closing is cancelled or
+      // Recorded history goes to the global CommandHistory once closing goes ahead, even when
       // Cancel was chosen.
-      if (this.undoMgr.Count () > 0) {
+      if (!e.Cancel && this.undoMgr.Count () > 0) {
          CommandHistory.GetInstance ().RecordCommand (this.undoMgr);
       }
 
