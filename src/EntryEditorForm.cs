@@ -57,6 +57,7 @@ internal sealed class EntryEditorForm : TextFormatPanel
     private ColumnHeader columnHeader2;
     private Booking2 game;
     private ShiftPropertiesForm session;
+    private bool updatingLock;
 
     public EntryEditorForm()
     {
@@ -112,8 +113,11 @@ internal sealed class EntryEditorForm : TextFormatPanel
         // follow the result rather than the checkbox. Image 0 means locked, 1 means unlocked.
         this.chkIsFinal.CheckedChanged += new EventHandler((sender, e) =>
         {
-            RevertableAction action = new RevertableAction(this.GetCurrentEntity(), this.chkIsFinal.Checked);
-            this.GetSession().GetPendingRemovals().Execute(action);
+            if (!this.updatingLock)
+            {
+                RevertableAction action = new RevertableAction(this.GetCurrentEntity(), this.chkIsFinal.Checked);
+                this.GetSession().GetPendingRemovals().Execute(action);
+            }
             bool enabled = !this.GetCurrentEntity().IsLocked();
             this.btnEdit.Enabled = this.btnDelete.Enabled = enabled;
             this.btnAdd.Enabled = this.btnConvert.Enabled = enabled;
@@ -200,9 +204,11 @@ internal sealed class EntryEditorForm : TextFormatPanel
         this.dtsScheduled.SetRange(this.GetCurrentEntity().GetPeriod());
         this.dtsScheduled.SetSelectedDate(this.GetCurrentEntity().GetSchedule().GetStartDate());
         this.txtAdversaryIP.Text = this.GetCurrentEntity().GetNotes();
-        // Assigning Checked raises CheckedChanged when the value differs, which runs the lock
-        // action handler from BindControls.
+        // Assigning Checked raises CheckedChanged when the value differs. While updatingLock is set,
+        // the handlers only update the display and run no lock action or modified mark.
+        this.updatingLock = true;
         this.chkIsFinal.Checked = this.GetCurrentEntity().IsLocked();
+        this.updatingLock = false;
         this.picLock.Image = this.imLWLArrowUD.Images[this.GetCurrentEntity().IsLocked() ? 0 : 1];
         this.txtAdversarySiteName.BackColor = this.GetCurrentEntity().GetColor();
         this.lblStSchWin.Text = this.GetCurrentEntity().GetStyle().GetPrimaryText();
@@ -326,6 +332,8 @@ internal sealed class EntryEditorForm : TextFormatPanel
 
     private void control_Changed(object sender, EventArgs e)
     {
+        if (this.updatingLock)
+            return;
         this.MarkModified();
     }
 
@@ -499,6 +507,8 @@ internal sealed class EntryEditorForm : TextFormatPanel
     private void lstCalCorrelations_DrawItem(object sender, DrawItemEventArgs e)
     {
         e.DrawBackground();
+        if (e.Index < 0)
+            return;
         Brush brush = Brushes.Black;
         // Green only for lines built in UpdateCategories as caption + token + the satisfied text.
         // This test must stay in step with that format.
