@@ -602,7 +602,7 @@ sealed class EntryListForm : TextFormatPanel {
 	private void OnMenuOpening(object sender, global::System.ComponentModel.CancelEventArgs e)
 	{
 		global::System.Drawing.Point mousePosition = this.lvwEmployees.PointToClient(global::System.Windows.Forms.Cursor.Position);
-		ListViewItem item = this.lvwEmployees.GetItemAt(mousePosition.X, mousePosition.Y - 16);
+		ListViewItem item = this.lvwEmployees.GetItemAt(mousePosition.X, mousePosition.Y);
 
 		// Cancel the menu if no item was clicked
 		if (item == null || this.GetSelectedSession() == null)
