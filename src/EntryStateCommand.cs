@@ -81,6 +81,7 @@ internal sealed class EntryStateCommand : ProcessorBase
             this.item.SetPriority(this.originalValues.GetPriority());
         }
 
+        this.document.RefreshPriorities();
         this.item.SetModified(true);
         this.isActive = false;
         return 0;
