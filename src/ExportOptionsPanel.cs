@@ -631,76 +631,86 @@ internal sealed class ExportOptionsPanel : ValidatingUserControl
         {
             ChangeNotifier view = ChangeNotifier.MainPostView;
             ResultLog log = new ResultLog();
-            if (this.postListRadioButton.Checked)
-            {
-                view = ChangeNotifier.PostlistReportAutoView;
-            }
-            else if (this.shiftsRadioButton.Checked)
-            {
-                view = ChangeNotifier.ShiftView2;
-            }
-            else if (this.employeesRadioButton.Checked)
-            {
-                view = ChangeNotifier.EmployeesView;
-            }
             FileFormat format = FileFormat.Excel;
-            if (this.excelRadioButton.Checked)
+            ExportScope scope = ExportScope.Summary;
+            this.Invoke((MethodInvoker)delegate
             {
-                format = FileFormat.Excel;
-            }
-            else if (this.pdfRadioButton.Checked)
-            {
-                format = FileFormat.PDF;
-            }
-            else if (this.htmlRadioButton.Checked)
-            {
-                format = FileFormat.Html;
-            }
-            ExportScope scope = this.summaryRadioButton.Checked ? ExportScope.Summary : ExportScope.Detail;
+                if (this.postListRadioButton.Checked)
+                {
+                    view = ChangeNotifier.PostlistReportAutoView;
+                }
+                else if (this.shiftsRadioButton.Checked)
+                {
+                    view = ChangeNotifier.ShiftView2;
+                }
+                else if (this.employeesRadioButton.Checked)
+                {
+                    view = ChangeNotifier.EmployeesView;
+                }
+                if (this.excelRadioButton.Checked)
+                {
+                    format = FileFormat.Excel;
+                }
+                else if (this.pdfRadioButton.Checked)
+                {
+                    format = FileFormat.PDF;
+                }
+                else if (this.htmlRadioButton.Checked)
+                {
+                    format = FileFormat.Html;
+                }
+                scope = this.summaryRadioButton.Checked ? ExportScope.Summary : ExportScope.Detail;
+            });
             IReportBuilder builder = ReportFactory.CreateReport(scope, format, view);
             settings.SetIsVerbose(true);
             log = builder.__n1b61380f5c7827f9017f3cf2(settings);
             // The result log is shown only when GetIsDirty returns false.
             if (!log.GetIsDirty())
             {
-                MessageDialogs.ShowCollectionMessage(log);
+                this.Invoke((MethodInvoker)delegate { MessageDialogs.ShowCollectionMessage(log); });
             }
         }
         catch (FileNotFoundException ex)
         {
-            // A missing file whose name starts with this prefix gets its own warning. Every other
-            // missing file is reported as a general export error.
-            if (ex.FileName.StartsWith(Strings.atg(607444168)))
+            this.Invoke((MethodInvoker)delegate
             {
-                MessageDialogs.ShowFormattedWarning(Strings.atg(607511697), new string[0]);
-            }
-            else
-            {
-                this.ReportExportError(ex);
-            }
+                // A missing file whose name starts with this prefix gets its own warning. Every other
+                // missing file is reported as a general export error.
+                if (ex.FileName.StartsWith(Strings.atg(607444168)))
+                {
+                    MessageDialogs.ShowFormattedWarning(Strings.atg(607511697), new string[0]);
+                }
+                else
+                {
+                    this.ReportExportError(ex);
+                }
+            });
         }
         catch (System.ComponentModel.Win32Exception ex2)
         {
-            // Only this native error code gets a warning naming the format. Other Win32 failures
-            // take the generic error path.
-            if (ex2.NativeErrorCode == 1155)
+            this.Invoke((MethodInvoker)delegate
             {
-                ErrorLogger.LogError(ex2);
-                string message = Strings.atg(607511683);
-                string[] args = new string[]
+                // Only this native error code gets a warning naming the format. Other Win32 failures
+                // take the generic error path.
+                if (ex2.NativeErrorCode == 1155)
                 {
-                    this.GetFormatName()
-                };
-                MessageDialogs.ShowFormattedWarning(message, args);
-            }
-            else
-            {
-                this.ReportExportError(ex2);
-            }
+                    ErrorLogger.LogError(ex2);
+                    string message = Strings.atg(607511683);
+                    string[] args = new string[]
+                    {
+                        this.GetFormatName()
+                    };
+                    MessageDialogs.ShowFormattedWarning(message, args);
+                }
+                else
+                {
+                    this.ReportExportError(ex2);
+                }
+            });
         }
         catch (Exception ex3)
         {
-            this.ReportExportError(ex3);
+            this.Invoke((MethodInvoker)delegate { this.ReportExportError(ex3); });
         }
     }
 
