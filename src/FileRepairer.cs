@@ -89,9 +89,9 @@ internal sealed class FileRepairer
         finally
         {
             // This runs on every exit, including cancel and failed stages. After a successful move
-            // nothing exists at the copy path, so nothing is deleted. A delete failure is logged
-            // and not rethrown.
-            if (File.Exists(fname))
+            // nothing exists at the copy path, so nothing is deleted. The copy is kept when the
+            // original is gone. A delete failure is logged and not rethrown.
+            if (File.Exists(fname) && File.Exists(filePath))
             {
                 try
                 {
