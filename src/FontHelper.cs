@@ -150,8 +150,16 @@ internal static class FontHelper
             var cFonts = 0u;
             // Registers the font with GDI as well as with the collection.
             AddFontMemResourceEx(ptrFonts, (uint)array.Length, IntPtr.Zero, ref cFonts);
-            privateFontCollection.AddMemoryFont(ptrFonts, (int)stream.Length);
+            // The collection reads from this memory for as long as it exists, so it is kept.
+            try
+            {
+                privateFontCollection.AddMemoryFont(ptrFonts, (int)stream.Length);
+            }
+            catch
+            {
+                Marshal.FreeCoTaskMem(ptrFonts);
+                throw;
+            }
         }
-        Marshal.FreeCoTaskMem(ptrFonts);
     }
 }
