@@ -94,7 +94,7 @@ internal sealed class RosterExporter : ConstraintWriter
 
     /// <summary>
     /// Stores the earliest date as EndDate and the latest as StartDate. The pay code counts days as
-    /// StartDate minus EndDate plus one. First() throws when amf() yields no rows.
+    /// StartDate minus EndDate plus one. When amf() yields no rows, the dates already set are kept.
     /// </summary>
     private static void LoadDateRange(RosterGroup group)
     {
@@ -104,6 +104,8 @@ internal sealed class RosterExporter : ConstraintWriter
             while (reader.Read())
                 dates.Add(reader.GetDateTime(0));
         }
+        if (dates.Count == 0)
+            return;
         dates.Sort();
         group.SetEndDate(dates.First());
         group.SetStartDate(dates.Last());
@@ -278,7 +280,9 @@ internal static class PayCalculator
         if (booking.ktb().Date < group.GetEndDate() || booking.ksz().Date > group.GetStartDate())
             return 0f;
         DateTime start = booking.ksz() < group.GetFirstShift().GetDate() ? group.GetFirstShift().GetDate() : booking.ksz();
-        DateTime end = booking.ktb().Date > group.GetLastShift().GetDate() ? group.GetLastShift().GetDate() : booking.ktb();
+        DateTime end = booking.ktb().Date > group.GetLastShift().GetDate()
+            ? (booking.ktf() ? group.GetLastShift().GetDate().AddDays(1d) : group.GetLastShift().GetDate())
+            : booking.ktb();
         TimeWindow window = new TimeWindow(start, end);
         float hours = window.GetDurationHours();
         // Bookings without ktf() count whole days times GetPadding(), so three days at 7.6 give
