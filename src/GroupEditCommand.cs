@@ -71,6 +71,7 @@ internal sealed class GroupEditCommand : ProcessorBase
 			container.GetEntries().Clear();
 			container.GetEntries().AddRange(originalContainer.GetEntries());
 		}
+		document.RefreshContainers();
 		// The container is marked modified on both apply and revert.
 		container.SetModified(true);
 		isActive = false;
