@@ -166,7 +166,7 @@ static class ImageUtils
             int maxSlotWidth = 75;
             int width = bitmap.Width;
             int leftMargin = 15;
-            float slotWidth = width / options.GetCapacity();
+            float slotWidth = (float)width / options.GetCapacity();
             if (slotWidth > maxSlotWidth)
             {
                 slotWidth = maxSlotWidth;
