@@ -113,7 +113,7 @@ sealed partial class ImportForm : ValidatingUserControl
             }
             else
             {
-                SetHostHeader(MessageFormatter.FormatFallbackMessage("The latest version is {0}."));
+                SetHostHeader(MessageFormatter.FormatWithDefaultArgs("The latest version is {0}.", new string[] { section.GetEntries().Where(x => !x.IsPending()).Max(x => x.GetNumber()).ToString() }));
             }
             
             // History reset and subscriber notification only happen when the section's end row is
