@@ -94,7 +94,7 @@ internal sealed class ItemListControl3 : UserControl
         this.contextMenu.Opening += (object sender, System.ComponentModel.CancelEventArgs e) =>
         {
             Point clientPoint = this.listView.PointToClient(Cursor.Position);
-            if (this.listView.GetItemAt(clientPoint.X, clientPoint.Y - 16) == null || this.GetSelectedEmployee() == null)
+            if (this.listView.GetItemAt(clientPoint.X, clientPoint.Y) == null || this.GetSelectedEmployee() == null)
             {
                 e.Cancel = true;
                 return;
