@@ -307,8 +307,7 @@ internal sealed partial class ItemListForm2 : TextFormatPanel
 		}
 		else
 		{
-			// Reached when every entry was skipped; allDataLoaded then stays false.
-			throw new InvalidOperationException("Unable to add an owner draw event to the group view item");
+			// Reached when every entry was skipped; the list is left empty.
 		}
 
         // From here on, selection changes and filter checks are handled.
