@@ -20,6 +20,7 @@ internal sealed class ShortTurnaroundRule : MetricBase
         // empty message.
         isEnabled = false;
         int total = 0;
+        countOfDaysWithIssues = 0;
 
         RosterGroup group = filter.GetParameters()[0] as RosterGroup;
         PageSettings2 settings = filter.GetParameters()[3] as PageSettings2;
