@@ -51,6 +51,7 @@ internal sealed class StreakScorer : MetricBase
 		// Only the first entry of the simulation list is scored, and it is cast to RosterGroup.
 		var simulation_list = this.filter.GetExtras()[0] as RosterGroup;
 		this.maxConsecutiveSqlRestOp = 0;
+		this.nbSqlRestOpGreaterThanMaxCache = 0;
 		var zero = 0;
 		foreach (var cell in simulation_list.GetShifts())
 		{
