@@ -185,7 +185,7 @@ internal sealed class LocalSyncWriter : ProfileSource {
                     if (absence.GetDeleted() || whole) {
                         absence.SetSecondaryId(DataAccess.InsertWindow(item.ResolveId(), absence.ane(), absence.ang(), absence.anb().ResolveId(), absence.ank(), absence.ani(), absence.GetRecordKey().ToString()));
                     } else if (absence.GetSynced()) {
-                        DataAccess.UpdateWindow(item.ResolveId(), absence.ane(), absence.ang(), absence.anb().ResolveId(), absence.ank(), absence.ani());
+                        DataAccess.UpdateWindow(absence.GetPrimaryId(), absence.ane(), absence.ang(), absence.anb().ResolveId(), absence.ank(), absence.ani());
                     }
                 }
                 absence.SetCreatedAt(DataAccess.GetTimestamp(Strings.atg(607485930), Strings.atg(607496784), absence.GetPrimaryId()));
