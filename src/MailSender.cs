@@ -260,6 +260,7 @@ internal sealed class MailSender
             NetworkCredential credentials = new NetworkCredential(from.Address, password);
             _client.Credentials = credentials;
 
+            _client.SendCompleted -= new SendCompletedEventHandler(_client_SendCompleted);
             _client.SendCompleted +=new SendCompletedEventHandler(_client_SendCompleted);
             // The completion handler needs both the message and the callback, so they travel with
             // the send as its user state.
@@ -301,7 +302,8 @@ internal sealed class MailSender
     }
 
     /// <summary>
-    /// Logs the exception and maps it to a SendResult. For SMTP errors the status code decides:
+    /// Logs the exception and maps it to a SendResult. For SMTP errors a failed recipient gives
+    /// CouldNotDeliver; otherwise the status code decides:
     /// MustIssueStartTlsFirst and MailboxUnavailable give IncorrectCredentials, GeneralFailure
     /// gives NotConnected, any other code gives UnknownError. An IOException gives
     /// FileAlreadyInUse.
@@ -322,7 +324,7 @@ internal sealed class MailSender
 
             if (smtpEx is SmtpFailedRecipientException)
                 status = SendResult.CouldNotDeliver;
-            if (smtpEx.StatusCode == SmtpStatusCode.MustIssueStartTlsFirst)
+            else if (smtpEx.StatusCode == SmtpStatusCode.MustIssueStartTlsFirst)
                 status = SendResult.IncorrectCredentials;
             else if (smtpEx.StatusCode == SmtpStatusCode.GeneralFailure)
                 status = SendResult.NotConnected;
