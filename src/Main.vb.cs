@@ -82,7 +82,7 @@ internal sealed class ImportService : PaymentSource
                 folder.SetRecordKey(DataReaderExtensions.GetGuid(dr, 8));
                 folder.SetCreatedAt(DateTimeExtensions.AsUtc(dr.GetDateTime(9)));
                 // Overwrites the start and end dates just read from columns 6 and 7 with the range
-                // of the folder's dated rows.
+                // of the folder's dated rows, when it has any.
                 LoadDateRange(folder);
                 catalog.AddEntry(folder);
             }
@@ -112,8 +112,11 @@ internal sealed class ImportService : PaymentSource
 
         dates.Sort();
 
-        // The earliest date goes to the end date and the latest to the start date. First throws
-        // when the folder has no dated rows.
+        // The earliest date goes to the end date and the latest to the start date. A folder with
+        // no dated rows keeps the dates read from its record.
+        if (dates.Count == 0)
+            return;
+
         folder.SetEndDate(dates.First());
         folder.SetStartDate(dates.Last());
     }
