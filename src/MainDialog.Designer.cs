@@ -36,6 +36,10 @@ internal sealed class MainDialog : global::System.Windows.Forms.Form
 	[global::System.Diagnostics.DebuggerNonUserCode()]
 	protected override void Dispose(bool disposing)
 	{
+		if (disposing)
+		{
+			global::SOLMERENRoster.Properties.Settings.Default.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(Settings_PropertyChanged);
+		}
 		if (disposing && components != null)
 		{
 			components.Dispose();
