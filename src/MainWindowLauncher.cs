@@ -62,8 +62,9 @@ static class MainWindowLauncher
 
     private static void OnReportSizeChanged(object sender, EventArgs e)
     {
-        lastWidth = reportForm.Width;
-        lastHeight = reportForm.Height;
+        Form form = (Form)sender;
+        lastWidth = form.Width;
+        lastHeight = form.Height;
     }
 
     private static void OnReportClosed(object sender, FormClosedEventArgs e)
