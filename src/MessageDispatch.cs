@@ -67,7 +67,7 @@ internal static class MessageDispatch
 			sbUnAllowed.Remove(sbUnAllowed.Length - 2, 2);
 			string msg = "В один день нельзя назначать две и более процедуры одного типа.\nПроцедура [{0}] не добавлена в следующие контейнеры: [{1}]";
 
-			MessageDialogs.ShowWarningFormatted(msg, new string[] { sbUnAllowed.ToString() });
+			MessageDialogs.ShowWarningFormatted(msg, new string[] { ts.GetTitle(), sbUnAllowed.ToString() });
 		}
 
 		added.ForEach(day => MessageDialogs.ShowInformationFormatted("Элемент [{0}] добавлен в маршрут [{1}]", new string[] { day.GetNextDay().GetDateText(), day.GetNextDay().GetGroup().GetName() }));
