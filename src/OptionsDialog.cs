@@ -74,7 +74,7 @@ internal sealed class OptionsDialog : ValidatingUserControl
         {
             // Opened for the first time, this starts on the first child of the second root node,
             // which exists only when a session is present.
-            if (firstOpen)
+            if (firstOpen && treeView.Nodes.Count > 1)
                 selectedNodeName = treeView.Nodes[1].Nodes[0].Name;
             else
                 selectedNodeName = treeView.Nodes[0].Nodes[0].Name;
