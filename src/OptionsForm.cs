@@ -197,10 +197,10 @@ internal sealed class OptionsForm : TooltipBaseForm
         // 
         // lblLabelWidth
         // 
-        resources.ApplyResources(this.lblLabelWidth, "lblHeight");
+        resources.ApplyResources(this.lblLabelWidth, "lblLabelWidth");
         this.lblLabelWidth.BackColor = System.Drawing.Color.Transparent;
-        this.lblLabelWidth.Name = "lblHeight";
-        this.toolTip.SetToolTip(this.lblLabelWidth, resources.GetString("lblHeight.ToolTip"));
+        this.lblLabelWidth.Name = "lblLabelWidth";
+        this.toolTip.SetToolTip(this.lblLabelWidth, resources.GetString("lblLabelWidth.ToolTip"));
         // 
         // nudLabelWidth
         // 
