@@ -59,7 +59,7 @@ internal sealed class PageListControl : UserControl
 		for (int i = 0; i < document.GetSettings().GetPageNames().Count; i++)
 		{
 			// Rows are read by index, so they must still match the page names in count and order.
-			string name = (string)pagesGridView.Rows[i].Cells[1].Value;
+			string name = pagesGridView.Rows[i].Cells[1].Value is System.DBNull ? string.Empty : (string)pagesGridView.Rows[i].Cells[1].Value;
 			names.Add(name);
 
 			if (name != document.GetSettings().GetPageNames()[i])
