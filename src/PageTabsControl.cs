@@ -107,7 +107,8 @@ sealed class PageTabsControl : UserControl
             {
                 if (dialog.ShowWindowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    this.pageTabs.SelectedTab.Text = this.GetSelectedPage().GetSession().GetName();
+                    if (this.pageTabs.SelectedTab != null)
+                        this.pageTabs.SelectedTab.Text = this.GetSelectedPage().GetSession().GetName();
                     this.GetDocument().hrd(true);
                 }
             }
@@ -543,7 +544,7 @@ sealed class PageTabsControl : UserControl
     {
         TimelineView view = this.GetSelectedPage();
         string message = ResourceStrings.grv(2000401723);
-        if (MessageDialogs.ShowWithButtons(message, System.Windows.Forms.MessageBoxButtons.OKCancel, new string[] {
+        if (view != null && MessageDialogs.ShowWithButtons(message, System.Windows.Forms.MessageBoxButtons.OKCancel, new string[] {
                     view.GetSession().GetName()
                 }) == System.Windows.Forms.DialogResult.OK)
         {
