@@ -192,7 +192,8 @@ internal sealed class ProgressDialog : ValidatedUserControl
       if (e.Error != null)
       {
         ErrorLog.LogException(e.Error);
-        throw new System.Exception(ResourceStrings.errGeneratingRoster, e.Error);
+        if (!this._closing)
+          this.GetWindow().ShowMessage(MessageKind.Error, ResourceStrings.errGeneratingRoster);
       }
       if (this._result != null && !this._closing)
       {
