@@ -54,6 +54,7 @@ internal sealed class RecordEdit : FormComponentBase {
          this.account.hau(this.previous.hat());
          this.account.htr(this.previous.htq());
          this.account.htp(this.previous.hto());
+         this.catalog.SortCategories();
       }
       this.account.SetSynced(true);
       this.isExpanded = false;
