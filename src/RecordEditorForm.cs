@@ -225,7 +225,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 			}
 		}
 		// Changes collected so far are recorded even when the dialog closes without OK.
-		if (changeSource.ItemCount() > 0)
+		if (!args.Cancel && changeSource.ItemCount() > 0)
 		{
 			CommandHistory.GetInstance().Record(changeSource);
 		}
@@ -246,7 +246,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 			employee = item.GetValue();
 		}
 		GetWindow().Validate();
-		if (pendingChanges == ChangeKind.Modified)
+		if (ObjectExtensions.HasFlag(pendingChanges, ChangeKind.Modified))
 		{
 			DialogResult dialogResult = MessageDialogs.ShowWithButtons(ResourceStrings.grv(2000309313), MessageBoxButtons.YesNoCancel, new string[0]);
 			// Cancel keeps the current record. The list is moved back to previousIndex without
