@@ -785,9 +785,9 @@ internal sealed class RecordEditorPanel : UserControl, IRecordEditor
             ControlExtensions.BindComboBoxEntities<Tier>(this._cmbShift, this.GetCatalog().GetActiveTags(), null, false);
         }
 
-        // This assumes at least one active shift exists. With an empty list, setting index 0
-        // throws.
-        this._cmbShift.SelectedIndex = 0;
+        // The first shift is selected when at least one active shift exists.
+        if (this._cmbShift.Items.Count > 0)
+            this._cmbShift.SelectedIndex = 0;
 
         // clear photo
         if (this._picPhoto.Image != null)
