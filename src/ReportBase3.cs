@@ -211,6 +211,7 @@ internal abstract class ReportBase3
             }
             this.package = new ExcelPackage(info);
             ExcelWorkbook workbook = this.package.Workbook;
+            this.worksheet = null;
             // Sheet names match ignoring case. If several match, the last one wins.
             foreach (ExcelWorksheet sheet in workbook.Worksheets)
             {
