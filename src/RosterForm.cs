@@ -593,8 +593,8 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
     }
 
     /// <summary>
-    /// Restyles the existing item cells and re-sums the cost per column. Column col is read as
-    /// GetSchedule().GetShifts()[col - 1], so column 1 onward must line up with that array.
+    /// Restyles the existing item cells and re-sums the cost per column. Column col is matched to
+    /// the day in GetSchedule().GetShifts() whose date label equals the column name.
     /// </summary>
     private void InitialiseMyRosterFormHeadings(out float roster_cost)
     {
@@ -615,7 +615,7 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
             }
 
             // Get the cost in a single column
-            roster_cost = roster_cost + GetRosterData().GetOwnerRoot().GetDayCost( GetSchedule().GetShifts()[col - 1] );
+            roster_cost = roster_cost + GetRosterData().GetOwnerRoot().GetDayCost( GetSchedule().GetShifts().First( d => d.GetDateLabel() == _rosterDataGrid.Columns[col].Name ) );
         }
     }
 
