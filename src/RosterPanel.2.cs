@@ -523,7 +523,7 @@ internal sealed class RosterPanel : UserControl
             employeeChangesList.Sorting = System.Windows.Forms.SortOrder.Ascending;
             ascending = true;
         }
-
+        employeeChangesList.BeginUpdate();
         int direction = ascending ? 1 : -1;
 
         if (e.Column == 0)
@@ -556,6 +556,7 @@ internal sealed class RosterPanel : UserControl
                     return direction * (x.__ncf27e226a290028f9ddcd748() > y.__ncf27e226a290028f9ddcd748() ? 1 : -1);
                 });
         }
+        employeeChangesList.EndUpdate();
     }
 
     // <summary>
