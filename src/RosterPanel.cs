@@ -601,18 +601,21 @@ internal sealed class RosterPanel : UserControl
         if (e.Column == 0)
         {
             TeamStaff.Sort(sorter.CompareByName);
+            TeamListView.Refresh();
             return;
         }
 
         if (e.Column == 1)
         {
             TeamStaff.Sort(sorter.CompareByDescription);
+            TeamListView.Refresh();
             return;
         }
 
         if (e.Column == 2)
         {
             TeamStaff.Sort(sorter.CompareById);
+            TeamListView.Refresh();
         }
     }
 
