@@ -209,6 +209,7 @@ namespace SOLMERENRoster
             List<ComponentBase> components = RosterComponentFactory.CreateComponents(this.GetEdges(), this.GetNodes(), this.group, true, person);
 
             Stopwatch stopwatch;
+            bool allReady = true;
 
             foreach (ComponentBase component in components)
             {
@@ -231,8 +232,9 @@ namespace SOLMERENRoster
 
                 this.total += weightedCost;
 
-                // Only ready components are cached. A person whose components are all unready gets
-                // no entry and is recomputed on every call.
+                // A person is cached only when all their components are ready. Otherwise the person
+                // gets no entry and is recomputed on every call.
+                allReady = allReady && component.IsReady;
                 if (component.IsReady)
                 {
                     if (this.cache.ContainsKey(person.OwnerName()))
@@ -255,6 +257,11 @@ namespace SOLMERENRoster
                         this.cache[person.OwnerName()] = span;
                     }
                 }
+            }
+
+            if (!allReady)
+            {
+                this.cache.Remove(person.OwnerName());
             }
         }
         /// <summary>
