@@ -286,14 +286,19 @@ namespace SOLMERENRoster {
         }
 
         /// <summary>
-        /// Sets MinDate before MaxDate; a new minimum above the current maximum makes the picker
-        /// throw.
+        /// Widens MaxDate first, then sets MinDate and MaxDate, so a new range after the current
+        /// maximum is accepted.
         /// </summary>
         public void SetStartLimits(TimeRange range) {
             this.isUpdating = true;
-            this.startPicker.MinDate = range.GetStart();
-            this.startPicker.MaxDate = range.GetEnd();
-            this.isUpdating = false;
+            try {
+                this.startPicker.MaxDate = System.Windows.Forms.DateTimePicker.MaximumDateTime;
+                this.startPicker.MinDate = range.GetStart();
+                this.startPicker.MaxDate = range.GetEnd();
+            }
+            finally {
+                this.isUpdating = false;
+            }
         }
 
         public TimeRange GetStartLimits() {
