@@ -729,6 +729,8 @@ namespace SOLMERENRoster
             // BuildKey returns an empty key.
             isEnabled = true;
             version = 0;
+            sharedCount = 0;
+            shiftCount = 0;
 
             if (this.filter.dkg().Count > 0)
             {
