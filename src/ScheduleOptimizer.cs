@@ -279,6 +279,7 @@ internal sealed class ScheduleOptimizer
                     // The clone is changed through the level and index positions, never through
                     // the objects of the current solution.
                     sn.GetNodes()[trip.GetIndex()].RemoveItem(req.GetLevel());
+                    sn.GetEdges()[req.GetLevel()].RemoveSession(trip.GetIndex());
                     sn.GetEdges()[req.GetLevel()].GetOwner().gdo(sn.GetNodes()[trip.GetIndex()].GetParent());
                 }
                 else
