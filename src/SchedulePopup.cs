@@ -306,7 +306,7 @@ internal sealed class SchedulePopup : UserControl, IPopupHost
             this.pBottom.Controls.Add(lbl);
         }
         this.pBottom.ResumeLayout();
-        font.Dispose();
+        this.Disposed += (s, e) => font.Dispose();
     }
 
     /// <summary>
