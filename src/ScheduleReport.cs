@@ -351,7 +351,7 @@ internal sealed class ScheduleReport : ReportBase
                             if (day.DayOfWeek == appointment.GetStartDate().DayOfWeek)
                             {
                                 weekdayCount++;
-                                if (day >= from && weekdayCount == appointment.GetRelativeWeek())
+                                if (day >= from && day >= appointment.GetStartDate() && day <= until && weekdayCount == appointment.GetRelativeWeek())
                                 {
                                     result.Add(new StateHolder(appointment, day));
                                     break;
@@ -367,9 +367,9 @@ internal sealed class ScheduleReport : ReportBase
                         // As in the monthly case, each date is computed from the start date.
                         for (DateTime day = appointment.GetStartDate(); day <= until; day = appointment.GetStartDate().AddYears(++years * appointment.GetRecurrenceFactor()))
                         {
-                            // A date is kept only when its day-of-year equals the start date's; a
+                            // A date is kept only when its month and day equal the start date's; a
                             // Feb 29 start becomes Feb 28 in other years and is skipped there.
-                            if (day >= from && day.DayOfYear == appointment.GetStartDate().DayOfYear)
+                            if (day >= from && day.Month == appointment.GetStartDate().Month && day.Day == appointment.GetStartDate().Day)
                             {
                                 result.Add(new StateHolder(appointment, day));
                             }
