@@ -100,7 +100,7 @@ internal sealed class ScheduleReportWriter : ReportWriterBase
                                 {
                                     if (showOwner)
                                     {
-                                        writer.Write(string.Format(ResourceStrings.GetString(2000301940), booking.GetOwner().GetSecondaryText()));
+                                        writer.Write(string.Format(ResourceStrings.GetString(2000301940), System.Net.WebUtility.HtmlEncode(booking.GetOwner().GetSecondaryText())));
                                         writer.WriteBreak();
                                         ownerWritten = true;
                                     }
