@@ -250,6 +250,10 @@ internal sealed class ScheduleTask : ProcessorBase
                         previousDay = null;
                     }
                 }
+                else
+                {
+                    previousDay = null;
+                }
             }
         }
 
