@@ -96,8 +96,9 @@ internal sealed class SettingsPanel2 : TextFormatPanel
         m_cbAmPm.Checked = s.GetExpanded();
         
         m_multiplierFlag.Checked = s.GetDirty();
-        // NumericUpDown throws ArgumentOutOfRangeException for a value below its Minimum of 4.
-        m_numUdMultiplier.Value = s.GetPosition();
+        // NumericUpDown throws ArgumentOutOfRangeException for a value below its Minimum of 4, so
+        // such values are raised to the Minimum.
+        m_numUdMultiplier.Value = Math.Max( m_numUdMultiplier.Minimum, s.GetPosition() );
 
         // Any label other than the second value, including null, selects the first item.
         m_cbShiftTypes.SelectedIndex = s.GetLabel() == ResourceStrings.Get( 2000301792 ) ? 1 : 0;
