@@ -140,8 +140,8 @@ internal sealed class SmtpMailer
 
                 const string MIME_TYPE = "text/html";
 
-                // The HTML view is added before the plain view, so mail clients that choose the
-                // last view they support show the plain text.
+                // The plain view is placed before the HTML view, so mail clients that choose the
+                // last view they support show the HTML.
                 if (!string.IsNullOrEmpty(htmlBody))
                 {
                     AlternateView hmtlView = AlternateView.CreateAlternateViewFromString(
@@ -154,7 +154,7 @@ internal sealed class SmtpMailer
                     const string plain_type = "text/plain";
 
                     AlternateView plainView = AlternateView.CreateAlternateViewFromString(body, null, plain_type);
-                    mailMessage.AlternateViews.Add(plainView);
+                    mailMessage.AlternateViews.Insert(0, plainView);
                 }
 
                 mailMessage.Subject = subject;
@@ -223,7 +223,7 @@ internal sealed class SmtpMailer
                 const string plain_type = "text/plain";
 
                 AlternateView plainView = AlternateView.CreateAlternateViewFromString(body, null, plain_type);
-                mailMessage.AlternateViews.Add(plainView);
+                mailMessage.AlternateViews.Insert(0, plainView);
             }
 
             mailMessage.Subject = subject;
@@ -231,8 +231,9 @@ internal sealed class SmtpMailer
             var nc = new System.Net.NetworkCredential(from.Address, password);
             _client.Credentials = nc;
 
-            // The handler is attached again on every asynchronous send of this instance, so after
-            // n sends each completion runs the callback n times.
+            // Any earlier attachment of the handler is removed first, so each completion runs the
+            // callback once.
+            _client.SendCompleted -= Client_SendCompleted;
             _client.SendCompleted += Client_SendCompleted;
 
             var state = new SendState();
@@ -294,16 +295,15 @@ internal sealed class SmtpMailer
                 ErrorLogger.WriteErrorLog(inner, string.Format("SmtpException Message [Status Code: {0}]", smtpException.StatusCode));
             }
 
-            // A recipient failure is marked CouldNotDeliver here, but the status-code chain below
-            // always overwrites it.
+            // A recipient failure is marked CouldNotDeliver here, and the status-code chain below
+            // is skipped for it.
             if (smtpException is SmtpFailedRecipientException)
             {
                 result = SendResult.CouldNotDeliver;
             }
-
             // These status codes are mapped to coarse result codes; any other SMTP status becomes
             // UnknownError.
-            if (smtpException.StatusCode == SmtpStatusCode.MustIssueStartTlsFirst)
+            else if (smtpException.StatusCode == SmtpStatusCode.MustIssueStartTlsFirst)
             {
                 result = SendResult.IncorrectCredentials;
             }
