@@ -96,9 +96,9 @@ internal sealed class SqlCeDataWriter : CustomerSource
     {
         foreach (Folder generator in roster.GetActiveEntries())
         {
-            // Unlike SaveItems, showTimestamps alone admits a folder even when IsDeleted is false.
-            if (showTimestamps || generator.IsDeleted() &&
-                (generator.IsFlagged() || generator.GetDeleted()))
+            // As in SaveItems, showTimestamps admits a folder only when IsDeleted is true.
+            if (generator.IsDeleted() &&
+                (showTimestamps || generator.IsFlagged() || generator.GetDeleted()))
             {
                 foreach (DayRecord month in generator.RecordList())
                 {
