@@ -27,6 +27,7 @@ internal sealed class SymbolBox : PictureBox
     public SymbolBox()
     {
       this.BackColor = Color.Transparent;
+      m_icon = char.ConvertFromUtf32( (int)m_colorBox );
 
       var w = 16;
       var h = 16;
