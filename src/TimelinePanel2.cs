@@ -356,7 +356,7 @@ sealed class TimelinePanel2 : Panel
         {
             // Only sessions that are not enabled are moved, the same ones whose handles are
             // editable.
-            if (!((WorkspaceSession)s.Tag).IsEnabled())
+            if (s.Enabled && !((WorkspaceSession)s.Tag).IsEnabled())
             {
                 s.SetPosition(position);
             }
