@@ -577,6 +577,7 @@ internal sealed class TimetableView : UserControl
 	private void fillCalendarColGrid(DayPanel cControl, int firstRow)
 	{
 		cControl.SuspendLayout();
+		cControl.Controls.Remove(this.noShifts);
 		ControlExtensions.ClearAndDisposeControls(cControl.Controls);
 		DayRecord day = (cControl.Tag as CellTag).GetDay();
 		// Items that overlap in time are split into side-by-side sub-columns. The count is stored
