@@ -234,7 +234,7 @@ internal sealed class AssignmentCommand : ProcessorBase
         TimeWindow adjustedWindow = originalWindows[index];
         if (index == 0 && window.IsStartDaySet())
         {
-            if (!(adjustedWindow.GetEndHour() == 23 || adjustedWindow.GetEndMinute() == 59))
+            if (!(adjustedWindow.GetEndHour() == 23 && adjustedWindow.GetEndMinute() == 59))
             {
                 adjusted[index] = true;
                 adjustedWindow.SetEnd(DateTimeExtensions.WithHourMinute(adjustedWindow.GetEnd(), 23, 59));
