@@ -38,6 +38,7 @@ internal sealed class WatermarkTextBox : global::System.Windows.Forms.TextBox
 		if (watermarkPanel != null)
 		{
 			Controls.Remove(watermarkPanel);
+			watermarkPanel.Dispose();
 			watermarkPanel = null;
 		}
 	}
