@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using SOLMERENRoster.Properties;
@@ -118,9 +119,9 @@ internal sealed class XmlExporter : ReportBase2
     private void WriteTimeOff(WorkspaceSession session, float points, RosterGroup group, XmlWriter writer)
     {
         writer.WriteStartElement("TimeOff");
-        // float.ToString() uses the thread culture set in Main, so 7.5 can be written as "7,5"
-        // under a comma-decimal language.
-        writer.WriteAttributeString("PointsWorked", points.ToString());
+        // The invariant culture keeps the decimal point, so 7.5 is written as "7.5"
+        // under any language.
+        writer.WriteAttributeString("PointsWorked", points.ToString(CultureInfo.InvariantCulture));
 
         // loop through sets
         foreach (Booking booking in session.GetOwner().GetFilteredItems())
@@ -154,7 +155,7 @@ internal sealed class XmlExporter : ReportBase2
     private void WriteEntries(WorkspaceSession session, float points, RosterGroup group, XmlWriter writer)
     {
         writer.WriteStartElement("Emps");
-        writer.WriteAttributeString("PointsWorked", points.ToString());
+        writer.WriteAttributeString("PointsWorked", points.ToString(CultureInfo.InvariantCulture));
 
         // get a list of all assigned activities
         foreach (DayRecord day in group.GetShifts())
