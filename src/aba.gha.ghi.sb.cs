@@ -690,9 +690,9 @@ sealed class DocumentSyncForm : ValidatedUserControl
 
             lblScheduleName.Text = registration.GetFirst();
 
-            // Set before the list arrives. SetCheckBoxesFromDialog sets the same step again once
+            // Set before the list arrives. SetCheckBoxesFromDialog moves on to the next step once
             // it succeeds.
-            myMode = SyncStep.GettingExistingDataForSync;
+            myMode = SyncStep.GettingListOfSchedules;
 
             SetLayoutByMode();
 
