@@ -190,7 +190,7 @@ sealed class EditEntryDialog : ValidatingUserControl
 
     void OnDaySelected(object sender, EventArgs e)
     {
-        GetOkButton().Enabled = true;
+        GetOkButton().Enabled = categoryComboBox.Items.Count > 0;
     }
 
     private System.ComponentModel.IContainer components = null;
