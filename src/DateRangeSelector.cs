@@ -189,6 +189,7 @@ internal sealed partial class DateRangeSelector : TextFormatPanel
     /// <param name="period">A valid TimeWindow.</param>
     public void SetEndLimits(TimeWindow period)
     {
+        EndTimeDateTimePicker.MaxDate = DateTimePicker.MaximumDateTime;
         EndTimeDateTimePicker.MinDate = period.GetStart();
         EndTimeDateTimePicker.MaxDate = period.GetEnd();
     }
