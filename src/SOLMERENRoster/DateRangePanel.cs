@@ -306,6 +306,7 @@ namespace SOLMERENRoster {
         }
 
         public void SetEndLimits(TimeRange range) {
+            this.endPicker.MaxDate = System.Windows.Forms.DateTimePicker.MaximumDateTime;
             this.endPicker.MinDate = range.GetStart();
             this.endPicker.MaxDate = range.GetEnd();
         }
