@@ -102,6 +102,10 @@ internal sealed class DropTargetLabel : Label
 		this.contextMenu = new ContextMenuStrip();
 		this.contextMenu.Opening += delegate(object sender, CancelEventArgs e)
 		{
+			foreach (ToolStripItem toolStripItem in this.contextMenu.Items)
+			{
+				toolStripItem.Enabled = true;
+			}
 			bool flag = this.GetRoster().GetIsLocked() || this.GetParentList().IsReadOnly();
 			if (flag)
 			{
