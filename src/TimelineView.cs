@@ -887,6 +887,7 @@ internal sealed class TimelineView : TextFormatPanel
         row.SuspendLayout();
         // The row is emptied first, so refilling never leaves panels from the previous layout
         // behind.
+        row.Controls.Remove(emptyBoardLink);
         ComboHelper.jqp(row.Controls);
         DayRecord day = row.GetSource();
         List<List<Booking2>> groups = AssignmentPartitioner.GroupNonOverlapping(day);
