@@ -204,7 +204,7 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
             this.changes.End();
         }
 
-        if (this.changes.ItemCount() > 0)
+        if (!e.Cancel && this.changes.ItemCount() > 0)
         {
             CommandHistory.GetInstance().Record(this.changes);
         }
@@ -244,8 +244,8 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
         ReportFilter item = selectedItem.GetValue();
         // Pending grid edits are committed first so they count in the actions check below.
         this.GetWindow().Validate();
-        // The prompt appears only when actions equals Modified exactly.
-        if (this.actions == ChangeKind.Modified)
+        // The prompt appears when any Modified flag is set in actions.
+        if (ObjectExtensions.HasFlag<ChangeKind>(this.actions, ChangeKind.Modified))
         {
             DialogResult changedButtonPress = MessageDialogs.ShowWithButtons(
                 ResourceStrings.GetString(2000309313),
