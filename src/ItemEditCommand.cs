@@ -62,6 +62,7 @@ internal sealed class ItemEditCommand : ProcessorBase
 		{
 			account.SetPrimaryText(originalValues.GetPrimaryText());
 			account.SetSecondaryText(originalValues.GetSecondaryText());
+			document.RefreshAccounts();
 		}
 		account.SetModified(true);
 		isActive = false;
