@@ -99,6 +99,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
             this.slot.GetAllowedItems().AddRange(this.original.GetAllowedItems());
             this.slot.GetBlockedItems().Clear();
             this.slot.GetBlockedItems().AddRange(this.original.GetBlockedItems());
+            this.document.hsg();
         }
         this.slot.fog(true);
         this.isActive = false;
