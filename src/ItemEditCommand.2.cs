@@ -71,6 +71,7 @@ internal sealed class ItemEditCommand : FormComponentBase
 			this.category.hau(this.previousValues.hat());
 			this.category.djc(this.previousValues.djb());
 			this.category.dja(this.previousValues.diz());
+			this.catalog.SortTemplates();
 		}
 		this.category.SetSynced(true);
 		this.isExpanded = false;
