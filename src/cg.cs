@@ -136,6 +136,7 @@ internal sealed class EntrySaveOperation : FormComponentBase
         {
             entry.has(previousValues.har());
             entry.hau(previousValues.hat());
+            catalog.SortRules();
         }
 
         entry.SetSynced(true);
