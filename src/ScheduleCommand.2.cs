@@ -75,8 +75,8 @@ sealed class IntegerEditCommand : FormComponentBase {
       before.Value2(original.GetValue2());
     }
 
-    // Undo does not re-sort, so an undone edit may leave the schedule out of order until the next
-    // sort.
+    cache.SortSchedules();
+
     before.Keep(true);
 
     isExpanded = false;
