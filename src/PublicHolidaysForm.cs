@@ -61,7 +61,7 @@ sealed partial class PublicHolidaysForm : TooltipBaseForm
 			var isChecked = isActive != null ? Convert.ToBoolean(isActive) : false;
 
 			var holiday = new SavedFileInfo();
-			holiday.SetSourceName((string) row.Cells[colDescription.Index].Value);
+			holiday.SetSourceName(row.Cells[colDescription.Index].Value is DBNull ? string.Empty : (string) row.Cells[colDescription.Index].Value);
 			holiday.SetIsPrimary(isChecked);
 			holiday.SetSavedAt(dt);
 
