@@ -44,6 +44,7 @@ internal sealed class EntryEditorPanel : UserControl
    private Label nameCaptionLabel;
    private TrackedItem currentEntry;
    private EntityEditorForm controller;
+   private bool updatingLock;
 
    public EntryEditorPanel()
    {
@@ -106,8 +107,11 @@ internal sealed class EntryEditorPanel : UserControl
       // a pending edit, and while the entry is selected it disables all roster buttons.
       selectedCheckBox.CheckedChanged += delegate
       {
-         FlagChangeCommand command = new FlagChangeCommand(GetCurrentEntry(), selectedCheckBox.Checked);
-         GetController().GetPendingEdits().Apply(command);
+         if (!updatingLock)
+         {
+            FlagChangeCommand command = new FlagChangeCommand(GetCurrentEntry(), selectedCheckBox.Checked);
+            GetController().GetPendingEdits().Apply(command);
+         }
 
          editRosterButton.Enabled = !GetCurrentEntry().IsSelected();
          removeRosterButton.Enabled = !GetCurrentEntry().IsSelected();
@@ -203,7 +207,9 @@ internal sealed class EntryEditorPanel : UserControl
       nameTextBox.Text = GetCurrentEntry().Label();
       rangePanel.SetRange(GetCurrentEntry().Style());
       rangePanel.SetCurrentDay(GetCurrentEntry().Source().Day());
+      updatingLock = true;
       selectedCheckBox.Checked = GetCurrentEntry().IsSelected();
+      updatingLock = false;
       lockPictureBox.Image = lockImages.Images[GetCurrentEntry().IsSelected() ? 0 : 1];
       colorSwatchLabel.BackColor = GetCurrentEntry().GetDisplayColor();
       themeValueLabel.Text = GetCurrentEntry().Theme().Name();
@@ -337,6 +343,8 @@ internal sealed class EntryEditorPanel : UserControl
 
    private void OnValueChanged(object sender, EventArgs e)
    {
+      if (updatingLock)
+         return;
       MarkDirty();
    }
 
@@ -496,6 +504,8 @@ internal sealed class EntryEditorPanel : UserControl
    private void OnBindingDrawItem(object sender, DrawItemEventArgs e)
    {
       e.DrawBackground();
+      if (e.Index < 0)
+         return;
       System.Drawing.Brush myBrush = System.Drawing.Brushes.Black;
       // Rows whose text contains the satisfied marker appended in UpdateBindings are drawn in
       // green, and all others in red.
