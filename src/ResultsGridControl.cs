@@ -652,6 +652,9 @@ internal sealed class ResultsGridControl : UserControl, IRecordEditor {
 
     private void lstData_DrawItem(object sender, DrawItemEventArgs e) {
         e.DrawBackground();
+        if (e.Index < 0) {
+            return;
+        }
         Brush brush = Brushes.Black;
         if (lstData.Items[e.Index].ToString().EndsWith(Strings.Get(607465697))) {
             brush = Brushes.Green;
