@@ -344,10 +344,9 @@ internal sealed class RosterForm2 : UserControl {
 	/// if an item is under the cursor
 	/// </summary>
     private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e) {
-        // The cursor point is shifted up 16 pixels before hit-testing. If no item is found there,
-        // the menu does not open.
+        // If no item is found under the cursor, the menu does not open.
         Point p = courseListView.PointToClient(Cursor.Position);
-        if(courseListView.GetItemAt(p.X, p.Y - 16) == null) {
+        if(courseListView.GetItemAt(p.X, p.Y) == null) {
 			e.Cancel = true;
 			return;
 		}
