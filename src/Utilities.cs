@@ -151,9 +151,8 @@ static class ImageHelper
             int graphWidth = 200;
             int graphPadding = 15;
 
-            // Integer division happens before the float conversion, so 200 px over 48 slots gives
-            // 4, not 4.17. A zero IndexCount throws here, and the catch below logs it.
-            float sliceSize = graphWidth / c.IndexCount();
+            // Float division, so 200 px over 48 slots gives 4.17 rather than 4.
+            float sliceSize = (float)graphWidth / c.IndexCount();
             // Caps each slot at 75 px wide so that a few slots do not produce very wide bars.
             if (sliceSize > graphHeight) sliceSize = (float)graphHeight;
 
