@@ -711,33 +711,35 @@ namespace WelvaLin.SOLMERENRoster
 
 				if (result.IsDirty() == false)
 				{
-					MessageDialogs.ShowReport(result);
-					ErrorReporter.ReportErrors(result);
+					Invoke((MethodInvoker)delegate { MessageDialogs.ShowReport(result); ErrorReporter.ReportErrors(result); });
 				}
 				else
 				{
 					if (request.GetFormat() == ExportFormat.Xml)
 					{
-						MessageDialogs.ShowInformationFormatted(ResourceStrings.GetString(2000301733), new string[0]);
+						Invoke((MethodInvoker)delegate { MessageDialogs.ShowInformationFormatted(ResourceStrings.GetString(2000301733), new string[0]); });
 					}
 				}
 			}
 			catch (Win32Exception ex)
 			{
-				if (ex.NativeErrorCode == 0x483)
+				Invoke((MethodInvoker)delegate
 				{
-					ErrorLog.LogException(ex);
-					MessageDialogs.ShowWarningFormatted(ResourceStrings.GetString(2000302076), new string[] { GetFormatName() });
-				}
-				else
-				{
-					ErrorLog.WriteLog(ex, ResourceStrings.GetString(2000393773));
-					MessageDialogs.ShowInformationFormatted(ResourceStrings.GetString(2000301733), new string[0]);
-				}
+					if (ex.NativeErrorCode == 0x483)
+					{
+						ErrorLog.LogException(ex);
+						MessageDialogs.ShowWarningFormatted(ResourceStrings.GetString(2000302076), new string[] { GetFormatName() });
+					}
+					else
+					{
+						ErrorLog.WriteLog(ex, ResourceStrings.GetString(2000393773));
+						MessageDialogs.ShowInformationFormatted(ResourceStrings.GetString(2000301733), new string[0]);
+					}
+				});
 			}
 			catch (Exception ex)
 			{
-				HandleError(ex);
+				Invoke((MethodInvoker)delegate { HandleError(ex); });
 			}
 		}
 
