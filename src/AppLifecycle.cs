@@ -181,8 +181,10 @@ internal static class AppLifecycle
         else
             Properties.Settings.Default.AppFormState = MainForm.GetInstance().WindowState;
 
-        Properties.Settings.Default.AppFormSize = MainForm.GetInstance().Size;
-        Properties.Settings.Default.AppFormLocation = MainForm.GetInstance().Location;
+        Properties.Settings.Default.AppFormSize = MainForm.GetInstance().WindowState == FormWindowState.Minimized
+            ? MainForm.GetInstance().RestoreBounds.Size : MainForm.GetInstance().Size;
+        Properties.Settings.Default.AppFormLocation = MainForm.GetInstance().WindowState == FormWindowState.Minimized
+            ? MainForm.GetInstance().RestoreBounds.Location : MainForm.GetInstance().Location;
         Properties.Settings.Default.EmpAvPopUpPos = PreviewManager.GetLastPreviewLocation();
         Properties.Settings.Default.BottomPanelHeight = MainForm.GetInstance().GetRosterHeight();
         Properties.Settings.Default.EmployeeListWidth = MainForm.GetInstance().GetSidePanelWidth();
