@@ -353,8 +353,8 @@ internal abstract class ReportWriterBase : ReportBase2
         foreach (LabelStyle person in reportData.hrx())
         {
             writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
-            Extensions2.ApplyFormat(writer, person.GetSecondaryText(), true);
-            Extensions2.ApplyFormat(writer, person.GetPrimaryText(), false);
+            Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetSecondaryText()), true);
+            Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetPrimaryText()), false);
             // Label text is HTML-encoded before Write emits it unchanged. The replace runs on the
             // encoded text.
             string fieldText = System.Net.WebUtility.HtmlEncode(person.GetText()).Replace(ResourceStrings.grv(2000337149), ResourceStrings.grv(2000291009));
