@@ -72,6 +72,9 @@ public class StorageTests : IDisposable
                     block.GetStoredId(), shift.GetSchedule().GetStoredId(), null, shift.GetGuid().ToString()));
                 WorkspaceSession session = roster.Session;
                 session.SetId(DataAccess.InsertSession(ann.GetId(), week.GetId(), session.IsEnabled(), session.GetRowGuid().ToString()));
+                // The zone keeps the shift type out; its links are written as the save does.
+                zone.GetBlockedItems().Add(block);
+                ServiceLocator.GetService().Resolve<ChangeNotifier>().__n8b334bec41e7e182dd1e5876(document, true);
 
                 // The writers of the employee's days and assignments read no stamp and run as the save does.
                 writer.__n72247a7d169d0890ab1dc5a4(document, true);
@@ -99,6 +102,8 @@ public class StorageTests : IDisposable
         Booking2 loaded = Assert.Single(period.GetFirstShift().GetActiveEntries());
         Assert.Equal("Morning", loaded.GetTitle());
         Assert.Equal("D", loaded.GetStyle().GetPrimaryText());
+        Assert.Same(loaded.GetStyle(), Assert.Single(opened.GetZones().Single(z => z.GetId() == document.GetDefaultSlot().GetId()).GetBlockedItems()));
+        Assert.Empty(loaded.GetStyle().GetItems());
         WorkspaceSession member = Assert.Single(period.GetEntries());
         Assert.Same(employee, member.GetOwner());
         Assert.Same(member, Assert.Single(loaded.GetEntries()));
