@@ -297,11 +297,14 @@ public class MainWindowTests : IDisposable
     }
 
     [Fact]
-    public void ConfigurationOpensOnARosterWithAPeriod()
+    public void ConfigurationOpensOnARosterWithAPeriodAndTakesAClearedPageName()
     {
         TimeBlock type;
         NewRosterWithAPeriod(out type);
         Assert.Empty(AnswerDialogsDuring(Menu("Roster", "Configuration...").PerformClick));
+        // A page name cleared in its cell holds a database null, as the grid stores an empty entry.
+        Assert.Empty(AnswerDialogsDuring(Menu("Roster", "Configuration...").PerformClick,
+            page => Field<DataGridView>(Field<PageListControl>(page, "_TeamList"), "pagesGridView").Rows[0].Cells[1].Value = DBNull.Value));
     }
 
     [Fact]
