@@ -17,7 +17,7 @@ public class LicenceCollection
 }
 
 /// <summary>
-/// The licence checks of issue 8 against stubs/MakerServer, the stand-in for the maker's server,
+/// The licence checks against stubs/MakerServer, the stand-in for the maker's server,
 /// which refuses every request. Each test starts it on a free port of 127.0.0.1 and points the
 /// ServerAddress setting at it.
 /// </summary>
