@@ -157,7 +157,7 @@ internal sealed class AppointmentForm : ValidatedUserControl
 	{
         //---
 
-		if(!this.HasValidationErrors()){
+		if(!this.IsFormValid()){
 			return false;
 		}
 

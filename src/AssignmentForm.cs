@@ -120,7 +120,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
             SetWindowStatus(LocalizedText.GetText(uData, args));
             return false;
         }
-        if (!HasValidationErrors()) {
+        if (!IsFormValid()) {
             return false;
         }
         // Create a Shift object from this shift

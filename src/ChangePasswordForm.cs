@@ -92,7 +92,7 @@ sealed partial class ChangePasswordForm : ValidatedUserControl
 	/// <returns></returns>
 	private bool IsValidInputs()
 	{
-		bool isValid = HasValidationErrors();
+		bool isValid = IsFormValid();
 
 		if (isValid)
 		{

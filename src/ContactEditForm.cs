@@ -38,7 +38,7 @@ internal sealed partial class ContactEditForm : ValidatedUserControl
 
     private bool TrySave()
     {
-        if (!HasValidationErrors()) return false;
+        if (!IsFormValid()) return false;
 
         // Text fields are trimmed before saving, and the colour is whatever the swatch shows.
         var optionSave = new RosterEditCommand(textBoxName.Text.Trim(), textBoxShortName.Text.Trim(), textBoxDescription.Text.Trim(),

@@ -159,7 +159,7 @@ internal sealed partial class EntryEditDialog : ValidatedUserControl
     }
     private bool SaveEntry()
     {
-        if (!this.HasValidationErrors())
+        if (!this.IsFormValid())
         {
             return false;
         }

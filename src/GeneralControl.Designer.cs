@@ -403,7 +403,7 @@ internal sealed partial class ProfileEditForm : ValidatedUserControl
 
     private bool SaveChanges()
     {
-        if (!HasValidationErrors())
+        if (!IsFormValid())
         {
             return false;
         }

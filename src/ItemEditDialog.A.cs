@@ -52,7 +52,7 @@ internal sealed class ItemEditDialog : ValidatedUserControl
         {
             return;
         }
-        if (!HasValidationErrors())
+        if (!IsFormValid())
         {
             e.Cancel = true;
             return;

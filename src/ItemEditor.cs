@@ -55,7 +55,7 @@ internal sealed class ItemEditor : ValidatedUserControl
         {
             return;
         }
-        if (!HasValidationErrors())
+        if (!IsFormValid())
         {
             e.Cancel = true;
             return;

@@ -83,7 +83,7 @@ internal sealed partial class ItemEditorForm : ValidatedUserControl
 
             return false;
         }
-        if (!HasValidationErrors()) return false;
+        if (!IsFormValid()) return false;
         var preferred = new List<ColoredSlot>();
         var excluded = new List<ColoredSlot>();
         if (cbxOldClass.Checked)

@@ -238,7 +238,7 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
         DateTime firstDate;
         DateTime lastDate;
 
-        if (!this.HasValidationErrors())
+        if (!this.IsFormValid())
         {
             return false;
         }

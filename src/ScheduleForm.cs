@@ -528,7 +528,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 	/// </summary>
 	protected override void __nfde139fd5fc3286b4e31ad5c()
 	{
-		if (this.HasValidationErrors())
+		if (this.IsFormValid())
 		{
 			if (this.emailRadioButton.Checked)
 			{

@@ -95,7 +95,7 @@ using System.Windows.Forms;
             base.OnWindowClosing(e);
             if (GetDialogResult() == DialogResult.OK)
             {
-                if (!HasValidationErrors())
+                if (!IsFormValid())
                     e.Cancel = true;
             }
         }

@@ -45,7 +45,7 @@ sealed partial class ServerSettingsForm : ValidatedUserControl {
         // with OK.
         if(GetDialogResult() == DialogResult.OK) {
             // Check for a validation issue
-            if(!HasValidationErrors()) {
+            if(!IsFormValid()) {
                 e.Cancel = true;
                 return;
             }

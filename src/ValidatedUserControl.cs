@@ -138,7 +138,7 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
     /// The info message is hidden before the check. What the result means is decided by
     /// ControlValidation.ApplyControls over the validated list.
     /// </summary>
-    public bool HasValidationErrors()
+    public bool IsFormValid()
     {
         this.GetWindow().HideInfoMessage();
         return ControlValidation.ApplyControls(this, this.GetValidatedControls());

@@ -671,7 +671,7 @@ sealed class DocumentSyncForm : ValidatedUserControl
 
     void StartStepOneRegister()
     {
-        if (HasValidationErrors())
+        if (IsFormValid())
         {
             panelAsync.Show();
 

@@ -627,7 +627,7 @@ namespace WelvaLin.SOLMERENRoster
 
 		private bool CanExport()
 		{
-			if (HasValidationErrors() == false)
+			if (IsFormValid() == false)
 			{
 				return false;
 			}
