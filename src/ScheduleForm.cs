@@ -526,7 +526,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 	/// <summary>
 	/// Sends by e-mail in e-mail mode, otherwise sends directly to the selected groups.
 	/// </summary>
-	protected override void __nfde139fd5fc3286b4e31ad5c()
+	protected override void OnApplyClicked()
 	{
 		if (this.IsFormValid())
 		{

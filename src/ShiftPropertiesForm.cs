@@ -276,8 +276,8 @@ internal sealed class ShiftPropertiesForm : ValidatedUserControl, IEditorView {
         }
     }
 
-    protected override void __nfde139fd5fc3286b4e31ad5c() {
-        base.__nfde139fd5fc3286b4e31ad5c();
+    protected override void OnApplyClicked() {
+        base.OnApplyClicked();
         // The button stays enabled only when saving fails, so it can be pressed again after the
         // input is corrected.
         this.GetHelpButton().Enabled = !this.CommitChanges(true, false);

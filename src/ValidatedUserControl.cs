@@ -316,7 +316,7 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
         this.OnShowing();
         this.OnWindowShown();
         this.ResetForNextUse();
-        this.__nfde139fd5fc3286b4e31ad5c();
+        this.OnApplyClicked();
     }
 
     protected virtual void OnAccept() { }
@@ -328,7 +328,7 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
     protected virtual void OnShowing() { }
     protected virtual void OnWindowShown() { }
     protected virtual void ResetForNextUse() { }
-    protected virtual void __nfde139fd5fc3286b4e31ad5c() { }
+    protected virtual void OnApplyClicked() { }
 
     // A failed check shows in the window's error row, which the next pass hides again.
     void IFormHost.ShowInfo(string message)
