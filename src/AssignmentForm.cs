@@ -25,14 +25,14 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         ucTimePeriod.SetRange(new TimeWindow(DateTime.Today, 8, 0, 12, 0));
         InitializeProviderList(null);
         // Ensure the list is populated with the correct people
-        ComboHelper.jqx(cmbDivision, GetTheme().ckb(), div => div.GetDate().ToFormattedDate(m_DateFormat), monthInfo, false);
+        ComboHelper.FillComboBox(cmbDivision, GetTheme().ckb(), div => div.GetDate().ToFormattedDate(m_DateFormat), monthInfo, false);
         // Must run after cmbDivision is filled, because it reads the selected division to leave
         // out employees already booked on that day.
         InitializeEmployeeList();
         // Pre-select
         if (preselect != null) {
             // The preselected employee is looked up in the list of free employees just built.
-            ComboHelper.jqq(cmbEmployee, preselect);
+            ComboHelper.SelectItem(cmbEmployee, preselect);
         }
         // Keep in step with the "15" in the warning text in TryAddShift.
         ucTimePeriod.SetMinSpanMinutes(15);
@@ -61,7 +61,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
     private void btnAddProvider_Click(object sender, EventArgs e) {
         // The current location is remembered so it is selected again after the list is reloaded
         // with the new contact.
-        LabelStyle current = ComboHelper.jqs<LabelStyle>(cmbProviders);
+        LabelStyle current = ComboHelper.GetSelectedValue<LabelStyle>(cmbProviders);
         using (ContactEditForm form = new ContactEditForm()) {
             if (form.ShowWindowDialog() == DialogResult.OK) {
                 InitializeProviderList(current);
@@ -81,14 +81,14 @@ sealed partial class AssignmentForm : ValidatedUserControl {
     /// <summary>Gets the currently selected employee from cmbEmployee.</summary>
     private TimeBlock SelectedEmployee {
         get {
-            return ComboHelper.jqs<TimeBlock>(cmbEmployee);
+            return ComboHelper.GetSelectedValue<TimeBlock>(cmbEmployee);
         }
     }
 
     /// <summary>Gets the currently selected division from cmbDivision.</summary>
     private DayRecord SelectedDivision {
         get {
-            return ComboHelper.jqs<DayRecord>(cmbDivision);
+            return ComboHelper.GetSelectedValue<DayRecord>(cmbDivision);
         }
     }
 
@@ -99,7 +99,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         // without adding. Otherwise a failed add cancels the close so the user can correct the
         // input.
         if (GetDialogResult() == DialogResult.OK) {
-            if (AppState.GetIsActive() && ComboHelper.jqm(ssShiftDate))
+            if (AppState.GetIsActive() && ComboHelper.IsBlank(ssShiftDate))
                 e.Cancel = false;
             else {
                 if (!TryAddShift())
@@ -124,7 +124,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
             return false;
         }
         // Create a Shift object from this shift
-        Booking2 shift = new Booking2(ssShiftDate.Text.Trim(), SelectedDivision, ucTimePeriod.GetRange(), SelectedEmployee, ComboHelper.jqs<LabelStyle>(cmbProviders));
+        Booking2 shift = new Booking2(ssShiftDate.Text.Trim(), SelectedDivision, ucTimePeriod.GetRange(), SelectedEmployee, ComboHelper.GetSelectedValue<LabelStyle>(cmbProviders));
         // A repeat mode sends the shift as a schedule over the picked weekdays. Without one, a
         // single shift is reported for the selected day.
         if (chtbActions.GetSelectionMode() != Calendar.None) {
@@ -145,7 +145,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         // An empty reason means valid; see the final return.
         rsn = string.Empty;
         if (ctrl == ssShiftDate) {
-            if (ComboHelper.jqm(ssShiftDate)) {
+            if (ComboHelper.IsBlank(ssShiftDate)) {
                 rsn = FormatText(Phrases.Name_Empty, new string[0]);
                 return false;
             }
@@ -216,14 +216,14 @@ sealed partial class AssignmentForm : ValidatedUserControl {
             ucTimePeriod.SetRange(SelectedEmployee.GetShift().ForDate(SelectedDivision.GetDate()));
             ucTimePeriod.SetSelectedDate(SelectedDivision.GetDate());
             ucTimePeriod.RefreshModeOptions();
-            ComboHelper.jqq(cmbProviders, ObjectExtensions.SelectValue(SelectedEmployee, emp => emp.GetKind()));
+            ComboHelper.SelectItem(cmbProviders, ObjectExtensions.SelectValue(SelectedEmployee, emp => emp.GetKind()));
             ssShiftDate.Text = StringExtensions.Truncate(SelectedEmployee.GetPrimaryText(), 20);
         }
     }
 
     /// <summary>Re-initializes the location list, selecting the given location.</summary>
     private void InitializeProviderList(LabelStyle selected) {
-        ComboHelper.jqy(cmbProviders, GetConfiguration().hrx(), selected, true);
+        ComboHelper.FillItems(cmbProviders, GetConfiguration().hrx(), selected, true);
     }
 
     /// <summary>Enables the division list only when no repetition is chosen.</summary>
@@ -247,10 +247,10 @@ sealed partial class AssignmentForm : ValidatedUserControl {
 
     /// <summary>Re-initializes the employee list so that it only contains free employees.</summary>
     private void InitializeEmployeeList() {
-        DayRecord division = ComboHelper.jqs<DayRecord>(cmbDivision);
+        DayRecord division = ComboHelper.GetSelectedValue<DayRecord>(cmbDivision);
         cmbEmployee.Items.Clear();
         // Employees already booked on the selected day are left out, sorted by name.
-        ComboHelper.jqy<TimeBlock>(cmbEmployee, GetConfiguration().hro().Where(expEmp => division.FindEntry(expEmp) == null).OrderBy(expEmp => expEmp.GetPrimaryText()), null, false);
+        ComboHelper.FillItems<TimeBlock>(cmbEmployee, GetConfiguration().hro().Where(expEmp => division.FindEntry(expEmp) == null).OrderBy(expEmp => expEmp.GetPrimaryText()), null, false);
         //// If there are no employees in the repository at all
         if (GetConfiguration().hro().Length == 0) {
             SetWindowStatus(LocalizedText.GetText(Phrases.ToolbarNote_ElementsMissing, new string[0]));

@@ -541,7 +541,7 @@ internal sealed class BookingForm : TextFormatPanel
 
     private void FillProgramCombo()
     {
-        ComboHelper.jqx<ListEntry>(
+        ComboHelper.FillComboBox<ListEntry>(
             _programSelectCombobox,
             GetRoster().hrv().ToList(),
             entry => entry.GetPrimaryText(),
@@ -676,7 +676,7 @@ internal sealed class BookingForm : TextFormatPanel
             dateTimePicker1.Value = booking.ksz();
             dateTimePicker0.Value = booking.ktb();
             _eventText.Text = booking.ktd();
-            ComboHelper.jqq<ListEntry>(_programSelectCombobox, booking.ksx());
+            ComboHelper.SelectItem<ListEntry>(_programSelectCombobox, booking.ksx());
             _deadLineGroupBox.Text = FormatLabel(ResourceStrings.grv(2000309866), new string[0]);
             _appendApplyApply.Text = FormatLabel(ResourceStrings.grv(2000309652), new string[0]);
             // Disabled after the text and program are filled, because their change events turn
@@ -747,7 +747,7 @@ internal sealed class BookingForm : TextFormatPanel
             // non-conflicting staff go ahead.
             if (!dayConflicts.Contains(target) && !timeConflicts.Contains(target))
             {
-                var command = new ScheduleEntryEditCommand(ComboHelper.jqs<ListEntry>(_programSelectCombobox), begin, end, _setFullTime.Checked, _eventText.Text, target, _currentEvent);
+                var command = new ScheduleEntryEditCommand(ComboHelper.GetSelectedValue<ListEntry>(_programSelectCombobox), begin, end, _setFullTime.Checked, _eventText.Text, target, _currentEvent);
                 GetController().__n1c9ae0764b8afab1d2438346().__n2e5d2029ebab9b24ee4b940c(command);
             }
         }

@@ -11,21 +11,20 @@ using System.Windows.Forms;
 /// </summary>
 static class ComboHelper
 {
-    public static bool jqm(TextBox a)
+    public static bool IsBlank(TextBox a)
     {
         return string.IsNullOrEmpty(a.Text.Trim());
     }
 
-    public static bool IsTextEmpty(TextBox a) { return jqm(a); }
-    public static bool IsEmpty(TextBox a) { return jqm(a); }
-    public static bool IsBlank(TextBox a) { return jqm(a); }
-    public static bool IsMissing(TextBox a) { return jqm(a); }
+    public static bool IsTextEmpty(TextBox a) { return IsBlank(a); }
+    public static bool IsEmpty(TextBox a) { return IsBlank(a); }
+    public static bool IsMissing(TextBox a) { return IsBlank(a); }
 
     /// <summary>
     /// Children are copied out before Clear, since disposing while enumerating the live collection
     /// would change it mid-loop.
     /// </summary>
-    public static void jqp(Control.ControlCollection a)
+    public static void ClearControlsAndDispose(Control.ControlCollection a)
     {
         var disposableChildern = new List<Control>();
 
@@ -40,17 +39,16 @@ static class ComboHelper
         disposableChildern.Where(c => { return c.IsDisposed == false; }).ToList().ForEach(c => { c.Dispose(); });
     }
 
-    public static void ClearControls(Control.ControlCollection a) { jqp(a); }
-    public static void ClearControlsAndDispose(Control.ControlCollection a) { jqp(a); }
-    public static void DisposeAll(Control.ControlCollection a) { jqp(a); }
-    public static void DisposeControls(Control.ControlCollection a) { jqp(a); }
+    public static void ClearControls(Control.ControlCollection a) { ClearControlsAndDispose(a); }
+    public static void DisposeAll(Control.ControlCollection a) { ClearControlsAndDispose(a); }
+    public static void DisposeControls(Control.ControlCollection a) { ClearControlsAndDispose(a); }
 
     /// <summary>
     /// Matches by the item's value, stopping at the first hit. A null b selects the first item that
     /// is not a SelectableItem of T, such as the empty entry added by the bind helpers. Calling
     /// Equals on a null value throws.
     /// </summary>
-    public static void jqq<T>(ComboBox a, T b)
+    public static void SelectItem<T>(ComboBox a, T b)
     {
         foreach (object obj in a.Items)
         {
@@ -71,11 +69,10 @@ static class ComboHelper
         }
     }
 
-    public static void Select<T>(ComboBox a, T b) { jqq(a, b); }
-    public static void SelectItem<T>(ComboBox a, T b) { jqq(a, b); }
-    public static void SelectValue<T>(ComboBox a, T b) { jqq(a, b); }
+    public static void Select<T>(ComboBox a, T b) { SelectItem(a, b); }
+    public static void SelectValue<T>(ComboBox a, T b) { SelectItem(a, b); }
 
-    public static void jqr<T>(ListBox a, T b)
+    public static void SelectListBoxItem<T>(ListBox a, T b)
     {
         foreach (object obj in a.Items)
         {
@@ -94,7 +91,7 @@ static class ComboHelper
     /// <summary>
     /// Returns default(T) when nothing is selected or the empty entry is selected.
     /// </summary>
-    public static T jqs<T>(ComboBox a)
+    public static T GetSelectedValue<T>(ComboBox a)
     {
         SelectableItem<T> tag = a.SelectedItem as SelectableItem<T>;
         if (tag != null)
@@ -104,10 +101,9 @@ static class ComboHelper
         return default(T);
     }
 
-    public static T GetSelectedValue<T>(ComboBox a) { return jqs<T>(a); }
-    public static T GetSelected<T>(ComboBox a) { return jqs<T>(a); }
-    public static T GetSelectedItem<T>(ComboBox a) { return jqs<T>(a); }
-    public static T ListItem<T>(ComboBox a) { return jqs<T>(a); }
+    public static T GetSelected<T>(ComboBox a) { return GetSelectedValue<T>(a); }
+    public static T GetSelectedItem<T>(ComboBox a) { return GetSelectedValue<T>(a); }
+    public static T ListItem<T>(ComboBox a) { return GetSelectedValue<T>(a); }
 
     /// <summary>
     /// Starts at the parent, so the control itself is never returned; gives null when no ancestor
@@ -146,7 +142,7 @@ static class ComboHelper
         });
         if (value != null)
         {
-            jqr(a, value);
+            SelectListBoxItem(a, value);
         }
         a.EndUpdate();
     }
@@ -158,7 +154,7 @@ static class ComboHelper
     /// With no value the first item is selected, which is the empty entry when prependNoteText is
     /// true.
     /// </summary>
-    public static void jqx<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText)
+    public static void FillComboBox<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText)
     {
         a.BeginUpdate();
         a.Items.Clear();
@@ -172,7 +168,7 @@ static class ComboHelper
         });
         if (value != null)
         {
-            jqq(a, value);
+            SelectItem(a, value);
         }
         else if (a.Items.Count > 0)
         {
@@ -181,21 +177,19 @@ static class ComboHelper
         a.EndUpdate();
     }
 
-    public static void FillComboBox<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { jqx(a, b, func, value, prependNoteText); }
-    public static void LoadComboBox<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { jqx(a, b, func, value, prependNoteText); }
-    public static void Populate<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { jqx(a, b, func, value, prependNoteText); }
-    public static void Fill<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { jqx(a, b, func, value, prependNoteText); }
+    public static void LoadComboBox<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { FillComboBox(a, b, func, value, prependNoteText); }
+    public static void Populate<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { FillComboBox(a, b, func, value, prependNoteText); }
+    public static void Fill<T>(ComboBox a, IEnumerable<T> b, Func<T, string> func, T value, bool prependNoteText) { FillComboBox(a, b, func, value, prependNoteText); }
 
     /// <summary>
     /// Lists named items by their primary text.
     /// </summary>
-    public static void jqy<T>(ComboBox a, IEnumerable<T> b, T c, bool d) where T : TextPair
+    public static void FillItems<T>(ComboBox a, IEnumerable<T> b, T c, bool d) where T : TextPair
     {
-        jqx(a, b, (T t) => t.GetPrimaryText(), c, d);
+        FillComboBox(a, b, (T t) => t.GetPrimaryText(), c, d);
     }
 
-    public static void Fill<T>(ComboBox a, IEnumerable<T> b, T c, bool d) where T : TextPair { jqy(a, b, c, d); }
-    public static void FillItems<T>(ComboBox a, IEnumerable<T> b, T c, bool d) where T : TextPair { jqy(a, b, c, d); }
+    public static void Fill<T>(ComboBox a, IEnumerable<T> b, T c, bool d) where T : TextPair { FillItems(a, b, c, d); }
 
     private static SelectableItem<T> NewItem<T>(T value, string text)
     {

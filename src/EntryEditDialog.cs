@@ -172,14 +172,14 @@ internal sealed partial class EntryEditDialog : ValidatedUserControl
     protected override bool ValidateControlCore(System.Windows.Forms.Control control, out string message)
     {
         message = string.Empty;
-        // A name flagged by jqm gets its own message and returns at once, so no duplicate check
+        // A name flagged by IsBlank gets its own message and returns at once, so no duplicate check
         // runs for it.
-        if (control == this.nameBox && ComboHelper.jqm(this.nameBox))
+        if (control == this.nameBox && ComboHelper.IsBlank(this.nameBox))
         {
             message = LocalizedText.GetText(ResourceStrings.grv(2000396545), new string[0]);
             return message == string.Empty;
         }
-        if (control == this.descriptionBox && ComboHelper.jqm(this.descriptionBox))
+        if (control == this.descriptionBox && ComboHelper.IsBlank(this.descriptionBox))
         {
             message = LocalizedText.GetText(ResourceStrings.grv(2000396595), new string[0]);
         }

@@ -415,11 +415,11 @@ internal sealed partial class ProfileEditForm : ValidatedUserControl
     protected override bool ValidateControlCore(Control control, out string errorText)
     {
         errorText = string.Empty;
-        if (control == primaryTextBox && ComboHelper.jqm(primaryTextBox))
+        if (control == primaryTextBox && ComboHelper.IsBlank(primaryTextBox))
         {
             errorText = FormatText(ResourceStrings.grv(2000396545));
         }
-        else if (control == secondaryTextBox && ComboHelper.jqm(secondaryTextBox))
+        else if (control == secondaryTextBox && ComboHelper.IsBlank(secondaryTextBox))
         {
             errorText = FormatText(ResourceStrings.grv(2000396595));
         }

@@ -17,7 +17,7 @@ internal sealed class IntervalSettingsForm : TooltipBaseForm
         : base(true)
     {
         InitializeComponent();
-        ComboHelper.jqx<int>(intervalComboBox, new int[] { 5, 15 },
+        ComboHelper.FillComboBox<int>(intervalComboBox, new int[] { 5, 15 },
             value => value.ToString(CultureInfo.InvariantCulture),
             GetPresenter().hra().byz(), false);
         // The list can be changed only while the interval is 15. At 5 it stays fixed.
@@ -68,7 +68,7 @@ internal sealed class IntervalSettingsForm : TooltipBaseForm
 
     public override void OnBeforeLoad()
     {
-        int interval = ComboHelper.jqs<int>(intervalComboBox);
+        int interval = ComboHelper.GetSelectedValue<int>(intervalComboBox);
         if (interval != GetPresenter().hra().byz())
         {
             GetPresenter().hra().bza(interval);

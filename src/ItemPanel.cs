@@ -78,7 +78,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
             SuspendLayout();
 
             //ensure previous items are removed before we add more
-            ComboHelper.jqp(this.Controls);
+            ComboHelper.ClearControlsAndDispose(this.Controls);
 
             int i = 0;
             foreach (ItemDescriptor item in items)

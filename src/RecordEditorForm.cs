@@ -456,7 +456,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 			{
 				if (!useCache)
 				{
-					ComboHelper.jqr(recordList, CurrentEmployee());
+					ComboHelper.SelectListBoxItem(recordList, CurrentEmployee());
 				}
 				else
 				{

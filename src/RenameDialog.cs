@@ -107,7 +107,7 @@ internal sealed class RenameDialog : ValidatedUserControl {
     private void txtName_TextChanged(object sender, EventArgs e) {
         // OK is disabled while the trimmed text equals the current name exactly, so an unchanged
         // name cannot be confirmed.
-        if (ComboHelper.jqm(txtNewName) || (txtNewName.Text.Trim() == GetTheme().GetName())) {
+        if (ComboHelper.IsBlank(txtNewName) || (txtNewName.Text.Trim() == GetTheme().GetName())) {
             GetOkButton().Enabled = false;
         } else {
             GetOkButton().Enabled = true;

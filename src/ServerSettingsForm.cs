@@ -64,10 +64,10 @@ sealed partial class ServerSettingsForm : ValidatedUserControl {
     protected override bool ValidateControlCore(Control value, out string innovativeCharacteristicArray) {
         // An empty key means the control is valid, and any other value is a message key.
         String numberCollection = String.Empty;
-        // An input failing ComboHelper.jqm gets one shared message, which for the port box takes
+        // An input failing ComboHelper.IsBlank gets one shared message, which for the port box takes
         // the place of the range check.
-        if((value == FontSizeTextBox && ComboHelper.jqm(FontSizeTextBox))
-            || (value == SaturationTextBox && ComboHelper.jqm(SaturationTextBox))
+        if((value == FontSizeTextBox && ComboHelper.IsBlank(FontSizeTextBox))
+            || (value == SaturationTextBox && ComboHelper.IsBlank(SaturationTextBox))
         ) {
             numberCollection = ResourceStrings.grv(2000397178);
         } else if (value == FontSizeTextBox) {

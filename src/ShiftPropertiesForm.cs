@@ -270,9 +270,9 @@ internal sealed class ShiftPropertiesForm : ValidatedUserControl, IEditorView {
         }
         if (!args.Cancel) {
             Settings.Default.ShiftPropertiesFormSize = this.GetWindow().Size;
-            ComboHelper.jqp(this.itemsTab.Controls);
-            ComboHelper.jqp(this.entriesTab.Controls);
-            ComboHelper.jqp(this.timelineTab.Controls);
+            ComboHelper.ClearControlsAndDispose(this.itemsTab.Controls);
+            ComboHelper.ClearControlsAndDispose(this.entriesTab.Controls);
+            ComboHelper.ClearControlsAndDispose(this.timelineTab.Controls);
         }
     }
 

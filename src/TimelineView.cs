@@ -328,9 +328,9 @@ internal sealed class TimelineView : TextFormatPanel
             // The link is detached before the panels are cleared, which keeps it out of the
             // clearing so UpdateEmptyBoardLink can add it back.
             emptyBoardLink.Parent = null;
-            ComboHelper.jqp(boardPanel.Controls);
-            ComboHelper.jqp(topLabelPanel.Controls);
-            ComboHelper.jqp(timePanel.Controls);
+            ComboHelper.ClearControlsAndDispose(boardPanel.Controls);
+            ComboHelper.ClearControlsAndDispose(topLabelPanel.Controls);
+            ComboHelper.ClearControlsAndDispose(timePanel.Controls);
 
             // Add a spacer so that the top labels do not get too close to the left.
             Label spacer = new Label();
@@ -762,9 +762,9 @@ internal sealed class TimelineView : TextFormatPanel
 
         // Clear all panels.
         emptyBoardLink.Parent = null;
-        ComboHelper.jqp(boardPanel.Controls);
-        ComboHelper.jqp(topLabelPanel.Controls);
-        ComboHelper.jqp(timePanel.Controls);
+        ComboHelper.ClearControlsAndDispose(boardPanel.Controls);
+        ComboHelper.ClearControlsAndDispose(topLabelPanel.Controls);
+        ComboHelper.ClearControlsAndDispose(timePanel.Controls);
 
         this.Tag = ResourceStrings.grv(2000308423);
     }
@@ -888,7 +888,7 @@ internal sealed class TimelineView : TextFormatPanel
         // The row is emptied first, so refilling never leaves panels from the previous layout
         // behind.
         row.Controls.Remove(emptyBoardLink);
-        ComboHelper.jqp(row.Controls);
+        ComboHelper.ClearControlsAndDispose(row.Controls);
         DayRecord day = row.GetSource();
         List<List<Booking2>> groups = AssignmentPartitioner.GroupNonOverlapping(day);
         int column = 0;
@@ -1034,7 +1034,7 @@ internal sealed class TimelineView : TextFormatPanel
         int hoursPerLabel = GetSession().GetHost().hra().byc();
 
         // Remove all time labels.
-        ComboHelper.jqp(timePanel.Controls);
+        ComboHelper.ClearControlsAndDispose(timePanel.Controls);
 
         bool use24Hour = Settings.Default.Use24HTime;
 
