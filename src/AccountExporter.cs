@@ -45,7 +45,7 @@ internal sealed class AccountExporter : ExporterBase
 
     public void __nf36b59d571e88440fa513622(Document2 document, bool insertOnly)
     {
-        DataAccess.SaveDocumentRow(document.hqc() == null ? (int?)null : document.hqc().foj());
+        DataAccess.SaveDocumentRow(document.hqc() == null ? (int?)null : document.hqc().GetDatabaseId());
     }
 
     public void __n7ee249a1600708e84442f7d9(Document2 document, bool insertOnly)

@@ -27,7 +27,7 @@ internal sealed class Booking2 : Record, DataRepository
         this.SetStyle(style);
         this.SetOwner(owner);
         this.SetAttributes(new IAttributes());
-        this.foo(System.Guid.NewGuid());
+        this.SetRowGuid(System.Guid.NewGuid());
     }
 
     public int GetId()

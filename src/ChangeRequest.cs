@@ -188,7 +188,7 @@ sealed class ChangeRequest : ProcessorBase
             }
         }
 
-        target.fog(true);
+        target.SetModified(true);
         isActive = true;
         return 0;
     }
@@ -201,7 +201,7 @@ sealed class ChangeRequest : ProcessorBase
         target.SetColor(originalState.GetColor());
         target.SetOwner(originalState.GetOwner());
         target.SetNotes(originalState.GetNotes());
-        target.fog(true);
+        target.SetModified(true);
 
         foreach (WorkspaceSession session in target.GetEntries())
         {

@@ -22,7 +22,7 @@ sealed class ColourSwapCommand : ProcessorBase
     protected override int OnBegin()
     {
         booking.SetColor(newColor);
-        booking.fog(true);
+        booking.SetModified(true);
         isActive = true;
         return 0;
     }
@@ -30,7 +30,7 @@ sealed class ColourSwapCommand : ProcessorBase
     protected override int OnEnd()
     {
         booking.SetColor(previousColor);
-        booking.fog(true);
+        booking.SetModified(true);
         isActive = false;
         return 0;
     }

@@ -374,10 +374,10 @@ internal sealed class DatabaseDeployer : ImportService
                 Data.__nd081a935132f8446170d54d5(document);
 
                 // A targetId of -1 keeps the current group as it is. Any other id selects the
-                // hrk() entry whose foj() matches.
+                // hrk() entry whose GetDatabaseId() matches.
                 if (targetId != -1)
                 {
-                    document.hqd(document.hrk().Find(g => g.foj() == targetId));
+                    document.hqd(document.hrk().Find(g => g.GetDatabaseId() == targetId));
                 }
 
                 // Without a current group, the last entry of hqb() becomes current. An empty hqb()

@@ -26,7 +26,7 @@ sealed class DayRecord : Record
     entries = new List<Booking2>();
     notes = new List<ViewState>();
     SetAllEntries(new List<Booking2>());
-    foo(Guid.NewGuid());
+    SetRowGuid(Guid.NewGuid());
   }
 
   public DateTime GetDate()
@@ -39,7 +39,7 @@ sealed class DayRecord : Record
     // A null cache means rebuild. Every mutator sets it back to null.
     if (activeEntries == null)
     {
-      activeEntries = entries.FindAll(entry => !entry.fod()).ToArray();
+      activeEntries = entries.FindAll(entry => !entry.IsDeleted()).ToArray();
     }
     return activeEntries;
   }
@@ -68,7 +68,7 @@ sealed class DayRecord : Record
   {
     if (activeNotes == null)
     {
-      activeNotes = notes.FindAll(note => !note.fod()).ToArray();
+      activeNotes = notes.FindAll(note => !note.IsDeleted()).ToArray();
     }
     return activeNotes;
   }
@@ -105,31 +105,31 @@ sealed class DayRecord : Record
 
   public void RefreshFilters()
   {
-    // Keeps only items whose fod() is false, dropping the rest from the lists. Both caches are
+    // Keeps only items whose IsDeleted() is false, dropping the rest from the lists. Both caches are
     // cleared.
-    entries = entries.FindAll(entry => !entry.fod());
+    entries = entries.FindAll(entry => !entry.IsDeleted());
     activeEntries = null;
-    notes = notes.FindAll(note => !note.fod());
+    notes = notes.FindAll(note => !note.IsDeleted());
     activeNotes = null;
   }
 
   public void AddEntry(Booking2 entry)
   {
-    // An entry already present is not added twice. It only gets foe(false) and a cache reset.
+    // An entry already present is not added twice. It only gets SetIsDeleted(false) and a cache reset.
     if (!entries.Contains(entry))
     {
       entries.Add(entry);
-      entry.foi(true);
+      entry.SetIsNew(true);
       entry.SetSchedule(this);
     }
-    entry.foe(false);
+    entry.SetIsDeleted(false);
     activeEntries = null;
   }
 
   public void RemoveEntry(Booking2 entry)
   {
-    // The entry stays in the list. Only foe(true) is called.
-    entry.foe(true);
+    // The entry stays in the list. Only SetIsDeleted(true) is called.
+    entry.SetIsDeleted(true);
     activeEntries = null;
   }
 
@@ -150,16 +150,16 @@ sealed class DayRecord : Record
   {
     if (!notes.Contains(note))
     {
-      note.foi(true);
+      note.SetIsNew(true);
       notes.Add(note);
     }
-    note.foe(false);
+    note.SetIsDeleted(false);
     activeNotes = null;
   }
 
   public bool HasNoteFor(PriorityItem item)
   {
-    return notes.Exists(note => !note.fod() && ReferenceEquals(note.GetParameters(), item));
+    return notes.Exists(note => !note.IsDeleted() && ReferenceEquals(note.GetParameters(), item));
   }
 
   public void RemoveNoteFor(PriorityItem item)
@@ -168,7 +168,7 @@ sealed class DayRecord : Record
     {
       if (ReferenceEquals(note.GetParameters(), item))
       {
-        note.foe(true);
+        note.SetIsDeleted(true);
         activeNotes = null;
         return;
       }
@@ -177,7 +177,7 @@ sealed class DayRecord : Record
 
   public void RemoveNote(ViewState note)
   {
-    note.foe(true);
+    note.SetIsDeleted(true);
     activeNotes = null;
   }
 

@@ -14,7 +14,7 @@ internal enum AccountStatus
 /// <summary>
 /// The open roster file: its schedule periods, shift types, slots, filters, appointments, priority
 /// items, list entries, label styles, containers and accounts, its settings, file and database
-/// names, password and state flags. Removal only flags an item (fod()); each kind keeps its list
+/// names, password and state flags. Removal only flags an item (IsDeleted()); each kind keeps its list
 /// and a cached array of the items not removed, which every change resets. htb purges the flagged
 /// items. Callers reach the same data under several names.
 /// </summary>
@@ -23,7 +23,7 @@ internal sealed class Document2
     #region ItemList
     /// <summary>
     /// One kind of item. An item already in the list is not added twice: adding it again only
-    /// clears its removed flag. A new item is flagged new (foi) and the list is sorted again when
+    /// clears its removed flag. A new item is flagged new (SetIsNew) and the list is sorted again when
     /// the kind has an order.
     /// </summary>
     private sealed class ItemList<T> where T : Record
@@ -46,7 +46,7 @@ internal sealed class Document2
         {
             if (active == null)
             {
-                active = all.FindAll(item => !item.fod()).ToArray();
+                active = all.FindAll(item => !item.IsDeleted()).ToArray();
             }
             return active;
         }
@@ -57,15 +57,15 @@ internal sealed class Document2
             {
                 all.Add(item);
                 Sort();
-                item.foi(true);
+                item.SetIsNew(true);
             }
-            item.foe(false);
+            item.SetIsDeleted(false);
             active = null;
         }
 
         public void Remove(T item)
         {
-            item.foe(true);
+            item.SetIsDeleted(true);
             active = null;
         }
 
@@ -80,7 +80,7 @@ internal sealed class Document2
 
         public void Purge()
         {
-            all.RemoveAll(item => item.fod());
+            all.RemoveAll(item => item.IsDeleted());
             active = null;
         }
     }

@@ -116,7 +116,7 @@ internal sealed class EntryEditCommand : ProcessorBase
             this.block.SetRow(this.updated.GetRow());
         }
         this.document.hsq();
-        this.block.fog(true);
+        this.block.SetModified(true);
         base.isActive = true;
         return 0;
     }
@@ -142,7 +142,7 @@ internal sealed class EntryEditCommand : ProcessorBase
             this.block.SetRow(this.original.GetRow());
         }
         this.document.hsq();
-        this.block.fog(true);
+        this.block.SetModified(true);
         base.isActive = false;
         return 0;
     }

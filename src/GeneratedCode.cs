@@ -20,40 +20,40 @@ internal sealed class RosterExporter : ConstraintWriter
         DataAccess.ajk(null);
         foreach (RosterGroup group in document.hrk())
         {
-            // Branch order matters. A group with fod() set is deleted unless saveAll or foh() is
+            // Branch order matters. A group with IsDeleted() set is deleted unless saveAll or IsNew() is
             // set. In both cases it ends with id 0 and is never inserted.
-            if (group.fod() && !saveAll && !group.foh())
+            if (group.IsDeleted() && !saveAll && !group.IsNew())
             {
-                DataAccess.ajl(group.foj());
-                DataAccess.alc(group.foj());
-                DataAccess.ajj(group.foj());
-                group.fom(0);
+                DataAccess.ajl(group.GetDatabaseId());
+                DataAccess.alc(group.GetDatabaseId());
+                DataAccess.ajj(group.GetDatabaseId());
+                group.SetDatabaseId(0);
             }
-            else if (group.fod())
+            else if (group.IsDeleted())
             {
-                group.fom(0);
-                // This skips the foq() refresh at the end of the loop, which every other branch
+                group.SetDatabaseId(0);
+                // This skips the SetLastModified() refresh at the end of the loop, which every other branch
                 // reaches.
                 continue;
             }
-            else if (group.foh() || saveAll)
+            else if (group.IsNew() || saveAll)
             {
                 // Names are stored with at most 20 characters, so a 25-character name keeps only
                 // its first 20.
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
-                int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().fos();
-                Guid groupGuid = group.fon();
-                group.fom(DataAccess.aji(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
+                int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
+                Guid groupGuid = group.GetRowGuid();
+                group.SetDatabaseId(DataAccess.aji(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
                     group.GetEndDate(), group.GetStartDate(), parentId, groupGuid.ToString()));
             }
-            else if (group.fof())
+            else if (group.IsModified())
             {
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
-                int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().fos();
-                DataAccess.ako(group.foj(), name, group.IsReadOnly(), group.GetCreatedDate(),
+                int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
+                DataAccess.ako(group.GetDatabaseId(), name, group.IsReadOnly(), group.GetCreatedDate(),
                     group.GetEndDate(), group.GetStartDate(), parentId);
             }
-            group.foq(DataAccess.aho(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.fos()));
+            group.SetLastModified(DataAccess.aho(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.GetDatabaseId()));
         }
     }
 
@@ -67,15 +67,15 @@ internal sealed class RosterExporter : ConstraintWriter
             while (reader.Read())
             {
                 RosterGroup group = new RosterGroup(reader.GetString(1), reader.GetDateTime(5), reader.GetInt32(2), reader.GetBoolean(3));
-                group.fok(reader.GetInt32(0));
+                group.SetDatabaseId(reader.GetInt32(0));
                 if (!reader.IsDBNull(4))
                     parentIds.Add(group, reader.GetInt32(4));
                 if (!reader.IsDBNull(6))
                     group.SetStartDate(reader.GetDateTime(6));
                 if (!reader.IsDBNull(7))
                     group.SetEndDate(reader.GetDateTime(7));
-                group.foo(SqlCeReaderExtensions.GetGuid(reader, 8));
-                group.foq(DateTimeExtensions.AsUtc(reader.GetDateTime(9)));
+                group.SetRowGuid(SqlCeReaderExtensions.GetGuid(reader, 8));
+                group.SetLastModified(DateTimeExtensions.AsUtc(reader.GetDateTime(9)));
                 // This runs after columns 6 and 7 are applied, so the dates read by amf() replace
                 // them.
                 LoadDateRange(group);
@@ -87,7 +87,7 @@ internal sealed class RosterExporter : ConstraintWriter
             KeyValuePair<RosterGroup, int> currentPair = pair;
             // Find gives null when no loaded group has that id, and the group is then left without
             // a parent.
-            currentPair.Key.SetParent(document.hrk().Find(candidate => candidate.foj() == currentPair.Value));
+            currentPair.Key.SetParent(document.hrk().Find(candidate => candidate.GetDatabaseId() == currentPair.Value));
         }
         document.htc();
     }
@@ -99,7 +99,7 @@ internal sealed class RosterExporter : ConstraintWriter
     private static void LoadDateRange(RosterGroup group)
     {
         List<DateTime> dates = new List<DateTime>();
-        using (SqlCeDataReader reader = DataAccess.amf(group.foj()))
+        using (SqlCeDataReader reader = DataAccess.amf(group.GetDatabaseId()))
         {
             while (reader.Read())
                 dates.Add(reader.GetDateTime(0));

@@ -50,7 +50,7 @@ sealed class ItemBindingTask : ProcessorBase
 			session.GetOwnerSchema().cmy(true);
 		}
 		day.GetGroup().DeleteShift(day);
-		day.GetGroup().fog(true);
+		day.GetGroup().SetModified(true);
 		isActive = true;
 		return 0;
 	}
@@ -66,7 +66,7 @@ sealed class ItemBindingTask : ProcessorBase
 		{
 			session.GetOwnerSchema().cmy(true);
 		}
-		day.GetGroup().fog(true);
+		day.GetGroup().SetModified(true);
 		isActive = false;
 		return 0;
 	}

@@ -222,7 +222,7 @@ internal sealed class RosterEditCommand : ProcessorBase
         }
         // hsp() runs only when the edit is applied, not when it is reverted.
         document.hsp();
-        target.fog(true);
+        target.SetModified(true);
         isActive = true;
         return 0;
     }
@@ -240,7 +240,7 @@ internal sealed class RosterEditCommand : ProcessorBase
             target.SetText(original.GetText());
             target.SetColor(original.GetColor());
         }
-        target.fog(true);
+        target.SetModified(true);
         isActive = false;
         return 0;
     }

@@ -78,7 +78,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
             this.slot.GetBlockedItems().AddRange(this.updated.GetBlockedItems());
         }
         this.document.hsg();
-        this.slot.fog(true);
+        this.slot.SetModified(true);
         this.isActive = true;
         return 0;
     }
@@ -101,7 +101,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
             this.slot.GetBlockedItems().AddRange(this.original.GetBlockedItems());
             this.document.hsg();
         }
-        this.slot.fog(true);
+        this.slot.SetModified(true);
         this.isActive = false;
         return 0;
     }

@@ -16,8 +16,6 @@ internal abstract class Record
     private bool deleted;
 
     // Deleted flag: set when the item is removed, cleared when it is added again.
-    public bool fod() { return deleted; }
-    public void foe(bool value) { deleted = value; }
     public bool IsDeleted() { return deleted; }
     public bool GetIsDeleted() { return deleted; }
     public bool IsMarkedForDeletion() { return deleted; }
@@ -25,8 +23,6 @@ internal abstract class Record
     public void SetIsDeleted(bool value) { deleted = value; }
 
     // Modified flag: set by every edit command, so the next save updates the row.
-    public bool fof() { return modified; }
-    public void fog(bool value) { modified = value; }
     public bool IsModified() { return modified; }
     public bool IsDirty() { return modified; }
     public void SetModified(bool value) { modified = value; }
@@ -34,14 +30,10 @@ internal abstract class Record
     public void SetChanged(bool value) { modified = value; }
 
     // New flag: set when the item is first added, so the next save inserts a row for it.
-    public bool foh() { return isNew; }
-    public void foi(bool value) { isNew = value; }
     public bool IsNew() { return isNew; }
     public void SetIsNew(bool value) { isNew = value; }
 
     // Database id: read on load, replaced by the id an insert returns, 0 after a delete.
-    public int foj() { return id; }
-    public int fos() { return id; }
     public int GetId() { return id; }
     public int GetKey() { return id; }
     public int GetDatabaseId() { return id; }
@@ -49,25 +41,20 @@ internal abstract class Record
     public int GetStoredId() { return id; }
     public int GetRecordId() { return id; }
     public int GetIdentifier() { return id; }
-    public void fok(int value) { id = value; }
-    public void fom(int value) { id = value; }
     public void SetId(int value) { id = value; }
     public void LoadId(int value) { id = value; }
     public void SetDatabaseId(int value) { id = value; }
     public void SetStoredId(int value) { id = value; }
 
     // Row guid: drawn on construction, replaced by the stored one on load.
-    public Guid fon() { return rowGuid; }
     public Guid GetGuid() { return rowGuid; }
     public Guid GetRowGuid() { return rowGuid; }
-    public void foo(Guid value) { rowGuid = value; }
     public void SetId(Guid value) { rowGuid = value; }
     public void SetGuid(Guid value) { rowGuid = value; }
     public void SetRowGuid(Guid value) { rowGuid = value; }
 
     // Last-modified time of the stored row (UTC).
-    public DateTime fop() { return lastModified; }
-    public void foq(DateTime value) { lastModified = value; }
+    public DateTime GetLastModified() { return lastModified; }
     public void SetLastModified(DateTime value) { lastModified = value; }
     public void SetStamp(DateTime value) { lastModified = value; }
     public void SetTimestamp(DateTime value) { lastModified = value; }
@@ -76,7 +63,7 @@ internal abstract class Record
     /// After a save the item is stored as it stands: it is no longer new or modified. The deleted
     /// flag stays, so the owner can still drop the item.
     /// </summary>
-    public void fot()
+    public void MarkSaved()
     {
         isNew = false;
         modified = false;

@@ -94,7 +94,7 @@ internal sealed class RenameDialog : ValidatedUserControl {
             }
             // The text is stored as typed, including any surrounding spaces the checks ignored.
             GetTheme().SetName(txtNewName.Text);
-            GetTheme().fog(true);
+            GetTheme().SetModified(true);
             GetTheme().SetIsExpanded(true);
         }
     }

@@ -40,7 +40,7 @@ internal sealed class RosterGroup : Record
         {
             SetLocked(true);
         }
-        foo(Guid.NewGuid());
+        SetRowGuid(Guid.NewGuid());
     }
 
     public string GetName()
@@ -116,12 +116,12 @@ internal sealed class RosterGroup : Record
 
     public bool IsHidden()
     {
-        return fod();
+        return IsDeleted();
     }
 
     public void SetIsDirty(bool value)
     {
-        fog(value);
+        SetModified(value);
     }
 
     public RosterGroup GetParent()
@@ -225,7 +225,7 @@ internal sealed class RosterGroup : Record
     {
         if (activeShifts == null)
         {
-            activeShifts = shifts.FindAll(day => !day.fod()).ToArray();
+            activeShifts = shifts.FindAll(day => !day.IsDeleted()).ToArray();
             NumberRepeatedWeekdays();
         }
         return activeShifts;
@@ -258,7 +258,7 @@ internal sealed class RosterGroup : Record
     {
         if (activeEntries == null)
         {
-            activeEntries = entries.FindAll(entry => !entry.fod()).ToArray();
+            activeEntries = entries.FindAll(entry => !entry.IsDeleted()).ToArray();
         }
         return activeEntries;
     }
@@ -300,11 +300,11 @@ internal sealed class RosterGroup : Record
         if (!shifts.Contains(day))
         {
             shifts.Add(day);
-            day.foi(true);
+            day.SetIsNew(true);
             day.SetGroup(this);
             shifts.Sort(DayRecord.CompareByDate);
         }
-        day.foe(false);
+        day.SetIsDeleted(false);
         activeShifts = null;
     }
 
@@ -313,7 +313,7 @@ internal sealed class RosterGroup : Record
     /// </summary>
     public void DeleteShift(DayRecord day)
     {
-        day.foe(true);
+        day.SetIsDeleted(true);
         activeShifts = null;
     }
 
@@ -322,27 +322,27 @@ internal sealed class RosterGroup : Record
         if (!entries.Contains(session))
         {
             entries.Add(session);
-            session.foi(true);
+            session.SetIsNew(true);
         }
-        session.foe(false);
+        session.SetIsDeleted(false);
         activeEntries = null;
     }
 
     public void DeleteEntry(WorkspaceSession session)
     {
-        session.foe(true);
+        session.SetIsDeleted(true);
         activeEntries = null;
     }
 
     public void RemoveDeletedShifts()
     {
-        shifts = shifts.FindAll(day => !day.fod());
+        shifts = shifts.FindAll(day => !day.IsDeleted());
         activeShifts = null;
     }
 
     public void RemoveDeletedEntries()
     {
-        entries = entries.FindAll(entry => !entry.fod());
+        entries = entries.FindAll(entry => !entry.IsDeleted());
         activeEntries = null;
     }
 
@@ -426,11 +426,11 @@ internal sealed class RosterGroup : Record
     /// </summary>
     public static int CompareByDate(RosterGroup first, RosterGroup second)
     {
-        if (first.fod())
+        if (first.IsDeleted())
         {
-            return second.fod() ? 0 : -1;
+            return second.IsDeleted() ? 0 : -1;
         }
-        if (second.fod())
+        if (second.IsDeleted())
         {
             return 1;
         }

@@ -49,7 +49,7 @@ internal static class SaveExporter
             var np = n.AppendRecord(p, updateTimes.GetRuleTimes(), ResourceStrings.grv(2000290354));
             if (np != null)
             {
-                XmlNodeExtensions.AppendAttribute(np, ResourceStrings.grv(2000290336), at.fon().ToString());
+                XmlNodeExtensions.AppendAttribute(np, ResourceStrings.grv(2000290336), at.GetRowGuid().ToString());
             }
         }
     }
@@ -74,15 +74,15 @@ internal static class SaveExporter
         XmlNode nv;
         foreach (RosterGroup v in roster.hqb())
         {
-            // The comparison is ordinal on the fon() string, so the list entries must match that
+            // The comparison is ordinal on the GetRowGuid() string, so the list entries must match that
             // text exactly. Groups not in the list get only id, current time and the status also
             // used for deleted records, and none of their children.
-            if (!knownUpdateRosterGuids.Contains(v.fon().ToString()))
+            if (!knownUpdateRosterGuids.Contains(v.GetRowGuid().ToString()))
             {
                 nv = XmlNodeExtensions.AppendElement(nr, ResourceStrings.grv(2000302309));
                 XmlNodeExtensions.AppendAttribute(
                     XmlNodeExtensions.AppendAttribute(
-                        XmlNodeExtensions.AppendAttribute(nv, ResourceStrings.grv(2000334288), v.fon().ToString()),
+                        XmlNodeExtensions.AppendAttribute(nv, ResourceStrings.grv(2000334288), v.GetRowGuid().ToString()),
                         ResourceStrings.grv(2000334303), DateTimeExtensions.ToShortDate(DateTime.UtcNow)),
                     ResourceStrings.grv(2000350706), ResourceStrings.grv(2000290193));
             }
@@ -126,9 +126,9 @@ internal static class SaveExporter
                 XmlNodeExtensions.AppendAttribute(
                     XmlNodeExtensions.AppendAttribute(
                         XmlNodeExtensions.AppendAttribute(
-                            XmlNodeExtensions.AppendAttribute(nshf, ResourceStrings.grv(2000290250), sh.fon().ToString()),
-                            ResourceStrings.grv(2000290292), pd.fon().ToString()),
-                        ResourceStrings.grv(2000290276), prd.fon().ToString()),
+                            XmlNodeExtensions.AppendAttribute(nshf, ResourceStrings.grv(2000290250), sh.GetRowGuid().ToString()),
+                            ResourceStrings.grv(2000290292), pd.GetRowGuid().ToString()),
+                        ResourceStrings.grv(2000290276), prd.GetRowGuid().ToString()),
                     ResourceStrings.grv(2000337519), DateTimeExtensions.ToShortDate(updateTimes.GetStart())),
                 ResourceStrings.grv(2000337311), DateTimeExtensions.ToShortDate(updateTimes.GetEnd()));
         }
@@ -207,8 +207,8 @@ internal static class SaveExporter
     private static void AppendDetails(this XmlNode xmlNode, Record businessObject)
     {
         XmlNodeExtensions.AppendAttribute(
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000334288), businessObject.fon().ToString()),
-            ResourceStrings.grv(2000334303), DateTimeExtensions.ToShortDate(businessObject.fop()));
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000334288), businessObject.GetRowGuid().ToString()),
+            ResourceStrings.grv(2000334303), DateTimeExtensions.ToShortDate(businessObject.GetLastModified()));
 
         // The first matching type check wins and returns. A subtype must therefore be tested
         // before any type it derives from, or it gets only the base attributes.
@@ -241,7 +241,7 @@ internal static class SaveExporter
                 // absence as none.
                 if (cc.GetKind() != null)
                 {
-                    XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289871), cc.GetKind().fon().ToString());
+                    XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289871), cc.GetKind().GetRowGuid().ToString());
                 }
                 XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000327206), cc.GetBarColor().ToArgb().ToString());
                 return;
@@ -272,8 +272,8 @@ internal static class SaveExporter
         if (businessObject is Booking2)
         {
             var stf = businessObject as Booking2;
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290276), stf.GetSchedule().fon().ToString());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289890), stf.GetStyle().fon().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290276), stf.GetSchedule().GetRowGuid().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289890), stf.GetStyle().GetRowGuid().ToString());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337519), DateTimeExtensions.ToShortDate(stf.GetPeriod().GetStart()));
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337311), DateTimeExtensions.ToShortDate(stf.GetPeriod().GetEnd()));
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337485), stf.GetTitle());
@@ -281,7 +281,7 @@ internal static class SaveExporter
             // The attribute is omitted when there is no owner.
             if (stf.GetOwner() != null)
             {
-                XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289871), stf.GetOwner().fon().ToString());
+                XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289871), stf.GetOwner().GetRowGuid().ToString());
             }
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000327206), stf.GetColor().ToArgb().ToString());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000353226), stf.IsLocked() ? ResourceStrings.grv(2000305050) : ResourceStrings.grv(2000337471));
@@ -290,7 +290,7 @@ internal static class SaveExporter
 
         if (businessObject is WorkspaceSession)
         {
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290336), (businessObject as WorkspaceSession).GetOwner().fon().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290336), (businessObject as WorkspaceSession).GetOwner().GetRowGuid().ToString());
             return;
         }
 
@@ -311,7 +311,7 @@ internal static class SaveExporter
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348472), pd.GetTitle());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348456), pd.GetSubtitle());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337352), pd.GetOwnerName());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293791), pd.GetKind().fon().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293791), pd.GetKind().GetRowGuid().ToString());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348488), pd.GetIsEnabled() ? ResourceStrings.grv(2000305050) : ResourceStrings.grv(2000337471));
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293772), pd.GetPageSize().ToString());
             // Null, zero and negative amounts all give an empty attribute and cannot be told apart
@@ -324,7 +324,7 @@ internal static class SaveExporter
         if (businessObject is Booking)
         {
             var v = businessObject as Booking;
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293821), v.ksx().fon().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293821), v.ksx().GetRowGuid().ToString());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000325574), v.ksz().ToString());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000324135), v.ktb().ToString());
         }
@@ -348,7 +348,7 @@ internal static class SaveExporter
         {
             // Each cached key without a current record becomes a deletion node stamped with the
             // current time. Cost grows with cached keys times current records.
-            if (!currentList.Exists(b => b.fon().ToString() == rst.Key))
+            if (!currentList.Exists(b => b.GetRowGuid().ToString() == rst.Key))
             {
                 var nDeleted = XmlNodeExtensions.AppendElement(c, pathLocalNode);
                 XmlNodeExtensions.AppendAttribute(nDeleted, ResourceStrings.grv(2000334288), rst.Key);
@@ -373,10 +373,10 @@ internal static class SaveExporter
             c.AppendGroupRecord(current, updateTimes, pathLocalNode, forRoster);
         }
 
-        var tmpRosterGuidDeletion = forRoster.fon().ToString();
+        var tmpRosterGuidDeletion = forRoster.GetRowGuid().ToString();
 
         // Now record any deletions.
-        foreach (var kvp in updateTimes.Where(kvp => tmpRosterGuidDeletion == kvp.Value.GetKey() && !currentList.Exists(b => b.fon().ToString() == kvp.Key)))
+        foreach (var kvp in updateTimes.Where(kvp => tmpRosterGuidDeletion == kvp.Value.GetKey() && !currentList.Exists(b => b.GetRowGuid().ToString() == kvp.Key)))
         {
             var nFldDeleted = XmlNodeExtensions.AppendElement(c, pathLocalNode);
             XmlNodeExtensions.AppendAttribute(nFldDeleted, ResourceStrings.grv(2000334288), kvp.Key);
@@ -392,7 +392,7 @@ internal static class SaveExporter
         DateTime dbUTC;
         // The found flag, not the out value, decides between new and compared, so a default
         // DateTime is never taken for a cached time.
-        var found = updateTimes.TryGetValue(current.fon().ToString(), out dbUTC);
+        var found = updateTimes.TryGetValue(current.GetRowGuid().ToString(), out dbUTC);
 
         return xmlNode.AppendRecordNode(current, found ? dbUTC : (DateTime?)null, localNodePath);
     }
@@ -400,11 +400,11 @@ internal static class SaveExporter
     private static XmlNode AppendGroupRecord(this XmlNode xmlNode, Record current, Dictionary<string, ExportLookups.DeletionRecord> updateTimes, string localNodePath, RosterGroup forRoster)
     {
         ExportLookups.DeletionRecord j;
-        updateTimes.TryGetValue(current.fon().ToString(), out j);
+        updateTimes.TryGetValue(current.GetRowGuid().ToString(), out j);
 
         // A cached entry owned by another roster group means the record is skipped with no node at
         // all. A missing entry (j null) means it is written as new.
-        if (j == null || j.GetKey() == forRoster.fon().ToString())
+        if (j == null || j.GetKey() == forRoster.GetRowGuid().ToString())
         {
             return xmlNode.AppendRecordNode(current, j != null ? j.GetTime() : (DateTime?)null, localNodePath);
         }
@@ -413,9 +413,9 @@ internal static class SaveExporter
 
     /// <summary>
     /// Outcome depends on the cached time. With no cached time the record is new and gets full
-    /// details plus status grv(2000337665). A cached time strictly earlier than fop() means it
+    /// details plus status grv(2000337665). A cached time strictly earlier than GetLastModified() means it
     /// changed and gets details plus grv(2000337589). Equal or later means unchanged: cached 10:00
-    /// and fop() 10:00 drops the node, while fop() 10:01 writes it.
+    /// and GetLastModified() 10:00 drops the node, while GetLastModified() 10:01 writes it.
     /// </summary>
     private static XmlNode AppendRecordNode(this XmlNode xmlNode, Record businessObject, DateTime? dbUtc, string localPath)
     {
@@ -423,7 +423,7 @@ internal static class SaveExporter
 
         if (dbUtc != null)
         {
-            if (dbUtc < businessObject.fop())
+            if (dbUtc < businessObject.GetLastModified())
             {
                 localNode.AppendDetails(businessObject);
                 XmlNodeExtensions.AppendAttribute(localNode, ResourceStrings.grv(2000350706), ResourceStrings.grv(2000337589));
@@ -431,7 +431,7 @@ internal static class SaveExporter
             else if (businessObject is RosterGroup)
             {
                 XmlNodeExtensions.AppendAttribute(
-                    XmlNodeExtensions.AppendAttribute(localNode, ResourceStrings.grv(2000334288), businessObject.fon().ToString()),
+                    XmlNodeExtensions.AppendAttribute(localNode, ResourceStrings.grv(2000334288), businessObject.GetRowGuid().ToString()),
                     ResourceStrings.grv(2000350706), ResourceStrings.grv(2000293841));
             }
             else
@@ -465,7 +465,7 @@ internal static class SaveExporter
     }
 
     /// <summary>
-    /// Maps fon() strings to the times read from the cache, one map per kind.
+    /// Maps GetRowGuid() strings to the times read from the cache, one map per kind.
     /// </summary>
     private sealed class ExportLookups
     {

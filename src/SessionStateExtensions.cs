@@ -4,51 +4,51 @@ static class SessionStateExtensions
 
     public static void ResetSelection(Document2 document)
     {
-        // Calls foi(false) on every item kind in the document, including bookings and groups
+        // Calls SetIsNew(false) on every item kind in the document, including bookings and groups
         // nested in each filter, then recurses into roster groups.
         foreach (TimeBlock block in document.hro())
         {
-            block.foi(false);
+            block.SetIsNew(false);
         }
         foreach (ColoredSlot slot in document.hrm())
         {
-            slot.foi(false);
+            slot.SetIsNew(false);
         }
         foreach (ItemContainer container in document.hrt())
         {
-            container.foi(false);
+            container.SetIsNew(false);
         }
         foreach (ReportFilter filter in document.hqr())
         {
-            filter.foi(false);
+            filter.SetIsNew(false);
             foreach (Booking booking in filter.GetFilteredItems())
             {
-                booking.foi(false);
+                booking.SetIsNew(false);
             }
             foreach (ContentHolder holder in filter.GetFilteredGroups())
             {
-                holder.foi(false);
+                holder.SetIsNew(false);
             }
         }
         foreach (Appointment appointment in document.hqs())
         {
-            appointment.foi(false);
+            appointment.SetIsNew(false);
         }
         foreach (PriorityItem priority in document.hrr())
         {
-            priority.foi(false);
+            priority.SetIsNew(false);
         }
         foreach (ListEntry entry in document.hrv())
         {
-            entry.foi(false);
+            entry.SetIsNew(false);
         }
         foreach (LabelStyle style in document.hrx())
         {
-            style.foi(false);
+            style.SetIsNew(false);
         }
         foreach (Account account in document.hrz())
         {
-            account.foi(false);
+            account.SetIsNew(false);
         }
         foreach (RosterGroup group in document.hqb())
         {
@@ -61,30 +61,30 @@ static class SessionStateExtensions
     /// </summary>
     public static void ResetSelectionRecursive(RosterGroup group)
     {
-        group.foi(false);
+        group.SetIsNew(false);
         if (group.HasShifts())
         {
             foreach (WorkspaceSession session in group.GetEntries())
             {
-                session.foi(false);
+                session.SetIsNew(false);
             }
             foreach (DayRecord day in group.GetShifts())
             {
-                day.foi(false);
+                day.SetIsNew(false);
                 foreach (ViewState note in day.GetActiveNotes())
                 {
-                    note.foi(false);
+                    note.SetIsNew(false);
                 }
                 foreach (Booking2 booking in day.GetActiveEntries())
                 {
-                    booking.foi(false);
+                    booking.SetIsNew(false);
                 }
             }
         }
     }
 
     /// <summary>
-    /// Calls hqv(false) and hrd(false), then fot on every document item, including each filter's
+    /// Calls hqv(false) and hrd(false), then MarkSaved on every document item, including each filter's
     /// items and groups. Each group also loses deleted shifts and entries and is collapsed. htb
     /// runs last, after the filters' export and view settings are reset.
     /// </summary>
@@ -94,48 +94,48 @@ static class SessionStateExtensions
         document.hrd(false);
         foreach (TimeBlock block in document.hrp())
         {
-            block.fot();
+            block.MarkSaved();
         }
         foreach (ColoredSlot slot in document.hrn())
         {
-            slot.fot();
+            slot.MarkSaved();
         }
         foreach (ReportFilter filter in document.hrl())
         {
-            filter.fot();
+            filter.MarkSaved();
             foreach (Booking booking in filter.GetItems())
             {
-                booking.fot();
+                booking.MarkSaved();
             }
             foreach (ContentHolder holder in filter.GetFilteredGroups())
             {
-                holder.fot();
+                holder.MarkSaved();
             }
         }
 
         foreach (Appointment appointment in document.hqt())
         {
-            appointment.fot();
+            appointment.MarkSaved();
         }
         foreach (PriorityItem priority in document.hrq())
         {
-            priority.fot();
+            priority.MarkSaved();
         }
         foreach (ListEntry entry in document.hru())
         {
-            entry.fot();
+            entry.MarkSaved();
         }
         foreach (LabelStyle style in document.hrw())
         {
-            style.fot();
+            style.MarkSaved();
         }
         foreach (ItemContainer container in document.hrs())
         {
-            container.fot();
+            container.MarkSaved();
         }
         foreach (Account account in document.hry())
         {
-            account.fot();
+            account.MarkSaved();
         }
         foreach (RosterGroup group in document.hrk())
         {
@@ -160,23 +160,23 @@ static class SessionStateExtensions
     public static void ClearPageState(RosterGroup group)
     {
         group.SetIsExpanded(false);
-        group.fog(false);
+        group.SetModified(false);
         // Children are visited only when the group has shifts.
         if (group.HasShifts())
         {
             foreach (WorkspaceSession session in group.GetEntries())
             {
-                session.fog(false);
+                session.SetModified(false);
             }
             foreach (DayRecord day in group.GetShifts())
             {
                 foreach (Booking2 booking in day.GetActiveEntries())
                 {
-                    booking.fog(false);
+                    booking.SetModified(false);
                 }
                 foreach (ViewState note in day.GetActiveNotes())
                 {
-                    note.fog(false);
+                    note.SetModified(false);
                 }
             }
         }
@@ -188,23 +188,23 @@ static class SessionStateExtensions
     /// </summary>
     private static void ReleaseGroupState(RosterGroup group)
     {
-        group.fot();
+        group.MarkSaved();
         if (group.HasShifts())
         {
             foreach (WorkspaceSession session in group.GetEntryList())
             {
-                session.fot();
+                session.MarkSaved();
             }
             foreach (DayRecord day in group.GetShiftList())
             {
-                day.fot();
+                day.MarkSaved();
                 foreach (ViewState note in day.GetActiveNotes())
                 {
-                    note.fot();
+                    note.MarkSaved();
                 }
                 foreach (Booking2 booking in day.GetEntries())
                 {
-                    booking.fot();
+                    booking.MarkSaved();
                 }
                 day.RefreshFilters();
             }

@@ -101,8 +101,8 @@ namespace SOLMERENRoster
         protected override int OnBegin()
         {
             this.session.SetEnabled(this.newState);
-            // fog(true) follows the state change in both directions.
-            this.session.fog(true);
+            // SetModified(true) follows the state change in both directions.
+            this.session.SetModified(true);
             this.isActive = true;
 
             return 0;
@@ -114,7 +114,7 @@ namespace SOLMERENRoster
         protected override int OnEnd()
         {
             this.session.SetEnabled(this.previousState);
-            this.session.fog(true);
+            this.session.SetModified(true);
             this.isActive = false;
 
             return 0;
