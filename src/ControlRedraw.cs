@@ -18,7 +18,7 @@ public static class ControlRedraw
     /// 各コントロールのインスタンスに紐づいて描画の停止状態を数値で保持します。
     /// 数値が 0 と等しければ実際に描画が再開され、0 と異なれば描画は停止したままになります。
     /// </summary>
-    private static Dictionary<Control, int> vrd__methodControlRedrawStack = new Dictionary<Control, int>();
+    private static Dictionary<Control, int> redrawSuspendCounts = new Dictionary<Control, int>();
 
     #endregion
 
@@ -34,7 +34,7 @@ public static class ControlRedraw
         //----------------------------------
         int stack = 0;
         // A control with no entry counts as not suspended.
-        if (!vrd__methodControlRedrawStack.TryGetValue(inControl, out stack))
+        if (!redrawSuspendCounts.TryGetValue(inControl, out stack))
         {
             stack = 0;
         }
@@ -56,7 +56,7 @@ public static class ControlRedraw
         // 描画の状態を保持する数値を１加算して再代入
         //----------------------------------
         stack += 1;
-        vrd__methodControlRedrawStack[inControl] = stack;
+        redrawSuspendCounts[inControl] = stack;
     }
 
     /// <summary>
@@ -68,7 +68,7 @@ public static class ControlRedraw
         // 描画の状態を保持する数値を取得
         //----------------------------------
         int stack = 0;
-        if (!vrd__methodControlRedrawStack.TryGetValue(inControl, out stack))
+        if (!redrawSuspendCounts.TryGetValue(inControl, out stack))
         {
             // A resume with no matching suspend becomes 1 - 1 = 0, so it still turns redrawing on.
             stack = 1;
@@ -105,11 +105,11 @@ public static class ControlRedraw
 
         if (stack == 0)
         {
-            vrd__methodControlRedrawStack.Remove(inControl);
+            redrawSuspendCounts.Remove(inControl);
         }
         else
         {
-            vrd__methodControlRedrawStack[inControl] = stack;
+            redrawSuspendCounts[inControl] = stack;
         }
     }
 
