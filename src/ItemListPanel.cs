@@ -242,12 +242,12 @@ internal sealed class ItemListPanel : TextFormatPanel
         {
             this.BackColor = this.GetBackColor();
             string status = string.Empty;
-            WorkspaceSession pkmn = SelectionState2.GetCurrentEmployee();
-            if (pkmn != null)
+            WorkspaceSession session = SelectionState2.GetCurrentEmployee();
+            if (session != null)
             {
                 string status_ = ResourceStrings.GetString(2000308503);
-                string[] status__ = { pkmn.GetOwnerName() };
-                status = this.FormatTitle(status_, status__);
+                string[] statusArgs = { session.GetOwnerName() };
+                status = this.FormatTitle(status_, statusArgs);
             }
             MainForm.GetInstance().GetStatusLabel().Text = status;
             this.CollapseLayout();
@@ -355,15 +355,15 @@ internal sealed class ItemListPanel : TextFormatPanel
         // it does not exist yet.
         using (Graphics grapher = Graphics.FromHwnd(this.Handle))
         {
-            foreach (WorkspaceSession pkmn in this.booking.GetEntries())
+            foreach (WorkspaceSession session in this.booking.GetEntries())
             {
                 // Row top is sep + i*size + (i+1)*margin. With margin 32, row 0 sits at 42 and row
                 // 1 at 94.
-                DraggableCell prb = new DraggableCell(0, sep + (i * size) + ((i + 1) * insideMargin), pkmn, this.booking);
+                DraggableCell prb = new DraggableCell(0, sep + (i * size) + ((i + 1) * insideMargin), session, this.booking);
                 prb.Size = new System.Drawing.Size(this.Size.Width, prb.Size.Height);
                 this.Controls.Add(prb);
                 i++;
-                var size_ = grapher.MeasureString(pkmn.GetOwnerName(), this.Font);
+                var size_ = grapher.MeasureString(session.GetOwnerName(), this.Font);
                 float width = size_.Width;
                 if (width > myWidth)
                 {
@@ -507,8 +507,8 @@ internal sealed class ItemListPanel : TextFormatPanel
     {
         SelectionState2.InvokeSafely(() =>
         {
-            WorkspaceSession pkmn = SelectionState2.GetCurrentEmployee();
-            if (pkmn == null)
+            WorkspaceSession session = SelectionState2.GetCurrentEmployee();
+            if (session == null)
             {
                 e.Effect = DragDropEffects.None;
                 MainForm.GetInstance().GetStatusLabel().Text = string.Empty;
@@ -521,8 +521,8 @@ internal sealed class ItemListPanel : TextFormatPanel
                 e.Effect = DragDropEffects.None;
                 this.BackColor = this.invalidColor;
                 string status_ = ResourceStrings.GetString(2000308945);
-                string[] status__ = { pkmn.GetOwnerName(), this.booking.GetTitle(), error };
-                MainForm.GetInstance().GetStatusLabel().Text = this.FormatTitle(status_, status__);
+                string[] statusArgs = { session.GetOwnerName(), this.booking.GetTitle(), error };
+                MainForm.GetInstance().GetStatusLabel().Text = this.FormatTitle(status_, statusArgs);
                 return;
             }
             if (isCurrent)
@@ -538,7 +538,7 @@ internal sealed class ItemListPanel : TextFormatPanel
             this.GrowToFit();
             e.Effect = DragDropEffects.Move;
             string transfer_ = ResourceStrings.GetString(2000308931);
-            string[] transfer__ = { pkmn.GetOwnerName(), this.booking.GetTitle() };
+            string[] transfer__ = { session.GetOwnerName(), this.booking.GetTitle() };
             MainForm.GetInstance().GetStatusLabel().Text = this.FormatTitle(transfer_, transfer__);
         });
     }
@@ -551,10 +551,10 @@ internal sealed class ItemListPanel : TextFormatPanel
     public void DropItemOn(DraggableCell box)
     {
         ItemListPanel from = SelectionState2.GetSelectedDay();
-        WorkspaceSession pkmn = SelectionState2.GetCurrentEmployee();
+        WorkspaceSession session = SelectionState2.GetCurrentEmployee();
         TimeWindow[] cost = new TimeWindow[2];
         bool _;
-        if (this.CheckAssignment(pkmn, SelectionState2.GetSelectedShift(), out cost[1], out _))
+        if (this.CheckAssignment(session, SelectionState2.GetSelectedShift(), out cost[1], out _))
         {
             if (from != null && !from.CheckAssignment(box.GetRoster(), this.booking, out cost[0], out _))
             {
@@ -566,7 +566,7 @@ internal sealed class ItemListPanel : TextFormatPanel
                 return;
             }
             Booking2 prev = from != null? from.GetWorkspace() : null;
-            DualSession move = new DualSession(this.booking, prev, box.GetRoster(), pkmn, cost);
+            DualSession move = new DualSession(this.booking, prev, box.GetRoster(), session, cost);
             CommandHistory.GetInstance().Execute(move);
         }
         SelectionState2.ResetDisplay();
@@ -586,8 +586,8 @@ internal sealed class ItemListPanel : TextFormatPanel
     /// </summary>
     public AssignmentCommand BuildDropCommand(bool forcedMove)
     {
-        WorkspaceSession pkmn = SelectionState2.GetCurrentEmployee();
-        if (pkmn == null || this.booking.ContainsEntry(pkmn))
+        WorkspaceSession session = SelectionState2.GetCurrentEmployee();
+        if (session == null || this.booking.ContainsEntry(session))
         {
             SelectionState2.ResetDisplay();
             this.CollapseLayout();
@@ -596,7 +596,7 @@ internal sealed class ItemListPanel : TextFormatPanel
         }
         TimeWindow cost;
         bool current;
-        if (!this.CheckAssignment(pkmn, SelectionState2.GetSelectedShift(), out cost, out current))
+        if (!this.CheckAssignment(session, SelectionState2.GetSelectedShift(), out cost, out current))
         {
             SelectionState2.ResetDisplay();
             this.CollapseLayout();
@@ -604,7 +604,7 @@ internal sealed class ItemListPanel : TextFormatPanel
             return null;
         }
         Booking2 prev = SelectionState2.GetSelectedShift();
-        AssignmentCommand moveIn = new AssignmentCommand(this.GetWorkspace(), prev, pkmn, cost);
+        AssignmentCommand moveIn = new AssignmentCommand(this.GetWorkspace(), prev, session, cost);
         if (!forcedMove)
         {
             CommandHistory.GetInstance().Execute(moveIn);
@@ -612,10 +612,10 @@ internal sealed class ItemListPanel : TextFormatPanel
             // their current shift.
             if (!current)
             {
-                TimeWindow currCost = pkmn.GetOwnerRoot().GetWindowFor(this.booking);
+                TimeWindow currCost = session.GetOwnerRoot().GetWindowFor(this.booking);
                 string status_ = ResourceStrings.GetString(2000338576);
-                string[] status__ = { pkmn.GetOwnerName(), this.booking.GetTitle(), currCost.FormatStart(), currCost.FormatEnd() };
-                string status = this.FormatTitle(status_, status__);
+                string[] statusArgs = { session.GetOwnerName(), this.booking.GetTitle(), currCost.FormatStart(), currCost.FormatEnd() };
+                string status = this.FormatTitle(status_, statusArgs);
                 this.ShowNotification(status);
             }
             SelectionState2.ResetDisplay();
@@ -710,7 +710,7 @@ internal sealed class ItemListPanel : TextFormatPanel
         ItemSource eventShipment = new ItemSource(this.FormatTitle(item_, item__));
         foreach (ReportFilter member in soc.GetEntries())
         {
-            WorkspaceSession here = this.booking.GetSchedule().GetProject().GetSessions().FirstOrDefault(pkmn => pkmn.GetOwner() == member);
+            WorkspaceSession here = this.booking.GetSchedule().GetProject().GetSessions().FirstOrDefault(session => session.GetOwner() == member);
             if (here != null && !this.booking.ContainsEntry(here))
             {
                 var item = new System.Windows.Forms.ListViewItem();
@@ -736,10 +736,10 @@ internal sealed class ItemListPanel : TextFormatPanel
             CommandHistory.GetInstance().Execute(eventShipment);
         }
         string status_ = ResourceStrings.GetString(2000338562);
-        string[] status__ = { eventShipment.ItemCount().ToString(), soc.GetEntries().Count.ToString() };
+        string[] statusArgs = { eventShipment.ItemCount().ToString(), soc.GetEntries().Count.ToString() };
         // Reports how many members were added out of the group's size, including when none were
         // added.
-        this.ShowNotification(this.FormatTitle(status_, status__));
+        this.ShowNotification(this.FormatTitle(status_, statusArgs));
     }
 
     /// <summary>
