@@ -13,7 +13,7 @@ class LabeledValue<T>
   }
 
   // The name the value is read under by ValueValidator.
-  protected T cqx { get { return value; } }
+  protected T Value { get { return value; } }
 
   public T GetValue()
   {

@@ -9,7 +9,7 @@ internal sealed class ValueValidator : StringValidator
 	/// </summary>
 	public ValueValidator Validate()
 	{
-		if (!string.IsNullOrEmpty(cqx) && !EmailValidation.IsValidEmail(cqx))
+		if (!string.IsNullOrEmpty(Value) && !EmailValidation.IsValidEmail(Value))
 		{
 			throw new DetailedException(LocalizedText.LookupText(ResourceStrings.grv(2000337075), false, null));
 		}
