@@ -12,7 +12,7 @@ internal sealed class ScoreRule : MetricBase
     public ScoreRule(EmployeeRosterItem owner, ElementState filter) : base(owner, filter) { }
 
 
-    private double bbl;
+    private double groupTotal;
 
     /// <summary>
     /// Computes how far the summed day totals exceed the limit.
@@ -38,7 +38,7 @@ internal sealed class ScoreRule : MetricBase
         }
 
         // The total is kept so the message can show it next to the limit.
-        bbl = total;
+        groupTotal = total;
 
         if (total <= limit)
         {
@@ -75,7 +75,7 @@ internal sealed class ScoreRule : MetricBase
             ResourceStrings.grv(2000305991),
             new[]
             {
-                bbl.ToString(ResourceStrings.grv(2000306033)),
+                groupTotal.ToString(ResourceStrings.grv(2000306033)),
                 scale.ToString(ResourceStrings.grv(2000306033))
             });
     }
