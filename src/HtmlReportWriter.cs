@@ -44,23 +44,11 @@ internal sealed class HtmlReportWriter : System.Web.UI.HtmlTextWriter
 
     public void OpenTag(HtmlTag tag) { RenderBeginTag(tag); }
 
-    public void __n3f94ce5190869dbfe9bf6cfb(HtmlTag tag) { RenderBeginTag(tag); }
-
     public void CloseTag() { RenderEndTag(); }
-
-    public void __nfd12b92c3e590f533b05a328() { RenderEndTag(); }
-
-    public void __n14fd25744f26d99ec64e4636(HtmlAttribute key, string value) { AddAttribute(key, value); }
 
     public void AddStyle(CssProperty key, string value) { AddStyleAttribute(key, value); }
 
-    public void __n482fdbb2c52eaf4ed09054cd(CssProperty key, string value) { AddStyleAttribute(key, value); }
-
     public void Word(string text) { WriteEncodedText(text); }
-
-    public void __n0373e587d035bffbc2c5f48f(string text) { WriteEncodedText(text); }
-
-    public void __n3b3f8c89c9a132f504090b8f() { WriteBreak(); }
 
     /// <summary>Writes a horizontal rule, &lt;hr /&gt;.</summary>
     public void WriteHrTag()

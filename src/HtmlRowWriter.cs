@@ -22,22 +22,22 @@ internal sealed class HtmlRowWriter : ReportWriterBase
                         !GetOptions().ifv() ||
                         (srk.GetOwner() == GetOptions().ifn())))
         {
-            lgk.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
-            lgk.__n482fdbb2c52eaf4ed09054cd(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
-            lgk.__n482fdbb2c52eaf4ed09054cd(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().iva()));
+            lgk.RenderBeginTag(HtmlTag.Tr);
+            lgk.AddStyleAttribute(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
+            lgk.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().iva()));
 
             // The first cell holds the name and each day adds one more cell, giving ctx.Count + 1
             // cells per row.
-            lgk.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+            lgk.RenderBeginTag(HtmlTag.Td);
 
 
-            lgk.__n0373e587d035bffbc2c5f48f(padKey.GetOwnerName());
-            lgk.__nfd12b92c3e590f533b05a328();
+            lgk.WriteEncodedText(padKey.GetOwnerName());
+            lgk.RenderEndTag();
 
             foreach (DayRecord shift in ctx)
             {
-                lgk.__n14fd25744f26d99ec64e4636(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-                lgk.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+                lgk.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
+                lgk.RenderBeginTag(HtmlTag.Td);
                 // Replace runs after HtmlEncode, so the substitute text goes out unencoded and the
                 // searched text must match its encoded form.
                 lgk.Write(
@@ -46,9 +46,9 @@ internal sealed class HtmlRowWriter : ReportWriterBase
                             padKey,
                             GetLayout()))
                     .Replace(ResourceStrings.grv(2000337149), ResourceStrings.grv(2000291009)));
-                lgk.__nfd12b92c3e590f533b05a328();
+                lgk.RenderEndTag();
             }
-            lgk.__nfd12b92c3e590f533b05a328();
+            lgk.RenderEndTag();
 
             if (GetLayout().kaa())
             {

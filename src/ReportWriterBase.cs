@@ -169,13 +169,13 @@ internal abstract class ReportWriterBase : ReportBase2
             {
                 // The border and spacing settings are given just before the table tag they apply
                 // to.
-                writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Border, ResourceStrings.grv(2000305050));
-                writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Cellspacing, ResourceStrings.grv(2000337471));
-                writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Cellpadding, ResourceStrings.grv(2000305050));
-                writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BorderColor, ResourceStrings.grv(2000290998));
-                writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BorderStyle, ResourceStrings.grv(2000290976));
-                writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BorderWidth, ResourceStrings.grv(2000290988));
-                writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Table);
+                writer.AddAttribute(HtmlAttribute.Border, ResourceStrings.grv(2000305050));
+                writer.AddAttribute(HtmlAttribute.Cellspacing, ResourceStrings.grv(2000337471));
+                writer.AddAttribute(HtmlAttribute.Cellpadding, ResourceStrings.grv(2000305050));
+                writer.AddStyleAttribute(CssProperty.BorderColor, ResourceStrings.grv(2000290998));
+                writer.AddStyleAttribute(CssProperty.BorderStyle, ResourceStrings.grv(2000290976));
+                writer.AddStyleAttribute(CssProperty.BorderWidth, ResourceStrings.grv(2000290988));
+                writer.RenderBeginTag(HtmlTag.Table);
             }
 
             #endregion
@@ -197,7 +197,7 @@ internal abstract class ReportWriterBase : ReportBase2
                 atLeastOneRecord = WriteRecordRows(writer, group, fileAbsentees, numberOfColumns);
             }
             // The records table is closed before the label table, which is a separate table.
-            writer.__nfd12b92c3e590f533b05a328(); //Close table
+            writer.RenderEndTag(); //Close table
 
             #endregion
 
@@ -247,14 +247,14 @@ internal abstract class ReportWriterBase : ReportBase2
     /// </summary>
     protected void WriteColoredSpacer(HtmlReportWriter writer, System.Drawing.Color color, int columns)
     {
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Colspan, columns.ToString());
-        writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BackgroundColor, Extensions2.ToHtml(color));
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+        writer.RenderBeginTag(HtmlTag.Tr);
+        writer.AddAttribute(HtmlAttribute.Colspan, columns.ToString());
+        writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(color));
+        writer.RenderBeginTag(HtmlTag.Td);
         writer.Write(ResourceStrings.grv(2000294737));
         // Two closes: first the cell, then the row.
-        writer.__nfd12b92c3e590f533b05a328();
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderEndTag();
+        writer.RenderEndTag();
     }
 
     /// <summary>
@@ -267,21 +267,21 @@ internal abstract class ReportWriterBase : ReportBase2
     /// <param name="tableCount"></param>
     protected void WriteCaption(HtmlReportWriter writer, RosterGroup group, List<DayRecord> records, int tableNo, int tableCount)
     {
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Div);
+        writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
+        writer.RenderBeginTag(HtmlTag.Div);
 
         string caption = MemberHelpers.FormatLineRange(GetOptions(), group, records, tableNo, tableCount);
 
         // An empty caption leaves the div without bold text.
         if (!string.IsNullOrEmpty(caption))
         {
-            writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.B);
-            writer.__n0373e587d035bffbc2c5f48f(caption);
-            writer.__nfd12b92c3e590f533b05a328();
+            writer.RenderBeginTag(HtmlTag.B);
+            writer.WriteEncodedText(caption);
+            writer.RenderEndTag();
         }
 
-        writer.__nfd12b92c3e590f533b05a328();
-        writer.__n3b3f8c89c9a132f504090b8f();
+        writer.RenderEndTag();
+        writer.WriteBreak();
     }
 
     /// <summary>
@@ -289,35 +289,35 @@ internal abstract class ReportWriterBase : ReportBase2
     /// </summary>
     protected void WriteColumnHeaders(HtmlReportWriter writer, System.Collections.Generic.List<DayRecord> fileAbsentees, RosterGroup file)
     {
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
+        writer.RenderBeginTag(HtmlTag.Tr);
         // Empty top-left cell above the titles column.
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderBeginTag(HtmlTag.Td);
+        writer.RenderEndTag();
 
         foreach (DayRecord person in fileAbsentees)
         {
-            writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
-            writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetPrimaryColor()));
-            writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-            writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
-            writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.Color, Extensions2.ToHtml(GetStyle().GetSecondaryColor()));
-            writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Span);
+            writer.AddStyleAttribute(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
+            writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetPrimaryColor()));
+            writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
+            writer.RenderBeginTag(HtmlTag.Td);
+            writer.AddStyleAttribute(CssProperty.Color, Extensions2.ToHtml(GetStyle().GetSecondaryColor()));
+            writer.RenderBeginTag(HtmlTag.Span);
 
             writer.Write(person.GetDateText());
 
-            writer.__nfd12b92c3e590f533b05a328();
+            writer.RenderEndTag();
             // The short date is shown under the date text only for groups that are not read-only.
             if (!file.IsReadOnly())
             {
-                writer.__n3b3f8c89c9a132f504090b8f();
-                writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.Color, Extensions2.ToHtml(GetStyle().GetAccentColor()));
-                writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Span);
+                writer.WriteBreak();
+                writer.AddStyleAttribute(CssProperty.Color, Extensions2.ToHtml(GetStyle().GetAccentColor()));
+                writer.RenderBeginTag(HtmlTag.Span);
                 writer.Write(person.FormatDate(DateFormat.Short));
-                writer.__nfd12b92c3e590f533b05a328();
+                writer.RenderEndTag();
             }
-            writer.__nfd12b92c3e590f533b05a328();
+            writer.RenderEndTag();
         }
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderEndTag();
     }
 
     /// <summary>
@@ -329,43 +329,43 @@ internal abstract class ReportWriterBase : ReportBase2
         // The label table is written only when there are labels and GetHidden is true.
         if (reportData.hrx().Length == 0 || !GetLayout().GetHidden()) { return; }
 
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Border, ResourceStrings.grv(2000305050));
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Cellspacing, ResourceStrings.grv(2000337471));
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Cellpadding, ResourceStrings.grv(2000305050));
-        writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BorderColor, ResourceStrings.grv(2000290998));
-        writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BorderStyle, ResourceStrings.grv(2000290976));
-        writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BorderWidth, ResourceStrings.grv(2000290988));
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Table);
+        writer.AddAttribute(HtmlAttribute.Border, ResourceStrings.grv(2000305050));
+        writer.AddAttribute(HtmlAttribute.Cellspacing, ResourceStrings.grv(2000337471));
+        writer.AddAttribute(HtmlAttribute.Cellpadding, ResourceStrings.grv(2000305050));
+        writer.AddStyleAttribute(CssProperty.BorderColor, ResourceStrings.grv(2000290998));
+        writer.AddStyleAttribute(CssProperty.BorderStyle, ResourceStrings.grv(2000290976));
+        writer.AddStyleAttribute(CssProperty.BorderWidth, ResourceStrings.grv(2000290988));
+        writer.RenderBeginTag(HtmlTag.Table);
 
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
+        writer.RenderBeginTag(HtmlTag.Tr);
         // The table has three columns: first a title row spanning all three, then the column
         // heads, then one row per label.
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Colspan, 3.ToString());
+        writer.AddAttribute(HtmlAttribute.Colspan, 3.ToString());
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301862)), true);
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderEndTag();
 
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
+        writer.RenderBeginTag(HtmlTag.Tr);
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000302066)), true);
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000302008)), true);
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301904)), true);
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderEndTag();
 
         foreach (LabelStyle person in reportData.hrx())
         {
-            writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
+            writer.RenderBeginTag(HtmlTag.Tr);
             Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetSecondaryText()), true);
             Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetPrimaryText()), false);
             // Label text is HTML-encoded before Write emits it unchanged. The replace runs on the
             // encoded text.
             string fieldText = System.Net.WebUtility.HtmlEncode(person.GetText()).Replace(ResourceStrings.grv(2000337149), ResourceStrings.grv(2000291009));
-            writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+            writer.RenderBeginTag(HtmlTag.Td);
             writer.Write(fieldText);
-            writer.__nfd12b92c3e590f533b05a328();
-            writer.__nfd12b92c3e590f533b05a328();
+            writer.RenderEndTag();
+            writer.RenderEndTag();
         }
         // The closing spacer spans the three label columns.
         WriteSpacerRow(writer, 3);
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderEndTag();
     }
 
     /// <summary>
@@ -382,23 +382,23 @@ internal abstract class ReportWriterBase : ReportBase2
         // returned. The caller then writes the spacer itself.
         if (reportData.hrr().Length == 0 || !GetLayout().GetVisible()) { return false; }
 
-        writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
-        writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Colspan, columns.ToString());
+        writer.RenderBeginTag(HtmlTag.Tr);
+        writer.AddAttribute(HtmlAttribute.Colspan, columns.ToString());
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301876)), true);
-        writer.__nfd12b92c3e590f533b05a328();
+        writer.RenderEndTag();
 
         // Writes one row per item: its title, then one cell per record in column order.
         foreach (PriorityItem fosUsage in group.GetHost().hrr())
         {
-            writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Tr);
-            writer.__n482fdbb2c52eaf4ed09054cd(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));
+            writer.RenderBeginTag(HtmlTag.Tr);
+            writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));
 
             Extensions2.ApplyFormat(writer, fosUsage.GetPrimaryText(), true);
 
             foreach (DayRecord fileAbsentee in records)
             {
-                writer.__n14fd25744f26d99ec64e4636(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-                writer.__n3f94ce5190869dbfe9bf6cfb(HtmlTag.Td);
+                writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
+                writer.RenderBeginTag(HtmlTag.Td);
                 // Records with no note for the item get the placeholder cell text.
                 if (fileAbsentee.HasNoteFor(fosUsage))
                 {
@@ -409,9 +409,9 @@ internal abstract class ReportWriterBase : ReportBase2
                 {
                     writer.Write(ResourceStrings.grv(2000294737));
                 }
-                writer.__nfd12b92c3e590f533b05a328();
+                writer.RenderEndTag();
             }
-            writer.__nfd12b92c3e590f533b05a328();
+            writer.RenderEndTag();
         }
 
         WriteSpacerRow(writer, columns);
