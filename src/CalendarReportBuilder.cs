@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Web.UI;
 
 sealed class CalendarReportBuilder : ReportBase2
 {
@@ -117,8 +118,8 @@ sealed class CalendarReportBuilder : ReportBase2
 
     protected void WriteCalendarBody(HtmlReportWriter html, DateTime[] dates)
     {
-        html.AddAttribute(HtmlAttribute.Class, "report_table");
-        html.OpenTag(HtmlTag.Table);
+        html.AddAttribute(HtmlTextWriterAttribute.Class, "report_table");
+        html.OpenTag(HtmlTextWriterTag.Table);
         WriteDayHeaders(html, dates);
 
         ReportFilter[] arrGroups;
@@ -136,23 +137,23 @@ sealed class CalendarReportBuilder : ReportBase2
 
         foreach (ReportFilter filter in arrGroups)
         {
-            html.OpenTag(HtmlTag.Tr);
-            html.AddAttribute(HtmlAttribute.Class, "report_group_title");
-            html.OpenTag(HtmlTag.Td);
+            html.OpenTag(HtmlTextWriterTag.Tr);
+            html.AddAttribute(HtmlTextWriterAttribute.Class, "report_group_title");
+            html.OpenTag(HtmlTextWriterTag.Td);
             html.WriteEncodedText(filter.GetOwnerName());
             html.CloseTag();
 
             foreach (DateTime dOn in dates)
             {
-                html.OpenTag(HtmlTag.Td);
+                html.OpenTag(HtmlTextWriterTag.Td);
                 // A booking fills every day from its start date to its end date, including both
                 // ends. The time of day is ignored. A day with no bookings stays an empty cell.
                 Booking[] arrBookings = filter.GetFilteredItems().Where(booking => booking.GetStartDate().Date <= dOn.Date && booking.GetEndDate().Date >= dOn.Date).ToArray();
                 foreach (Booking booking in arrBookings)
                 {
-                    html.AddAttribute(HtmlAttribute.Class, ResourceStrings.Get(2000291477));
-                    html.AddStyle(CssProperty.BackgroundColor, Extensions2.ToHtml(booking.GetCategory().GetColor()));
-                    html.OpenTag(HtmlTag.Span);
+                    html.AddAttribute(HtmlTextWriterAttribute.Class, ResourceStrings.Get(2000291477));
+                    html.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(booking.GetCategory().GetColor()));
+                    html.OpenTag(HtmlTextWriterTag.Span);
                     html.WriteEncodedText(booking.GetCategory().GetName());
                     html.CloseTag();
                 }
@@ -170,10 +171,10 @@ sealed class CalendarReportBuilder : ReportBase2
 
     protected void WriteColoredCell(HtmlReportWriter html, Color color, int columns)
     {
-        html.OpenTag(HtmlTag.Tr);
-        html.AddAttribute(HtmlAttribute.Colspan, columns.ToString());
-        html.AddStyle(CssProperty.BackgroundColor, Extensions2.ToHtml(color));
-        html.OpenTag(HtmlTag.Td);
+        html.OpenTag(HtmlTextWriterTag.Tr);
+        html.AddAttribute(HtmlTextWriterAttribute.Colspan, columns.ToString());
+        html.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(color));
+        html.OpenTag(HtmlTextWriterTag.Td);
         html.Write(ResourceStrings.Get(2000294737));
         html.CloseTag();
         html.CloseTag();
@@ -181,12 +182,12 @@ sealed class CalendarReportBuilder : ReportBase2
 
     protected void WriteNotes(HtmlReportWriter html, RosterGroup group, List<DayRecord> records, int first, int last)
     {
-        html.AddAttribute(HtmlAttribute.Align, ResourceStrings.Get(2000300417));
-        html.OpenTag(HtmlTag.Div);
+        html.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.Get(2000300417));
+        html.OpenTag(HtmlTextWriterTag.Div);
         string strNotes = MemberHelpers.FormatLineRange(GetRequest(), group, records, first, last);
         if (!string.IsNullOrEmpty(strNotes))
         {
-            html.OpenTag(HtmlTag.B);
+            html.OpenTag(HtmlTextWriterTag.B);
             html.WriteEncodedText(strNotes);
             html.CloseTag();
         }
@@ -196,23 +197,23 @@ sealed class CalendarReportBuilder : ReportBase2
 
     protected void WriteDayHeaders(HtmlReportWriter html, DateTime[] dates)
     {
-        html.OpenTag(HtmlTag.Tr);
+        html.OpenTag(HtmlTextWriterTag.Tr);
         // This empty cell sits above the column of row names.
-        html.OpenTag(HtmlTag.Td);
+        html.OpenTag(HtmlTextWriterTag.Td);
         html.CloseTag();
 
         foreach (DateTime date in dates)
         {
-            html.AddStyle(CssProperty.BackgroundColor, Extensions2.ToHtml(GetColorScheme().GetPrimaryColor()));
-            html.AddAttribute(HtmlAttribute.Class, ResourceStrings.Get(2000296509));
-            html.OpenTag(HtmlTag.Td);
-            html.AddStyle(CssProperty.Color, Extensions2.ToHtml(GetColorScheme().GetSecondaryColor()));
-            html.OpenTag(HtmlTag.Span);
+            html.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetColorScheme().GetPrimaryColor()));
+            html.AddAttribute(HtmlTextWriterAttribute.Class, ResourceStrings.Get(2000296509));
+            html.OpenTag(HtmlTextWriterTag.Td);
+            html.AddStyle(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetColorScheme().GetSecondaryColor()));
+            html.OpenTag(HtmlTextWriterTag.Span);
             html.Write(DateTimeExtensions.ToFormattedDate(date, DateFormat.DayOfWeek));
             html.CloseTag();
             html.WriteHrTag();
-            html.AddStyle(CssProperty.Color, Extensions2.ToHtml(GetColorScheme().GetAccentColor()));
-            html.OpenTag(HtmlTag.Span);
+            html.AddStyle(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetColorScheme().GetAccentColor()));
+            html.OpenTag(HtmlTextWriterTag.Span);
             html.Write(DateTimeExtensions.ToFormattedDate(date, DateFormat.DayMonth));
             html.CloseTag();
             html.CloseTag();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Web.UI;
 
 /// <summary>
 /// View for choosing the days of a roster group to book.
@@ -216,9 +217,9 @@ internal static class Extensions2
     public static HtmlReportWriter ApplyFormat(this HtmlReportWriter writer, string text, bool bold)
     {
         // Writes one table cell. The bold tag is opened inside the cell and closed before it.
-        writer.RenderBeginTag(HtmlTag.Td);
+        writer.RenderBeginTag(HtmlTextWriterTag.Td);
         if (bold)
-            writer.RenderBeginTag(HtmlTag.B);
+            writer.RenderBeginTag(HtmlTextWriterTag.B);
         writer.Write(text);
         if (bold)
             writer.RenderEndTag();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Web.UI;
 
 sealed class DayReportRenderer : ReportWriterBase
 {
@@ -23,11 +24,11 @@ sealed class DayReportRenderer : ReportWriterBase
                 }
             }
 
-            writer.Open(HtmlTag.Tr);
-            writer.AddAttribute(HtmlAttribute.Colspan, colspan.ToString());
-            writer.AddStyle(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetOccupiedColor()));
-            writer.Open(HtmlTag.Td);
-            writer.Open(HtmlTag.B);
+            writer.Open(HtmlTextWriterTag.Tr);
+            writer.AddAttribute(HtmlTextWriterAttribute.Colspan, colspan.ToString());
+            writer.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetOccupiedColor()));
+            writer.Open(HtmlTextWriterTag.Td);
+            writer.Open(HtmlTextWriterTag.B);
             writer.Word(string.Format(ResourceStrings.grv(2000301920), block.GetPrimaryText(), block.GetSecondaryText()));
             // Closes B, Td and Tr in reverse order of opening.
             writer.Close();
@@ -41,18 +42,18 @@ sealed class DayReportRenderer : ReportWriterBase
                 if (MemberHelpers.ContainsOwnedReference(group, member, block))
                 {
                     shown = true;
-                    writer.Open(HtmlTag.Tr);
-                    writer.AddStyle(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetClockInOutColor()));
-                    writer.Open(HtmlTag.Td);
-                    writer.Open(HtmlTag.B);
+                    writer.Open(HtmlTextWriterTag.Tr);
+                    writer.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetClockInOutColor()));
+                    writer.Open(HtmlTextWriterTag.Td);
+                    writer.Open(HtmlTextWriterTag.B);
                     writer.Word(member.GetOwnerName());
                     writer.Close();
                     writer.Close();
 
                     foreach (DayRecord day in days)
                     {
-                        writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-                        writer.Open(HtmlTag.Td);
+                        writer.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
+                        writer.Open(HtmlTextWriterTag.Td);
                         writer.Word(MemberHelpers.BuildLabel(day, member, block, GetLayout()));
                         writer.Close();
                     }

@@ -1,10 +1,7 @@
-global using HtmlTag = System.Web.UI.HtmlTextWriterTag;
-global using HtmlAttribute = System.Web.UI.HtmlTextWriterAttribute;
-global using CssProperty = System.Web.UI.HtmlTextWriterStyle;
+using System.Web.UI;
 
 /// <summary>
-/// The HTML writer of the report writers: System.Web's HtmlTextWriter, with the tag, attribute and
-/// style enums under the names HtmlTag, HtmlAttribute and CssProperty, and its methods also under
+/// The HTML writer of the report writers: System.Web's HtmlTextWriter, with its methods also under
 /// the names the report code calls. Close ends the innermost open tag while one is open, and closes
 /// the underlying writer once none is left.
 /// </summary>
@@ -16,7 +13,7 @@ internal sealed class HtmlReportWriter : System.Web.UI.HtmlTextWriter
     {
     }
 
-    public override void RenderBeginTag(HtmlTag tagKey)
+    public override void RenderBeginTag(HtmlTextWriterTag tagKey)
     {
         base.RenderBeginTag(tagKey);
         openTags++;
@@ -40,20 +37,20 @@ internal sealed class HtmlReportWriter : System.Web.UI.HtmlTextWriter
         }
     }
 
-    public void Open(HtmlTag tag) { RenderBeginTag(tag); }
+    public void Open(HtmlTextWriterTag tag) { RenderBeginTag(tag); }
 
-    public void OpenTag(HtmlTag tag) { RenderBeginTag(tag); }
+    public void OpenTag(HtmlTextWriterTag tag) { RenderBeginTag(tag); }
 
     public void CloseTag() { RenderEndTag(); }
 
-    public void AddStyle(CssProperty key, string value) { AddStyleAttribute(key, value); }
+    public void AddStyle(HtmlTextWriterStyle key, string value) { AddStyleAttribute(key, value); }
 
     public void Word(string text) { WriteEncodedText(text); }
 
     /// <summary>Writes a horizontal rule, &lt;hr /&gt;.</summary>
     public void WriteHrTag()
     {
-        RenderBeginTag(HtmlTag.Hr);
+        RenderBeginTag(HtmlTextWriterTag.Hr);
         RenderEndTag();
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web.UI;
 
 internal sealed class HtmlRowWriter : ReportWriterBase
 {
@@ -22,13 +23,13 @@ internal sealed class HtmlRowWriter : ReportWriterBase
                         !GetOptions().ifv() ||
                         (srk.GetOwner() == GetOptions().ifn())))
         {
-            lgk.RenderBeginTag(HtmlTag.Tr);
-            lgk.AddStyleAttribute(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
-            lgk.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().iva()));
+            lgk.RenderBeginTag(HtmlTextWriterTag.Tr);
+            lgk.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, ResourceStrings.grv(2000291034));
+            lgk.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().iva()));
 
             // The first cell holds the name and each day adds one more cell, giving ctx.Count + 1
             // cells per row.
-            lgk.RenderBeginTag(HtmlTag.Td);
+            lgk.RenderBeginTag(HtmlTextWriterTag.Td);
 
 
             lgk.WriteEncodedText(padKey.GetOwnerName());
@@ -36,8 +37,8 @@ internal sealed class HtmlRowWriter : ReportWriterBase
 
             foreach (DayRecord shift in ctx)
             {
-                lgk.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-                lgk.RenderBeginTag(HtmlTag.Td);
+                lgk.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
+                lgk.RenderBeginTag(HtmlTextWriterTag.Td);
                 // Replace runs after HtmlEncode, so the substitute text goes out unencoded and the
                 // searched text must match its encoded form.
                 lgk.Write(

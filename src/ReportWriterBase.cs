@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Web.UI;
 
 /// <summary>
 ///   Summary description for MultipleTableHTML.
@@ -169,13 +170,13 @@ internal abstract class ReportWriterBase : ReportBase2
             {
                 // The border and spacing settings are given just before the table tag they apply
                 // to.
-                writer.AddAttribute(HtmlAttribute.Border, ResourceStrings.grv(2000305050));
-                writer.AddAttribute(HtmlAttribute.Cellspacing, ResourceStrings.grv(2000337471));
-                writer.AddAttribute(HtmlAttribute.Cellpadding, ResourceStrings.grv(2000305050));
-                writer.AddStyleAttribute(CssProperty.BorderColor, ResourceStrings.grv(2000290998));
-                writer.AddStyleAttribute(CssProperty.BorderStyle, ResourceStrings.grv(2000290976));
-                writer.AddStyleAttribute(CssProperty.BorderWidth, ResourceStrings.grv(2000290988));
-                writer.RenderBeginTag(HtmlTag.Table);
+                writer.AddAttribute(HtmlTextWriterAttribute.Border, ResourceStrings.grv(2000305050));
+                writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, ResourceStrings.grv(2000337471));
+                writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, ResourceStrings.grv(2000305050));
+                writer.AddStyleAttribute(HtmlTextWriterStyle.BorderColor, ResourceStrings.grv(2000290998));
+                writer.AddStyleAttribute(HtmlTextWriterStyle.BorderStyle, ResourceStrings.grv(2000290976));
+                writer.AddStyleAttribute(HtmlTextWriterStyle.BorderWidth, ResourceStrings.grv(2000290988));
+                writer.RenderBeginTag(HtmlTextWriterTag.Table);
             }
 
             #endregion
@@ -247,10 +248,10 @@ internal abstract class ReportWriterBase : ReportBase2
     /// </summary>
     protected void WriteColoredSpacer(HtmlReportWriter writer, System.Drawing.Color color, int columns)
     {
-        writer.RenderBeginTag(HtmlTag.Tr);
-        writer.AddAttribute(HtmlAttribute.Colspan, columns.ToString());
-        writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(color));
-        writer.RenderBeginTag(HtmlTag.Td);
+        writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+        writer.AddAttribute(HtmlTextWriterAttribute.Colspan, columns.ToString());
+        writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(color));
+        writer.RenderBeginTag(HtmlTextWriterTag.Td);
         writer.Write(ResourceStrings.grv(2000294737));
         // Two closes: first the cell, then the row.
         writer.RenderEndTag();
@@ -267,15 +268,15 @@ internal abstract class ReportWriterBase : ReportBase2
     /// <param name="tableCount"></param>
     protected void WriteCaption(HtmlReportWriter writer, RosterGroup group, List<DayRecord> records, int tableNo, int tableCount)
     {
-        writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-        writer.RenderBeginTag(HtmlTag.Div);
+        writer.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
+        writer.RenderBeginTag(HtmlTextWriterTag.Div);
 
         string caption = MemberHelpers.FormatLineRange(GetOptions(), group, records, tableNo, tableCount);
 
         // An empty caption leaves the div without bold text.
         if (!string.IsNullOrEmpty(caption))
         {
-            writer.RenderBeginTag(HtmlTag.B);
+            writer.RenderBeginTag(HtmlTextWriterTag.B);
             writer.WriteEncodedText(caption);
             writer.RenderEndTag();
         }
@@ -289,19 +290,19 @@ internal abstract class ReportWriterBase : ReportBase2
     /// </summary>
     protected void WriteColumnHeaders(HtmlReportWriter writer, System.Collections.Generic.List<DayRecord> fileAbsentees, RosterGroup file)
     {
-        writer.RenderBeginTag(HtmlTag.Tr);
+        writer.RenderBeginTag(HtmlTextWriterTag.Tr);
         // Empty top-left cell above the titles column.
-        writer.RenderBeginTag(HtmlTag.Td);
+        writer.RenderBeginTag(HtmlTextWriterTag.Td);
         writer.RenderEndTag();
 
         foreach (DayRecord person in fileAbsentees)
         {
-            writer.AddStyleAttribute(CssProperty.FontWeight, ResourceStrings.grv(2000291034));
-            writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetPrimaryColor()));
-            writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-            writer.RenderBeginTag(HtmlTag.Td);
-            writer.AddStyleAttribute(CssProperty.Color, Extensions2.ToHtml(GetStyle().GetSecondaryColor()));
-            writer.RenderBeginTag(HtmlTag.Span);
+            writer.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, ResourceStrings.grv(2000291034));
+            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetPrimaryColor()));
+            writer.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
+            writer.RenderBeginTag(HtmlTextWriterTag.Td);
+            writer.AddStyleAttribute(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetStyle().GetSecondaryColor()));
+            writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
             writer.Write(person.GetDateText());
 
@@ -310,8 +311,8 @@ internal abstract class ReportWriterBase : ReportBase2
             if (!file.IsReadOnly())
             {
                 writer.WriteBreak();
-                writer.AddStyleAttribute(CssProperty.Color, Extensions2.ToHtml(GetStyle().GetAccentColor()));
-                writer.RenderBeginTag(HtmlTag.Span);
+                writer.AddStyleAttribute(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetStyle().GetAccentColor()));
+                writer.RenderBeginTag(HtmlTextWriterTag.Span);
                 writer.Write(person.FormatDate(DateFormat.Short));
                 writer.RenderEndTag();
             }
@@ -329,22 +330,22 @@ internal abstract class ReportWriterBase : ReportBase2
         // The label table is written only when there are labels and GetHidden is true.
         if (reportData.hrx().Length == 0 || !GetLayout().GetHidden()) { return; }
 
-        writer.AddAttribute(HtmlAttribute.Border, ResourceStrings.grv(2000305050));
-        writer.AddAttribute(HtmlAttribute.Cellspacing, ResourceStrings.grv(2000337471));
-        writer.AddAttribute(HtmlAttribute.Cellpadding, ResourceStrings.grv(2000305050));
-        writer.AddStyleAttribute(CssProperty.BorderColor, ResourceStrings.grv(2000290998));
-        writer.AddStyleAttribute(CssProperty.BorderStyle, ResourceStrings.grv(2000290976));
-        writer.AddStyleAttribute(CssProperty.BorderWidth, ResourceStrings.grv(2000290988));
-        writer.RenderBeginTag(HtmlTag.Table);
+        writer.AddAttribute(HtmlTextWriterAttribute.Border, ResourceStrings.grv(2000305050));
+        writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, ResourceStrings.grv(2000337471));
+        writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, ResourceStrings.grv(2000305050));
+        writer.AddStyleAttribute(HtmlTextWriterStyle.BorderColor, ResourceStrings.grv(2000290998));
+        writer.AddStyleAttribute(HtmlTextWriterStyle.BorderStyle, ResourceStrings.grv(2000290976));
+        writer.AddStyleAttribute(HtmlTextWriterStyle.BorderWidth, ResourceStrings.grv(2000290988));
+        writer.RenderBeginTag(HtmlTextWriterTag.Table);
 
-        writer.RenderBeginTag(HtmlTag.Tr);
+        writer.RenderBeginTag(HtmlTextWriterTag.Tr);
         // The table has three columns: first a title row spanning all three, then the column
         // heads, then one row per label.
-        writer.AddAttribute(HtmlAttribute.Colspan, 3.ToString());
+        writer.AddAttribute(HtmlTextWriterAttribute.Colspan, 3.ToString());
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301862)), true);
         writer.RenderEndTag();
 
-        writer.RenderBeginTag(HtmlTag.Tr);
+        writer.RenderBeginTag(HtmlTextWriterTag.Tr);
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000302066)), true);
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000302008)), true);
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301904)), true);
@@ -352,13 +353,13 @@ internal abstract class ReportWriterBase : ReportBase2
 
         foreach (LabelStyle person in reportData.hrx())
         {
-            writer.RenderBeginTag(HtmlTag.Tr);
+            writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetSecondaryText()), true);
             Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetPrimaryText()), false);
             // Label text is HTML-encoded before Write emits it unchanged. The replace runs on the
             // encoded text.
             string fieldText = System.Net.WebUtility.HtmlEncode(person.GetText()).Replace(ResourceStrings.grv(2000337149), ResourceStrings.grv(2000291009));
-            writer.RenderBeginTag(HtmlTag.Td);
+            writer.RenderBeginTag(HtmlTextWriterTag.Td);
             writer.Write(fieldText);
             writer.RenderEndTag();
             writer.RenderEndTag();
@@ -382,23 +383,23 @@ internal abstract class ReportWriterBase : ReportBase2
         // returned. The caller then writes the spacer itself.
         if (reportData.hrr().Length == 0 || !GetLayout().GetVisible()) { return false; }
 
-        writer.RenderBeginTag(HtmlTag.Tr);
-        writer.AddAttribute(HtmlAttribute.Colspan, columns.ToString());
+        writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+        writer.AddAttribute(HtmlTextWriterAttribute.Colspan, columns.ToString());
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301876)), true);
         writer.RenderEndTag();
 
         // Writes one row per item: its title, then one cell per record in column order.
         foreach (PriorityItem fosUsage in group.GetHost().hrr())
         {
-            writer.RenderBeginTag(HtmlTag.Tr);
-            writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));
+            writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));
 
             Extensions2.ApplyFormat(writer, fosUsage.GetPrimaryText(), true);
 
             foreach (DayRecord fileAbsentee in records)
             {
-                writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-                writer.RenderBeginTag(HtmlTag.Td);
+                writer.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
+                writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 // Records with no note for the item get the placeholder cell text.
                 if (fileAbsentee.HasNoteFor(fosUsage))
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web.UI;
 
 internal sealed class ScheduleReportWriter : ReportWriterBase
 {
@@ -40,10 +41,10 @@ internal sealed class ScheduleReportWriter : ReportWriterBase
             int rowCount = hasOwnStyle ? 2 : 1;
             for (int row = 0; row < rowCount; row++)
             {
-                writer.RenderBeginTag(HtmlTag.Tr);
-                writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHeaderColor()));
-                writer.RenderBeginTag(HtmlTag.Td);
-                writer.RenderBeginTag(HtmlTag.B);
+                writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+                writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHeaderColor()));
+                writer.RenderBeginTag(HtmlTextWriterTag.Td);
+                writer.RenderBeginTag(HtmlTextWriterTag.B);
                 string title = block.GetPrimaryText();
                 if (row == 0)
                 {
@@ -71,7 +72,7 @@ internal sealed class ScheduleReportWriter : ReportWriterBase
 
                     if (booking == null)
                     {
-                        writer.RenderBeginTag(HtmlTag.Td);
+                        writer.RenderBeginTag(HtmlTextWriterTag.Td);
                         writer.Write(ResourceStrings.GetString(2000294737));
                         writer.RenderEndTag();
                     }
@@ -79,9 +80,9 @@ internal sealed class ScheduleReportWriter : ReportWriterBase
                     {
                         // Style attributes must be added before RenderBeginTag so that they land
                         // on this td.
-                        writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(booking.GetColor()));
-                        writer.AddStyleAttribute(CssProperty.TextAlign, ResourceStrings.GetString(2000300417));
-                        writer.RenderBeginTag(HtmlTag.Td);
+                        writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(booking.GetColor()));
+                        writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, ResourceStrings.GetString(2000300417));
+                        writer.RenderBeginTag(HtmlTextWriterTag.Td);
                         bool ownerWritten = false;
                         bool showOwner = GetLayout().ShowOwner() && booking.GetOwner() != null;
                         int index = 0;
@@ -105,7 +106,7 @@ internal sealed class ScheduleReportWriter : ReportWriterBase
                                         ownerWritten = true;
                                     }
                                 }
-                                writer.RenderBeginTag(HtmlTag.B);
+                                writer.RenderBeginTag(HtmlTextWriterTag.B);
                                 writer.WriteEncodedText(session.GetOwnerName());
                                 writer.RenderEndTag();
                                 if (!GetOptions().GetDisplay().HideTimes())

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Web.UI;
 
 /// <summary>
 /// The on-screen day coverage report (ReportForm's coverage view). Under the day headers it writes
@@ -14,15 +15,15 @@ internal sealed class TimetableHtmlRenderer : ReportWriterBase
     {
         var text = new System.IO.StringWriter();
         var writer = new HtmlReportWriter(text);
-        writer.AddAttribute(HtmlAttribute.Id, ResourceStrings.grv(2000296843));
-        writer.AddAttribute(HtmlAttribute.Type, "text");
-        writer.AddAttribute(HtmlAttribute.Value, GetLayout().GetLevel().ToString());
-        writer.RenderBeginTag(HtmlTag.Input);
+        writer.AddAttribute(HtmlTextWriterAttribute.Id, ResourceStrings.grv(2000296843));
+        writer.AddAttribute(HtmlTextWriterAttribute.Type, "text");
+        writer.AddAttribute(HtmlTextWriterAttribute.Value, GetLayout().GetLevel().ToString());
+        writer.RenderBeginTag(HtmlTextWriterTag.Input);
         writer.RenderEndTag();
-        writer.AddAttribute(HtmlAttribute.Id, ResourceStrings.grv(2000395353));
-        writer.AddAttribute(HtmlAttribute.Type, "button");
-        writer.AddAttribute(HtmlAttribute.Value, LocalizedText.LookupTextOther(ResourceStrings.grv(2000297049), new string[0]));
-        writer.RenderBeginTag(HtmlTag.Input);
+        writer.AddAttribute(HtmlTextWriterAttribute.Id, ResourceStrings.grv(2000395353));
+        writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
+        writer.AddAttribute(HtmlTextWriterAttribute.Value, LocalizedText.LookupTextOther(ResourceStrings.grv(2000297049), new string[0]));
+        writer.RenderBeginTag(HtmlTextWriterTag.Input);
         writer.RenderEndTag();
         writer.Close();
         return text + base.RenderRecord(group);
@@ -34,17 +35,17 @@ internal sealed class TimetableHtmlRenderer : ReportWriterBase
         List<string> labels = ScheduleHelpers.HourLabels(firstHour);
         for (int hour = firstHour; hour < 24; hour++)
         {
-            writer.RenderBeginTag(HtmlTag.Tr);
+            writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             Extensions2.ApplyFormat(writer, labels[hour - firstHour], true);
             foreach (DayRecord day in days)
             {
                 int staff = day.GetActiveEntries().Where(booking => IsOnShift(booking.GetPeriod(), hour)).Sum(booking => booking.GetEntries().Count);
                 if (staff > GetLayout().GetLevel())
                 {
-                    writer.AddStyleAttribute(CssProperty.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));
                 }
-                writer.AddAttribute(HtmlAttribute.Align, ResourceStrings.grv(2000300417));
-                writer.RenderBeginTag(HtmlTag.Td);
+                writer.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
+                writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 writer.Write(staff.ToString());
                 writer.RenderEndTag();
             }
