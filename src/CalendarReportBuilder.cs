@@ -119,7 +119,7 @@ sealed class CalendarReportBuilder : ReportBase2
     protected void WriteCalendarBody(HtmlReportWriter html, DateTime[] dates)
     {
         html.AddAttribute(HtmlTextWriterAttribute.Class, "report_table");
-        html.OpenTag(HtmlTextWriterTag.Table);
+        html.RenderBeginTag(HtmlTextWriterTag.Table);
         WriteDayHeaders(html, dates);
 
         ReportFilter[] arrGroups;
@@ -137,31 +137,31 @@ sealed class CalendarReportBuilder : ReportBase2
 
         foreach (ReportFilter filter in arrGroups)
         {
-            html.OpenTag(HtmlTextWriterTag.Tr);
+            html.RenderBeginTag(HtmlTextWriterTag.Tr);
             html.AddAttribute(HtmlTextWriterAttribute.Class, "report_group_title");
-            html.OpenTag(HtmlTextWriterTag.Td);
+            html.RenderBeginTag(HtmlTextWriterTag.Td);
             html.WriteEncodedText(filter.GetOwnerName());
-            html.CloseTag();
+            html.RenderEndTag();
 
             foreach (DateTime dOn in dates)
             {
-                html.OpenTag(HtmlTextWriterTag.Td);
+                html.RenderBeginTag(HtmlTextWriterTag.Td);
                 // A booking fills every day from its start date to its end date, including both
                 // ends. The time of day is ignored. A day with no bookings stays an empty cell.
                 Booking[] arrBookings = filter.GetFilteredItems().Where(booking => booking.GetStartDate().Date <= dOn.Date && booking.GetEndDate().Date >= dOn.Date).ToArray();
                 foreach (Booking booking in arrBookings)
                 {
                     html.AddAttribute(HtmlTextWriterAttribute.Class, ResourceStrings.Get(2000291477));
-                    html.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(booking.GetCategory().GetColor()));
-                    html.OpenTag(HtmlTextWriterTag.Span);
+                    html.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(booking.GetCategory().GetColor()));
+                    html.RenderBeginTag(HtmlTextWriterTag.Span);
                     html.WriteEncodedText(booking.GetCategory().GetName());
-                    html.CloseTag();
+                    html.RenderEndTag();
                 }
-                html.CloseTag();
+                html.RenderEndTag();
             }
-            html.CloseTag();
+            html.RenderEndTag();
         }
-        html.CloseTag();
+        html.RenderEndTag();
     }
 
     protected void WriteSpacerRow(HtmlReportWriter html, int columns)
@@ -171,54 +171,54 @@ sealed class CalendarReportBuilder : ReportBase2
 
     protected void WriteColoredCell(HtmlReportWriter html, Color color, int columns)
     {
-        html.OpenTag(HtmlTextWriterTag.Tr);
+        html.RenderBeginTag(HtmlTextWriterTag.Tr);
         html.AddAttribute(HtmlTextWriterAttribute.Colspan, columns.ToString());
-        html.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(color));
-        html.OpenTag(HtmlTextWriterTag.Td);
+        html.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(color));
+        html.RenderBeginTag(HtmlTextWriterTag.Td);
         html.Write(ResourceStrings.Get(2000294737));
-        html.CloseTag();
-        html.CloseTag();
+        html.RenderEndTag();
+        html.RenderEndTag();
     }
 
     protected void WriteNotes(HtmlReportWriter html, RosterGroup group, List<DayRecord> records, int first, int last)
     {
         html.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.Get(2000300417));
-        html.OpenTag(HtmlTextWriterTag.Div);
+        html.RenderBeginTag(HtmlTextWriterTag.Div);
         string strNotes = MemberHelpers.FormatLineRange(GetRequest(), group, records, first, last);
         if (!string.IsNullOrEmpty(strNotes))
         {
-            html.OpenTag(HtmlTextWriterTag.B);
+            html.RenderBeginTag(HtmlTextWriterTag.B);
             html.WriteEncodedText(strNotes);
-            html.CloseTag();
+            html.RenderEndTag();
         }
-        html.CloseTag();
+        html.RenderEndTag();
         html.WriteHrTag();
     }
 
     protected void WriteDayHeaders(HtmlReportWriter html, DateTime[] dates)
     {
-        html.OpenTag(HtmlTextWriterTag.Tr);
+        html.RenderBeginTag(HtmlTextWriterTag.Tr);
         // This empty cell sits above the column of row names.
-        html.OpenTag(HtmlTextWriterTag.Td);
-        html.CloseTag();
+        html.RenderBeginTag(HtmlTextWriterTag.Td);
+        html.RenderEndTag();
 
         foreach (DateTime date in dates)
         {
-            html.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetColorScheme().GetPrimaryColor()));
+            html.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetColorScheme().GetPrimaryColor()));
             html.AddAttribute(HtmlTextWriterAttribute.Class, ResourceStrings.Get(2000296509));
-            html.OpenTag(HtmlTextWriterTag.Td);
-            html.AddStyle(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetColorScheme().GetSecondaryColor()));
-            html.OpenTag(HtmlTextWriterTag.Span);
+            html.RenderBeginTag(HtmlTextWriterTag.Td);
+            html.AddStyleAttribute(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetColorScheme().GetSecondaryColor()));
+            html.RenderBeginTag(HtmlTextWriterTag.Span);
             html.Write(DateTimeExtensions.ToFormattedDate(date, DateFormat.DayOfWeek));
-            html.CloseTag();
+            html.RenderEndTag();
             html.WriteHrTag();
-            html.AddStyle(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetColorScheme().GetAccentColor()));
-            html.OpenTag(HtmlTextWriterTag.Span);
+            html.AddStyleAttribute(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetColorScheme().GetAccentColor()));
+            html.RenderBeginTag(HtmlTextWriterTag.Span);
             html.Write(DateTimeExtensions.ToFormattedDate(date, DateFormat.DayMonth));
-            html.CloseTag();
-            html.CloseTag();
+            html.RenderEndTag();
+            html.RenderEndTag();
         }
-        html.CloseTag();
+        html.RenderEndTag();
     }
 
     private static ReportFilter GetRoster(WorkspaceSession a) => a.GetOwner();

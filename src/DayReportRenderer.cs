@@ -24,12 +24,12 @@ sealed class DayReportRenderer : ReportWriterBase
                 }
             }
 
-            writer.Open(HtmlTextWriterTag.Tr);
+            writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, colspan.ToString());
-            writer.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetOccupiedColor()));
-            writer.Open(HtmlTextWriterTag.Td);
-            writer.Open(HtmlTextWriterTag.B);
-            writer.Word(string.Format(ResourceStrings.grv(2000301920), block.GetPrimaryText(), block.GetSecondaryText()));
+            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetOccupiedColor()));
+            writer.RenderBeginTag(HtmlTextWriterTag.Td);
+            writer.RenderBeginTag(HtmlTextWriterTag.B);
+            writer.WriteEncodedText(string.Format(ResourceStrings.grv(2000301920), block.GetPrimaryText(), block.GetSecondaryText()));
             // Closes B, Td and Tr in reverse order of opening.
             writer.Close();
             writer.Close();
@@ -42,19 +42,19 @@ sealed class DayReportRenderer : ReportWriterBase
                 if (MemberHelpers.ContainsOwnedReference(group, member, block))
                 {
                     shown = true;
-                    writer.Open(HtmlTextWriterTag.Tr);
-                    writer.AddStyle(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetClockInOutColor()));
-                    writer.Open(HtmlTextWriterTag.Td);
-                    writer.Open(HtmlTextWriterTag.B);
-                    writer.Word(member.GetOwnerName());
+                    writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetClockInOutColor()));
+                    writer.RenderBeginTag(HtmlTextWriterTag.Td);
+                    writer.RenderBeginTag(HtmlTextWriterTag.B);
+                    writer.WriteEncodedText(member.GetOwnerName());
                     writer.Close();
                     writer.Close();
 
                     foreach (DayRecord day in days)
                     {
                         writer.AddAttribute(HtmlTextWriterAttribute.Align, ResourceStrings.grv(2000300417));
-                        writer.Open(HtmlTextWriterTag.Td);
-                        writer.Word(MemberHelpers.BuildLabel(day, member, block, GetLayout()));
+                        writer.RenderBeginTag(HtmlTextWriterTag.Td);
+                        writer.WriteEncodedText(MemberHelpers.BuildLabel(day, member, block, GetLayout()));
                         writer.Close();
                     }
 

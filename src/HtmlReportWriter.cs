@@ -1,9 +1,8 @@
 using System.Web.UI;
 
 /// <summary>
-/// The HTML writer of the report writers: System.Web's HtmlTextWriter, with its methods also under
-/// the names the report code calls. Close ends the innermost open tag while one is open, and closes
-/// the underlying writer once none is left.
+/// The HTML writer of the report writers: System.Web's HtmlTextWriter. Close ends the innermost
+/// open tag while one is open, and closes the underlying writer once none is left.
 /// </summary>
 internal sealed class HtmlReportWriter : System.Web.UI.HtmlTextWriter
 {
@@ -36,16 +35,6 @@ internal sealed class HtmlReportWriter : System.Web.UI.HtmlTextWriter
             base.Close();
         }
     }
-
-    public void Open(HtmlTextWriterTag tag) { RenderBeginTag(tag); }
-
-    public void OpenTag(HtmlTextWriterTag tag) { RenderBeginTag(tag); }
-
-    public void CloseTag() { RenderEndTag(); }
-
-    public void AddStyle(HtmlTextWriterStyle key, string value) { AddStyleAttribute(key, value); }
-
-    public void Word(string text) { WriteEncodedText(text); }
 
     /// <summary>Writes a horizontal rule, &lt;hr /&gt;.</summary>
     public void WriteHrTag()
