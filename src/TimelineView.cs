@@ -1153,19 +1153,19 @@ internal sealed class TimelineView : TextFormatPanel
         // an edge.
         if (position.Y + 10 > boardPanel.Height)
         {
-            cj.bez(boardPanel.Handle, WmVScroll, (IntPtr)SbLineDown, (IntPtr)0);
+            NativeMethods.SendMessage(boardPanel.Handle, WmVScroll, (IntPtr)SbLineDown, (IntPtr)0);
         }
         else if (position.Y < boardPanel.Top + 10)
         {
-            cj.bez(boardPanel.Handle, WmVScroll, (IntPtr)SbLineUp, (IntPtr)0);
+            NativeMethods.SendMessage(boardPanel.Handle, WmVScroll, (IntPtr)SbLineUp, (IntPtr)0);
         }
         else if (position.X + 10 > boardPanel.Width)
         {
-            cj.bez(boardPanel.Handle, WmHScroll, (IntPtr)SbLineDown, (IntPtr)0);
+            NativeMethods.SendMessage(boardPanel.Handle, WmHScroll, (IntPtr)SbLineDown, (IntPtr)0);
         }
         else if (position.X < boardPanel.Left + 10)
         {
-            cj.bez(boardPanel.Handle, WmHScroll, (IntPtr)SbLineUp, (IntPtr)0);
+            NativeMethods.SendMessage(boardPanel.Handle, WmHScroll, (IntPtr)SbLineUp, (IntPtr)0);
         }
     }
 

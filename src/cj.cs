@@ -7,9 +7,9 @@ using System.Windows.Forms;
 /// WM_HSCROLL with SB_LINEUP or SB_LINEDOWN). user32 is absent under Mono, so the scroll is done on
 /// the control itself: one line is 16 pixels.
 /// </summary>
-internal static class cj
+internal static class NativeMethods
 {
-    public static IntPtr bez(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
+    public static IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
     {
         ScrollableControl control = Control.FromHandle(hWnd) as ScrollableControl;
         if (control != null)
