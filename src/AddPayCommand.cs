@@ -17,8 +17,8 @@ internal sealed class AddPayCommand : ProcessorBase
         this.session = session;
         window = session.GetOwnerRoot().auw(booking);
         flagged = session.GetOwnerRoot().auv(booking);
-        context.kpk(true);
-        context.kpu(new List<Booking2> { booking });
+        context.SetHasTitle(true);
+        context.SetItems(new List<Booking2> { booking });
     }
 
     protected override int OnBegin()

@@ -6,7 +6,7 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
     progress=a;
     document=e;
     name=FormatText(ResourceStrings.grv(2000334915));
-    context.kpk(true);
+    context.SetHasTitle(true);
   }
   /// <summary>
   /// Copies each descriptor's progress and completed state onto the document entry. It also copies

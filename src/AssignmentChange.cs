@@ -15,7 +15,7 @@ internal sealed class AssignmentChange : ProcessorBase
         this.added = added;
         this.removed = removed;
         this.owner = owner;
-        context.kpk(true);
+        context.SetHasTitle(true);
     }
 
     protected override int OnBegin()

@@ -90,11 +90,11 @@ sealed class ChangeRequest : ProcessorBase
 
         if (needsNextGroup)
         {
-            context.kqf().Add(nextGroup);
+            context.GetGroups().Add(nextGroup);
         }
         else if (needsNextDay)
         {
-            context.kps(true);
+            context.SetHasNotes(true);
         }
         else if (nextDay == null)
         {
@@ -105,7 +105,7 @@ sealed class ChangeRequest : ProcessorBase
             context.kpz().Add(booking.GetSchedule());
             if (nextDay.GetGroup() != booking.GetSchedule().GetGroup())
             {
-                context.kqf().Add(nextDay.GetGroup());
+                context.GetGroups().Add(nextDay.GetGroup());
             }
             else
             {
@@ -113,7 +113,7 @@ sealed class ChangeRequest : ProcessorBase
             }
         }
         // This is reached on every path where the period changed.
-        context.kpk(true);
+        context.SetHasTitle(true);
     }
 
     /// <summary>

@@ -34,8 +34,8 @@ internal sealed class DualSession : ProcessorBase {
 
         name = FormatText(ResourceStrings.grv(2000338600),
             new[] {secondSession.GetOwnerName(), firstSession.GetOwnerName()});
-        context.kpu(bookings);
-        context.kpk(true);
+        context.SetItems(bookings);
+        context.SetHasTitle(true);
         context.kpm(true);
     }
 

@@ -52,18 +52,18 @@ internal sealed class EntryEditCommand : ProcessorBase
             (existing != null && (this.original.GetMinutes() != this.updated.GetMinutes() || this.original.IsLocked() != this.updated.IsLocked())))
         {
             base.context.kpq(true);
-            base.context.kpk(true);
+            base.context.SetHasTitle(true);
         }
         if (existing != null && existing.GetRow() != row && this.document.hqc() != null)
         {
-            base.context.kps(true);
+            base.context.SetHasNotes(true);
         }
         // On a colour change with a current group, this collects that group's bookings that use
         // this block and still carry its old colour. It looks at active entries of every shift and
         // all entries of the first shift, and also collects every other group that has shifts.
         if (this.document.hqc() != null && existing != null && this.updated.GetBarColor() != this.original.GetBarColor())
         {
-            base.context.kpu(new List<Booking2>());
+            base.context.SetItems(new List<Booking2>());
             foreach (DayRecord current in this.document.hqc().GetShifts())
             {
                 foreach (Booking2 current2 in current.GetActiveEntries())

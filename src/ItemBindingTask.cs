@@ -18,8 +18,8 @@ sealed class ItemBindingTask : ProcessorBase
 		// and OnBegin.
 		commands = new ProxyCommand[record.GetActiveEntries().Length];
 		name = FormatText(ResourceStrings.grv(2000335693), record.GetDateText());
-		context.kps(true);
-		context.kpk(true);
+		context.SetHasNotes(true);
+		context.SetHasTitle(true);
 		// The previous group is considered only when the last shift of an editable group is
 		// removed, and only if its first shift has entries.
 		if (record != record.GetGroup().GetLastShift())
@@ -31,7 +31,7 @@ sealed class ItemBindingTask : ProcessorBase
 			RosterGroup previous = record.GetGroup().GetPreviousGroup();
 			if (previous != null && previous.HasShifts() && previous.GetFirstShift().GetAllEntries().Count > 0)
 			{
-				context.kqf().Add(previous);
+				context.GetGroups().Add(previous);
 			}
 		}
 	}

@@ -28,12 +28,12 @@ internal sealed class PropertyEditCommand : ProcessorBase {
         this.enabled = false;
         if (!this.isNew) {
             this.context.kpm(true);
-            this.context.kpk(true);
+            this.context.SetHasTitle(true);
         }
         // updated exists only for an existing slot. The existing != null test must stay before the
         // colour comparison. The search runs only when the colour actually changes.
         if ((this.document.hqc() != null) && (existing != null) && (this.updated.GetColor() != this.original.GetColor())) {
-            this.context.kpu(new List<Booking2>());
+            this.context.SetItems(new List<Booking2>());
             foreach (DayRecord day in this.document.hqc().GetShifts()) {
                 foreach (Booking2 entry in day.GetActiveEntries()) {
                     // Collects bookings whose entries have this slot as owner layout, first from

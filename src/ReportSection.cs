@@ -210,45 +210,42 @@ internal sealed class ReportSection
     // The commands reach the accessors above under these names (same order); Add merges a child
     // command's section into this one.
     public void Add(ReportSection a) { MergeFrom(a); }
-    public void kpk(bool a) { SetHasTitle(a); }
     public void kpm(bool a) { SetHasTotals(a); }
     public void kpq(bool a) { SetHasBorders(a); }
-    public void kps(bool a) { SetHasNotes(a); }
     public List<Booking2> kpt() { return GetItems(); }
-    public void kpu(List<Booking2> a) { SetItems(a); }
     public void kpw(Booking2 a) { SetTitle(a); }
     public void kpy(DayRecord a) { SetKeyColumn(a); }
     public List<DayRecord> kpz() { return GetColumns(); }
     public List<RosterGroup> kqd() { return GetFilters(); }
-    public List<RosterGroup> kqf() { return GetGroups(); }
 
-    // The commands' own names for the same flags and lists: kpk = the roster changed, kpm = totals
-    // to refresh, kps = the whole view to rebuild; the booking, days and periods to redraw.
-    public void SetModified(bool a) { kpk(a); }
-    public void SetChanged(bool a) { kpk(a); }
-    public void SetRequiresSave(bool a) { kpk(a); }
-    public void SetDirty(bool a) { kpk(a); }
-    public void SetDataDirty(bool a) { kpk(a); }
-    public void SetPending(bool a) { kpk(a); }
-    public void SetCanRedo(bool a) { kpk(a); }
-    public void SetRefreshSchedule(bool a) { kpk(a); }
+    // The commands' own names for the same flags and lists: SetHasTitle = the roster changed, kpm =
+    // totals to refresh, SetHasNotes = the whole view to rebuild; the booking, days and periods to
+    // redraw.
+    public void SetModified(bool a) { SetHasTitle(a); }
+    public void SetChanged(bool a) { SetHasTitle(a); }
+    public void SetRequiresSave(bool a) { SetHasTitle(a); }
+    public void SetDirty(bool a) { SetHasTitle(a); }
+    public void SetDataDirty(bool a) { SetHasTitle(a); }
+    public void SetPending(bool a) { SetHasTitle(a); }
+    public void SetCanRedo(bool a) { SetHasTitle(a); }
+    public void SetRefreshSchedule(bool a) { SetHasTitle(a); }
     public void SetRefreshNeeded(bool a) { kpm(a); }
     public void SetRequiresRefresh(bool a) { kpm(a); }
     public void SetRefreshTotals(bool a) { kpm(a); }
     public void SetRefreshEntries(bool a) { kpm(a); }
     public void SetCanUndo(bool a) { kpm(a); }
-    public void SetLayoutChanged(bool a) { kps(a); }
-    public void SetLayoutDirty(bool a) { kps(a); }
-    public void SetAccountsChanged(bool a) { kps(a); }
+    public void SetLayoutChanged(bool a) { SetHasNotes(a); }
+    public void SetLayoutDirty(bool a) { SetHasNotes(a); }
+    public void SetAccountsChanged(bool a) { SetHasNotes(a); }
     public void Track(Booking2 a) { kpw(a); }
     public void Register(Booking2 a) { kpw(a); }
-    public void SetEntries(List<Booking2> a) { kpu(a); }
-    public void SetAffectedItems(List<Booking2> a) { kpu(a); }
+    public void SetEntries(List<Booking2> a) { SetItems(a); }
+    public void SetAffectedItems(List<Booking2> a) { SetItems(a); }
     public List<Booking2> GetPendingItems() { return kpt(); }
     public void AddChangedDay(DayRecord a) { kpy(a); }
     public List<DayRecord> GetChangedDays() { return kpz(); }
-    public List<RosterGroup> GetChangedGroups() { return kqf(); }
-    public List<RosterGroup> GetPendingSchedules() { return kqf(); }
-    public void AddGroups(List<RosterGroup> a) { kqf().AddRange(a); }
+    public List<RosterGroup> GetChangedGroups() { return GetGroups(); }
+    public List<RosterGroup> GetPendingSchedules() { return GetGroups(); }
+    public void AddGroups(List<RosterGroup> a) { GetGroups().AddRange(a); }
     public void SetSolverID(EmployeeSortOrder? a) { SetGroupingMode(a); }
 }

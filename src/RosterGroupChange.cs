@@ -26,7 +26,7 @@ internal sealed class RosterGroupChange : ProcessorBase
         // The previous group is registered only when its first shift has entries, which OnBegin
         // clears.
         if (previous != null && previous.GetFirstShift().GetAllEntries().Count > 0)
-            context.kqf().Add(previous);
+            context.GetGroups().Add(previous);
     }
 
     /// <summary>

@@ -75,11 +75,11 @@ internal sealed class ScheduleCommand : ProcessorBase
 		// Exactly one refresh target is reported, chosen by which carry case applied.
 		if (flag2)
 		{
-			this.context.kqf().Add(nextGroup);
+			this.context.GetGroups().Add(nextGroup);
 		}
 		else if (flag)
 		{
-			this.context.kps(true);
+			this.context.SetHasNotes(true);
 		}
 		else if (nextDay == null)
 		{
@@ -90,14 +90,14 @@ internal sealed class ScheduleCommand : ProcessorBase
 			this.context.kpz().Add(this.targetDay);
 			if (nextDay.GetGroup() != filter.booking.GetGroup())
 			{
-				this.context.kqf().Add(nextDay.GetGroup());
+				this.context.GetGroups().Add(nextDay.GetGroup());
 			}
 			else
 			{
 				this.context.kpz().Add(nextDay);
 			}
 		}
-		this.context.kpk(true);
+		this.context.SetHasTitle(true);
 	}
 
 	protected override int OnBegin()

@@ -40,7 +40,7 @@ sealed class ScopedItemTask : ProcessorBase
 		{
 			name = FormatText(ResourceStrings.grv(2000334929));
 		}
-		context.kpk(true);
+		context.SetHasTitle(true);
 	}
 	protected override int OnBegin()
 	{

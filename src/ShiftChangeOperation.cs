@@ -18,8 +18,8 @@ internal sealed class ShiftChangeOperation : ProcessorBase {
     }
 
     name=FormatText(ResourceStrings.grv(2000335830),a.GetOwnerName());
-    context.kpk(true);
-    context.kpu(new List<Booking2>(session.GetItems()));
+    context.SetHasTitle(true);
+    context.SetItems(new List<Booking2>(session.GetItems()));
   }
   protected override int OnBegin() {
     session.GetOwnerRoot().auo(true);

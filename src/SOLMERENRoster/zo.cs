@@ -88,7 +88,7 @@ namespace SOLMERENRoster
 
             // The context receives its own list of the session's items as they are at
             // construction.
-            this.context.kpu(new List<Booking2>(session.GetItems()));
+            this.context.SetItems(new List<Booking2>(session.GetItems()));
             this.context.kpm(true);
             this.name = FormatText(state ? ResourceStrings.grv(2000335030) : ResourceStrings.grv(2000334980), new string[] { this.session.GetOwnerName() });
         }
@@ -816,9 +816,9 @@ namespace SOLMERENRoster
 
             // The context receives its own list of the session's items as they are at
             // construction.
-            this.context.kpu(new List<Booking2>(session.GetItems()));
+            this.context.SetItems(new List<Booking2>(session.GetItems()));
             this.context.kpm(true);
-            this.context.kpk(true);
+            this.context.SetHasTitle(true);
         }
 
         WorkspaceSession session;
