@@ -15,8 +15,8 @@ internal sealed class AddPayCommand : ProcessorBase
     {
         this.booking = booking;
         this.session = session;
-        window = session.GetOwnerRoot().auw(booking);
-        flagged = session.GetOwnerRoot().auv(booking);
+        window = session.GetOwnerRoot().GetSlot(booking);
+        flagged = session.GetOwnerRoot().IsBlocked(booking);
         context.SetHasTitle(true);
         context.SetItems(new List<Booking2> { booking });
     }

@@ -85,7 +85,7 @@ sealed class DocumentTableFiller : ReportBuilder
 						written = 0;
 						foreach (WorkspaceSession session in booking.GetEntries())
 						{
-							timeWindow = session.GetOwnerRoot().auw(booking);
+							timeWindow = session.GetOwnerRoot().GetSlot(booking);
 							// Sessions whose window falls on another day are skipped, so a booking
 							// spanning days shows each session only on its own day.
 							if (timeWindow.IsOnDayOf(day))

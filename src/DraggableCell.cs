@@ -47,7 +47,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
 
     /// <summary>
     /// A left-button drag starts only when IsEnabled() is false, the list is not read-only,
-    /// ContainsEmployee holds and auv is false. DoDragDrop blocks until the drop ends, and a None
+    /// ContainsEmployee holds and IsBlocked is false. DoDragDrop blocks until the drop ends, and a None
     /// result resets the selection display. Double-click collapses the list before opening the
     /// fourth view. The context menu is built after layout resumes.
     /// </summary>
@@ -78,7 +78,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
                 return;
             if (!WorkflowActions.ContainsEmployee(this.GetRoster()))
                 return;
-            if (this.GetRoster().GetOwnerRoot().auv(this.GetItemList().GetWorkspace()))
+            if (this.GetRoster().GetOwnerRoot().IsBlocked(this.GetItemList().GetWorkspace()))
                 return;
 
             SelectionState2.SelectNode(this);
@@ -130,7 +130,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
             Booking2 workspace = this.GetItemList().GetWorkspace();
             if (this.GetRoster().IsEnabled()
                 || this.GetItemList().IsReadOnly()
-                || this.GetRoster().GetOwnerRoot().auv(workspace))
+                || this.GetRoster().GetOwnerRoot().IsBlocked(workspace))
             {
                 return;
             }
@@ -146,7 +146,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
             {
                 return;
             }
-            TimeWindow range = this.GetRoster().GetOwnerRoot().auw(workspace);
+            TimeWindow range = this.GetRoster().GetOwnerRoot().GetSlot(workspace);
             ScheduleEditForm form = new ScheduleEditForm(workspace, this.GetRoster(), range, workspace, true);
             try
             {
@@ -312,13 +312,13 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
     /// <summary>
     /// canEdit uses the same conditions as dragging, apart from ContainsEmployee. When
     /// ContainsEmployee fails, every item is disabled, including toggle and the open items. The
-    /// toggle's text and icon are picked from the current auv state each time the menu opens.
+    /// toggle's text and icon are picked from the current IsBlocked state each time the menu opens.
     /// </summary>
     private void OnContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
     {
         bool canEdit = !(this.GetRoster().IsEnabled()
             || this.GetItemList().IsReadOnly()
-            || this.GetRoster().GetOwnerRoot().auv(this.GetItemList().GetWorkspace()));
+            || this.GetRoster().GetOwnerRoot().IsBlocked(this.GetItemList().GetWorkspace()));
         foreach (ToolStripItem i in this.contextMenu.Items)
         {
             i.Enabled = true;
@@ -332,7 +332,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
                 i.Enabled = false;
             }
         }
-        if (this.GetRoster().GetOwnerRoot().auv(this.GetItemList().GetWorkspace()))
+        if (this.GetRoster().GetOwnerRoot().IsBlocked(this.GetItemList().GetWorkspace()))
         {
             this.toggleMenuItem.Text = MessageTexts.MessageTextTwo;
             this.toggleMenuItem.Image = ImageResources.ResourceBitmap71();
@@ -390,8 +390,8 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
     #region METHOD : OnToggleClick
     private void OnToggleClick(object sender, EventArgs e)
     {
-        // The command carries the opposite of the current auv state.
-        bool toggled = !this.GetRoster().GetOwnerRoot().auv(this.GetItemList().GetWorkspace());
+        // The command carries the opposite of the current IsBlocked state.
+        bool toggled = !this.GetRoster().GetOwnerRoot().IsBlocked(this.GetItemList().GetWorkspace());
         ToggleCommand command = new ToggleCommand(this.GetRoster(), this.GetItemList().GetWorkspace(), toggled);
         CommandHistory.GetInstance().Execute(command);
     }

@@ -86,7 +86,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 						}
 						foreach (WorkspaceSession session in booking.GetEntries())
 						{
-							TimeWindow timeWindow = session.GetOwnerRoot().auw(booking);
+							TimeWindow timeWindow = session.GetOwnerRoot().GetSlot(booking);
 							if (timeWindow.IsOnDayOf(day))
 							{
 								// The separator goes before each session that follows earlier

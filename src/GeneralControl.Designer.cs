@@ -25,7 +25,7 @@ internal static class MemberHelpers
         sortedBookings = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(allBookings, filter.RefersToMember), filter.GetTimestamp));
         foreach (Booking2 booking in sortedBookings)
         {
-            window = filter.member.GetOwnerRoot().auw(booking);
+            window = filter.member.GetOwnerRoot().GetSlot(booking);
             if (window.IsOnDayOf(day))
             {
                 ownerText = options.GetLocked() && booking.GetOwner() != null ? ResourceStrings.grv(2000301712) + booking.GetOwner().GetSecondaryText() + ResourceStrings.grv(2000301721) : string.Empty;
@@ -75,7 +75,7 @@ internal static class MemberHelpers
         {
             if (booking.HasEntryFor(session.GetOwner()))
             {
-                window = session.GetOwnerRoot().auw(booking);
+                window = session.GetOwnerRoot().GetSlot(booking);
                 if (window.IsOnDayOf(day))
                 {
                     if (booking.GetStyle() == filter.owner)
@@ -267,7 +267,7 @@ internal static class MemberHelpers
             foreach (WorkspaceSession session in booking.GetEntries())
             {
                 filter.candidate = session;
-                if (!filter.candidate.GetOwnerRoot().auw(booking).IsOnDayOf(booking.GetSchedule()) && !members.Contains(filter.candidate))
+                if (!filter.candidate.GetOwnerRoot().GetSlot(booking).IsOnDayOf(booking.GetSchedule()) && !members.Contains(filter.candidate))
                 {
                     WorkspaceSession[] entries = module.GetEntries();
 
@@ -312,7 +312,7 @@ internal static class MemberHelpers
 
         public DateTime GetTimestamp(Booking2 booking)
         {
-            return member.GetOwnerRoot().auw(booking).GetStart();
+            return member.GetOwnerRoot().GetSlot(booking).GetStart();
         }
     }
 }

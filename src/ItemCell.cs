@@ -143,7 +143,7 @@ internal sealed class ItemCell : DataGridViewTextBoxCell
         base.Value = string.Empty;
         if ( GetLinkedEntry() != null && GetLinkedEntry().HasEntryFor( GetSession().GetOwner() ) )
         {
-            TimeWindow window = GetSession().GetOwnerRoot().auw( GetLinkedEntry() );
+            TimeWindow window = GetSession().GetOwnerRoot().GetSlot( GetLinkedEntry() );
             if ( window.IsOnDayOf( GetGroup() ) )
             {
                 base.Value = window.FormatRange();

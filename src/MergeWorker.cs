@@ -62,7 +62,7 @@ internal sealed class MergeWorker
                             }
 
                             if (!alphaShift.HasConflictOn(mira.GetAssignment()) &&
-                                !alphaShift.GetTemplate().auv(mira.GetAssignment()))
+                                !alphaShift.GetTemplate().IsBlocked(mira.GetAssignment()))
                             {
                                 CostGraph newMatch = null;
                                 ShiftSwap pair = null;
@@ -319,8 +319,8 @@ internal sealed class MergeWorker
         }
 
         //Don't match shifts where there would be an overlap of shifts.
-        if (identity.GetTemplate().auv(epsilon.GetAssignment()) ||
-            delta.GetTemplate().auv(v.GetAssignment()))
+        if (identity.GetTemplate().IsBlocked(epsilon.GetAssignment()) ||
+            delta.GetTemplate().IsBlocked(v.GetAssignment()))
         {
             return false;
         }

@@ -26,12 +26,12 @@ internal sealed class PairScorer : MetricBase
             TimeWindow window2;
             foreach (ShiftEditor current in owner.eqq())
             {
-                window = owner.equ().auw(current.GetAssignment());
+                window = owner.equ().GetSlot(current.GetAssignment());
                 foreach (ShiftEditor current2 in owner.eqq())
                 {
                     if ((object)current != (object)current2)
                     {
-                        window2 = owner.equ().auw(current2.GetAssignment());
+                        window2 = owner.equ().GetSlot(current2.GetAssignment());
                         if (TimeOverlapChecker.OverlapsWithin(window, window2, current.GetAssignment(), current2.GetAssignment(), settings))
                         {
                             clashes++;
@@ -55,10 +55,10 @@ internal sealed class PairScorer : MetricBase
                     {
                         if (current3.ContainsEntry(session))
                         {
-                            window = owner.equ().auw(current3);
+                            window = owner.equ().GetSlot(current3);
                             foreach (ShiftEditor current4 in owner.eqq())
                             {
-                                window2 = owner.equ().auw(current4.GetAssignment());
+                                window2 = owner.equ().GetSlot(current4.GetAssignment());
                                 if (TimeOverlapChecker.OverlapsWithin(window, window2, current3, current4.GetAssignment(), settings))
                                 {
                                     clashes++;
@@ -78,10 +78,10 @@ internal sealed class PairScorer : MetricBase
                     {
                         if (current5.ContainsEntry(session2))
                         {
-                            window = owner.equ().auw(current5);
+                            window = owner.equ().GetSlot(current5);
                             foreach (ShiftEditor current6 in owner.eqq())
                             {
-                                window2 = owner.equ().auw(current6.GetAssignment());
+                                window2 = owner.equ().GetSlot(current6.GetAssignment());
                                 if (TimeOverlapChecker.OverlapsWithin(window, window2, current5, current6.GetAssignment(), settings))
                                 {
                                     clashes++;

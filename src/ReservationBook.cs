@@ -413,7 +413,6 @@ internal sealed partial class ReservationBook
     }
 
     // The names the callers use for the members above.
-    public TimeWindow auw(Booking2 item) { return GetSlot(item); }
     public TimeWindow GetTimeWindow(Booking2 item) { return GetSlot(item); }
     public TimeWindow GetTimeWindowFor(Booking2 item) { return GetSlot(item); }
     public TimeWindow FindWindow(Booking2 item) { return GetSlot(item); }
@@ -446,7 +445,6 @@ internal sealed partial class ReservationBook
     public void ava(Booking2 item) { RemoveItem(item); }
     public bool CanPlace(DayRecord day, TimeWindow slot, Booking2 item) { return IsSlotFree(day, slot, item); }
     public bool IsInInclusiveRange(Booking2 item, TimeWindow slot) { return CanAssignSlot(item, slot); }
-    public bool auv(Booking2 item) { return IsBlocked(item); }
     public bool IsIncluded(Booking2 item) { return IsBlocked(item); }
     public bool IsFlagged(Booking2 item) { return IsBlocked(item); }
     public bool IsFixed(Booking2 item) { return IsBlocked(item); }

@@ -88,8 +88,8 @@ internal static class RowComparers
         int IComparer<WorkspaceSession>.Compare(WorkspaceSession x, WorkspaceSession y)
         {
             // Both windows are looked up again for this booking on every comparison.
-            TimeWindow tblockX = x.GetOwnerRoot().auw(booking);
-            TimeWindow tblockY = y.GetOwnerRoot().auw(booking);
+            TimeWindow tblockX = x.GetOwnerRoot().GetSlot(booking);
+            TimeWindow tblockY = y.GetOwnerRoot().GetSlot(booking);
 
             // Equal windows fall back to rank and then name.
             if (tblockX == tblockY)

@@ -111,7 +111,7 @@ internal static class SaveExporter
 
     /// <summary>
     /// Every session of every active entry is written, regardless of update times. Start and end
-    /// come from auw() of the session's owner root, not from the session itself.
+    /// come from GetSlot() of the session's owner root, not from the session itself.
     /// </summary>
     private static void WriteSessionPeriods(RosterGroup roster, XmlNode rosterNode)
     {
@@ -121,7 +121,7 @@ internal static class SaveExporter
         foreach (WorkspaceSession sh in pd.GetEntries())
         {
             var nshf = XmlNodeExtensions.AppendElement(nd, ResourceStrings.grv(2000290267));
-            var updateTimes = sh.GetOwnerRoot().auw(pd);
+            var updateTimes = sh.GetOwnerRoot().GetSlot(pd);
             XmlNodeExtensions.AppendAttribute(
                 XmlNodeExtensions.AppendAttribute(
                     XmlNodeExtensions.AppendAttribute(

@@ -11,8 +11,8 @@ internal sealed class ShiftChangeOperation : ProcessorBase {
     flaggedShifts=new List<Booking2>();
     force=e;
     foreach (Booking2 shift in session.GetItems()) {
-      windows.Add(shift,session.GetOwnerRoot().auw(shift));
-      if (session.GetOwnerRoot().auv(shift)) {
+      windows.Add(shift,session.GetOwnerRoot().GetSlot(shift));
+      if (session.GetOwnerRoot().IsBlocked(shift)) {
         flaggedShifts.Add(shift);
       }
     }

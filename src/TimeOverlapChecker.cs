@@ -32,7 +32,7 @@ internal static class TimeOverlapChecker
                 System.Collections.Generic.List<WorkspaceSession> entries = other.GetEntries();
                 WorkspaceSession match = entries.Find((entry) => entry.GetOwner() == session.GetOwner());
 
-                if (match != null && TimeOverlapChecker.OverlapsWithin(period, match.GetOwnerRoot().auw(other), booking, other, settings) == true)
+                if (match != null && TimeOverlapChecker.OverlapsWithin(period, match.GetOwnerRoot().GetSlot(other), booking, other, settings) == true)
                 {
                     return true;
                 }

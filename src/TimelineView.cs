@@ -1120,7 +1120,7 @@ internal sealed class TimelineView : TextFormatPanel
             // A DraggableCell is expected directly inside an ItemListPanel, which is where
             // DisplayQualificationMathsDifferences finds them. Any other parent makes this cast
             // null and the call throws.
-            title = FormatLabel(ResourceStrings.grv(2000308452), new string[] { cell.GetRoster().GetOwnerName(), cell.GetRoster().GetOwnerRoot().auw((cell.Parent as ItemListPanel).GetWorkspace()).FormatRange() });
+            title = FormatLabel(ResourceStrings.grv(2000308452), new string[] { cell.GetRoster().GetOwnerName(), cell.GetRoster().GetOwnerRoot().GetSlot((cell.Parent as ItemListPanel).GetWorkspace()).FormatRange() });
         }
 
         if (title != string.Empty)
