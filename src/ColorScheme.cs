@@ -104,13 +104,10 @@ internal sealed class ColorScheme
     public Color FontColor() { return GetSecondaryColor(); }
     public Color iuw() { return GetAccentColor(); }
     public Color FontColorSecondary() { return GetAccentColor(); }
-    public Color iuy() { return GetBorderColor(); }
     public Color GetOccupiedColor() { return GetBorderColor(); }
-    public Color iva() { return GetTextColor(); }
     public Color GetClockInOutColor() { return GetTextColor(); }
     public Color GetSchedErrorBrush() { return GetTextColor(); }
     public Color ive() { return GetHighlightColor(); }
-    public Color ivg() { return GetFooterColor(); }
     public Color GetEmptyRowColor() { return GetFooterColor(); }
     public Color GetSeparatorColor() { return GetFooterColor(); }
     public Color GetDataErrorBrush() { return GetFooterColor(); }

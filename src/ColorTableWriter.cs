@@ -24,7 +24,7 @@ internal sealed class ColorTableWriter : PdfReport {
             row.VerticalAlignment = VerticalAlignment.Center;
             DocumentExtensions.AddTextWrapped(DocumentExtensions.SetBold(row.Cells[0].AddParagraph(), true),
                 pair.Key.GetOwnerName(), font, 2.5f);
-            row.Cells[0].Shading.Color = DocumentExtensions.ToMigraColor(GetColorScheme().iva());
+            row.Cells[0].Shading.Color = DocumentExtensions.ToMigraColor(GetColorScheme().GetTextColor());
             row.VerticalAlignment = VerticalAlignment.Center;
             // float.ToString follows the current culture, so decimal separators depend on machine
             // settings.

@@ -60,7 +60,7 @@ sealed class DocumentTableFiller : ReportBuilder
 					caption += ResourceStrings.grv(2000336555) + LocalizedText.LookupTextOther(ResourceStrings.grv(2000301898));
 				}
 				DocumentExtensions.AddTextWrapped(DocumentExtensions.SetBold(row.Cells[0].AddParagraph(), true), caption, DefaultFont, 2.5f);
-				row.Cells[0].Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().iuy());
+				row.Cells[0].Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().GetBorderColor());
 				row.VerticalAlignment = VerticalAlignment.Center;
 				// Column 0 holds the caption and days start at column 1, so the table needs
 				// days.Count + 1 columns.
@@ -111,7 +111,7 @@ sealed class DocumentTableFiller : ReportBuilder
 					}
 				}
 				separator = table.AddRow();
-				separator.Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().ivg());
+				separator.Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().GetFooterColor());
 				// Merging right by days.Count spans the caption cell and every day cell; for
 				// example, 7 days gives 8 merged cells.
 				separator[0].MergeRight = days.Count;

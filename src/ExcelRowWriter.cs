@@ -39,14 +39,14 @@ sealed class ExcelRowWriter : ExcelSectionWriter
             mergedRange.Style.HorizontalAlignment = ExcelHorizontalAlignment.Center;
             mergedRange.Style.VerticalAlignment = ExcelVerticalAlignment.Center;
 
-            ExcelRangeExtensions.SetFillColor(GetCellRange(rowIndex, 1, rowIndex, 1), GetColorScheme().iva());
+            ExcelRangeExtensions.SetFillColor(GetCellRange(rowIndex, 1, rowIndex, 1), GetColorScheme().GetTextColor());
 
             // When this layout flag is set, each member gets a filled spacer row under it, so
             // rowIndex moves on by two per member.
             if (GetPageLayout().kaa())
             {
                 mergedRange = GetCellRange(rowIndex + 1, 1, rowIndex + 1, columnIndex - 1);
-                ExcelRangeExtensions.SetFillColor(mergedRange, GetColorScheme().ivg());
+                ExcelRangeExtensions.SetFillColor(mergedRange, GetColorScheme().GetFooterColor());
                 SetOutsideBorder(mergedRange, ExcelBorderStyle.Thin);
 
                 rowIndex++;

@@ -32,7 +32,7 @@ sealed class ExcelSheetWriter : ExcelSectionWriter
       // Now format the heading line and merge all cells together.
       currentCell = GetCellRange(excelPageLinePosition, 1, excelPageLinePosition, numberOfColumnsToFill);
 
-      ExcelRangeExtensions.SetFillColor(currentCell, GetColorScheme().iuy());
+      ExcelRangeExtensions.SetFillColor(currentCell, GetColorScheme().GetBorderColor());
       SetOutsideBorder(currentCell, ExcelBorderStyle.Thin);
       currentCell.Style.Font.Bold = true;
       ExcelRangeExtensions.MergeRange(currentCell);
@@ -80,7 +80,7 @@ sealed class ExcelSheetWriter : ExcelSectionWriter
           currentCell.Style.HorizontalAlignment = ExcelHorizontalAlignment.Center;
           currentCell.Style.VerticalAlignment = ExcelVerticalAlignment.Center;
 
-          ExcelRangeExtensions.SetFillColor(GetCellRange(excelPageLinePosition, 1, excelPageLinePosition, 1), GetColorScheme().iva());
+          ExcelRangeExtensions.SetFillColor(GetCellRange(excelPageLinePosition, 1, excelPageLinePosition, 1), GetColorScheme().GetTextColor());
 
           excelPageLinePosition++;         // Increment excel line count as we have written to this page.
         }
@@ -93,7 +93,7 @@ sealed class ExcelSheetWriter : ExcelSectionWriter
         // filled, bordered row.
         currentCell = GetCellRange(excelPageLinePosition, 1, excelPageLinePosition, numberOfColumnsToFill);
 
-        ExcelRangeExtensions.SetFillColor(currentCell, GetColorScheme().ivg());
+        ExcelRangeExtensions.SetFillColor(currentCell, GetColorScheme().GetFooterColor());
         SetOutsideBorder(currentCell, ExcelBorderStyle.Thin);
 
         excelPageLinePosition++;

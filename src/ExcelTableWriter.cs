@@ -60,7 +60,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 				}
 				range.Style.Font.Bold = true;
 				range.Style.WrapText = true;
-				ExcelRangeExtensions.SetFillColor(range, GetColorScheme().iuy());
+				ExcelRangeExtensions.SetFillColor(range, GetColorScheme().GetBorderColor());
 				range.Style.VerticalAlignment = ExcelVerticalAlignment.Center;
 				cellColumn = 1;
 				foreach (DayRecord day in days)
@@ -112,7 +112,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 				// The separator row spans columns 1 to lastColumn and is merged into one cell.
 				row++;
 				range = GetCellRange(row, 1, row, lastColumn);
-				ExcelRangeExtensions.SetFillColor(range, GetColorScheme().ivg());
+				ExcelRangeExtensions.SetFillColor(range, GetColorScheme().GetFooterColor());
 				SetOutsideBorder(range, ExcelBorderStyle.Thin);
 				range.Style.Font.Bold = true;
 				ExcelRangeExtensions.MergeRange(range);

@@ -25,7 +25,7 @@ internal sealed class HtmlRowWriter : ReportWriterBase
         {
             lgk.RenderBeginTag(HtmlTextWriterTag.Tr);
             lgk.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, ResourceStrings.grv(2000291034));
-            lgk.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().iva()));
+            lgk.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetTextColor()));
 
             // The first cell holds the name and each day adds one more cell, giving ctx.Count + 1
             // cells per row.
@@ -55,7 +55,7 @@ internal sealed class HtmlRowWriter : ReportWriterBase
             {
                 // The spacer spans the name column plus one column per day. For example, 7 days
                 // give a span of 8.
-                WriteColoredSpacer(lgk, GetStyle().ivg(), ctx.Count + 1);
+                WriteColoredSpacer(lgk, GetStyle().GetFooterColor(), ctx.Count + 1);
             }
         }
     }

@@ -27,7 +27,7 @@ internal sealed class RowBuilder : ReportBuilder
                     negot_assignment.GetPrimaryText(), negot_assignment.GetSecondaryText())).Format.
                     Font.Bold = true;
             }
-            new_row.Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().iuy());
+            new_row.Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().GetBorderColor());
             // Spans the heading across all day columns; the table needs days.Count + 1 columns,
             // with column 0 for names.
             new_row.Cells[0].MergeRight = days.Count;
@@ -58,7 +58,7 @@ internal sealed class RowBuilder : ReportBuilder
                 var new_one_row = table.AddRow();
                 {
                     new_one_row.Shading.Color =
-                        DocumentExtensions.ToMigraColor(GetPalette().ivg());
+                        DocumentExtensions.ToMigraColor(GetPalette().GetFooterColor());
                     new_one_row.Cells[0].MergeRight = days.Count;
                 }
             }

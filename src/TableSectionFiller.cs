@@ -14,7 +14,7 @@ internal sealed class TableSectionFiller : ReportBuilder
             Row row = table.AddRow();
             row.VerticalAlignment = VerticalAlignment.Center;
             DocumentExtensions.AddTextWrapped(DocumentExtensions.SetBold(row.Cells[0].AddParagraph(), true), member.GetOwnerName(), DefaultFont, 2.5f);
-            row.Cells[0].Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().iva());
+            row.Cells[0].Shading.Color = DocumentExtensions.ToMigraColor(GetPalette().GetTextColor());
             // Column 0 holds the name, so day i goes to cell i + 1.
             for (int i = 0; i < days.Count; i++)
             {
