@@ -10,12 +10,12 @@ sealed class AverageLoadRule : RecordEditorBase
 
     /// <summary>
     /// A target of 0 or less turns the check off and scores 0. With no employees the average is 0.
-    /// A shortfall is scaled by djs and truncated, with a floor of 1: target 8, average 7.5 and djs
-    /// 1 give 0.5, which becomes 1.
+    /// A shortfall is scaled by GetDuration and truncated, with a floor of 1: target 8, average 7.5
+    /// and GetDuration 1 give 0.5, which becomes 1.
     /// </summary>
     public override uint GetVersion()
     {
-        float target = filter.djw();
+        float target = filter.GetFirstFloat();
         isEnabled = true;
         version = 0u;
 
@@ -40,7 +40,7 @@ sealed class AverageLoadRule : RecordEditorBase
             if (total < target)
             {
                 isEnabled = false;
-                version = (uint)((target - total) * filter.djs());
+                version = (uint)((target - total) * filter.GetDuration());
                 if (version == 0u)
                 {
                     version = 1u;

@@ -35,18 +35,13 @@ sealed class ElementState
 
     // The names the rule classes use: the duration is the weight a failed check is multiplied
     // by, the first part holds the limit, the extras the objects a check reads.
-    public int djs() { return GetDuration(); }
     public int GetRate() { return GetDuration(); }
     public int GetWeight() { return GetDuration(); }
-    public int dju() { return GetFirstValue(); }
     public int GetCount() { return GetFirstValue(); }
     public int GetThreshold() { return GetFirstValue(); }
-    public float djw() { return GetFirstFloat(); }
-    public object[] djy() { return GetExtras(); }
     public object[] GetItems() { return GetExtras(); }
     public object[] GetParameters() { return GetExtras(); }
     public object[] GetGroups() { return GetExtras(); }
-    public List<StateSnapshot> dkg() { return GetParts(); }
     public List<StateSnapshot> GetSettings() { return GetParts(); }
 
     public int GetStart()

@@ -315,14 +315,14 @@ internal sealed class ValidationCheck : MetricBase
     public override uint GetVersion()
     {
         // Passes with version 0 when no hours are required. Otherwise version is the shortfall
-        // times djs(), truncated but at least 1. For example, 37.9 of 38 hours with djs() at 5
-        // gives 1 rather than 0.
-        float requiredHours = filter.djw();
+        // times GetDuration(), truncated but at least 1. For example, 37.9 of 38 hours with
+        // GetDuration() at 5 gives 1 rather than 0.
+        float requiredHours = filter.GetFirstFloat();
         isEnabled = true;
         version = 0u;
         if (requiredHours > 0f)
         {
-            RosterGroup group = filter.djy()[0] as RosterGroup;
+            RosterGroup group = filter.GetExtras()[0] as RosterGroup;
             scale = requiredHours;
             float totalHours = 0f;
             foreach (DayRecord day in group.GetShifts())
@@ -331,7 +331,7 @@ internal sealed class ValidationCheck : MetricBase
             if (totalHours < requiredHours)
             {
                 isEnabled = false;
-                version = (uint)((requiredHours - totalHours) * filter.djs());
+                version = (uint)((requiredHours - totalHours) * filter.GetDuration());
                 if (version == 0u)
                     version = 1u;
             }

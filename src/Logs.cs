@@ -95,14 +95,14 @@ internal sealed class QueueWaitEstimator : RecordEditorBase
 
     public override uint GetVersion()
     {
-      int num = this.filter.dju();
+      int num = this.filter.GetFirstValue();
       this.isEnabled = true;
       this.version = new System.Nullable<uint>(0U);
       // Zero or negative counts from the filter leave the result at 0 and the check passing.
       if (num > 0)
       {
         this.count = num;
-        ColoredSlot slot = this.filter.djy()[0] as ColoredSlot;
+        ColoredSlot slot = this.filter.GetExtras()[0] as ColoredSlot;
         this.isEnabled = true;
         int index = 0;
         // An entry qualifies when its employee's weight is at least the slot's weight, so equal
@@ -113,12 +113,12 @@ internal sealed class QueueWaitEstimator : RecordEditorBase
             ++index;
         }
         this.size = index;
-        // The result is djs() times the shortfall. For example, 3 needed, 1 qualified and djs() of
-        // 15 give 15 * 2 = 30.
+        // The result is GetDuration() times the shortfall. For example, 3 needed, 1 qualified and
+        // GetDuration() of 15 give 15 * 2 = 30.
         if (index < num)
         {
           this.isEnabled = false;
-          this.version = new System.Nullable<uint>((uint) (this.filter.djs() * (num - index)));
+          this.version = new System.Nullable<uint>((uint) (this.filter.GetDuration() * (num - index)));
         }
       }
       return this.version.Value;

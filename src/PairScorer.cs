@@ -9,15 +9,15 @@ internal sealed class PairScorer : MetricBase
     /// </summary>
     public override uint GetVersion()
     {
-        int limit = filter.dju();
+        int limit = filter.GetFirstValue();
         count = limit;
         isEnabled = false;
         var clashes = 0;
         // The two days may be absent. The third argument must be page settings, since it is used
         // without a null check.
-        DayRecord firstDay = filter.djy()[0] as DayRecord;
-        DayRecord secondDay = filter.djy()[1] as DayRecord;
-        PageSettings2 settings = filter.djy()[2] as PageSettings2;
+        DayRecord firstDay = filter.GetExtras()[0] as DayRecord;
+        DayRecord secondDay = filter.GetExtras()[1] as DayRecord;
+        PageSettings2 settings = filter.GetExtras()[2] as PageSettings2;
 
         // Without duplex nothing is counted, so clashes stays zero.
         if (settings.GetDuplex())
@@ -101,7 +101,7 @@ internal sealed class PairScorer : MetricBase
         }
         else
         {
-            version = (uint)((clashes - limit) * filter.djs());
+            version = (uint)((clashes - limit) * filter.GetDuration());
             // A nonzero excess always yields at least 1, even when the weight is zero.
             if (version == 0u)
             {

@@ -22,11 +22,11 @@ sealed class ScoreRule2 : RecordEditorBase
     {
         blank = 0;
         isEnabled = false;
-        if (filter.dkg().Count > 0)
+        if (filter.GetParts().Count > 0)
         {
-            Dictionary<ColoredSlot, CountBucket> count = new Dictionary<ColoredSlot, CountBucket>(filter.dkg().Count);
+            Dictionary<ColoredSlot, CountBucket> count = new Dictionary<ColoredSlot, CountBucket>(filter.GetParts().Count);
             CountBucket tempObject;
-            foreach (StateSnapshot snapshot in filter.dkg())
+            foreach (StateSnapshot snapshot in filter.GetParts())
             {
                 Cell2<ColoredSlot> slots = (Cell2<ColoredSlot>)snapshot.GetPayload();
                 ColoredSlot slot = slots.GetItem();
@@ -64,7 +64,7 @@ sealed class ScoreRule2 : RecordEditorBase
         {
             // The score is truncated to uint. With no snapshots, blank stays 0 and the rule
             // passes.
-            version = (uint)((blank + positions) * filter.djs());
+            version = (uint)((blank + positions) * filter.GetDuration());
         }
         else
         {

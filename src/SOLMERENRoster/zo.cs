@@ -732,11 +732,11 @@ namespace SOLMERENRoster
             sharedCount = 0;
             shiftCount = 0;
 
-            if (this.filter.dkg().Count > 0)
+            if (this.filter.GetParts().Count > 0)
             {
-                List<ReportFilter> filters = new List<ReportFilter>(this.filter.dkg().Count);
+                List<ReportFilter> filters = new List<ReportFilter>(this.filter.GetParts().Count);
 
-                foreach (StateSnapshot snapshot in this.filter.dkg())
+                foreach (StateSnapshot snapshot in this.filter.GetParts())
                 {
                     // Every snapshot payload must be a ReportFilter, otherwise the cast throws
                     // InvalidCastException.
@@ -771,9 +771,9 @@ namespace SOLMERENRoster
 
                 if (sharedCount > 0)
                 {
-                    // The cost is sharedCount times djs(). isEnabled set to false makes BuildKey
+                    // The cost is sharedCount times GetDuration(). isEnabled set to false makes BuildKey
                     // produce the formatted text.
-                    this.version = (uint)(sharedCount * this.filter.djs());
+                    this.version = (uint)(sharedCount * this.filter.GetDuration());
                     this.isEnabled = false;
                 }
             }
