@@ -14,35 +14,28 @@ internal sealed class Booking : Record
     private bool timed;
 
     // List entry: the kind of leave.
-    public ListEntry ksx() { return entry; }
     public ListEntry GetEntry() { return entry; }
     public ListEntry GetResource() { return entry; }
     public ListEntry GetCategory() { return entry; }
     public void SetEntry(ListEntry value) { entry = value; }
 
     // Start of the booking.
-    public DateTime ksz() { return start; }
     public DateTime GetStart() { return start; }
     public DateTime GetStartDate() { return start; }
-    public void kta(DateTime value) { start = value; }
     public void SetStart(DateTime value) { start = value; }
 
     // End of the booking.
-    public DateTime ktb() { return end; }
     public DateTime GetEnd() { return end; }
     public DateTime GetEndDate() { return end; }
-    public void ktc(DateTime value) { end = value; }
     public void SetEnd(DateTime value) { end = value; }
 
     // Free text of the booking.
-    public string ktd() { return label; }
     public string GetLabel() { return label; }
     public string GetNote() { return label; }
     public void SetLabel(string value) { label = value; }
     public void SetNote(string value) { label = value; }
 
     // Timed flag.
-    public bool ktf() { return timed; }
     public bool IsTimed() { return timed; }
     public bool IsActive() { return timed; }
     public bool GetFlag() { return timed; }

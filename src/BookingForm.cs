@@ -135,7 +135,7 @@ internal sealed class BookingForm : TextFormatPanel
             {
                 ev = _eventsInRange.SelectedRows[0].Tag as Booking;
                 this.GetController().__n1c9ae0764b8afab1d2438346().__n2e5d2029ebab9b24ee4b940c(new SyncOperation(ev, this.GetCurrentStaff()));
-                var overwriteValidation = this.GetActivePeriod() != null && ev.ksz() <= GetActivePeriod().GetStartDate() && ev.ktb() >= this.GetActivePeriod().GetCreatedDate();
+                var overwriteValidation = this.GetActivePeriod() != null && ev.GetStart() <= GetActivePeriod().GetStartDate() && ev.GetEnd() >= this.GetActivePeriod().GetCreatedDate();
                 this.MarkChanged(overwriteValidation);
                 this._eventsInRange.Rows.Remove(this._eventsInRange.SelectedRows[0]);
                 this._calendar.SetCellRanges(GetCurrentStaff().GetFilteredItems());
@@ -545,7 +545,7 @@ internal sealed class BookingForm : TextFormatPanel
             _programSelectCombobox,
             GetRoster().hrv().ToList(),
             entry => entry.GetPrimaryText(),
-            _currentEvent != null ? _currentEvent.ksx() : null,
+            _currentEvent != null ? _currentEvent.GetEntry() : null,
             false);
     }
 
@@ -615,11 +615,11 @@ internal sealed class BookingForm : TextFormatPanel
             // InPeriod and Custom keep a booking only if it starts no later than the range start
             // and ends no earlier than the range end.
             if (all
-                || (future && booking.ksz() >= periodStart)
-                || (past && booking.ktb() <= periodEnd)
-                || (inPeriod && !(booking.ksz() > periodStart) && !(booking.ktb() < periodEnd))
-                || (notEnded && booking.ktb() >= periodEnd)
-                || (custom && !(booking.ksz() > _subPeriodSelect.GetStartDate()) && !(booking.ktb() < _subPeriodSelect.GetEndDate())))
+                || (future && booking.GetStart() >= periodStart)
+                || (past && booking.GetEnd() <= periodEnd)
+                || (inPeriod && !(booking.GetStart() > periodStart) && !(booking.GetEnd() < periodEnd))
+                || (notEnded && booking.GetEnd() >= periodEnd)
+                || (custom && !(booking.GetStart() > _subPeriodSelect.GetStartDate()) && !(booking.GetEnd() < _subPeriodSelect.GetEndDate())))
             {
                 filtered.Add(booking);
             }
@@ -635,19 +635,19 @@ internal sealed class BookingForm : TextFormatPanel
             foreach (Booking booking in filtered)
             {
                 DataGridViewRow row = _eventsInRange.Rows[rowIndex++];
-                string begin = DateTimeExtensions.ToFormattedDate(booking.ksz(), DateFormat.Short);
-                string end = DateTimeExtensions.ToFormattedDate(booking.ktb(), DateFormat.Short);
-                if (booking.ktf())
+                string begin = DateTimeExtensions.ToFormattedDate(booking.GetStart(), DateFormat.Short);
+                string end = DateTimeExtensions.ToFormattedDate(booking.GetEnd(), DateFormat.Short);
+                if (booking.IsTimed())
                 {
                     // Timed bookings also show their time, joined to the date by a separator
                     // string.
-                    begin = begin + ResourceStrings.grv(2000305254) + DateTimeExtensions.ToDisplayTime(booking.ksz());
-                    end = end + ResourceStrings.grv(2000305254) + DateTimeExtensions.ToDisplayTime(booking.ktb());
+                    begin = begin + ResourceStrings.grv(2000305254) + DateTimeExtensions.ToDisplayTime(booking.GetStart());
+                    end = end + ResourceStrings.grv(2000305254) + DateTimeExtensions.ToDisplayTime(booking.GetEnd());
                 }
                 row.Cells[0].Value = begin;
                 row.Cells[1].Value = end;
-                row.Cells[2].Value = booking.ksx().GetPrimaryText();
-                row.Cells[3].Value = booking.ktd();
+                row.Cells[2].Value = booking.GetEntry().GetPrimaryText();
+                row.Cells[3].Value = booking.GetLabel();
                 row.Tag = booking;
             }
         }
@@ -673,16 +673,16 @@ internal sealed class BookingForm : TextFormatPanel
     {
         if (booking != null)
         {
-            dateTimePicker1.Value = booking.ksz();
-            dateTimePicker0.Value = booking.ktb();
-            _eventText.Text = booking.ktd();
-            ComboHelper.SelectItem<ListEntry>(_programSelectCombobox, booking.ksx());
+            dateTimePicker1.Value = booking.GetStart();
+            dateTimePicker0.Value = booking.GetEnd();
+            _eventText.Text = booking.GetLabel();
+            ComboHelper.SelectItem<ListEntry>(_programSelectCombobox, booking.GetEntry());
             _deadLineGroupBox.Text = FormatLabel(ResourceStrings.grv(2000309866), new string[0]);
             _appendApplyApply.Text = FormatLabel(ResourceStrings.grv(2000309652), new string[0]);
             // Disabled after the text and program are filled, because their change events turn
             // Apply on.
             _appendApplyApply.Enabled = false;
-            _setFullTime.Checked = booking.ktf();
+            _setFullTime.Checked = booking.IsTimed();
         }
         else
         {
@@ -756,13 +756,13 @@ internal sealed class BookingForm : TextFormatPanel
         if (GetActivePeriod() != null)
         {
             var probe = new Booking();
-            probe.kta(DateTimeExtensions.WithHourMinute(dateTimePicker1.Value, 0, 0));
-            probe.ktc(DateTimeExtensions.WithHourMinute(dateTimePicker0.Value, 0, 0));
-            if (probe.ksz() <= GetActivePeriod().GetStartDate() && probe.ktb() >= GetActivePeriod().GetCreatedDate())
+            probe.SetStart(DateTimeExtensions.WithHourMinute(dateTimePicker1.Value, 0, 0));
+            probe.SetEnd(DateTimeExtensions.WithHourMinute(dateTimePicker0.Value, 0, 0));
+            if (probe.GetStart() <= GetActivePeriod().GetStartDate() && probe.GetEnd() >= GetActivePeriod().GetCreatedDate())
             {
                 affectsPeriod = true;
             }
-            else if (_currentEvent != null && _currentEvent.ksz() <= GetActivePeriod().GetStartDate() && _currentEvent.ktb() >= GetActivePeriod().GetCreatedDate())
+            else if (_currentEvent != null && _currentEvent.GetStart() <= GetActivePeriod().GetStartDate() && _currentEvent.GetEnd() >= GetActivePeriod().GetCreatedDate())
             {
                 affectsPeriod = true;
             }
@@ -814,7 +814,7 @@ internal sealed class BookingForm : TextFormatPanel
             // Touching bounds do not count as an overlap, so a booking ending at exactly 09:00
             // does not clash with one starting at 09:00. Untimed bookings run 00:00–23:59, so
             // bookings on adjacent days never touch.
-            if (ev.ksz() >= range.rangeEnd || ev.ktb() <= range.rangeStart) // case when events don't intersects by time
+            if (ev.GetStart() >= range.rangeEnd || ev.GetEnd() <= range.rangeStart) // case when events don't intersects by time
                 continue;
             // A booking being edited must not clash with itself. Any other intersecting booking
             // ends the scan.
@@ -861,7 +861,7 @@ internal sealed class BookingForm : TextFormatPanel
                 Booking booking = _eventsInRange.Rows[i].Tag as Booking;
                 // The first row whose span contains the picked day is selected. This happens only
                 // when no add or edit is in progress.
-                if (booking.ksz() <= e.Start && booking.ktb() >= e.Start)
+                if (booking.GetStart() <= e.Start && booking.GetEnd() >= e.Start)
                 {
                     _eventsInRange.Rows[i].Selected = true;
                     return;

@@ -109,7 +109,7 @@ internal static class MemberHelpers
                 spanningItem = session.GetOwner().FirstItemSpanning(firstBooking.GetPeriod());
                 if (spanningItem != null)
                 {
-                    matching = spanningItem.ksx().GetSecondaryText();
+                    matching = spanningItem.GetEntry().GetSecondaryText();
                 }
             }
 
@@ -229,7 +229,7 @@ internal static class MemberHelpers
 
     private static string GetItemText(Booking item)
     {
-        return item.ksx().GetSecondaryText();
+        return item.GetEntry().GetSecondaryText();
     }
 
     private static int CompareByOwnerName(WorkspaceSession first, WorkspaceSession second)

@@ -212,7 +212,7 @@ internal static class PayCalculator
             }
             // Hourly staff are paid extra for bookings with hfx() set. Salaried staff lose pay for
             // bookings without it.
-            foreach (Booking booking in session.GetOwner().joq().Where(b => b.ksx().hfx()))
+            foreach (Booking booking in session.GetOwner().joq().Where(b => b.GetEntry().hfx()))
                 totalPay += session.GetOwner().jod().Value * (decimal)CalculateHolidayHours(booking, group);
         }
         else
@@ -230,7 +230,7 @@ internal static class PayCalculator
                 // Read-only groups keep the full amount with no booking deductions.
                 if (!group.IsReadOnly())
                 {
-                    foreach (Booking booking in session.GetOwner().joq().Where(b => !b.ksx().hfx()))
+                    foreach (Booking booking in session.GetOwner().joq().Where(b => !b.GetEntry().hfx()))
                         pay -= session.GetOwner().job().Value * (decimal)CalculateHolidayHours(booking, group);
                 }
                 // A result of zero or below adds nothing.
@@ -277,17 +277,17 @@ internal static class PayCalculator
     {
         // A booking wholly outside EndDate to StartDate gives 0. Any other booking is clipped to
         // the first and last shift dates.
-        if (booking.ktb().Date < group.GetEndDate() || booking.ksz().Date > group.GetStartDate())
+        if (booking.GetEnd().Date < group.GetEndDate() || booking.GetStart().Date > group.GetStartDate())
             return 0f;
-        DateTime start = booking.ksz() < group.GetFirstShift().GetDate() ? group.GetFirstShift().GetDate() : booking.ksz();
-        DateTime end = booking.ktb().Date > group.GetLastShift().GetDate()
-            ? (booking.ktf() ? group.GetLastShift().GetDate().AddDays(1d) : group.GetLastShift().GetDate())
-            : booking.ktb();
+        DateTime start = booking.GetStart() < group.GetFirstShift().GetDate() ? group.GetFirstShift().GetDate() : booking.GetStart();
+        DateTime end = booking.GetEnd().Date > group.GetLastShift().GetDate()
+            ? (booking.IsTimed() ? group.GetLastShift().GetDate().AddDays(1d) : group.GetLastShift().GetDate())
+            : booking.GetEnd();
         TimeWindow window = new TimeWindow(start, end);
         float hours = window.GetDurationHours();
-        // Bookings without ktf() count whole days times GetPadding(), so three days at 7.6 give
+        // Bookings without IsTimed() count whole days times GetPadding(), so three days at 7.6 give
         // 22.8.
-        if (!booking.ktf())
+        if (!booking.IsTimed())
             hours = ((end.Date - start.Date).Days + 1) * group.GetHost().hra().byx().GetPadding();
         return hours;
     }

@@ -110,19 +110,19 @@ internal sealed class HighlightCalendar : System.Windows.Forms.MonthCalendar
                 {
                     foreach (Booking current2 in this.GetCellRanges())
                     {
-                        // A booking is skipped only when ktb() is before the view. Days of a
+                        // A booking is skipped only when GetEnd() is before the view. Days of a
                         // partly visible range still go through GetDayRectangle.
-                        if (DateTime.Compare(current2.ksz(), this.displayEnd) > 0)
+                        if (DateTime.Compare(current2.GetStart(), this.displayEnd) > 0)
                         {
                             break;
                         }
-                        else if (DateTime.Compare(current2.ktb(), this.displayStart) >= 0)
+                        else if (DateTime.Compare(current2.GetEnd(), this.displayStart) >= 0)
                         {
-                            using (Brush brush3 = new SolidBrush(graphics.GetNearestColor(current2.ksx().hfv())))
+                            using (Brush brush3 = new SolidBrush(graphics.GetNearestColor(current2.GetEntry().hfv())))
                             {
-                                DateTime dateTime = current2.ksz();
-                                // Inclusive walk from ksz() to ktb(), one cell per day.
-                                while (DateTime.Compare(dateTime, current2.ktb()) <= 0)
+                                DateTime dateTime = current2.GetStart();
+                                // Inclusive walk from GetStart() to GetEnd(), one cell per day.
+                                while (DateTime.Compare(dateTime, current2.GetEnd()) <= 0)
                                 {
                                     Rectangle rectangle3 = this.GetDayRectangle(dateTime);
                                     if (!rectangle3.IsEmpty)

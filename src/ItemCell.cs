@@ -124,7 +124,7 @@ internal sealed class ItemCell : DataGridViewTextBoxCell
         // entry, then grey when nothing is linked, else white.
         if ( HasContext() )
         {
-            base.Style.BackColor = GetContext().ksx().GetSwatchColor();
+            base.Style.BackColor = GetContext().GetEntry().GetSwatchColor();
         }
         else if ( GetLinkedEntry() != null && !GetSession().GetOwnerSchema().cnb( GetLinkedEntry() ) )
         {

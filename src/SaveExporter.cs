@@ -324,9 +324,9 @@ internal static class SaveExporter
         if (businessObject is Booking)
         {
             var v = businessObject as Booking;
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293821), v.ksx().GetRowGuid().ToString());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000325574), v.ksz().ToString());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000324135), v.ktb().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293821), v.GetEntry().GetRowGuid().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000325574), v.GetStart().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000324135), v.GetEnd().ToString());
         }
     }
 
