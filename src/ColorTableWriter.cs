@@ -31,7 +31,7 @@ internal sealed class ColorTableWriter : PdfReport {
             row.Cells[1].AddParagraph(pair.Value[0].ToString());
             row.Cells[2].AddParagraph(pair.Value[1].ToString());
             row.Cells[3].AddParagraph(pair.Value[2].ToString());
-            if (GetPageLayout().kaa()) {
+            if (GetPageLayout().GetEnabled()) {
                 AddFooterRow(table);
             }
         }

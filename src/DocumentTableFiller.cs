@@ -30,9 +30,9 @@ sealed class DocumentTableFiller : ReportBuilder
 		members = MemberHelpers.GetSortedMembers(group);
 		foreach (TimeBlock block in blocks)
 		{
-			// When GetLayout().kaw() is true, a block that no member of the group references is
+			// When GetLayout().GetExpanded() is true, a block that no member of the group references is
 			// left out.
-			if (GetLayout().kaw())
+			if (GetLayout().GetExpanded())
 			{
 				if (members.TrueForAll(member => !MemberHelpers.ContainsOwnedReference(group, member, block)))
 				{
@@ -81,7 +81,7 @@ sealed class DocumentTableFiller : ReportBuilder
 					{
 						paragraph = row.Cells[column].AddParagraph();
 						ownerWritten = false;
-						showOwner = GetLayout().kae() && booking.GetOwner() != null;
+						showOwner = GetLayout().GetLocked() && booking.GetOwner() != null;
 						written = 0;
 						foreach (WorkspaceSession session in booking.GetEntries())
 						{
@@ -96,7 +96,7 @@ sealed class DocumentTableFiller : ReportBuilder
 									ownerWritten = true;
 								}
 								DocumentExtensions.AddFormattedTextWrapped(paragraph, session.GetOwnerName(), DefaultFont, MigraDocCore.DocumentObjectModel.TextFormat.Bold, 2.2f);
-								if (!GetRequest().ifl().kai())
+								if (!GetRequest().ifl().GetSelected())
 								{
 									paragraph.AddText(ResourceStrings.grv(2000337149) + timeWindow.FormatRange());
 								}

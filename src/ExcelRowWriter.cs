@@ -43,7 +43,7 @@ sealed class ExcelRowWriter : ExcelSectionWriter
 
             // When this layout flag is set, each member gets a filled spacer row under it, so
             // rowIndex moves on by two per member.
-            if (GetPageLayout().kaa())
+            if (GetPageLayout().GetEnabled())
             {
                 mergedRange = GetCellRange(rowIndex + 1, 1, rowIndex + 1, columnIndex - 1);
                 ExcelRangeExtensions.SetFillColor(mergedRange, GetColorScheme().GetFooterColor());
@@ -58,7 +58,7 @@ sealed class ExcelRowWriter : ExcelSectionWriter
         columnIndex = 2;
         // Day-column borders run from the section start down to this row. With no members,
         // rowIndex stays at spreadsheetIndex + 3.
-        int lastRowIndex = GetPageLayout().kaa() ? rowIndex - 1 : rowIndex;
+        int lastRowIndex = GetPageLayout().GetEnabled() ? rowIndex - 1 : rowIndex;
 
         foreach (DayRecord column in columnsList)
         {
@@ -68,7 +68,7 @@ sealed class ExcelRowWriter : ExcelSectionWriter
             columnIndex++;
         }
 
-        this.worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().ifl().kas());
+        this.worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().ifl().GetPosition());
         // Returns the row after the last one written, where the next section starts.
         return rowIndex;
     }

@@ -191,22 +191,22 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		int pageCount = 1;
 		// Pages are the ceiling of shifts over the page size: 31 shifts at 7 per page give 5
 		// pages, the last holding 3. A size of 0, or one covering all shifts, gives a single page.
-		if (GetPageLayout().kak() > 0 && GetPageLayout().kak() < group.GetShifts().Length)
+		if (GetPageLayout().GetPriority() > 0 && GetPageLayout().GetPriority() < group.GetShifts().Length)
 		{
-			int fullPages = group.GetShifts().Length / GetPageLayout().kak();
-			pageCount = ((group.GetShifts().Length % GetPageLayout().kak() != 0) ? (fullPages + 1) : fullPages);
+			int fullPages = group.GetShifts().Length / GetPageLayout().GetPriority();
+			pageCount = ((group.GetShifts().Length % GetPageLayout().GetPriority() != 0) ? (fullPages + 1) : fullPages);
 		}
 		for (int i = 0; i < pageCount; i++)
 		{
 			List<DayRecord> list = new List<DayRecord>();
-			int skip = i * GetPageLayout().kak();
-			if (GetPageLayout().kak() == 0)
+			int skip = i * GetPageLayout().GetPriority();
+			if (GetPageLayout().GetPriority() == 0)
 			{
 				list = group.GetShifts().ToList();
 			}
 			else
 			{
-				list = group.GetShifts().Skip(skip).Take(GetPageLayout().kak())
+				list = group.GetShifts().Skip(skip).Take(GetPageLayout().GetPriority())
 					.ToList();
 			}
 			int headerRow = 2 + row;

@@ -20,7 +20,7 @@ sealed class ExcelSheetWriter : ExcelSectionWriter
     foreach (TimeBlock currentBlock in list)
     {
       // Skip the block when the layout asks for it and nobody is scheduled to it.
-      if (GetPageLayout().kaw() && members.TrueForAll(member => !MemberHelpers.ContainsOwnedReference(group, member, currentBlock)))
+      if (GetPageLayout().GetExpanded() && members.TrueForAll(member => !MemberHelpers.ContainsOwnedReference(group, member, currentBlock)))
       {
         continue;
       }
@@ -114,7 +114,7 @@ sealed class ExcelSheetWriter : ExcelSectionWriter
     // Set the width of the name column.
     ExcelRange nameColumnCell = GetCellRange(excelPageLinePosition, 1, excelPageLinePosition, 1);
     // The range is only used to reach the worksheet. The width applies to the whole first column.
-    nameColumnCell.Worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().ifl().kas());
+    nameColumnCell.Worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().ifl().GetPosition());
 
     return excelPageLinePosition;
   }

@@ -28,7 +28,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 		row = startRow + 3;
 		foreach (TimeBlock block in blocks)
 		{
-			if (GetPageLayout().kaw())
+			if (GetPageLayout().GetExpanded())
 			{
 				if (members.TrueForAll(member => !MemberHelpers.ContainsOwnedReference(group, member, block)))
 				{
@@ -79,7 +79,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 					{
 						range = worksheet.Cells[row, cellColumn];
 						bool hasText = false;
-						if (GetPageLayout().kae() && booking.GetOwner() != null)
+						if (GetPageLayout().GetLocked() && booking.GetOwner() != null)
 						{
 							range.RichText.Add(string.Format(ResourceStrings.grv(2000301940), (object)booking.GetOwner().GetSecondaryText())).Bold = false;
 							hasText = true;
@@ -97,7 +97,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 								}
 								hasText = true;
 								range.RichText.Add(session.GetOwnerName()).Bold = true;
-								if (!GetRequest().ifl().kai())
+								if (!GetRequest().ifl().GetSelected())
 								{
 									range.RichText.Add(ResourceStrings.grv(2000337149) + timeWindow.FormatRange()).Bold = false;
 								}

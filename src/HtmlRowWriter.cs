@@ -51,7 +51,7 @@ internal sealed class HtmlRowWriter : ReportWriterBase
             }
             lgk.RenderEndTag();
 
-            if (GetLayout().kaa())
+            if (GetLayout().GetEnabled())
             {
                 // The spacer spans the name column plus one column per day. For example, 7 days
                 // give a span of 8.

@@ -15,9 +15,9 @@ internal sealed class RowBuilder : ReportBuilder
 
         foreach (var negot_assignment in negot_assignments)
         {
-            // When GetLayout().kaw() is true, blocks with nobody assigned are dropped entirely
+            // When GetLayout().GetExpanded() is true, blocks with nobody assigned are dropped entirely
             // instead of getting a placeholder row.
-            if (GetLayout().kaw() && all_staff.TrueForAll(o => !MemberHelpers.ContainsOwnedReference(group, o, negot_assignment)))
+            if (GetLayout().GetExpanded() && all_staff.TrueForAll(o => !MemberHelpers.ContainsOwnedReference(group, o, negot_assignment)))
             {
                 continue;
             }

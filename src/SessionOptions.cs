@@ -116,25 +116,18 @@ internal sealed class SessionOptions
 	{
 		expanded = value;
 	}
-	// The report writers' names for the same values. kak is the number of days a page holds (0
-	// for all), kaw drops the shift types nobody works, kae shows each shift's label owner, kaa
-	// draws a separator after each row, kai leaves out the times, kas is the name column's width;
-	// kap and kar pick the day and the day count of a day view.
-	public bool kaa() { return GetEnabled(); }
+	// What the values mean to the report writers: GetPriority is the number of days a page holds (0
+	// for all), GetExpanded drops the shift types nobody works, GetLocked shows each shift's label
+	// owner, GetEnabled draws a separator after each row, GetSelected leaves out the times,
+	// GetPosition is the name column's width; SetState and SetLevel pick the day and the day count
+	// of a day view. The report writers' other names for some of them follow.
 	public bool GetProcessSchedByDate() { return GetEnabled(); }
 	public bool kac() { return GetVisible(); }
-	public bool kae() { return GetLocked(); }
 	public bool ShowOwner() { return GetLocked(); }
 	public bool ShowsOwner() { return GetLocked(); }
 	public bool kag() { return GetHidden(); }
-	public bool kai() { return GetSelected(); }
 	public bool HideTimes() { return GetSelected(); }
 	public bool IsNamesOnly() { return GetSelected(); }
-	public int kak() { return GetPriority(); }
-	public void kap(DayRecord value) { SetState(value); }
-	public void kar(int value) { SetLevel(value); }
-	public int kas() { return GetPosition(); }
-	public bool kaw() { return GetExpanded(); }
 	public bool HideEmptyRows() { return GetExpanded(); }
 	public bool HideUnusedBlocks() { return GetExpanded(); }
 	/// <summary>

@@ -22,7 +22,7 @@ internal sealed class TableSectionFiller : ReportBuilder
             }
             // The same layout flag that gives the HTML and Excel views a spacer row under each
             // member.
-            if (GetLayout().kaa())
+            if (GetLayout().GetEnabled())
             {
                 AddBottomSeparatorRow(table);
             }

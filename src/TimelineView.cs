@@ -1227,8 +1227,8 @@ internal sealed class TimelineView : TextFormatPanel
         else if (sender == coverageMenuItem)
         {
             ReportRequest request = day.GetGroup().GetHost().hra().byi();
-            request.GetLayout().kap(day);
-            request.GetLayout().kar(1);
+            request.GetLayout().SetState(day);
+            request.GetLayout().SetLevel(1);
             MainWindowLauncher.Open(day.GetGroup(), request, ReportKind.Coverage, ViewKind.CoverageView);
         }
     }
