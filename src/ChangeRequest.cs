@@ -176,14 +176,14 @@ sealed class ChangeRequest : ProcessorBase
 
             foreach (WorkspaceSession session in target.GetSchedule().GetGroup().GetEntries())
             {
-                TimeWindow window = session.GetOwnerSchema().cmz(target.GetSchedule());
+                TimeWindow window = session.GetOwnerSchema().GetRule(target.GetSchedule());
                 // Sessions whose window no longer overlaps the booking are detached from it and
                 // recorded, so OnEnd can reattach them.
-                if (target.GetPeriod().IsDisjoint(window) && session.GetOwnerSchema().cnb(target))
+                if (target.GetPeriod().IsDisjoint(window) && session.GetOwnerSchema().IsAllowed(target))
                 {
-                    session.GetOwnerSchema().cnc(target, false);
+                    session.GetOwnerSchema().SetAllowed(target, false);
                     affectedSessions.Add(session);
-                    session.GetOwnerSchema().cmy(true);
+                    session.GetOwnerSchema().SetEnabled(true);
                 }
             }
         }
@@ -212,8 +212,8 @@ sealed class ChangeRequest : ProcessorBase
         // from an empty list.
         foreach (WorkspaceSession session in affectedSessions)
         {
-            session.GetOwnerSchema().cnc(target, true);
-            session.GetOwnerSchema().cmy(true);
+            session.GetOwnerSchema().SetAllowed(target, true);
+            session.GetOwnerSchema().SetEnabled(true);
         }
         affectedSessions.Clear();
 

@@ -47,7 +47,7 @@ sealed class ItemBindingTask : ProcessorBase
 		}
 		foreach (WorkspaceSession session in day.GetGroup().GetEntries())
 		{
-			session.GetOwnerSchema().cmy(true);
+			session.GetOwnerSchema().SetEnabled(true);
 		}
 		day.GetGroup().DeleteShift(day);
 		day.GetGroup().SetModified(true);
@@ -64,7 +64,7 @@ sealed class ItemBindingTask : ProcessorBase
 		}
 		foreach (WorkspaceSession session in day.GetGroup().GetEntries())
 		{
-			session.GetOwnerSchema().cmy(true);
+			session.GetOwnerSchema().SetEnabled(true);
 		}
 		day.GetGroup().SetModified(true);
 		isActive = false;

@@ -120,13 +120,13 @@ internal sealed class ItemCell : DataGridViewTextBoxCell
 
     public void RefreshStyle()
     {
-        // Colour precedence: a context's swatch colour, then red when cnb rejects the linked
+        // Colour precedence: a context's swatch colour, then red when IsAllowed rejects the linked
         // entry, then grey when nothing is linked, else white.
         if ( HasContext() )
         {
             base.Style.BackColor = GetContext().GetEntry().GetSwatchColor();
         }
-        else if ( GetLinkedEntry() != null && !GetSession().GetOwnerSchema().cnb( GetLinkedEntry() ) )
+        else if ( GetLinkedEntry() != null && !GetSession().GetOwnerSchema().IsAllowed( GetLinkedEntry() ) )
         {
             base.Style.BackColor = Color.Red;
         }

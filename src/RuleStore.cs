@@ -86,12 +86,9 @@ internal sealed class RuleStore
     public TimeWindow GetWindow(DayRecord record) { return GetRule(record); }
     public TimeWindow GetDayWindow(DayRecord record) { return GetRule(record); }
     public TimeWindow GetDayRange(DayRecord record) { return GetRule(record); }
-    public TimeWindow cmz(DayRecord record) { return GetRule(record); }
     public void SetTimeWindow(DayRecord record, TimeWindow window) { SetRule(record, window); }
     public void SetWindow(DayRecord record, TimeWindow window) { SetRule(record, window); }
-    public void cna(DayRecord record, TimeWindow window) { SetRule(record, window); }
     public bool Contains(Booking2 booking) { return IsAllowed(booking); }
-    public bool cnb(Booking2 booking) { return IsAllowed(booking); }
     public bool IsIncluded(Booking2 booking) { return IsAllowed(booking); }
     public bool IsAssigned(Booking2 booking) { return IsAllowed(booking); }
     public bool IsEnabled(Booking2 booking) { return IsAllowed(booking); }
@@ -99,7 +96,6 @@ internal sealed class RuleStore
     public bool IsContract(Booking2 booking) { return IsAllowed(booking); }
     public bool CanHold(Booking2 booking) { return IsAllowed(booking); }
     public bool GetEntryValue(Booking2 booking) { return IsAllowed(booking); }
-    public void cnc(Booking2 booking, bool allowed) { SetAllowed(booking, allowed); }
     public void SetIncluded(Booking2 booking, bool allowed) { SetAllowed(booking, allowed); }
     public void SetAssigned(Booking2 booking, bool allowed) { SetAllowed(booking, allowed); }
     public void SetEnabled(Booking2 booking, bool allowed) { SetAllowed(booking, allowed); }
@@ -107,5 +103,4 @@ internal sealed class RuleStore
     public bool HasChanges() { return GetEnabled(); }
     public void SetModified(bool value) { SetEnabled(value); }
     public void SetNeedsRefresh(bool value) { SetEnabled(value); }
-    public void cmy(bool value) { SetEnabled(value); }
 }

@@ -119,16 +119,16 @@ internal sealed class ScheduleCommand : ProcessorBase
 			SheetExporter.WriteSheetRows(this.booking, this.targetDay.GetGroup().GetHost());
 			foreach (WorkspaceSession current in this.targetDay.GetGroup().GetEntries())
 			{
-				TimeWindow window = current.GetOwnerSchema().cmz(this.targetDay);
+				TimeWindow window = current.GetOwnerSchema().GetRule(this.targetDay);
 				if (this.booking.GetPeriod().IsDisjoint(window))
 				{
-					current.GetOwnerSchema().cnc(this.booking, false);
+					current.GetOwnerSchema().SetAllowed(this.booking, false);
 				}
 				else
 				{
-					current.GetOwnerSchema().cnc(this.booking, true);
+					current.GetOwnerSchema().SetAllowed(this.booking, true);
 				}
-				current.GetOwnerSchema().cmy(true);
+				current.GetOwnerSchema().SetEnabled(true);
 			}
 			this.exported = true;
 		}

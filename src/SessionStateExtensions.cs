@@ -147,7 +147,7 @@ static class SessionStateExtensions
         }
         foreach (ReportFilter filter in document.hrl())
         {
-            filter.GetExportSettings().cmy(false);
+            filter.GetExportSettings().SetEnabled(false);
             filter.GetViewState().auo(true);
         }
         document.htb();

@@ -135,7 +135,7 @@ internal static class SheetExporter
         }
 
         // The widened window is passed on before the bookings are flagged.
-        shop.GetOwnerSchema().cna(session, eventTimeBlock);
+        shop.GetOwnerSchema().SetRule(session, eventTimeBlock);
 
         foreach (Booking2 pnlShop in session.GetActiveEntries())
         {
@@ -143,7 +143,7 @@ internal static class SheetExporter
             // widened window and false when the period is disjoint from it.
             bool cna = !pnlShop.GetPeriod().IsDisjoint(eventTimeBlock);
 
-            shop.GetOwnerSchema().cnc(pnlShop, cna);
+            shop.GetOwnerSchema().SetAllowed(pnlShop, cna);
         }
     }
 
