@@ -9,21 +9,14 @@ internal sealed class IAttributes
 {
     private readonly SortedDictionary<int, ElementState> states = new SortedDictionary<int, ElementState>();
 
-    public void jsm()
+    public void Clear()
     {
         states.Clear();
     }
 
-    public void Clear() { jsm(); }
-
-    public void jsp(ElementState state)
-    {
-        states[state.GetPriority()] = state;
-    }
-
     public void Add(ElementState state)
     {
-        jsp(state);
+        states[state.GetPriority()] = state;
     }
 
     public bool Contains(int code)
@@ -31,15 +24,14 @@ internal sealed class IAttributes
         return states.ContainsKey(code);
     }
 
-    public ElementState jsr(int code)
+    public ElementState Get(int code)
     {
         return states[code];
     }
 
-    public ElementState Get(int code) { return jsr(code); }
-    public ElementState GetElement(int code) { return jsr(code); }
-    public ElementState GetState(int code) { return jsr(code); }
-    public ElementState Find(int code) { return jsr(code); }
+    public ElementState GetElement(int code) { return Get(code); }
+    public ElementState GetState(int code) { return Get(code); }
+    public ElementState Find(int code) { return Get(code); }
 
     /// <summary>
     /// The states in code order.
@@ -57,7 +49,7 @@ internal sealed class IAttributes
         IAttributes copy = new IAttributes();
         foreach (ElementState state in states.Values)
         {
-            copy.jsp(state.Clone());
+            copy.Add(state.Clone());
         }
         return copy;
     }

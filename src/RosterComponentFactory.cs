@@ -104,29 +104,29 @@ internal static class RosterComponentFactory
             // The filter is compared by reference, so only the components of that exact booking or
             // session are built.
             if (filter == null || (object)booking == (object)filter) {
-                state = booking.GetAttributes().jsr(9);
+                state = booking.GetAttributes().Get(9);
                 RemainingQuota remainingQuota = new RemainingQuota(shift, state);
                 components.Add(remainingQuota);
 
-                state = booking.GetAttributes().jsr(6);
+                state = booking.GetAttributes().Get(6);
                 OverflowReport overflowReport = new OverflowReport(shift, state);
                 components.Add(overflowReport);
 
-                state = booking.GetAttributes().jsr(8);
+                state = booking.GetAttributes().Get(8);
                 AverageLoadRule averageLoadRule = new AverageLoadRule(shift, state);
                 components.Add(averageLoadRule);
 
-                state = booking.GetAttributes().jsr(10);
+                state = booking.GetAttributes().Get(10);
                 state.SetExtras(new object[] { host.hqq() });
                 QueueWaitEstimator queueWaitEstimator = new QueueWaitEstimator(shift, state);
                 components.Add(queueWaitEstimator);
 
-                state = booking.GetAttributes().jsr(7);
+                state = booking.GetAttributes().Get(7);
                 state.SetExtras(new object[] { host.hqq() });
                 ExcessItemFeeRule excessItemFeeRule = new ExcessItemFeeRule(shift, state);
                 components.Add(excessItemFeeRule);
 
-                state = booking.GetAttributes().jsr(15);
+                state = booking.GetAttributes().Get(15);
                 state.SetExtras(new object[] { group });
                 ScoreRule2 scoreRule2 = new ScoreRule2(shift, state);
                 components.Add(scoreRule2);
@@ -137,67 +137,67 @@ internal static class RosterComponentFactory
             EmployeeRosterItem employee = employees[employeeIndex];
             WorkspaceSession session = employee.GetEmployee();
             if (filter == null || (object)filter == (object)session) {
-                state = session.Options().jsr(2);
+                state = session.Options().Get(2);
                 state.SetExtras(new object[] { group });
                 PeakUsageMetric peakUsageMetric = new PeakUsageMetric(employee, state);
                 components.Add(peakUsageMetric);
 
-                state = session.Options().jsr(0);
+                state = session.Options().Get(0);
                 state.SetExtras(new object[] { previousDay, nextDay, group.GetHost().hra().bxq() });
                 PairScorer pairScorer = new PairScorer(employee, state);
                 components.Add(pairScorer);
 
-                state = session.Options().jsr(5);
+                state = session.Options().Get(5);
                 state.SetExtras(new object[] { group });
                 ExcessHoursRule excessHoursRule = new ExcessHoursRule(employee, state);
                 components.Add(excessHoursRule);
 
-                state = session.Options().jsr(11);
+                state = session.Options().Get(11);
                 state.SetExtras(new object[] { group });
                 ProgressCalculator progressCalculator = new ProgressCalculator(employee, state);
                 components.Add(progressCalculator);
 
-                state = session.Options().jsr(4);
+                state = session.Options().Get(4);
                 state.SetExtras(new object[] { group });
                 ValidationCheck validationCheck = new ValidationCheck(employee, state);
                 components.Add(validationCheck);
 
-                state = session.Options().jsr(3);
+                state = session.Options().Get(3);
                 state.SetExtras(new object[] { group });
                 ScoreRule scoreRule = new ScoreRule(employee, state);
                 components.Add(scoreRule);
 
-                state = session.Options().jsr(12);
+                state = session.Options().Get(12);
                 state.SetExtras(new object[] { group });
                 DuplicateCountMetric duplicateCountMetric = new DuplicateCountMetric(employee, state);
                 components.Add(duplicateCountMetric);
 
-                state = session.Options().jsr(13);
+                state = session.Options().Get(13);
                 state.SetExtras(new object[] { group });
                 SharedCallCounter sharedCallCounter = new SharedCallCounter(employee, state);
                 components.Add(sharedCallCounter);
 
-                state = session.Options().jsr(14);
+                state = session.Options().Get(14);
                 state.SetExtras(new object[] { group });
                 ConflictCheck conflictCheck = new ConflictCheck(employee, state);
                 components.Add(conflictCheck);
 
-                state = session.Options().jsr(16);
+                state = session.Options().Get(16);
                 state.SetExtras(new object[] { group, previousDay, nextDay });
                 StreakScorer streakScorer = new StreakScorer(employee, state);
                 components.Add(streakScorer);
 
-                state = session.Options().jsr(17);
+                state = session.Options().Get(17);
                 state.SetExtras(new object[] { group, previousDay, nextDay, group.GetHost().hra().bxq() });
                 ShortTurnaroundRule shortTurnaroundRule = new ShortTurnaroundRule(employee, state);
                 components.Add(shortTurnaroundRule);
 
-                state = session.Options().jsr(18);
+                state = session.Options().Get(18);
                 state.SetExtras(new object[] { group });
                 ItemScorer itemScorer = new ItemScorer(employee, state);
                 components.Add(itemScorer);
 
-                state = session.Options().jsr(19);
+                state = session.Options().Get(19);
                 state.SetExtras(new object[] { group });
                 ConflictCounter conflictCounter = new ConflictCounter(employee, state);
                 components.Add(conflictCounter);

@@ -103,7 +103,7 @@ sealed class ScopedItemTask : ProcessorBase
 		// Only items captured on the first run are restored.
 		foreach (System.Collections.Generic.KeyValuePair<DataRepository, ElementState> entry in previousStates)
 		{
-			entry.Key.GetAttributes().jsp(entry.Value);
+			entry.Key.GetAttributes().Add(entry.Value);
 		}
 		isActive = false;
 		return 0;
@@ -111,7 +111,7 @@ sealed class ScopedItemTask : ProcessorBase
 	private void ApplyState(DataRepository item)
 	{
 		// The current state is looked up at newState's priority.
-		ElementState current = item.GetAttributes().jsr(newState.GetPriority());
+		ElementState current = item.GetAttributes().Get(newState.GetPriority());
 		if (!isApplied)
 		{
 			previousStates[item] = current;
@@ -119,7 +119,7 @@ sealed class ScopedItemTask : ProcessorBase
 		// Each item gets its own clone, keeping that item's existing start.
 		ElementState state = newState.Clone();
 		state.SetStart(current.GetStart());
-		item.GetAttributes().jsp(state);
+		item.GetAttributes().Add(state);
 	}
 	private void Apply(DataRepository item)
 	{

@@ -17,7 +17,7 @@ internal static class SheetExporter
         // The attribute set is filled from the registry on every call, with one entry added per
         // matching descriptor.
         IAttributes amm = c.__nb546b32fccb813a4ff98a396();
-        amm.jsm();
+        amm.Clear();
         ReportOptions ctx = e.hra();
         Func<ItemDescriptor, bool> callSign = null;
         // Only Booking2 and WorkspaceSession are accepted, and any other type throws. Bookings
@@ -40,8 +40,8 @@ internal static class SheetExporter
         {
             // A clone is added, so the item gets its own state object rather than the one held by
             // the page setup.
-            ElementState vrv = ctx.GetPageSetupValue().jsr(lsv.fne()).Clone();
-            amm.jsp(vrv);
+            ElementState vrv = ctx.GetPageSetupValue().Get(lsv.fne()).Clone();
+            amm.Add(vrv);
 
         }
     }
@@ -53,7 +53,7 @@ internal static class SheetExporter
     public static void WriteHeaders(ReportOptions context)
     {
         IAttributes amm = context.GetPageSetupValue();
-        amm.jsm();
+        amm.Clear();
 
         // The call order sets the order in which columns are added. The second argument is both
         // the row-style index and the priority, and the single array element must be a boxed int
@@ -165,7 +165,7 @@ internal static class SheetExporter
         // The column index must be a valid index into the row styles, or the lookup fails.
         text.SetDuration((int)beta.GetRowStyles()[alpha].dsr());
 
-        fd.jsp(text);
+        fd.Add(text);
 
         //stop if this column has a fixed track width
         if (uo.hab.Contains(alpha))
