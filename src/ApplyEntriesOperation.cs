@@ -15,8 +15,8 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
   /// </summary>
   protected override int OnBegin() {
     foreach (var pair in progress) {
-      document.hra().byo()[pair.Key.fne()].SetProgress(pair.Value.GetProgress());
-      document.hra().byo()[pair.Key.fne()].SetCompleted(pair.Value.GetCompleted());
+      document.hra().GetRowStyles()[pair.Key.fne()].SetProgress(pair.Value.GetProgress());
+      document.hra().GetRowStyles()[pair.Key.fne()].SetCompleted(pair.Value.GetCompleted());
       
       foreach (RosterGroup group in document.hqb()) {
         if (group.HasShifts()) {

@@ -19,9 +19,9 @@ internal sealed class IntervalSettingsForm : TooltipBaseForm
         InitializeComponent();
         ComboHelper.FillComboBox<int>(intervalComboBox, new int[] { 5, 15 },
             value => value.ToString(CultureInfo.InvariantCulture),
-            GetPresenter().hra().byz(), false);
+            GetPresenter().hra().GetPageCount(), false);
         // The list can be changed only while the interval is 15. At 5 it stays fixed.
-        intervalComboBox.Enabled = GetPresenter().hra().byz() == 15;
+        intervalComboBox.Enabled = GetPresenter().hra().GetPageCount() == 15;
     }
 
     protected override void Dispose(bool disposing)
@@ -69,9 +69,9 @@ internal sealed class IntervalSettingsForm : TooltipBaseForm
     public override void OnBeforeLoad()
     {
         int interval = ComboHelper.GetSelectedValue<int>(intervalComboBox);
-        if (interval != GetPresenter().hra().byz())
+        if (interval != GetPresenter().hra().GetPageCount())
         {
-            GetPresenter().hra().bza(interval);
+            GetPresenter().hra().SetPageCount(interval);
             // Undo history is cleared when the interval changes, so no earlier command is replayed
             // under the new interval.
             CommandHistory.GetInstance().Clear();

@@ -38,7 +38,7 @@ internal sealed class MainForm2
         Action employees = Dialog(() => new RecordEditorForm(false));
         // The report options in their report-checking mode, which open the report of the period
         // shown as the window appears.
-        Action scheduleReport = Dialog(() => new ChoiceDialog(ViewKind.ShiftView, MainForm.GetCurrentDocument().hra().byi(), true));
+        Action scheduleReport = Dialog(() => new ChoiceDialog(ViewKind.ShiftView, MainForm.GetCurrentDocument().hra().GetPageSetup(), true));
         Action autoRoster = Dialog(() => new ProgressDialog());
 
         mainMenu.ShowItemToolTips = true;
@@ -255,7 +255,7 @@ internal sealed class MainForm2
     private static void OpenReport(ReportKind kind, ViewKind view)
     {
         RosterGroup group = MainForm.GetCurrentDocument().hqc();
-        MainWindowLauncher.Open(group, group.GetHost().hra().byi(), kind, view);
+        MainWindowLauncher.Open(group, group.GetHost().hra().GetPageSetup(), kind, view);
     }
 
     private static Action Dialog(Func<ValidatedUserControl> create)

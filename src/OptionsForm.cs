@@ -66,7 +66,7 @@ internal sealed class OptionsForm : TooltipBaseForm
         AutoScaleMode = AutoScaleMode.Inherit;
 
         // Must be assigned before InitFormParameters runs, since every control is loaded from it.
-        this._settings = GetNavigator().byx();
+        this._settings = GetNavigator().GetChartSetup();
         chkPrintSpecial.CheckedChanged += new EventHandler(this.chkPrintSpecial_CheckedChanged);
         // The label width box is enabled when either chkForceWidth or chkName is checked, so this
         // handler and chkForceWidth_CheckedChanged must use the same condition.

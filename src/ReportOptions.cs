@@ -301,35 +301,21 @@ internal sealed class ReportOptions : DataRepository
 	// minutes and the switch of the back-to-back check; the page count is the minute interval of
 	// the time pickers; the margin size is the height of an hour on the board; the working hours
 	// are an employee's default day window and the report hours the board's span.
-	public PageSettings2 bxq() { return GetLayout(); }
 	public PageSettings2 GetPageSettings() { return GetLayout(); }
 	public PageSettings2 GetWarningSettings() { return GetLayout(); }
 	public PageSettings2 GetShiftRules() { return GetLayout(); }
-	public Color bxs() { return GetPrimaryColor(); }
-	public Color bxu() { return GetSecondaryColor(); }
-	public int bxy() { return GetRowHeight(); }
-	public int bya() { return GetHeaderHeight(); }
-	public int byc() { return GetGapSize(); }
-	public int bye() { return GetMarginSize(); }
 	public int GetPixelsPerHour() { return GetMarginSize(); }
-	public ReportRequest byi() { return GetPageSetup(); }
-	public void byj(ReportRequest value) { SetPageSetup(value); }
 	public ReportRequest GetReportRequest() { return GetPageSetup(); }
 	public ReportRequest GetReportDefaults() { return GetPageSetup(); }
 	public int GetMaxShiftMinutes() { return GetTimeout(); }
 	public SmtpOptions GetSmtpOptions() { return GetStyleSet(); }
 	public SmtpOptions GetSender() { return GetStyleSet(); }
-	public Dictionary<int, ProgressState> byo() { return GetRowStyles(); }
 	public List<string> GetNames() { return GetColumnLabels(); }
 	public List<string> GetModeNames() { return GetColumnLabels(); }
 	public List<string> GetPageNames() { return GetColumnLabels(); }
 	public List<string> GetPositionNames() { return GetColumnLabels(); }
 	public TimeWindow GetDefaultWindow() { return GetWorkingHours(); }
-	public TimeWindow byv() { return GetReportHours(); }
 	public TimeWindow GetTimeWindow() { return GetReportHours(); }
-	public BillingSettings byx() { return GetChartSetup(); }
-	public int byz() { return GetPageCount(); }
-	public void bza(int value) { SetPageCount(value); }
 	public int GetMinuteInterval() { return GetPageCount(); }
 	public int GetTimeInterval() { return GetPageCount(); }
 	public int GetTimeStepMinutes() { return GetPageCount(); }

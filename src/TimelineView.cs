@@ -241,12 +241,12 @@ internal sealed class TimelineView : TextFormatPanel
     /// </summary>
     private int ColumnWidth()
     {
-        // Compact mode takes the width from bya instead of bxy, and SetCompactMode re-applies it
+        // Compact mode takes the width from GetHeaderHeight instead of GetRowHeight, and SetCompactMode re-applies it
         // to existing rows.
         if (compactMode == false)
-            return rosterGroup.GetHost().hra().bxy();
+            return rosterGroup.GetHost().hra().GetRowHeight();
         else
-            return rosterGroup.GetHost().hra().bya();
+            return rosterGroup.GetHost().hra().GetHeaderHeight();
     }
 
     /// <summary>
@@ -254,7 +254,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// </summary>
     private int HourHeight()
     {
-        return rosterGroup.GetHost().hra().bye();
+        return rosterGroup.GetHost().hra().GetMarginSize();
     }
 
     /// <summary>
@@ -262,7 +262,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// </summary>
     private int ConfiguredStartHour()
     {
-        return rosterGroup.GetHost().hra().byv().GetStartHour();
+        return rosterGroup.GetHost().hra().GetReportHours().GetStartHour();
     }
 
     /// <summary>
@@ -271,10 +271,10 @@ internal sealed class TimelineView : TextFormatPanel
     private int ConfiguredEndHour()
     {
         int hour;
-        TimeWindow window = rosterGroup.GetHost().hra().byv();
+        TimeWindow window = rosterGroup.GetHost().hra().GetReportHours();
         hour = window.GetEndHour();
         // Any minutes past the end hour round the end up to the next full hour, so 17:30 gives 18.
-        if (rosterGroup.GetHost().hra().byv().GetEndMinute() > 0)
+        if (rosterGroup.GetHost().hra().GetReportHours().GetEndMinute() > 0)
             ++hour;
 
         return hour;
@@ -342,7 +342,7 @@ internal sealed class TimelineView : TextFormatPanel
             {
                 // The row that contains the items.
                 DropTarget row = new DropTarget(day, column, 0);
-                row.BackColor = (column % 2 == 0) ? rosterGroup.GetHost().hra().bxs() : rosterGroup.GetHost().hra().bxu();
+                row.BackColor = (column % 2 == 0) ? rosterGroup.GetHost().hra().GetPrimaryColor() : rosterGroup.GetHost().hra().GetSecondaryColor();
                 row.ContextMenuStrip = contextMenu;
 
                 // Set size and location.
@@ -411,7 +411,7 @@ internal sealed class TimelineView : TextFormatPanel
         }
 
         // Recalculate current hours per label.
-        int hoursPerLabel = GetSession().GetHost().hra().byc();
+        int hoursPerLabel = GetSession().GetHost().hra().GetGapSize();
 
         // Repositioning time labels.
         index = 0;
@@ -535,8 +535,8 @@ internal sealed class TimelineView : TextFormatPanel
                 continue;
             }
 
-            // Even and odd start rows alternate between bxs and bxu.
-            row.BackColor = (row.GetStartRow() % 2 == 0) ? rosterGroup.GetHost().hra().bxs() : rosterGroup.GetHost().hra().bxu();
+            // Even and odd start rows alternate between GetPrimaryColor and GetSecondaryColor.
+            row.BackColor = (row.GetStartRow() % 2 == 0) ? rosterGroup.GetHost().hra().GetPrimaryColor() : rosterGroup.GetHost().hra().GetSecondaryColor();
         }
         RepositionControls();
     }
@@ -1031,7 +1031,7 @@ internal sealed class TimelineView : TextFormatPanel
         }
 
         // Recalculate current hours per label.
-        int hoursPerLabel = GetSession().GetHost().hra().byc();
+        int hoursPerLabel = GetSession().GetHost().hra().GetGapSize();
 
         // Remove all time labels.
         ComboHelper.ClearControlsAndDispose(timePanel.Controls);
@@ -1226,7 +1226,7 @@ internal sealed class TimelineView : TextFormatPanel
         }
         else if (sender == coverageMenuItem)
         {
-            ReportRequest request = day.GetGroup().GetHost().hra().byi();
+            ReportRequest request = day.GetGroup().GetHost().hra().GetPageSetup();
             request.GetLayout().SetState(day);
             request.GetLayout().SetLevel(1);
             MainWindowLauncher.Open(day.GetGroup(), request, ReportKind.Coverage, ViewKind.CoverageView);
