@@ -31,7 +31,7 @@ sealed class AverageLoadRule : RecordEditorBase
             {
                 foreach (EmployeeRosterItem emp in model.iwq())
                 {
-                    total += emp.GetEmployee().GetOwner().jnz();
+                    total += emp.GetEmployee().GetOwner().GetPageSize();
                 }
                 total /= model.iwq().Count;
             }

@@ -662,19 +662,13 @@ internal sealed class ReportFilter : Record
         }).ToArray();
     }
     // The employee's fields under the callers' names: first and last name, position (0 to 5),
-    // active flag, hourly rate (jod), salary (job), full-time flag (jof); the booking that covers a
+    // active flag, hourly rate (GetMaxAmount), salary (GetMinAmount), full-time flag (GetIncludeArchived); the booking that covers a
     // window is a leave or holiday.
     public string GetFirstName() { return GetTitle(); }
     public string GetLastName() { return GetSubtitle(); }
     public int GetPositionNumber() { return GetPageSize(); }
-    public int jnz() { return GetPageSize(); }
     public bool IsActive() { return GetIsEnabled(); }
-    public decimal? job() { return GetMinAmount(); }
-    public decimal? jod() { return GetMaxAmount(); }
-    public bool jof() { return GetIncludeArchived(); }
-    public Booking[] joq() { return GetFilteredItems(); }
     public Booking[] GetBookings() { return GetFilteredItems(); }
-    public ContentHolder[] jos() { return GetFilteredGroups(); }
     public int GetServiceId() { return GetId(); }
     public bool IsBlockedTimeInclusive(TimeWindow range) { return HasItemSpanning(range); }
     public Booking FindContext(TimeWindow range) { return FirstItemSpanning(range); }

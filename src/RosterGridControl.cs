@@ -56,7 +56,7 @@ sealed class RosterGridControl : UserControl {
             row.Cells[0].Value = GetDocument().hrz()[rowIndex].GetPrimaryText();
             // Cells[1] is selectedColumn, the second column added to the grid.
             DataGridViewCheckBoxCell cell = (DataGridViewCheckBoxCell)row.Cells[1];
-            cell.Value = GetSession().GetOwner().jos().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().hrz()[rowIndex]));
+            cell.Value = GetSession().GetOwner().GetFilteredGroups().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().hrz()[rowIndex]));
         }
     }
 
@@ -69,7 +69,7 @@ sealed class RosterGridControl : UserControl {
         List<ContentHolder> removed = new List<ContentHolder>();
         for (int index = 0; index < GetDocument().hrz().Length; index++) {
             Account account = GetDocument().hrz()[index];
-            ContentHolder existing = GetSession().GetOwner().jos().FirstOrDefault(holder => ReferenceEquals(holder.GetContent(), account));
+            ContentHolder existing = GetSession().GetOwner().GetFilteredGroups().FirstOrDefault(holder => ReferenceEquals(holder.GetContent(), account));
             bool wasSelected = existing != null;
             // This cast needs every check cell to hold a bool, which RefreshRows sets for each
             // row.
@@ -90,7 +90,7 @@ sealed class RosterGridControl : UserControl {
     private void RefreshSelection() {
         for (int rowIndex = 0; rowIndex < GetDocument().hrz().Length; rowIndex++) {
             DataGridViewCell cell = grid.Rows[rowIndex].Cells[1];
-            cell.Value = GetSession().GetOwner().jos().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().hrz()[rowIndex]));
+            cell.Value = GetSession().GetOwner().GetFilteredGroups().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().hrz()[rowIndex]));
         }
     }
 
