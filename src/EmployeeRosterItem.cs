@@ -139,12 +139,9 @@ internal sealed class EmployeeRosterItem : EditorBase
     }
 
     // The callers' other names for the employee, the shifts and the reservations.
-    public WorkspaceSession eqo() { return GetEmployee(); }
     public WorkspaceSession GetSession() { return GetEmployee(); }
-    public List<ShiftEditor> eqq() { return GetEntries(); }
     public List<ShiftEditor> GetShiftEditors() { return GetEntries(); }
     public List<ShiftEditor> GetBookings() { return GetEntries(); }
-    public ReservationBook equ() { return GetTemplate(); }
     public ReservationBook GetIndex() { return GetTemplate(); }
     public ReservationBook GetAvailability() { return GetTemplate(); }
 

@@ -326,7 +326,7 @@ internal sealed class ValidationCheck : MetricBase
             scale = requiredHours;
             float totalHours = 0f;
             foreach (DayRecord day in group.GetShifts())
-                totalHours += owner.equ().GetLoad(day);
+                totalHours += owner.GetTemplate().GetLoad(day);
             actualHours = totalHours;
             if (totalHours < requiredHours)
             {

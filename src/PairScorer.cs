@@ -24,14 +24,14 @@ internal sealed class PairScorer : MetricBase
         {
             TimeWindow window;
             TimeWindow window2;
-            foreach (ShiftEditor current in owner.eqq())
+            foreach (ShiftEditor current in owner.GetEntries())
             {
-                window = owner.equ().GetSlot(current.GetAssignment());
-                foreach (ShiftEditor current2 in owner.eqq())
+                window = owner.GetTemplate().GetSlot(current.GetAssignment());
+                foreach (ShiftEditor current2 in owner.GetEntries())
                 {
                     if ((object)current != (object)current2)
                     {
-                        window2 = owner.equ().GetSlot(current2.GetAssignment());
+                        window2 = owner.GetTemplate().GetSlot(current2.GetAssignment());
                         if (TimeOverlapChecker.OverlapsWithin(window, window2, current.GetAssignment(), current2.GetAssignment(), settings))
                         {
                             clashes++;
@@ -48,17 +48,17 @@ internal sealed class PairScorer : MetricBase
             // These counts are not halved.
             if (firstDay != null)
             {
-                WorkspaceSession session = firstDay.GetGroup().FindEntryByName(owner.eqo().GetOwnerName());
+                WorkspaceSession session = firstDay.GetGroup().FindEntryByName(owner.GetEmployee().GetOwnerName());
                 if (session != null)
                 {
                     foreach (Booking2 current3 in firstDay.GetActiveEntries())
                     {
                         if (current3.ContainsEntry(session))
                         {
-                            window = owner.equ().GetSlot(current3);
-                            foreach (ShiftEditor current4 in owner.eqq())
+                            window = owner.GetTemplate().GetSlot(current3);
+                            foreach (ShiftEditor current4 in owner.GetEntries())
                             {
-                                window2 = owner.equ().GetSlot(current4.GetAssignment());
+                                window2 = owner.GetTemplate().GetSlot(current4.GetAssignment());
                                 if (TimeOverlapChecker.OverlapsWithin(window, window2, current3, current4.GetAssignment(), settings))
                                 {
                                     clashes++;
@@ -71,17 +71,17 @@ internal sealed class PairScorer : MetricBase
 
             if (secondDay != null)
             {
-                WorkspaceSession session2 = secondDay.GetGroup().FindEntryByName(owner.eqo().GetOwnerName());
+                WorkspaceSession session2 = secondDay.GetGroup().FindEntryByName(owner.GetEmployee().GetOwnerName());
                 if (session2 != null)
                 {
                     foreach (Booking2 current5 in secondDay.GetActiveEntries())
                     {
                         if (current5.ContainsEntry(session2))
                         {
-                            window = owner.equ().GetSlot(current5);
-                            foreach (ShiftEditor current6 in owner.eqq())
+                            window = owner.GetTemplate().GetSlot(current5);
+                            foreach (ShiftEditor current6 in owner.GetEntries())
                             {
-                                window2 = owner.equ().GetSlot(current6.GetAssignment());
+                                window2 = owner.GetTemplate().GetSlot(current6.GetAssignment());
                                 if (TimeOverlapChecker.OverlapsWithin(window, window2, current5, current6.GetAssignment(), settings))
                                 {
                                     clashes++;
