@@ -23,17 +23,17 @@ sealed class AverageLoadRule : RecordEditorBase
         {
             scale = target;
             double total = 0d;
-            if (model.iwq().Count == 0)
+            if (model.GetEntries().Count == 0)
             {
                 average = 0d;
             }
             else
             {
-                foreach (EmployeeRosterItem emp in model.iwq())
+                foreach (EmployeeRosterItem emp in model.GetEntries())
                 {
                     total += emp.GetEmployee().GetOwner().GetPageSize();
                 }
-                total /= model.iwq().Count;
+                total /= model.GetEntries().Count;
             }
             average = total;
 

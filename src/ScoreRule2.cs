@@ -36,7 +36,7 @@ sealed class ScoreRule2 : RecordEditorBase
                 count[slot] = tempObject;
             }
 
-            foreach (EmployeeRosterItem emp in model.iwq())
+            foreach (EmployeeRosterItem emp in model.GetEntries())
             {
                 if (count.ContainsKey(emp.GetEmployee().GetOwnerLayout()))
                 {

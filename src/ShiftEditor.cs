@@ -52,7 +52,6 @@ internal sealed class ShiftEditor : EditorBase
     }
 
     public Booking2 GetItem() { return this.GetAssignment(); }
-    public List<EmployeeRosterItem> iwq() { return this.GetEntries(); }
 
     [System.Runtime.CompilerServices.SpecialName]
     public DataRepository GetRecord()
