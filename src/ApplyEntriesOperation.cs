@@ -15,8 +15,8 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
   /// </summary>
   protected override int OnBegin() {
     foreach (var pair in progress) {
-      document.hra().GetRowStyles()[pair.Key.fne()].SetProgress(pair.Value.GetProgress());
-      document.hra().GetRowStyles()[pair.Key.fne()].SetCompleted(pair.Value.GetCompleted());
+      document.hra().GetRowStyles()[pair.Key.GetKey()].SetProgress(pair.Value.GetProgress());
+      document.hra().GetRowStyles()[pair.Key.GetKey()].SetCompleted(pair.Value.GetCompleted());
       
       foreach (RosterGroup group in document.hqb()) {
         if (group.HasShifts()) {
@@ -28,7 +28,7 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
             items=PlacementExtensions.GetAllItems(group).Cast<DataRepository>().ToList();
           }
           foreach (DataRepository item in items) {
-            ElementState element=item.__nb546b32fccb813a4ff98a396().Get(pair.Key.fne());
+            ElementState element=item.__nb546b32fccb813a4ff98a396().Get(pair.Key.GetKey());
             // The cast drops any fractional part of the progress value.
             element.SetDuration((int)pair.Value.GetProgress());
             element.SetIsSelected(pair.Value.GetCompleted());

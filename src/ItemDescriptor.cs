@@ -20,7 +20,6 @@ internal sealed class ItemDescriptor
     public int GetKey() { return priority; }
     public int GetKind() { return priority; }
     public int GetFilterType() { return priority; }
-    public int fne() { return priority; }
 
     public void SetGroup(string value) { nameKey = value; }
     public string GetNameKey() { return nameKey; }

@@ -58,7 +58,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
         ReportOptions dataSource = GetViewSettings().__nbc5122ce8e074df3624737c8().GetHost().hra();
         items = items.FindAll(delegate(ItemDescriptor item)
         {
-            return !dataSource.GetRowStyles()[item.fne()].GetCompleted();
+            return !dataSource.GetRowStyles()[item.GetKey()].GetCompleted();
         });
 
         // Only the first call builds controls; later calls refresh the controls that already

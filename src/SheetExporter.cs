@@ -40,7 +40,7 @@ internal static class SheetExporter
         {
             // A clone is added, so the item gets its own state object rather than the one held by
             // the page setup.
-            ElementState vrv = ctx.GetPageSetupValue().Get(lsv.fne()).Clone();
+            ElementState vrv = ctx.GetPageSetupValue().Get(lsv.GetKey()).Clone();
             amm.Add(vrv);
 
         }
