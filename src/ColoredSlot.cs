@@ -40,11 +40,6 @@ internal sealed class ColoredSlot : TextPair
         return weight;
     }
 
-    public int ehl()
-    {
-        return weight;
-    }
-
     /// <summary>
     /// Positions compare by weight.
     /// </summary>

@@ -37,14 +37,14 @@ internal static class RowComparers
     /// <returns></returns>
     public static int CompareByLevel(WorkspaceSession x, WorkspaceSession y)
     {
-        // This sorts ascending by ehl() alone, and equal levels return 0 so no tie-break is
+        // This sorts ascending by GetLevel() alone, and equal levels return 0 so no tie-break is
         // applied.
-        if (x.GetOwnerLayout().ehl() < y.GetOwnerLayout().ehl())
+        if (x.GetOwnerLayout().GetLevel() < y.GetOwnerLayout().GetLevel())
         {
             return -1;
         }
 
-        if (x.GetOwnerLayout().ehl() > y.GetOwnerLayout().ehl())
+        if (x.GetOwnerLayout().GetLevel() > y.GetOwnerLayout().GetLevel())
         {
             return 1;
         }
