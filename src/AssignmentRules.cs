@@ -24,7 +24,7 @@ internal static class AssignmentRules
     {
         overlaps = false;
         bool clean = ScheduleRules.IsApplicable(session, booking, GetRules(booking))
-            && session.GetOwnerLayout().eht(booking.GetStyle()) && booking.GetStyle().CanAssign(session.GetOwnerLayout());
+            && session.GetOwnerLayout().Allows(booking.GetStyle()) && booking.GetStyle().CanAssign(session.GetOwnerLayout());
 
         if (clean)
         {
@@ -156,7 +156,7 @@ internal static class AssignmentRules
         {
             flags |= AccessFlags.HoursExceeded;
         }
-        if (!session.GetOwnerLayout().eht(booking.GetStyle()))
+        if (!session.GetOwnerLayout().Allows(booking.GetStyle()))
         {
             flags |= AccessFlags.LayoutMismatch;
         }

@@ -64,7 +64,7 @@ internal sealed class ColoredSlot : TextPair
     }
 
     /// <summary>
-    /// Returns the live list, so edits through it change eht directly.
+    /// Returns the live list, so edits through it change Allows directly.
     /// </summary>
     public List<TimeBlock> GetAllowedItems()
     {
@@ -81,7 +81,7 @@ internal sealed class ColoredSlot : TextPair
     /// empty allowed list allows every block, a non-empty one only those it holds, and a blocked
     /// block is refused either way.
     /// </summary>
-    public bool eht(TimeBlock block)
+    public bool Allows(TimeBlock block)
     {
         if (allowedItems.Count > 0 && !allowedItems.Contains(block))
         {

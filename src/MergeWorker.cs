@@ -92,7 +92,7 @@ internal sealed class MergeWorker
                                 else
                                 {
                                     //Skip shifts outside the allowed matching bounds.
-                                    if (!alphaShift.GetEmployee().GetOwnerLayout().eht(mira.GetAssignment().GetStyle()) ||
+                                    if (!alphaShift.GetEmployee().GetOwnerLayout().Allows(mira.GetAssignment().GetStyle()) ||
                                         !mira.GetAssignment().GetStyle().azj(alphaShift.GetEmployee().GetOwnerLayout()) ||
                                         (!pageSettings.GetIsPrintable() &&
                                         alphaShift.GetTemplate().aup(mira.GetAssignment().GetSchedule())) ||
@@ -326,9 +326,9 @@ internal sealed class MergeWorker
         }
 
         //Don't match shifts that are outside of the allowed bounds.
-        if (!delta.GetEmployee().GetOwnerLayout().eht(v.GetAssignment().GetStyle()) ||
+        if (!delta.GetEmployee().GetOwnerLayout().Allows(v.GetAssignment().GetStyle()) ||
             !v.GetAssignment().GetStyle().azj(delta.GetEmployee().GetOwnerLayout()) ||
-            !identity.GetEmployee().GetOwnerLayout().eht(epsilon.GetAssignment().GetStyle()) ||
+            !identity.GetEmployee().GetOwnerLayout().Allows(epsilon.GetAssignment().GetStyle()) ||
             !epsilon.GetAssignment().GetStyle().azj(identity.GetEmployee().GetOwnerLayout()))
         {
             return false;
