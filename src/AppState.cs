@@ -140,7 +140,7 @@ static partial class AppState {
     public static void ResetSession() {
         SetIsActive(false);
         SetState(DiagnosticLevel.None);
-        MainForm.GetInstance().GetToolbars().ijx();
+        MainForm.GetInstance().GetToolbars().RefreshMenusAndToolbar();
     }
 
     public static void ConfirmExit() {
@@ -151,7 +151,7 @@ static partial class AppState {
             MainForm.GetInstance().TryCloseDocument();
         }
         // The toolbars are refreshed and the session is reset whatever the answer was.
-        MainForm.GetInstance().GetToolbars().ijx();
+        MainForm.GetInstance().GetToolbars().RefreshMenusAndToolbar();
         SetIsActive(false);
         SetState(DiagnosticLevel.None);
     }

@@ -101,7 +101,7 @@ internal sealed class MainForm2
 
         CommandHistory.GetInstance().AddCommandExecuted(OnCommandExecuted);
         mainMenu.Disposed += (sender, e) => CommandHistory.GetInstance().RemoveCommandExecuted(OnCommandExecuted);
-        ijx();
+        RefreshMenusAndToolbar();
     }
 
     public MenuStrip GetMainMenu()
@@ -117,7 +117,7 @@ internal sealed class MainForm2
     /// <summary>
     /// Refreshes the menus and the toolbar after a dialog or the setup wizard.
     /// </summary>
-    public void ijx()
+    public void RefreshMenusAndToolbar()
     {
         RefreshScheduleData();
         UpdateToolbarState();
@@ -194,7 +194,7 @@ internal sealed class MainForm2
                 main.UpdateTitle();
             });
         }
-        ijx();
+        RefreshMenusAndToolbar();
     }
 
     private static void CreateDocument()
@@ -272,7 +272,7 @@ internal sealed class MainForm2
     private void Run(Action action)
     {
         action();
-        ijx();
+        RefreshMenusAndToolbar();
     }
 
     private static ToolStripMenuItem Menu(string text, params ToolStripItem[] items)

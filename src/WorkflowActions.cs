@@ -75,7 +75,7 @@ internal static class WorkflowActions {
     using (AssignmentForm form=new AssignmentForm(day,block)) {
       form.ShowWindowDialog();
       // The toolbar refresh runs after the dialog closes, before it is disposed.
-      MainForm.GetInstance().GetToolbars().ijx();
+      MainForm.GetInstance().GetToolbars().RefreshMenusAndToolbar();
     }
   }
   public static void RunDefault(DayRecord day) {
