@@ -80,14 +80,11 @@ internal static partial class DataAccess
 
     #region Connection and timestamps (other names of SetConnection, CloseConnection, GetTimestamp)
 
-    public static void ahk(SqlCeConnection conn) { SetConnection(conn); }
     public static void EstablishConnection(SqlCeConnection conn) { SetConnection(conn); }
     public static void OpenConnection(SqlCeConnection conn) { SetConnection(conn); }
     public static void UseConnection(SqlCeConnection conn) { SetConnection(conn); }
-    public static void ahj() { CloseConnection(); }
     public static void ReleaseConnection() { CloseConnection(); }
 
-    public static DateTime aho(string strKey, string strTable, int intID) { return GetTimestamp(strKey, strTable, intID); }
     public static DateTime GetStamp(string strKey, string strTable, int intID) { return GetTimestamp(strKey, strTable, intID); }
     public static DateTime GetLastModified(string strKey, string strTable, int intID) { return GetTimestamp(strKey, strTable, intID); }
 

@@ -108,7 +108,7 @@ internal sealed class DatabaseDeployer : ImportService
             using (var con = new SqlCeConnection(DatabaseHelper.BuildDatabasePath(group.GetHost().hqg(), group.GetHost().hrg())))
             {
                 con.Open();
-                DataAccess.ahk(con);
+                DataAccess.SetConnection(con);
                 try
                 {
                     WriteGroup(group.GetHost(), group, userName);
@@ -116,7 +116,7 @@ internal sealed class DatabaseDeployer : ImportService
                 }
                 finally
                 {
-                    DataAccess.ahj();
+                    DataAccess.CloseConnection();
                 }
             }
         }
@@ -155,9 +155,9 @@ internal sealed class DatabaseDeployer : ImportService
         string connectionString = DatabaseHelper.BuildConnectionString(path, document.hrg());
         bool created = false;
 
-        // ahj also runs in the finally block below, so it runs before the save starts and again on
+        // CloseConnection also runs in the finally block below, so it runs before the save starts and again on
         // every exit from the write phase.
-        DataAccess.ahj();
+        DataAccess.CloseConnection();
 
         switch (saveMode)
         {
@@ -349,7 +349,7 @@ internal sealed class DatabaseDeployer : ImportService
                 }
             }
 
-            DataAccess.ahj();
+            DataAccess.CloseConnection();
         }
     }
 
@@ -358,7 +358,7 @@ internal sealed class DatabaseDeployer : ImportService
         using (var con = new SqlCeConnection(connectionString))
         {
             con.Open();
-            DataAccess.ahk(con);
+            DataAccess.SetConnection(con);
             try
             {
                 int targetId;
@@ -426,7 +426,7 @@ internal sealed class DatabaseDeployer : ImportService
             }
             finally
             {
-                DataAccess.ahj();
+                DataAccess.CloseConnection();
             }
         }
 
@@ -490,7 +490,7 @@ internal sealed class DatabaseDeployer : ImportService
         using (var con = new SqlCeConnection(cs))
         {
             con.Open();
-            DataAccess.ahk(con);
+            DataAccess.SetConnection(con);
             // Preparation runs with the connection open and inside the new transaction, before the
             // writers.
             PrepareChanges(document, insertOnly);
@@ -520,7 +520,7 @@ internal sealed class DatabaseDeployer : ImportService
             }
             finally
             {
-                DataAccess.ahj();
+                DataAccess.CloseConnection();
             }
         }
     }

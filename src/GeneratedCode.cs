@@ -53,7 +53,7 @@ internal sealed class RosterExporter : ConstraintWriter
                 DataAccess.ako(group.GetDatabaseId(), name, group.IsReadOnly(), group.GetCreatedDate(),
                     group.GetEndDate(), group.GetStartDate(), parentId);
             }
-            group.SetLastModified(DataAccess.aho(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.GetDatabaseId()));
+            group.SetLastModified(DataAccess.GetTimestamp(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.GetDatabaseId()));
         }
     }
 
