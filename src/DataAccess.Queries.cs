@@ -92,18 +92,18 @@ internal static partial class DataAccess
 
     #region Groups (RosterExporter)
 
-    public static int aji(string name, bool? readOnly, int? sortOrder, DateTime? createdDate, DateTime? endDate, DateTime? startDate, int? parentId, string timeStamp)
+    public static int InsertGroup(string name, bool? readOnly, int? sortOrder, DateTime? createdDate, DateTime? endDate, DateTime? startDate, int? parentId, string timeStamp)
     {
-        return InsertAndSelectIdentity(Bind(Cached("aji",
+        return InsertAndSelectIdentity(Bind(Cached("InsertGroup",
             "insert into Groups (Name, IsReadOnly, SortOrder, CreatedDate, EndDate, StartDate, ParentId, CTimeStamp, SaveTimeStampUTC) values (@Name, @IsReadOnly, @SortOrder, @CreatedDate, @EndDate, @StartDate, @ParentId, @CTimeStamp, @SaveTimeStampUTC)",
             "@Name", SqlDbType.NVarChar, "@IsReadOnly", SqlDbType.Bit, "@SortOrder", SqlDbType.Int, "@CreatedDate", SqlDbType.DateTime, "@EndDate", SqlDbType.DateTime,
             "@StartDate", SqlDbType.DateTime, "@ParentId", SqlDbType.Int, "@CTimeStamp", SqlDbType.NVarChar, "@SaveTimeStampUTC", SqlDbType.DateTime),
             name, readOnly, sortOrder, createdDate, endDate, startDate, parentId, timeStamp, DateTime.UtcNow));
     }
 
-    public static void ako(int? id, string name, bool? readOnly, DateTime? createdDate, DateTime? endDate, DateTime? startDate, int? parentId)
+    public static void UpdateGroup(int? id, string name, bool? readOnly, DateTime? createdDate, DateTime? endDate, DateTime? startDate, int? parentId)
     {
-        Bind(Cached("ako",
+        Bind(Cached("UpdateGroup",
             "update Groups set Name = @Name, IsReadOnly = @IsReadOnly, CreatedDate = @CreatedDate, EndDate = @EndDate, StartDate = @StartDate, ParentId = @ParentId, SaveTimeStampUTC = @SaveTimeStampUTC where Id = @Id",
             "@Name", SqlDbType.NVarChar, "@IsReadOnly", SqlDbType.Bit, "@CreatedDate", SqlDbType.DateTime, "@EndDate", SqlDbType.DateTime,
             "@StartDate", SqlDbType.DateTime, "@ParentId", SqlDbType.Int, "@SaveTimeStampUTC", SqlDbType.DateTime, "@Id", SqlDbType.Int),
@@ -113,39 +113,39 @@ internal static partial class DataAccess
     /// <summary>
     /// Points the groups whose parent row no longer exists at parentId; null clears those links.
     /// </summary>
-    public static void ajk(int? parentId)
+    public static void ReparentOrphanGroups(int? parentId)
     {
-        Bind(Cached("ajk", "update Groups set ParentId = @ParentId where ParentId is not null and ParentId not in (select Id from Groups)",
+        Bind(Cached("ReparentOrphanGroups", "update Groups set ParentId = @ParentId where ParentId is not null and ParentId not in (select Id from Groups)",
             "@ParentId", SqlDbType.Int), parentId).ExecuteNonQuery();
     }
 
     /// <summary>Detaches the child groups of a group that is being deleted.</summary>
-    public static void ajl(int? id)
+    public static void DetachChildGroups(int? id)
     {
-        Bind(Cached("ajl", "update Groups set ParentId = null where ParentId = @Id", "@Id", SqlDbType.Int), id).ExecuteNonQuery();
+        Bind(Cached("DetachChildGroups", "update Groups set ParentId = null where ParentId = @Id", "@Id", SqlDbType.Int), id).ExecuteNonQuery();
     }
 
     /// <summary>Deletes the days of a group that is being deleted.</summary>
-    public static void alc(int? id)
+    public static void DeleteGroupDays(int? id)
     {
-        Bind(Cached("alc", "delete from Days where GroupId = @GroupId", "@GroupId", SqlDbType.Int), id).ExecuteNonQuery();
+        Bind(Cached("DeleteGroupDays", "delete from Days where GroupId = @GroupId", "@GroupId", SqlDbType.Int), id).ExecuteNonQuery();
     }
 
-    public static void ajj(int? id)
+    public static void DeleteGroup(int? id)
     {
-        Bind(Cached("ajj", "delete from Groups where Id = @Id", "@Id", SqlDbType.Int), id).ExecuteNonQuery();
+        Bind(Cached("DeleteGroup", "delete from Groups where Id = @Id", "@Id", SqlDbType.Int), id).ExecuteNonQuery();
     }
 
     /// <summary>Columns: 0 id, 1 name, 2 sort order, 3 read-only, 4 parent id, 5 created, 6 start, 7 end, 8 guid, 9 timestamp.</summary>
-    public static SqlCeDataReader amd()
+    public static SqlCeDataReader ReadGroups()
     {
-        return Cached("amd", "select Id, Name, SortOrder, IsReadOnly, ParentId, CreatedDate, StartDate, EndDate, CTimeStamp, SaveTimeStampUTC from Groups order by Id").ExecuteReader();
+        return Cached("ReadGroups", "select Id, Name, SortOrder, IsReadOnly, ParentId, CreatedDate, StartDate, EndDate, CTimeStamp, SaveTimeStampUTC from Groups order by Id").ExecuteReader();
     }
 
     /// <summary>The dates of the group's days.</summary>
-    public static SqlCeDataReader amf(int? groupId)
+    public static SqlCeDataReader ReadDayDates(int? groupId)
     {
-        return Bind(Cached("amf", "select DayDate from Days where GroupId = @GroupId", "@GroupId", SqlDbType.Int), groupId).ExecuteReader();
+        return Bind(Cached("ReadDayDates", "select DayDate from Days where GroupId = @GroupId", "@GroupId", SqlDbType.Int), groupId).ExecuteReader();
     }
 
     #endregion

@@ -17,16 +17,16 @@ internal sealed class RosterExporter : ConstraintWriter
 
     public void SaveEntries(Document2 document, bool saveAll)
     {
-        DataAccess.ajk(null);
+        DataAccess.ReparentOrphanGroups(null);
         foreach (RosterGroup group in document.hrk())
         {
             // Branch order matters. A group with IsDeleted() set is deleted unless saveAll or IsNew() is
             // set. In both cases it ends with id 0 and is never inserted.
             if (group.IsDeleted() && !saveAll && !group.IsNew())
             {
-                DataAccess.ajl(group.GetDatabaseId());
-                DataAccess.alc(group.GetDatabaseId());
-                DataAccess.ajj(group.GetDatabaseId());
+                DataAccess.DetachChildGroups(group.GetDatabaseId());
+                DataAccess.DeleteGroupDays(group.GetDatabaseId());
+                DataAccess.DeleteGroup(group.GetDatabaseId());
                 group.SetDatabaseId(0);
             }
             else if (group.IsDeleted())
@@ -43,14 +43,14 @@ internal sealed class RosterExporter : ConstraintWriter
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
                 Guid groupGuid = group.GetRowGuid();
-                group.SetDatabaseId(DataAccess.aji(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
+                group.SetDatabaseId(DataAccess.InsertGroup(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
                     group.GetEndDate(), group.GetStartDate(), parentId, groupGuid.ToString()));
             }
             else if (group.IsModified())
             {
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
-                DataAccess.ako(group.GetDatabaseId(), name, group.IsReadOnly(), group.GetCreatedDate(),
+                DataAccess.UpdateGroup(group.GetDatabaseId(), name, group.IsReadOnly(), group.GetCreatedDate(),
                     group.GetEndDate(), group.GetStartDate(), parentId);
             }
             group.SetLastModified(DataAccess.GetTimestamp(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.GetDatabaseId()));
@@ -62,7 +62,7 @@ internal sealed class RosterExporter : ConstraintWriter
         // Parent links are resolved only after every row is read, because a parent row may come
         // after its child.
         Dictionary<RosterGroup, int> parentIds = new Dictionary<RosterGroup, int>();
-        using (SqlCeDataReader reader = DataAccess.amd())
+        using (SqlCeDataReader reader = DataAccess.ReadGroups())
         {
             while (reader.Read())
             {
@@ -76,7 +76,7 @@ internal sealed class RosterExporter : ConstraintWriter
                     group.SetEndDate(reader.GetDateTime(7));
                 group.SetRowGuid(SqlCeReaderExtensions.GetGuid(reader, 8));
                 group.SetLastModified(DateTimeExtensions.AsUtc(reader.GetDateTime(9)));
-                // This runs after columns 6 and 7 are applied, so the dates read by amf() replace
+                // This runs after columns 6 and 7 are applied, so the dates read by ReadDayDates() replace
                 // them.
                 LoadDateRange(group);
                 document.hsa(group);
@@ -94,12 +94,12 @@ internal sealed class RosterExporter : ConstraintWriter
 
     /// <summary>
     /// Stores the earliest date as EndDate and the latest as StartDate. The pay code counts days as
-    /// StartDate minus EndDate plus one. When amf() yields no rows, the dates already set are kept.
+    /// StartDate minus EndDate plus one. When ReadDayDates() yields no rows, the dates already set are kept.
     /// </summary>
     private static void LoadDateRange(RosterGroup group)
     {
         List<DateTime> dates = new List<DateTime>();
-        using (SqlCeDataReader reader = DataAccess.amf(group.GetDatabaseId()))
+        using (SqlCeDataReader reader = DataAccess.ReadDayDates(group.GetDatabaseId()))
         {
             while (reader.Read())
                 dates.Add(reader.GetDateTime(0));

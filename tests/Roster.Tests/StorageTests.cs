@@ -62,7 +62,7 @@ public class StorageTests : IDisposable
                 ann.SetId(DataAccess.InsertFilter(ann.GetTitle(), ann.GetSubtitle(), ann.GetOwnerName(), ann.GetIsEnabled(), ann.GetKeyword(), ann.GetCategory(),
                     ann.GetPageSize(), ann.GetMinAmount(), ann.GetMaxAmount(), ann.GetKind().GetId(), 1, ann.GetCode(), ann.GetPayload(), ann.GetNote(), ann.GetSince(), ann.GetRowGuid().ToString()));
                 RosterGroup week = roster.Week;
-                week.SetDatabaseId(DataAccess.aji(week.GetName(), week.IsReadOnly(), week.GetSortOrder(), week.GetCreatedDate(), week.GetEndDate(), week.GetStartDate(), null, week.GetRowGuid().ToString()));
+                week.SetDatabaseId(DataAccess.InsertGroup(week.GetName(), week.IsReadOnly(), week.GetSortOrder(), week.GetCreatedDate(), week.GetEndDate(), week.GetStartDate(), null, week.GetRowGuid().ToString()));
                 foreach (DayRecord day in week.GetShiftList())
                 {
                     day.SetStoredId(DataAccess.InsertDay(day.GetDate(), week.GetStoredId(), day.GetGuid().ToString()));
