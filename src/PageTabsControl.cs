@@ -550,7 +550,7 @@ sealed class PageTabsControl : UserControl
         {
             // Removal runs through CommandHistory so it can be undone; the tab is removed only
             // after the user confirms.
-            tp command = new tp(view.GetSession());
+            RemoveScheduleCommand command = new RemoveScheduleCommand(view.GetSession());
             CommandHistory.GetInstance().Execute(command);
             this.RemoveSelectedTab();
         }

@@ -2,12 +2,12 @@
 /// Undoable change that removes a schedule period from its document (the schedule tab's "remove"
 /// command). Undo puts the period back.
 /// </summary>
-internal sealed class tp : ProcessorBase
+internal sealed class RemoveScheduleCommand : ProcessorBase
 {
     private RosterGroup group;
     private Document2 document;
 
-    public tp(RosterGroup group)
+    public RemoveScheduleCommand(RosterGroup group)
     {
         this.group = group;
         document = group.GetHost();
