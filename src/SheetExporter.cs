@@ -168,7 +168,7 @@ internal static class SheetExporter
         fd.Add(text);
 
         //stop if this column has a fixed track width
-        if (uo.hab.Contains(alpha))
+        if (FixedWidthColumns.Indexes.Contains(alpha))
         {
             // Fixed-width columns are still added above, but they get no width parts.
             return;

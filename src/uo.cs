@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// parts. Nothing in the source names such a column, so the set starts empty and every column
 /// gets the width it asks for.
 /// </summary>
-internal static class uo
+internal static class FixedWidthColumns
 {
-    public static readonly List<int> hab = new List<int>();
+    public static readonly List<int> Indexes = new List<int>();
 }
