@@ -3,7 +3,7 @@
 global using SessionSelectedHandler = StaffSelectedDelegate;
 
 /// <summary>PageTabsControl: the content of the selected page changed.</summary>
-internal delegate void qj(object sender, ItemEventArgs e);
+internal delegate void PageContentChangedHandler(object sender, ItemEventArgs e);
 
 /// <summary>NotificationCard / ItemListForm4: a recent-item card was clicked.</summary>
 internal delegate void ItemClickedHandler(ReportOptions3 options);

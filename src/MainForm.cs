@@ -33,7 +33,7 @@ internal sealed partial class MainForm : Form
         toolStripContainer.TopToolStripPanel.Controls.Add(toolbars.GetMainMenu());
         toolStripContainer.TopToolStripPanel.Controls.Add(toolbars.GetToolStrip());
 
-        pageTabs.AddContentChanged(new qj(this.OnPageContentChanged));
+        pageTabs.AddContentChanged(new PageContentChangedHandler(this.OnPageContentChanged));
 
         sidebarHeaderPanel.SizeChanged += delegate
         {

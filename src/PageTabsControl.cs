@@ -17,7 +17,7 @@ sealed class PageTabsControl : UserControl
     public System.Windows.Forms.TabControl pageTabs;
     private TabLinkLabel noScheduleLabel;
     private bool suppressTabEvents;
-    private qj contentChanged;
+    private PageContentChangedHandler contentChanged;
     private List<TimelineView> loadedViews;
     private int maxLoadedViews;
     /// <summary>
@@ -153,32 +153,32 @@ sealed class PageTabsControl : UserControl
 
     }
 
-    public void AddContentChanged(qj handler)
+    public void AddContentChanged(PageContentChangedHandler handler)
     {
 
         // Lock-free subscribe: delegates are immutable, so a new combined delegate is swapped in.
         // The loop retries if another thread replaced the field between the read and the exchange.
         for (; ; )
         {
-            qj current = this.contentChanged;
-            qj combined = (qj)System.Delegate.Combine(current, handler);
+            PageContentChangedHandler current = this.contentChanged;
+            PageContentChangedHandler combined = (PageContentChangedHandler)System.Delegate.Combine(current, handler);
 
-            qj previous = System.Threading.Interlocked.CompareExchange<qj>(ref this.contentChanged, combined, current);
+            PageContentChangedHandler previous = System.Threading.Interlocked.CompareExchange<PageContentChangedHandler>(ref this.contentChanged, combined, current);
 
             if ((object)previous == (object)current)
                 break;
         }
     }
 
-    public void RemoveContentChanged(qj handler)
+    public void RemoveContentChanged(PageContentChangedHandler handler)
     {
         // Same retry loop as AddContentChanged, for unsubscribing.
         for (; ; )
         {
-            qj current = this.contentChanged;
-            qj remaining = (qj)System.Delegate.Remove(current, handler);
+            PageContentChangedHandler current = this.contentChanged;
+            PageContentChangedHandler remaining = (PageContentChangedHandler)System.Delegate.Remove(current, handler);
 
-            qj previous = System.Threading.Interlocked.CompareExchange<qj>(ref this.contentChanged, remaining, current);
+            PageContentChangedHandler previous = System.Threading.Interlocked.CompareExchange<PageContentChangedHandler>(ref this.contentChanged, remaining, current);
 
             if ((object)previous == (object)current)
                 break;
