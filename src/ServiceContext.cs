@@ -31,9 +31,9 @@ internal enum MetaInfo
 /// <summary>
 /// Listener of CommandHistory's command events: raised before and after a command runs or is undone.
 /// </summary>
-internal delegate void wm(object sender, ResultEventArgs args);
+internal delegate void CommandEventHandler(object sender, ResultEventArgs args);
 
 /// <summary>
 /// Listener of CommandHistory's history-changed event.
 /// </summary>
-internal delegate void lq(object sender, ResultEventArgs2 args);
+internal delegate void HistoryChangedHandler(object sender, ResultEventArgs2 args);

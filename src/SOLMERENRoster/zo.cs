@@ -208,11 +208,11 @@ namespace SOLMERENRoster
 
         static CommandHistory instance;
 
-        wm commandExecuted;
+        CommandEventHandler commandExecuted;
 
-        wm commandUndone;
+        CommandEventHandler commandUndone;
 
-        lq historyChanged;
+        HistoryChangedHandler historyChanged;
 
         /// <summary>
         /// Retourne l'instance unique de l'historique
@@ -608,69 +608,69 @@ namespace SOLMERENRoster
         /// The compare-exchange loop retries when another thread replaced the delegate between the
         /// read and the swap, so concurrent add or remove never loses a handler.
         /// </summary>
-        internal void AddCommandExecuted(wm handler)
+        internal void AddCommandExecuted(CommandEventHandler handler)
         {
-            wm previous;
-            wm combined;
+            CommandEventHandler previous;
+            CommandEventHandler combined;
             do
             {
                 previous = this.commandExecuted;
-                combined = (wm)System.Delegate.Combine(previous, handler);
+                combined = (CommandEventHandler)System.Delegate.Combine(previous, handler);
             } while (System.Threading.Interlocked.CompareExchange(ref this.commandExecuted, combined, previous) != previous);
         }
 
-        internal void RemoveCommandExecuted(wm handler)
+        internal void RemoveCommandExecuted(CommandEventHandler handler)
         {
-            wm previous;
-            wm remaining;
+            CommandEventHandler previous;
+            CommandEventHandler remaining;
             do
             {
                 previous = this.commandExecuted;
-                remaining = (wm)System.Delegate.Remove(previous, handler);
+                remaining = (CommandEventHandler)System.Delegate.Remove(previous, handler);
             } while (System.Threading.Interlocked.CompareExchange(ref this.commandExecuted, remaining, previous) != previous);
         }
 
-        internal void AddCommandUndone(wm handler)
+        internal void AddCommandUndone(CommandEventHandler handler)
         {
-            wm previous;
-            wm combined;
+            CommandEventHandler previous;
+            CommandEventHandler combined;
             do
             {
                 previous = this.commandUndone;
-                combined = (wm)System.Delegate.Combine(previous, handler);
+                combined = (CommandEventHandler)System.Delegate.Combine(previous, handler);
             } while (System.Threading.Interlocked.CompareExchange(ref this.commandUndone, combined, previous) != previous);
         }
 
-        internal void RemoveCommandUndone(wm handler)
+        internal void RemoveCommandUndone(CommandEventHandler handler)
         {
-            wm previous;
-            wm remaining;
+            CommandEventHandler previous;
+            CommandEventHandler remaining;
             do
             {
                 previous = this.commandUndone;
-                remaining = (wm)System.Delegate.Remove(previous, handler);
+                remaining = (CommandEventHandler)System.Delegate.Remove(previous, handler);
             } while (System.Threading.Interlocked.CompareExchange(ref this.commandUndone, remaining, previous) != previous);
         }
 
-        public void AddHistoryChanged(lq handler)
+        public void AddHistoryChanged(HistoryChangedHandler handler)
         {
-            lq previous;
-            lq combined;
+            HistoryChangedHandler previous;
+            HistoryChangedHandler combined;
             do
             {
                 previous = this.historyChanged;
-                combined = (lq)System.Delegate.Combine(previous, handler);
+                combined = (HistoryChangedHandler)System.Delegate.Combine(previous, handler);
             } while (System.Threading.Interlocked.CompareExchange(ref this.historyChanged, combined, previous) != previous);
         }
 
-        public void RemoveHistoryChanged(lq handler)
+        public void RemoveHistoryChanged(HistoryChangedHandler handler)
         {
-            lq previous;
-            lq remaining;
+            HistoryChangedHandler previous;
+            HistoryChangedHandler remaining;
             do
             {
                 previous = this.historyChanged;
-                remaining = (lq)System.Delegate.Remove(previous, handler);
+                remaining = (HistoryChangedHandler)System.Delegate.Remove(previous, handler);
             } while (System.Threading.Interlocked.CompareExchange(ref this.historyChanged, remaining, previous) != previous);
         }
     }
