@@ -47,7 +47,7 @@ internal sealed partial class MainForm : Form
             rosterPanel.ClearPersonAndGroupItems();
             rosterPanel.ClearEventItems();
 
-            rosterPanel.GetInfoPanel().gxv();
+            rosterPanel.GetInfoPanel().ClearAppointments();
 
             GetRosterView().SetItems(null);
             gw service = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<gw>();

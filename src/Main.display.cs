@@ -48,7 +48,7 @@ internal sealed partial class MainForm : Form
     }
     public void RefreshGrid()
     {
-        rosterPanel.GetInfoPanel().gxw();
+        rosterPanel.GetInfoPanel().ListAppointmentsInRange();
     }
     public List<ComponentBase> GetRosterItems(DataRepository a)
     {

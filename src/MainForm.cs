@@ -52,7 +52,7 @@ internal sealed partial class MainForm : Form
             ControlFactory.RefreshSettings();
             ActiveSelection.ClearSelection();
             rosterPanel.ReloadColours();
-            rosterPanel.GetInfoPanel().gxu().cir();
+            rosterPanel.GetInfoPanel().GetDateRangePicker().cir();
             sidebarPanel.ReloadColours();
             mainPanel.ReloadColours();
 

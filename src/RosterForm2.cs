@@ -37,7 +37,7 @@ internal sealed class RosterForm2 : UserControl {
         // Any change to the range selection rebuilds the list. This is hooked up after
         // InitializeUI, so the initial selection made there does not trigger a refresh through
         // this handler.
-        dateRangeControl.AddValueChanged((a, e) => gxw());
+        dateRangeControl.AddValueChanged((a, e) => ListAppointmentsInRange());
 
         // Repaints use BackColour1/2, which are kept in step through this handler.
         Settings.Default.SettingChanging += new System.Configuration.SettingChangingEventHandler(Default_SettingChanging);
@@ -201,14 +201,10 @@ internal sealed class RosterForm2 : UserControl {
         return dateRangeControl;
     }
 
-    public DateRangePicker gxu() {
-        return dateRangeControl;
-    }
-
     /// <summary>
     /// Clears the appointment list
     /// </summary>
-    public void gxv() {
+    public void ClearAppointments() {
         // In virtual mode the size is what the view draws from, so it is zeroed along with the
         // backing list (a virtual list holds no items of its own; Mono refuses Items.Clear on one).
         courseListView.VirtualListSize = 0;
@@ -220,7 +216,7 @@ internal sealed class RosterForm2 : UserControl {
 	/// ranges are measured against the current schedule period, with each appointment's date
 	/// standing for both its start and its end.
 	/// </summary>
-	public void gxw() {
+	public void ListAppointmentsInRange() {
         // Every exit path below must reach EndUpdate, including the early return.
         courseListView.BeginUpdate();
         courses.Clear();
