@@ -33,7 +33,7 @@ internal sealed partial class MainForm : Form
         {
             mainPanel.Hide();
             // 清一些控件
-            pageTabs.jfz();
+            pageTabs.RemoveAllTabs();
             entryList.ClearList();
             payLabel.Text = string.Empty;
             passRateLabel.Text = string.Empty;

@@ -185,15 +185,10 @@ sealed class PageTabsControl : UserControl
         }
     }
 
-    public TimeBlock[] GetItems()
-    {
-        return this.items;
-    }
-
     /// <summary>
-    /// The shift types the views show (the filter), or null for all; the same as GetItems.
+    /// The shift types the views show (the filter), or null for all.
     /// </summary>
-    public TimeBlock[] jfv()
+    public TimeBlock[] GetItems()
     {
         return this.items;
     }
@@ -220,7 +215,7 @@ sealed class PageTabsControl : UserControl
     /// <summary>
     /// Removes every tab (the document closed) and shows the link that adds a schedule.
     /// </summary>
-    public void jfz()
+    public void RemoveAllTabs()
     {
         this.suppressTabEvents = true;
         this.loadedViews.Clear();

@@ -906,7 +906,7 @@ internal sealed class TimelineView : TextFormatPanel
                 ItemListPanel panel = new ItemListPanel(item);
                 // Uses the same visibility rule as FilterVisibleItems: a null filter shows every
                 // panel, otherwise only panels whose style is in the list are shown.
-                panel.Visible = MainForm.GetInstance().GetRosterView().jfv() == null || MainForm.GetInstance().GetRosterView().jfv().Contains(item.GetStyle());
+                panel.Visible = MainForm.GetInstance().GetRosterView().GetItems() == null || MainForm.GetInstance().GetRosterView().GetItems().Contains(item.GetStyle());
                 panel.SuspendLayout();
                 // Each non-overlapping group gets an equal integer share of the column width, less
                 // one pixel of spacing. Example: width 120 and 3 groups give shares of 40, so
