@@ -86,7 +86,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
                 Control ctrl = ControlFactory.CreateControl(GetContext(), item, GetViewSettings().__nbc5122ce8e074df3624737c8().GetHost(), false);
                 SelectionControl selection = ctrl as SelectionControl;
                 // Only a selection control that is the first item gets true.
-                if (selection != null) selection.jfb(i == 0);
+                if (selection != null) selection.SetHeaderVisible(i == 0);
 
                 ctrl.Location = new Point(xPos, yPos);
                 IEditable editable = ctrl as IEditable;

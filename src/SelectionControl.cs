@@ -28,7 +28,7 @@ internal sealed class SelectionControl : RuleEditorControl
     /// <summary>
     /// Shows or hides the header row above the controls.
     /// </summary>
-    public void jfb(bool showHeader)
+    public void SetHeaderVisible(bool showHeader)
     {
         layout.RowStyles[0].SizeType = showHeader ? SizeType.AutoSize : SizeType.Absolute;
     }
