@@ -32,7 +32,7 @@ sealed class DateRangePicker : UserControl
     public DateRangePicker()
     {
         InitializeComponent();
-        cir();
+        ApplyShortDateFormat();
     }
 
     public void AddValueChanged( EventHandler c )
@@ -98,7 +98,7 @@ sealed class DateRangePicker : UserControl
     /// <summary>
     /// Shows both dates in the short date format of the current settings.
     /// </summary>
-    public void cir()
+    public void ApplyShortDateFormat()
     {
         this.dateFrom.CustomFormat = DateTimeExtensions.GetDateFormat(DateFormat.Short);
         this.dateTo.CustomFormat = this.dateFrom.CustomFormat;

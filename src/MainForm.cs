@@ -52,7 +52,7 @@ internal sealed partial class MainForm : Form
             ControlFactory.RefreshSettings();
             ActiveSelection.ClearSelection();
             rosterPanel.ReloadColours();
-            rosterPanel.GetInfoPanel().GetDateRangePicker().cir();
+            rosterPanel.GetInfoPanel().GetDateRangePicker().ApplyShortDateFormat();
             sidebarPanel.ReloadColours();
             mainPanel.ReloadColours();
 
