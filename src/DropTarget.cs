@@ -61,7 +61,7 @@ internal sealed class DropTarget : TimelinePanel
 			if (SelectionState2.HasSelectedDay())
 			{
 				e.Effect = DragDropEffects.Move;
-				MainForm.GetInstance().GetStatusLabel().Text = LocalizedText.GetTextUnflagged(ResourceStrings.grv(2000318644), SelectionState2.GetCurrentEmployee().jcj(), SelectionState2.GetSelectedDay().dqu().GetTitle());
+				MainForm.GetInstance().GetStatusLabel().Text = LocalizedText.GetTextUnflagged(ResourceStrings.grv(2000318644), SelectionState2.GetCurrentEmployee().jcj(), SelectionState2.GetSelectedDay().GetWorkspace().GetTitle());
 			}
 			else if (SelectionState2.HasSelectedInterval())
 			{
@@ -120,7 +120,7 @@ internal sealed class DropTarget : TimelinePanel
 			}
 			else
 			{
-				SelectionState2.GetSelectedDay().drv(SelectionState2.GetSelectedNode());
+				SelectionState2.GetSelectedDay().RemoveEmployee(SelectionState2.GetSelectedNode());
 			}
 			// Runs after both branches, so the display resets whichever kind of drop happened.
 			SelectionState2.ResetDisplay();

@@ -299,6 +299,9 @@ internal sealed class ItemListPanel : TextFormatPanel
         this.pendingCount = ind;
     }
 
+    /// <summary>
+    /// The shift of this panel.
+    /// </summary>
     public Booking2 GetWorkspace ()
     {
         return this.booking;
@@ -743,17 +746,9 @@ internal sealed class ItemListPanel : TextFormatPanel
     }
 
     /// <summary>
-    /// The shift of this panel (the same as GetWorkspace).
-    /// </summary>
-    public Booking2 dqu ()
-    {
-        return this.booking;
-    }
-
-    /// <summary>
     /// A cell dropped outside any shift: its employee leaves this shift, as with ShowItemDetails.
     /// </summary>
-    public void drv (DraggableCell box)
+    public void RemoveEmployee (DraggableCell box)
     {
         this.ShowItemDetails(box);
     }
