@@ -64,10 +64,6 @@ internal sealed class ProgressState
       this.progress = progress;
       this.completed = completed;
     }
-    public float dsr()
-    {
-      return this.progress;
-    }
     public float GetProgress()
     {
       return this.progress;

@@ -163,7 +163,7 @@ internal static class SheetExporter
         text.SetIsHidden(true);
         text.SetPriority(alpha);
         // The column index must be a valid index into the row styles, or the lookup fails.
-        text.SetDuration((int)beta.GetRowStyles()[alpha].dsr());
+        text.SetDuration((int)beta.GetRowStyles()[alpha].GetProgress());
 
         fd.Add(text);
 
