@@ -367,11 +367,11 @@ internal sealed class DatabaseDeployer : ImportService
                 NotifyChanges(document, userName);
                 Views.__n72d349f6adc0ac07d011ea58(document);
                 Views.__n3b0142b878f775b2c085f7c9(document);
-                Data.__n4cd765b004730773f054132d(document, userName);
+                Data.ReloadUnits(document, userName);
                 Constraints.__nfca4b0a1b6e4e03d3f24b4a7(document, userName);
-                Data.__n68972536d94a176fa2bb6bd7(document);
-                Data.__nd998ff20c267d3447fd0e4f8(document);
-                Data.__nd081a935132f8446170d54d5(document);
+                Data.LoadSchedules(document);
+                Data.LoadNotes(document);
+                Data.LoadGroups(document);
 
                 // A targetId of -1 keeps the current group as it is. Any other id selects the
                 // hrk() entry whose GetDatabaseId() matches.
@@ -445,9 +445,9 @@ internal sealed class DatabaseDeployer : ImportService
 
         Relations.__na538de4581df70da013e2023(document, group, userName);
         Relations.__n2db68fc5dd7ed6a2ff265b7a(document, group, userName);
-        Data.__na0307508b0f9f885f28b0c85(document, group, userName);
-        Data.__n46bdd28b6fd35d978a0994f2(document, group);
-        Data.__n84cefb5a02a43d028b93accb(document, group);
+        Data.ReloadItems(document, group, userName);
+        Data.LoadSessionLinks(document, group);
+        Data.LoadAssignments(document, group);
         Relations.__n766e68da352f23ea86cd9544(document, group, userName);
         Views.__ncb80274f10263935cbd8979c(group);
 
@@ -496,17 +496,17 @@ internal sealed class DatabaseDeployer : ImportService
             PrepareChanges(document, insertOnly);
             try
             {
-                Data.__n23b34f2f9e812dc56d55324b(document, insertOnly);
+                Data.SubmitUnitChanges(document, insertOnly);
                 Constraints.__ncadcb537c323a743f91a587b(document, insertOnly);
                 Relations.__n69059f456d9036144fb12803(document, insertOnly);
                 Relations.__n2bdffdde8e33a3ceb57f2f85(document, insertOnly);
-                Data.__n3d9344c70cbcf22a9721aafe(document, insertOnly);
-                Data.__n72247a7d169d0890ab1dc5a4(document, insertOnly);
+                Data.SaveSessions(document, insertOnly);
+                Data.SaveSessionLinks(document, insertOnly);
                 Relations.__nad78c81d2fb3e8ed3bd31d39(document, insertOnly);
-                Data.__n56ffdd2b5c8d40d7e84fce30(document, insertOnly);
-                Data.__n4d6867d173a4b77ccea57921(document, insertOnly);
-                Data.__n4eaffff4f3d5265ce63ab78a(document, insertOnly);
-                Data.__n23b890bef7b6b96edbab4d2f(document, insertOnly);
+                Data.SyncBindingRecords(document, insertOnly);
+                Data.SyncScheduleRecords(document, insertOnly);
+                Data.SaveContentHolders(document, insertOnly);
+                Data.SaveContainers(document, insertOnly);
                 Notifier.__ndca7ed420ec046e11d3c29e5(document, insertOnly);
                 Views.__n03aca5872b680bb77564b0e0(document, insertOnly);
                 Views.__nbea5bc2693549987a246d123(document, insertOnly);

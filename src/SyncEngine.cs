@@ -24,20 +24,20 @@ internal sealed class SyncEngine : DataService
     // DataService: the save transaction writes filters first, then sessions and their links,
     // bindings, bookings, notes and containers; opening reads filters before their bookings,
     // notes and containers, and a group's sessions before their links and bindings.
-    void DataService.__n23b34f2f9e812dc56d55324b(Document2 document, bool saveAll) { SubmitUnitChanges(document, saveAll); }
-    void DataService.__n3d9344c70cbcf22a9721aafe(Document2 document, bool saveAll) { SaveSessions(document, saveAll); }
-    void DataService.__n72247a7d169d0890ab1dc5a4(Document2 document, bool saveAll) { SaveSessionLinks(document, saveAll); }
-    void DataService.__n56ffdd2b5c8d40d7e84fce30(Document2 document, bool saveAll) { SyncBindingRecords(document, saveAll); }
-    void DataService.__n4d6867d173a4b77ccea57921(Document2 document, bool saveAll) { SyncScheduleRecords(document, saveAll); }
-    void DataService.__n4eaffff4f3d5265ce63ab78a(Document2 document, bool saveAll) { SaveContentHolders(document, saveAll); }
-    void DataService.__n23b890bef7b6b96edbab4d2f(Document2 document, bool saveAll) { SaveContainers(document, saveAll); }
-    void DataService.__n4cd765b004730773f054132d(Document2 document, string version) { ReloadUnits(document, version); }
-    void DataService.__n68972536d94a176fa2bb6bd7(Document2 document) { LoadSchedules(document); }
-    void DataService.__nd998ff20c267d3447fd0e4f8(Document2 document) { LoadNotes(document); }
-    void DataService.__nd081a935132f8446170d54d5(Document2 document) { LoadGroups(document); }
-    void DataService.__na0307508b0f9f885f28b0c85(Document2 document, RosterGroup group, string version) { ReloadItems(document, group, version); }
-    void DataService.__n46bdd28b6fd35d978a0994f2(Document2 document, RosterGroup group) { LoadSessionLinks(document, group); }
-    void DataService.__n84cefb5a02a43d028b93accb(Document2 document, RosterGroup group) { LoadAssignments(document, group); }
+    void DataService.SubmitUnitChanges(Document2 document, bool saveAll) { SubmitUnitChanges(document, saveAll); }
+    void DataService.SaveSessions(Document2 document, bool saveAll) { SaveSessions(document, saveAll); }
+    void DataService.SaveSessionLinks(Document2 document, bool saveAll) { SaveSessionLinks(document, saveAll); }
+    void DataService.SyncBindingRecords(Document2 document, bool saveAll) { SyncBindingRecords(document, saveAll); }
+    void DataService.SyncScheduleRecords(Document2 document, bool saveAll) { SyncScheduleRecords(document, saveAll); }
+    void DataService.SaveContentHolders(Document2 document, bool saveAll) { SaveContentHolders(document, saveAll); }
+    void DataService.SaveContainers(Document2 document, bool saveAll) { SaveContainers(document, saveAll); }
+    void DataService.ReloadUnits(Document2 document, string version) { ReloadUnits(document, version); }
+    void DataService.LoadSchedules(Document2 document) { LoadSchedules(document); }
+    void DataService.LoadNotes(Document2 document) { LoadNotes(document); }
+    void DataService.LoadGroups(Document2 document) { LoadGroups(document); }
+    void DataService.ReloadItems(Document2 document, RosterGroup group, string version) { ReloadItems(document, group, version); }
+    void DataService.LoadSessionLinks(Document2 document, RosterGroup group) { LoadSessionLinks(document, group); }
+    void DataService.LoadAssignments(Document2 document, RosterGroup group) { LoadAssignments(document, group); }
     ValidationReport DataService.QueryStates(ReportFilter filter, DateTime? from, DateTime? to, Document2 document) { return QueryRanges(filter, from, to, document); }
     void DataService.DeleteFilter(ReportFilter filter, Document2 document) { ResetWithConnection(filter, document); }
 

@@ -77,8 +77,8 @@ public class StorageTests : IDisposable
                 ServiceLocator.GetService().Resolve<ChangeNotifier>().__n8b334bec41e7e182dd1e5876(document, true);
 
                 // The writers of the employee's days and assignments read no stamp and run as the save does.
-                writer.__n72247a7d169d0890ab1dc5a4(document, true);
-                writer.__n56ffdd2b5c8d40d7e84fce30(document, true);
+                writer.SaveSessionLinks(document, true);
+                writer.SyncBindingRecords(document, true);
             }
             finally
             {
