@@ -7,24 +7,24 @@ internal sealed class DataSyncJob : ChangeNotifier
 {
     // ChangeNotifier: label styles go before the shift types that use them, shift types and zones
     // before their relations; zones are purged after the employees that point at them are written.
-    void ChangeNotifier.__nb3f9f348201d821e4f6492f6(Document2 document, bool insertAll) { SyncDevices(document, insertAll); }
-    void ChangeNotifier.__n522f870b9918720722aa9b3a(Document2 document, bool insertAll) { SyncPages(document, insertAll); }
-    void ChangeNotifier.__n07702a17d0d8e6f9b833bc9b(Document2 document, bool insertAll) { SyncZones(document, insertAll); }
-    void ChangeNotifier.__nb30cb6b3799378be6cacfc5c(Document2 document, bool insertAll) { SyncSessions(document, insertAll); }
-    void ChangeNotifier.__n4a5e8a45bb30e96d295441a5(Document2 document, bool insertAll) { SyncGroups(document, insertAll); }
-    void ChangeNotifier.__n29b81a5bd2f365b68fb479e1(Document2 document, bool insertAll) { SyncTags(document, insertAll); }
-    void ChangeNotifier.__n8b334bec41e7e182dd1e5876(Document2 document, bool insertAll) { LogRelationshipChanges(document, insertAll); }
-    void ChangeNotifier.__na2319928a95b55503bb1938c(Document2 document, bool insertAll) { SyncAccounts(document, insertAll); }
-    void ChangeNotifier.__ndca7ed420ec046e11d3c29e5(Document2 document, bool insertAll) { PurgeZones(document, insertAll); }
-    void ChangeNotifier.__n60a7e5bee8e5b21fed731d92(Document2 document, string version) { LoadDevices(document, version); }
-    void ChangeNotifier.__nd89f0ce8aef22179e9b39344(Document2 document, string version) { LoadPages(document, version); }
-    void ChangeNotifier.__n0ee6685581ecc3631abf6c2d(Document2 document, string version) { LoadZones(document, version); }
-    void ChangeNotifier.__n92abbcb11511afc0617079c6(Document2 document) { LoadRelations(document); }
-    void ChangeNotifier.__n3497483391be2f825becc156(Document2 document, string version) { LoadAppointments(document, version); }
-    void ChangeNotifier.__n52a29896e71118639f990073(Document2 document, string version) { LoadGroups(document, version); }
-    void ChangeNotifier.__n0e15ec6e8e5f532b6096b7cb(Document2 document, string version) { LoadTags(document, version); }
-    void ChangeNotifier.__na60f037521435b9e4c62eefd(Document2 document) { LoadAccounts(document); }
-    void ChangeNotifier.__nc8d5827b79c5a16a157f4627(Account account, Document2 document) { PushAccount(account, document); }
+    void ChangeNotifier.SyncDevices(Document2 document, bool insertAll) { SyncDevices(document, insertAll); }
+    void ChangeNotifier.SyncPages(Document2 document, bool insertAll) { SyncPages(document, insertAll); }
+    void ChangeNotifier.SyncZones(Document2 document, bool insertAll) { SyncZones(document, insertAll); }
+    void ChangeNotifier.SyncSessions(Document2 document, bool insertAll) { SyncSessions(document, insertAll); }
+    void ChangeNotifier.SyncGroups(Document2 document, bool insertAll) { SyncGroups(document, insertAll); }
+    void ChangeNotifier.SyncTags(Document2 document, bool insertAll) { SyncTags(document, insertAll); }
+    void ChangeNotifier.LogRelationshipChanges(Document2 document, bool insertAll) { LogRelationshipChanges(document, insertAll); }
+    void ChangeNotifier.SyncAccounts(Document2 document, bool insertAll) { SyncAccounts(document, insertAll); }
+    void ChangeNotifier.PurgeZones(Document2 document, bool insertAll) { PurgeZones(document, insertAll); }
+    void ChangeNotifier.LoadDevices(Document2 document, string version) { LoadDevices(document, version); }
+    void ChangeNotifier.LoadPages(Document2 document, string version) { LoadPages(document, version); }
+    void ChangeNotifier.LoadZones(Document2 document, string version) { LoadZones(document, version); }
+    void ChangeNotifier.LoadRelations(Document2 document) { LoadRelations(document); }
+    void ChangeNotifier.LoadAppointments(Document2 document, string version) { LoadAppointments(document, version); }
+    void ChangeNotifier.LoadGroups(Document2 document, string version) { LoadGroups(document, version); }
+    void ChangeNotifier.LoadTags(Document2 document, string version) { LoadTags(document, version); }
+    void ChangeNotifier.LoadAccounts(Document2 document) { LoadAccounts(document); }
+    void ChangeNotifier.PushAccount(Account account, Document2 document) { PushAccount(account, document); }
     void ChangeNotifier.NotifyItemRemoved(PriorityItem item, Document2 document) { PushGroup(item, document); }
     void ChangeNotifier.NotifyItemAdded(ListEntry entry, Document2 document) { PushTag(entry, document); }
     void ChangeNotifier.NotifySlotRemoved(ColoredSlot slot, Document2 document) { PushZone(slot, document); }

@@ -467,14 +467,14 @@ internal sealed class DatabaseDeployer : ImportService
 
     private void NotifyChanges(Document2 document, string userName)
     {
-        Notifier.__n60a7e5bee8e5b21fed731d92(document, userName);
-        Notifier.__nd89f0ce8aef22179e9b39344(document, userName);
-        Notifier.__n0ee6685581ecc3631abf6c2d(document, userName);
-        Notifier.__n92abbcb11511afc0617079c6(document);
-        Notifier.__n3497483391be2f825becc156(document, userName);
-        Notifier.__n52a29896e71118639f990073(document, userName);
-        Notifier.__n0e15ec6e8e5f532b6096b7cb(document, userName);
-        Notifier.__na60f037521435b9e4c62eefd(document);
+        Notifier.LoadDevices(document, userName);
+        Notifier.LoadPages(document, userName);
+        Notifier.LoadZones(document, userName);
+        Notifier.LoadRelations(document);
+        Notifier.LoadAppointments(document, userName);
+        Notifier.LoadGroups(document, userName);
+        Notifier.LoadTags(document, userName);
+        Notifier.LoadAccounts(document);
     }
 
     private bool WriteAll(Document2 document, bool insertOnly, string cs)
@@ -507,7 +507,7 @@ internal sealed class DatabaseDeployer : ImportService
                 Data.SyncScheduleRecords(document, insertOnly);
                 Data.SaveContentHolders(document, insertOnly);
                 Data.SaveContainers(document, insertOnly);
-                Notifier.__ndca7ed420ec046e11d3c29e5(document, insertOnly);
+                Notifier.PurgeZones(document, insertOnly);
                 Views.__n03aca5872b680bb77564b0e0(document, insertOnly);
                 Views.__nbea5bc2693549987a246d123(document, insertOnly);
                 Exporter.__nf36b59d571e88440fa513622(document, insertOnly);
@@ -527,13 +527,13 @@ internal sealed class DatabaseDeployer : ImportService
 
     private void PrepareChanges(Document2 document, bool insertOnly)
     {
-        Notifier.__nb3f9f348201d821e4f6492f6(document, insertOnly);
-        Notifier.__n522f870b9918720722aa9b3a(document, insertOnly);
-        Notifier.__n07702a17d0d8e6f9b833bc9b(document, insertOnly);
-        Notifier.__nb30cb6b3799378be6cacfc5c(document, insertOnly);
-        Notifier.__n4a5e8a45bb30e96d295441a5(document, insertOnly);
-        Notifier.__n29b81a5bd2f365b68fb479e1(document, insertOnly);
-        Notifier.__n8b334bec41e7e182dd1e5876(document, insertOnly);
-        Notifier.__na2319928a95b55503bb1938c(document, insertOnly);
+        Notifier.SyncDevices(document, insertOnly);
+        Notifier.SyncPages(document, insertOnly);
+        Notifier.SyncZones(document, insertOnly);
+        Notifier.SyncSessions(document, insertOnly);
+        Notifier.SyncGroups(document, insertOnly);
+        Notifier.SyncTags(document, insertOnly);
+        Notifier.LogRelationshipChanges(document, insertOnly);
+        Notifier.SyncAccounts(document, insertOnly);
     }
 }

@@ -74,7 +74,7 @@ public class StorageTests : IDisposable
                 session.SetId(DataAccess.InsertSession(ann.GetId(), week.GetId(), session.IsEnabled(), session.GetRowGuid().ToString()));
                 // The zone keeps the shift type out; its links are written as the save does.
                 zone.GetBlockedItems().Add(block);
-                ServiceLocator.GetService().Resolve<ChangeNotifier>().__n8b334bec41e7e182dd1e5876(document, true);
+                ServiceLocator.GetService().Resolve<ChangeNotifier>().LogRelationshipChanges(document, true);
 
                 // The writers of the employee's days and assignments read no stamp and run as the save does.
                 writer.SaveSessionLinks(document, true);
