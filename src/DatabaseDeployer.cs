@@ -443,12 +443,12 @@ internal sealed class DatabaseDeployer : ImportService
         if (group == null)
             return;
 
-        Relations.__na538de4581df70da013e2023(document, group, userName);
-        Relations.__n2db68fc5dd7ed6a2ff265b7a(document, group, userName);
+        Relations.LoadChildren(document, group, userName);
+        Relations.LoadSections(document, group, userName);
         Data.ReloadItems(document, group, userName);
         Data.LoadSessionLinks(document, group);
         Data.LoadAssignments(document, group);
-        Relations.__n766e68da352f23ea86cd9544(document, group, userName);
+        Relations.LoadDetails(document, group, userName);
         Views.__ncb80274f10263935cbd8979c(group);
 
         group.SetHasShifts(true);
@@ -498,11 +498,11 @@ internal sealed class DatabaseDeployer : ImportService
             {
                 Data.SubmitUnitChanges(document, insertOnly);
                 Constraints.__ncadcb537c323a743f91a587b(document, insertOnly);
-                Relations.__n69059f456d9036144fb12803(document, insertOnly);
-                Relations.__n2bdffdde8e33a3ceb57f2f85(document, insertOnly);
+                Relations.WriteSummaries(document, insertOnly);
+                Relations.WriteRecords(document, insertOnly);
                 Data.SaveSessions(document, insertOnly);
                 Data.SaveSessionLinks(document, insertOnly);
-                Relations.__nad78c81d2fb3e8ed3bd31d39(document, insertOnly);
+                Relations.WriteDetails(document, insertOnly);
                 Data.SyncBindingRecords(document, insertOnly);
                 Data.SyncScheduleRecords(document, insertOnly);
                 Data.SaveContentHolders(document, insertOnly);

@@ -11,12 +11,12 @@ using System.Linq;
 /// </summary>
 internal sealed class ProjectDataSync : RelationWriter {
 
-    void RelationWriter.__n69059f456d9036144fb12803(Document2 document, bool writeAll) { WriteSummaries(document, writeAll); }
-    void RelationWriter.__n2bdffdde8e33a3ceb57f2f85(Document2 document, bool writeAll) { WriteRecords(document, writeAll); }
-    void RelationWriter.__nad78c81d2fb3e8ed3bd31d39(Document2 document, bool writeAll) { WriteDetails(document, writeAll); }
-    void RelationWriter.__na538de4581df70da013e2023(Document2 document, RosterGroup group, string version) { LoadChildren(document, group, version); }
-    void RelationWriter.__n2db68fc5dd7ed6a2ff265b7a(Document2 document, RosterGroup group, string version) { LoadSections(document, group, version); }
-    void RelationWriter.__n766e68da352f23ea86cd9544(Document2 document, RosterGroup group, string version) { LoadDetails(document, group, version); }
+    void RelationWriter.WriteSummaries(Document2 document, bool writeAll) { WriteSummaries(document, writeAll); }
+    void RelationWriter.WriteRecords(Document2 document, bool writeAll) { WriteRecords(document, writeAll); }
+    void RelationWriter.WriteDetails(Document2 document, bool writeAll) { WriteDetails(document, writeAll); }
+    void RelationWriter.LoadChildren(Document2 document, RosterGroup group, string version) { LoadChildren(document, group, version); }
+    void RelationWriter.LoadSections(Document2 document, RosterGroup group, string version) { LoadSections(document, group, version); }
+    void RelationWriter.LoadDetails(Document2 document, RosterGroup group, string version) { LoadDetails(document, group, version); }
     DataTable RelationWriter.LoadScheduleTable(TimeBlock block, Document2 document) { return QueryTable(block, document); }
 
     public void WriteRecords(Document2 document, bool writeAll) {
