@@ -365,8 +365,8 @@ internal sealed class DatabaseDeployer : ImportService
                 Exporter.__nb014a6c13cc3c03f94ab16ae(document, userName, out targetId);
                 Exporter.__n8bb6618612f00a8b09daf906(document);
                 NotifyChanges(document, userName);
-                Views.__n72d349f6adc0ac07d011ea58(document);
-                Views.__n3b0142b878f775b2c085f7c9(document);
+                Views.ReadOverrides(document);
+                Views.LoadDefaults(document);
                 Data.ReloadUnits(document, userName);
                 Constraints.__nfca4b0a1b6e4e03d3f24b4a7(document, userName);
                 Data.LoadSchedules(document);
@@ -449,7 +449,7 @@ internal sealed class DatabaseDeployer : ImportService
         Data.LoadSessionLinks(document, group);
         Data.LoadAssignments(document, group);
         Relations.LoadDetails(document, group, userName);
-        Views.__ncb80274f10263935cbd8979c(group);
+        Views.LoadSubtrees(group);
 
         group.SetHasShifts(true);
         if (group.IsReadOnly())
@@ -508,8 +508,8 @@ internal sealed class DatabaseDeployer : ImportService
                 Data.SaveContentHolders(document, insertOnly);
                 Data.SaveContainers(document, insertOnly);
                 Notifier.PurgeZones(document, insertOnly);
-                Views.__n03aca5872b680bb77564b0e0(document, insertOnly);
-                Views.__nbea5bc2693549987a246d123(document, insertOnly);
+                Views.SaveProgress(document, insertOnly);
+                Views.ApplyAll(document, insertOnly);
                 Exporter.__nf36b59d571e88440fa513622(document, insertOnly);
                 Exporter.__n7ee249a1600708e84442f7d9(document, insertOnly);
 

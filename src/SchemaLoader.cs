@@ -10,11 +10,11 @@ using System.Linq;
 internal sealed class SchemaLoader : ViewWriter
 {
 	// ViewWriter: progress rows are read before the elements, whose durations come from them.
-	void ViewWriter.__n03aca5872b680bb77564b0e0(Document2 document, bool insert) { SaveProgress(document, insert); }
-	void ViewWriter.__nbea5bc2693549987a246d123(Document2 document, bool insert) { ApplyAll(document, insert); }
-	void ViewWriter.__n72d349f6adc0ac07d011ea58(Document2 document) { ReadOverrides(document); }
-	void ViewWriter.__n3b0142b878f775b2c085f7c9(Document2 document) { LoadDefaults(document); }
-	void ViewWriter.__ncb80274f10263935cbd8979c(RosterGroup group) { LoadSubtrees(group); }
+	void ViewWriter.SaveProgress(Document2 document, bool insert) { SaveProgress(document, insert); }
+	void ViewWriter.ApplyAll(Document2 document, bool insert) { ApplyAll(document, insert); }
+	void ViewWriter.ReadOverrides(Document2 document) { ReadOverrides(document); }
+	void ViewWriter.LoadDefaults(Document2 document) { LoadDefaults(document); }
+	void ViewWriter.LoadSubtrees(RosterGroup group) { LoadSubtrees(group); }
 
 	public void LoadSubtrees(RosterGroup group)
 	{
