@@ -368,7 +368,7 @@ internal sealed class DatabaseDeployer : ImportService
                 Views.ReadOverrides(document);
                 Views.LoadDefaults(document);
                 Data.ReloadUnits(document, userName);
-                Constraints.__nfca4b0a1b6e4e03d3f24b4a7(document, userName);
+                Constraints.LoadEntries(document, userName);
                 Data.LoadSchedules(document);
                 Data.LoadNotes(document);
                 Data.LoadGroups(document);
@@ -497,7 +497,7 @@ internal sealed class DatabaseDeployer : ImportService
             try
             {
                 Data.SubmitUnitChanges(document, insertOnly);
-                Constraints.__ncadcb537c323a743f91a587b(document, insertOnly);
+                Constraints.SaveEntries(document, insertOnly);
                 Relations.WriteSummaries(document, insertOnly);
                 Relations.WriteRecords(document, insertOnly);
                 Data.SaveSessions(document, insertOnly);

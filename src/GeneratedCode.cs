@@ -11,9 +11,9 @@ using System.Data.SqlServerCe;
 /// </summary>
 internal sealed class RosterExporter : ConstraintWriter
 {
-    void ConstraintWriter.__ncadcb537c323a743f91a587b(Document2 document, bool saveAll) { SaveEntries(document, saveAll); }
+    void ConstraintWriter.SaveEntries(Document2 document, bool saveAll) { SaveEntries(document, saveAll); }
 
-    void ConstraintWriter.__nfca4b0a1b6e4e03d3f24b4a7(Document2 document, string version) { LoadEntries(document, version); }
+    void ConstraintWriter.LoadEntries(Document2 document, string version) { LoadEntries(document, version); }
 
     public void SaveEntries(Document2 document, bool saveAll)
     {
