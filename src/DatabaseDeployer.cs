@@ -37,11 +37,11 @@ internal sealed class DatabaseDeployer : ImportService
         Constraints = constraints;
     }
 
-    ValidationReport ImportService.__neef47711e6f28b0c83493df7(RosterGroup group) { return OpenDatabase(group); }
+    ValidationReport ImportService.OpenDatabase(RosterGroup group) { return OpenDatabase(group); }
 
-    ValidationReport ImportService.__n71ed2d79ea6723fb17fcc52f(Document2 document, string path) { return SaveToPath(document, path); }
+    ValidationReport ImportService.LoadDocument(Document2 document, string path) { return SaveToPath(document, path); }
 
-    ValidationReport ImportService.__needbaa50fe2a0cd6d7bd8a6a(Document2 document, string path, SaveMode mode, string message, bool skipCompact) { return SaveDocumentFile(document, path, mode, message, skipCompact); }
+    ValidationReport ImportService.SaveDocumentFile(Document2 document, string path, SaveMode mode, string message, bool skipCompact) { return SaveDocumentFile(document, path, mode, message, skipCompact); }
 
     ValidationReport ImportService.LoadDocument(Document2 document, string path, string version) { return SaveToFile(document, path, version); }
 

@@ -39,7 +39,7 @@ internal sealed class RosterFileService : IRosterValidator
     {
         try
         {
-            ValidationReport report = Importer.__neef47711e6f28b0c83493df7(group);
+            ValidationReport report = Importer.OpenDatabase(group);
             SessionStateExtensions.ClearPageState(group);
             SessionStateExtensions.ResetSelectionRecursive(group);
             return report;
@@ -82,7 +82,7 @@ internal sealed class RosterFileService : IRosterValidator
     {
         try
         {
-            ValidationReport report = Importer.__n71ed2d79ea6723fb17fcc52f(document, path);
+            ValidationReport report = Importer.LoadDocument(document, path);
             if (report.IsDirty())
             {
                 SessionStateExtensions.ResetSelection(document);
@@ -130,7 +130,7 @@ internal sealed class RosterFileService : IRosterValidator
                 if (document.hqg() != path)
                     throw new ArgumentException(string.Format(ResourceStrings.grv(2000337194), document.hqg(), path));
             }
-            ValidationReport report = Importer.__needbaa50fe2a0cd6d7bd8a6a(document, path, mode, extra, copyOnly);
+            ValidationReport report = Importer.SaveDocumentFile(document, path, mode, extra, copyOnly);
             // A copy leaves the document's session state in place.
             if (report.IsDirty() && !copyOnly)
                 SessionStateExtensions.ReleaseSessionState(document);
