@@ -7,11 +7,11 @@ using System.Data;
 internal interface ReportBase
 {
     /// <summary>The context holds the filter's stored date ranges.</summary>
-    ValidationReport __nfc31f3ea215bd0e1027f65d2(ReportFilter filter, Document2 document);
+    ValidationReport BuildAvailabilitySlots(ReportFilter filter, Document2 document);
 
     ScheduleOptions BuildOptions(Booking2 booking);
 
     DataTable GetReferences(TimeBlock block, Document2 document);
 
-    List<ScheduleOptions> __na3b571e16b853885852f73fa(RosterGroup group);
+    List<ScheduleOptions> GetIntervalReports(RosterGroup group);
 }

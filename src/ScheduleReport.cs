@@ -36,13 +36,13 @@ internal sealed class ScheduleReport : ReportBase
         _relationWriter = relationWriter;
     }
 
-    ValidationReport ReportBase.__nfc31f3ea215bd0e1027f65d2(ReportFilter filter, Document2 document) => BuildAvailabilitySlots(filter, document);
+    ValidationReport ReportBase.BuildAvailabilitySlots(ReportFilter filter, Document2 document) => BuildAvailabilitySlots(filter, document);
 
     ScheduleOptions ReportBase.BuildOptions(Booking2 booking) => ComputeUtilization(booking);
 
     DataTable ReportBase.GetReferences(TimeBlock block, Document2 document) => BuildResultTable(block, document);
 
-    List<ScheduleOptions> ReportBase.__na3b571e16b853885852f73fa(RosterGroup group) => GetIntervalReports(group);
+    List<ScheduleOptions> ReportBase.GetIntervalReports(RosterGroup group) => GetIntervalReports(group);
 
     public DataTable BuildResultTable(TimeBlock block, Document2 document)
     {
