@@ -27,12 +27,12 @@ internal sealed partial class CountRuleEditor : UserControl, IEditable
         this.ddl.Visible = !readOnly;
     }
 
-    void IEditable.__n5ae35d7af7db463ca07adf0c(System.EventHandler handler) { AddChangedHandler(handler); }
-    void IEditable.__na48dc25b4046e2c7be69e719(ToolTip toolTip) { ApplyToolTips(toolTip); }
-    ItemDescriptor IEditable.__n290fb274da811344ce6899f0() { return GetOptions(); }
-    void IEditable.__n9f4f90877adabaa1a6d2dc48(ItemDescriptor descriptor, DataRepository repository) { Initialize(descriptor, repository); }
-    bool IEditable.__n3fd6b58e7900913c442e7a2e() { return IsLoaded(); }
-    void IEditable.__nab00175998b70c55f5c2d56f(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
+    void IEditable.AddChangedHandler(System.EventHandler handler) { AddChangedHandler(handler); }
+    void IEditable.ApplyToolTips(ToolTip toolTip) { ApplyToolTips(toolTip); }
+    ItemDescriptor IEditable.GetDescriptor() { return GetOptions(); }
+    void IEditable.Reload(ItemDescriptor descriptor, DataRepository repository) { Initialize(descriptor, repository); }
+    bool IEditable.IsModified() { return IsLoaded(); }
+    void IEditable.BuildResult(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
 
     public void AddChangedHandler(System.EventHandler value)
     {

@@ -37,12 +37,12 @@ internal sealed partial class ItemListForm3 : TextFormatPanel, IEditable
 
 	public event EventHandler Changed;
 
-	void IEditable.__n5ae35d7af7db463ca07adf0c(EventHandler handler) { Changed += handler; }
-	void IEditable.__na48dc25b4046e2c7be69e719(ToolTip toolTip) { ApplyToolTips(toolTip); }
-	ItemDescriptor IEditable.__n290fb274da811344ce6899f0() { return Labels; }
-	void IEditable.__n9f4f90877adabaa1a6d2dc48(ItemDescriptor descriptor, DataRepository repository) { ResetControlKey(descriptor, repository); }
-	bool IEditable.__n3fd6b58e7900913c442e7a2e() { return IsDirty; }
-	void IEditable.__nab00175998b70c55f5c2d56f(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
+	void IEditable.AddChangedHandler(EventHandler handler) { Changed += handler; }
+	void IEditable.ApplyToolTips(ToolTip toolTip) { ApplyToolTips(toolTip); }
+	ItemDescriptor IEditable.GetDescriptor() { return Labels; }
+	void IEditable.Reload(ItemDescriptor descriptor, DataRepository repository) { ResetControlKey(descriptor, repository); }
+	bool IEditable.IsModified() { return IsDirty; }
+	void IEditable.BuildResult(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
 
 	#region Public Properties
 

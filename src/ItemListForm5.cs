@@ -11,12 +11,12 @@ internal sealed partial class ItemListForm5 : TextFormatPanel, IEditable
 {
 	public event EventHandler Changed;
 
-	void IEditable.__n5ae35d7af7db463ca07adf0c(EventHandler handler) { Changed += handler; }
-	void IEditable.__na48dc25b4046e2c7be69e719(ToolTip toolTip) { ApplyToolTip(toolTip); }
-	ItemDescriptor IEditable.__n290fb274da811344ce6899f0() { return Profile; }
-	void IEditable.__n9f4f90877adabaa1a6d2dc48(ItemDescriptor descriptor, DataRepository repository) { Rebind(descriptor, repository); }
-	bool IEditable.__n3fd6b58e7900913c442e7a2e() { return IsDirty; }
-	void IEditable.__nab00175998b70c55f5c2d56f(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
+	void IEditable.AddChangedHandler(EventHandler handler) { Changed += handler; }
+	void IEditable.ApplyToolTips(ToolTip toolTip) { ApplyToolTip(toolTip); }
+	ItemDescriptor IEditable.GetDescriptor() { return Profile; }
+	void IEditable.Reload(ItemDescriptor descriptor, DataRepository repository) { Rebind(descriptor, repository); }
+	bool IEditable.IsModified() { return IsDirty; }
+	void IEditable.BuildResult(out ElementState state, out ChangeHandle handle) { BuildResult(out state, out handle); }
 	private Document2 m_Document;
 	private bool m_IsReadOnly;
 	private ItemDescriptor m_Profile;

@@ -90,10 +90,10 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
 
                 ctrl.Location = new Point(xPos, yPos);
                 IEditable editable = ctrl as IEditable;
-                editable.__n5ae35d7af7db463ca07adf0c(new EventHandler(OnItemStatusChanged));
+                editable.AddChangedHandler(new EventHandler(OnItemStatusChanged));
                 this.Controls.Add(ctrl);
 
-                editable.__na48dc25b4046e2c7be69e719(GetViewSettings().__n400d2de26561653abf16a0cc());
+                editable.ApplyToolTips(GetViewSettings().__n400d2de26561653abf16a0cc());
 
                 // Each control advances y by its height plus 5; a selection control after the
                 // first advances a fixed 45 + 5 = 50. For example, a 30 pixel first control at y
@@ -145,9 +145,9 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
             foreach (Control control in Controls)
             {
                 IEditable editable = control as IEditable;
-                if (editable != null && editable.__n290fb274da811344ce6899f0() == item)
+                if (editable != null && editable.GetDescriptor() == item)
                 {
-                    editable.__n9f4f90877adabaa1a6d2dc48(item, GetContext());
+                    editable.Reload(item, GetContext());
                     break;
                 }
             }
@@ -182,9 +182,9 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
         foreach (Control control in Controls)
         {
             IEditable editable = control as IEditable;
-            if (editable != null && editable.__n3fd6b58e7900913c442e7a2e())
+            if (editable != null && editable.IsModified())
             {
-                editable.__nab00175998b70c55f5c2d56f(out state, out handle);
+                editable.BuildResult(out state, out handle);
                 states.Add(state);
                 handles.Add(handle);
             }

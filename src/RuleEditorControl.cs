@@ -87,9 +87,9 @@ internal abstract class RuleEditorControl : UserControl, IEditable
         dirty = false;
     }
 
-    void IEditable.__n5ae35d7af7db463ca07adf0c(EventHandler handler) { changed += handler; }
+    void IEditable.AddChangedHandler(EventHandler handler) { changed += handler; }
 
-    void IEditable.__na48dc25b4046e2c7be69e719(ToolTip toolTip)
+    void IEditable.ApplyToolTips(ToolTip toolTip)
     {
         toolTip.SetToolTip(caption, descriptor.GetToolTipText());
         toolTip.SetToolTip(editor, descriptor.GetToolTipText());
@@ -97,13 +97,13 @@ internal abstract class RuleEditorControl : UserControl, IEditable
         switches.SetToolTips(toolTip);
     }
 
-    ItemDescriptor IEditable.__n290fb274da811344ce6899f0() { return descriptor; }
+    ItemDescriptor IEditable.GetDescriptor() { return descriptor; }
 
-    void IEditable.__n9f4f90877adabaa1a6d2dc48(ItemDescriptor descriptor, DataRepository repository) { Reload(descriptor, repository); }
+    void IEditable.Reload(ItemDescriptor descriptor, DataRepository repository) { Reload(descriptor, repository); }
 
-    bool IEditable.__n3fd6b58e7900913c442e7a2e() { return dirty; }
+    bool IEditable.IsModified() { return dirty; }
 
-    void IEditable.__nab00175998b70c55f5c2d56f(out ElementState state, out ChangeHandle handle)
+    void IEditable.BuildResult(out ElementState state, out ChangeHandle handle)
     {
         ElementState current = repository.Options().GetState(descriptor.GetKey());
         state = new ElementState();
