@@ -6,11 +6,11 @@ using System.Windows.Forms;
 internal interface IEditorView
 {
     /// <summary>The schedule period being edited.</summary>
-    RosterGroup __nbc5122ce8e074df3624737c8();
+    RosterGroup GetSchedule();
 
     /// <summary>The window's tooltip component.</summary>
-    ToolTip __n400d2de26561653abf16a0cc();
+    ToolTip GetToolTip();
 
     /// <summary>Marks the window as having pending changes of the given kind.</summary>
-    void __nda13f179c1d98cdc8a45e0c0(ChangeKind kind, ButtonState state);
+    void AddPendingChanges(ChangeKind kind, ButtonState state);
 }

@@ -137,9 +137,9 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
 
     #region Methods
 
-    RosterGroup IEditorView.__nbc5122ce8e074df3624737c8() { return this.Schedule; }
-    ToolTip IEditorView.__n400d2de26561653abf16a0cc() { return this.Tooltip; }
-    void IEditorView.__nda13f179c1d98cdc8a45e0c0(ChangeKind kind, ButtonState state) { this.AddPendingChanges(kind, state); }
+    RosterGroup IEditorView.GetSchedule() { return this.Schedule; }
+    ToolTip IEditorView.GetToolTip() { return this.Tooltip; }
+    void IEditorView.AddPendingChanges(ChangeKind kind, ButtonState state) { this.AddPendingChanges(kind, state); }
     ReportFilter Controller.CurrentItem() { return this.CurrentItem; }
     ReportFilter Controller.GetCurrentRecord() { return this.CurrentItem; }
     RosterGroup Controller.Schedule() { return this.Schedule; }

@@ -55,7 +55,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
     {
         // Items whose row style is marked completed are dropped before any control is built or
         // refreshed.
-        ReportOptions dataSource = GetViewSettings().__nbc5122ce8e074df3624737c8().GetHost().hra();
+        ReportOptions dataSource = GetViewSettings().GetSchedule().GetHost().hra();
         items = items.FindAll(delegate(ItemDescriptor item)
         {
             return !dataSource.GetRowStyles()[item.GetKey()].GetCompleted();
@@ -83,7 +83,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
             int i = 0;
             foreach (ItemDescriptor item in items)
             {
-                Control ctrl = ControlFactory.CreateControl(GetContext(), item, GetViewSettings().__nbc5122ce8e074df3624737c8().GetHost(), false);
+                Control ctrl = ControlFactory.CreateControl(GetContext(), item, GetViewSettings().GetSchedule().GetHost(), false);
                 SelectionControl selection = ctrl as SelectionControl;
                 // Only a selection control that is the first item gets true.
                 if (selection != null) selection.SetHeaderVisible(i == 0);
@@ -93,7 +93,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
                 editable.AddChangedHandler(new EventHandler(OnItemStatusChanged));
                 this.Controls.Add(ctrl);
 
-                editable.ApplyToolTips(GetViewSettings().__n400d2de26561653abf16a0cc());
+                editable.ApplyToolTips(GetViewSettings().GetToolTip());
 
                 // Each control advances y by its height plus 5; a selection control after the
                 // first advances a fixed 45 + 5 = 50. For example, a 30 pixel first control at y
@@ -163,7 +163,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
         ButtonState statusHavingChanged = (GetContext() is WorkspaceSession)
             ? ButtonState.Manager
             : ButtonState.Team;
-        GetViewSettings().__nda13f179c1d98cdc8a45e0c0(ChangeKind.Status, statusHavingChanged);
+        GetViewSettings().AddPendingChanges(ChangeKind.Status, statusHavingChanged);
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
 
         // The command is built and submitted even when no control reports a change, in which case
         // both lists are empty.
-        CompositeCommand command = new CompositeCommand(GetContext(), states, handles, GetViewSettings().__nbc5122ce8e074df3624737c8());
+        CompositeCommand command = new CompositeCommand(GetContext(), states, handles, GetViewSettings().GetSchedule());
         source.__n2e5d2029ebab9b24ee4b940c(command);
 
         return true;

@@ -99,9 +99,9 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 		return changeSource;
 	}
 
-	RosterGroup IEditorView.__nbc5122ce8e074df3624737c8() { return CurrentSlot(); }
-	ToolTip IEditorView.__n400d2de26561653abf16a0cc() { return GetToolTip3(); }
-	void IEditorView.__nda13f179c1d98cdc8a45e0c0(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
+	RosterGroup IEditorView.GetSchedule() { return CurrentSlot(); }
+	ToolTip IEditorView.GetToolTip() { return GetToolTip3(); }
+	void IEditorView.AddPendingChanges(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
 	ReportFilter Controller.CurrentItem() { return CurrentEmployee(); }
 	ReportFilter Controller.GetCurrentRecord() { return CurrentEmployee(); }
 	RosterGroup Controller.Schedule() { return CurrentSlot(); }

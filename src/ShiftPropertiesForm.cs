@@ -146,9 +146,9 @@ internal sealed class ShiftPropertiesForm : ValidatedUserControl, IEditorView {
         this.tabControl.Deselecting += new TabControlCancelEventHandler(this.TabControl_Deselecting);
     }
 
-    RosterGroup IEditorView.__nbc5122ce8e074df3624737c8() { return this.GetRosterData(); }
-    ToolTip IEditorView.__n400d2de26561653abf16a0cc() { return this.GetToolTip4(); }
-    void IEditorView.__nda13f179c1d98cdc8a45e0c0(ChangeKind kind, ButtonState state) { this.MarkPending(kind, state); }
+    RosterGroup IEditorView.GetSchedule() { return this.GetRosterData(); }
+    ToolTip IEditorView.GetToolTip() { return this.GetToolTip4(); }
+    void IEditorView.AddPendingChanges(ChangeKind kind, ButtonState state) { this.MarkPending(kind, state); }
 
     public ToolTip GetToolTip4() {
         return this.GetToolTip2();
