@@ -5,10 +5,10 @@
 internal interface IServiceRegistry
 {
     /// <summary>Maps a contract to an implementation type, built anew on each resolve.</summary>
-    IServiceRegistry __na2f8287cd8b66ba7ca5d2f8d<TContract, TImplementation>();
+    IServiceRegistry RegisterType<TContract, TImplementation>();
 
     /// <summary>Maps a contract to a ready instance.</summary>
-    IServiceRegistry __n2e66bf4dfd39fd9283d8c4d2<TContract>(object instance);
+    IServiceRegistry RegisterInstance<TContract>(object instance);
 
     T __ne11818f2a94d72643eb38e94<T>();
 

@@ -13,19 +13,19 @@ internal static class MappingConfig
         // Each call maps a service type to its implementation type. The calls chain, and the last
         // one registers a ready MessageBus instance for gw instead of a type.
         ServiceLocator.GetService()
-            .__na2f8287cd8b66ba7ca5d2f8d<DataService, SyncEngine>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ViewWriter, SchemaLoader>()
-            .__na2f8287cd8b66ba7ca5d2f8d<RelationWriter, ProjectDataSync>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ChangeNotifier, DataSyncJob>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ExporterBase, AccountExporter>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ConstraintWriter, RosterExporter>()
-            .__na2f8287cd8b66ba7ca5d2f8d<jj, SqlCeFileValidator>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ImportService, DatabaseDeployer>()
-            .__na2f8287cd8b66ba7ca5d2f8d<DataContext, SqlCeDatabaseHelper>()
-            .__na2f8287cd8b66ba7ca5d2f8d<DocumentStore, RecordLookupService>()
-            .__na2f8287cd8b66ba7ca5d2f8d<IRosterValidator, RosterFileService>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ImporterBase, DataImporter>()
-            .__na2f8287cd8b66ba7ca5d2f8d<ReportBase, ScheduleReport>()
-            .__n2e66bf4dfd39fd9283d8c4d2<gw>(new MessageBus());
+            .RegisterType<DataService, SyncEngine>()
+            .RegisterType<ViewWriter, SchemaLoader>()
+            .RegisterType<RelationWriter, ProjectDataSync>()
+            .RegisterType<ChangeNotifier, DataSyncJob>()
+            .RegisterType<ExporterBase, AccountExporter>()
+            .RegisterType<ConstraintWriter, RosterExporter>()
+            .RegisterType<jj, SqlCeFileValidator>()
+            .RegisterType<ImportService, DatabaseDeployer>()
+            .RegisterType<DataContext, SqlCeDatabaseHelper>()
+            .RegisterType<DocumentStore, RecordLookupService>()
+            .RegisterType<IRosterValidator, RosterFileService>()
+            .RegisterType<ImporterBase, DataImporter>()
+            .RegisterType<ReportBase, ScheduleReport>()
+            .RegisterInstance<gw>(new MessageBus());
     }
 }

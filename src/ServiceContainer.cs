@@ -46,9 +46,9 @@ internal sealed class ServiceContainer : IServiceRegistry
         return (T) ResolveType(typeof(T));
     }
 
-    IServiceRegistry IServiceRegistry.__na2f8287cd8b66ba7ca5d2f8d<TContract, TImplementation>() { return RegisterType<TContract, TImplementation>(); }
+    IServiceRegistry IServiceRegistry.RegisterType<TContract, TImplementation>() { return RegisterType<TContract, TImplementation>(); }
 
-    IServiceRegistry IServiceRegistry.__n2e66bf4dfd39fd9283d8c4d2<TContract>(object instance) { return RegisterInstance<TContract>(instance); }
+    IServiceRegistry IServiceRegistry.RegisterInstance<TContract>(object instance) { return RegisterInstance<TContract>(instance); }
 
     T IServiceRegistry.__ne11818f2a94d72643eb38e94<T>() { return Resolve<T>(); }
 
