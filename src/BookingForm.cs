@@ -923,7 +923,7 @@ internal sealed class BookingForm : TextFormatPanel
         TimeWindow[] dates;
         if (!_boldedDatesCache.TryGetValue(filter, out dates))
         {
-            ValidationReport report = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<ReportBase>().BuildAvailabilitySlots(filter, GetRoster());
+            ValidationReport report = ServiceLocator.GetService().Resolve<ReportBase>().BuildAvailabilitySlots(filter, GetRoster());
             if (!report.IsDirty())
             {
                 throw new ResultException(report);

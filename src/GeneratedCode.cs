@@ -250,7 +250,7 @@ internal static class PayCalculator
     {
         if (!group.HasShifts())
         {
-            ValidationReport report = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<IRosterValidator>().OpenRoster(group);
+            ValidationReport report = ServiceLocator.GetService().Resolve<IRosterValidator>().OpenRoster(group);
             // A report whose IsDirty() is false is thrown as a ResultException.
             if (!report.IsDirty())
                 throw new ResultException(report);
@@ -262,7 +262,7 @@ internal static class PayCalculator
         {
             if (!nextGroup.HasShifts())
             {
-                ValidationReport report = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<IRosterValidator>().OpenRoster(nextGroup);
+                ValidationReport report = ServiceLocator.GetService().Resolve<IRosterValidator>().OpenRoster(nextGroup);
                 if (!report.IsDirty())
                     throw new ResultException(report);
             }

@@ -10,8 +10,6 @@ internal interface IServiceRegistry
     /// <summary>Maps a contract to a ready instance.</summary>
     IServiceRegistry RegisterInstance<TContract>(object instance);
 
-    T __ne11818f2a94d72643eb38e94<T>();
-
     T Resolve<T>();
 
     T Get<T>();

@@ -50,7 +50,7 @@ internal sealed partial class MainForm : Form
             rosterPanel.GetInfoPanel().ClearAppointments();
 
             GetRosterView().SetItems(null);
-            gw service = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<gw>();
+            gw service = ServiceLocator.GetService().Resolve<gw>();
             ItemHolder holder = new ItemHolder();
             holder.SetItems(null);
             service.__n80caa47b6c075d3080387440<ItemHolder>(holder);

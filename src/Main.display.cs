@@ -106,7 +106,7 @@ internal sealed partial class MainForm : Form
         {
             float capacity = 0f;
             float priority = 0f;
-            options = ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<ReportBase>().GetIntervalReports(GetCurrentDocument().hqc());
+            options = ServiceLocator.GetService().Resolve<ReportBase>().GetIntervalReports(GetCurrentDocument().hqc());
             foreach (ScheduleOptions option in options)
             {
                 capacity += option.GetCapacity();

@@ -50,8 +50,6 @@ internal sealed class ServiceContainer : IServiceRegistry
 
     IServiceRegistry IServiceRegistry.RegisterInstance<TContract>(object instance) { return RegisterInstance<TContract>(instance); }
 
-    T IServiceRegistry.__ne11818f2a94d72643eb38e94<T>() { return Resolve<T>(); }
-
     T IServiceRegistry.Get<T>() { return Resolve<T>(); }
 
     public object ResolveType(Type type)

@@ -46,7 +46,7 @@ namespace SOLMERENRoster
             // The notifier runs only under this condition, and before hsw.
             if (!(this.document.hre()) || this.document.hqu())
             {
-                ServiceLocator.GetService().__ne11818f2a94d72643eb38e94<ChangeNotifier>().PushAccount(this.account, this.document);
+                ServiceLocator.GetService().Resolve<ChangeNotifier>().PushAccount(this.account, this.document);
             }
 
             this.document.hsw(this.account);
