@@ -5,5 +5,5 @@
 internal interface IChangeTracker
 {
     /// <summary>The number of changes collected.</summary>
-    int __n5366dc67a044042b25feafaa();
+    int ItemCount();
 }

@@ -193,7 +193,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
         // The command is built and submitted even when no control reports a change, in which case
         // both lists are empty.
         CompositeCommand command = new CompositeCommand(GetContext(), states, handles, GetViewSettings().GetSchedule());
-        source.__n2e5d2029ebab9b24ee4b940c(command);
+        source.Execute(command);
 
         return true;
     }

@@ -27,8 +27,6 @@ sealed class ItemSource : ScheduleSyncCollection, IChangeTracker, PendingChange
 
   public void ApplyNewEdit(PendingChange change) { Execute(change); }
 
-  public void __n2e5d2029ebab9b24ee4b940c(PendingChange change) { Execute(change); }
-
   public int ItemCount()
   {
     return GetItems().Count;
@@ -39,7 +37,7 @@ sealed class ItemSource : ScheduleSyncCollection, IChangeTracker, PendingChange
     return GetItems();
   }
 
-  int IChangeTracker.__n5366dc67a044042b25feafaa()
+  int IChangeTracker.ItemCount()
   {
     return ItemCount();
   }

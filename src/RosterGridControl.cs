@@ -83,7 +83,7 @@ sealed class RosterGridControl : UserControl {
             }
         }
         AssignmentChange change = new AssignmentChange(added, removed, GetSession().GetOwner());
-        source.__n2e5d2029ebab9b24ee4b940c(change);
+        source.Execute(change);
         return true;
     }
 

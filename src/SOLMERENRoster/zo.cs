@@ -448,7 +448,7 @@ namespace SOLMERENRoster
         {
             // Stores a command that has already been performed, without calling Begin. A tracker
             // reporting 0 is dropped with no event at all.
-            if (command is IChangeTracker tracker && tracker.__n5366dc67a044042b25feafaa() == 0)
+            if (command is IChangeTracker tracker && tracker.ItemCount() == 0)
             {
                 return;
             }
