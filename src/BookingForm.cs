@@ -134,7 +134,7 @@ internal sealed class BookingForm : TextFormatPanel
             if (_eventsInRange.SelectedRows.Count > 0)
             {
                 ev = _eventsInRange.SelectedRows[0].Tag as Booking;
-                this.GetController().__n1c9ae0764b8afab1d2438346().Execute(new SyncOperation(ev, this.GetCurrentStaff()));
+                this.GetController().GetCommandProcessor().Execute(new SyncOperation(ev, this.GetCurrentStaff()));
                 var overwriteValidation = this.GetActivePeriod() != null && ev.GetStart() <= GetActivePeriod().GetStartDate() && ev.GetEnd() >= this.GetActivePeriod().GetCreatedDate();
                 this.MarkChanged(overwriteValidation);
                 this._eventsInRange.Rows.Remove(this._eventsInRange.SelectedRows[0]);
@@ -748,7 +748,7 @@ internal sealed class BookingForm : TextFormatPanel
             if (!dayConflicts.Contains(target) && !timeConflicts.Contains(target))
             {
                 var command = new ScheduleEntryEditCommand(ComboHelper.GetSelectedValue<ListEntry>(_programSelectCombobox), begin, end, _setFullTime.Checked, _eventText.Text, target, _currentEvent);
-                GetController().__n1c9ae0764b8afab1d2438346().Execute(command);
+                GetController().GetCommandProcessor().Execute(command);
             }
         }
 

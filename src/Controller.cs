@@ -14,7 +14,7 @@ internal interface Controller
     Document2 GetDocument();
 
     /// <summary>The change set the tabs run their edits into.</summary>
-    ItemSource __n1c9ae0764b8afab1d2438346();
+    ItemSource GetCommandProcessor();
 
     void AddPendingChanges(ChangeKind kind, ButtonState state);
     void MarkChanged(ChangeKind kind, ButtonState state);

@@ -90,7 +90,6 @@ internal sealed class DerivedStore : ValidatedUserControl, Controller
 
     /// <summary>The change set that the tabs run their edits into.</summary>
     public ItemSource GetCommandProcessor() { return this.changes; }
-    public ItemSource __n1c9ae0764b8afab1d2438346() { return this.changes; }
 
     public bool IsPerformingOperations() { return this.updating; }
 

@@ -146,7 +146,7 @@ internal sealed class ItemEditorForm2 : ValidatedUserControl, IEditorView, Contr
     RosterGroup Controller.GetWorkspace() { return this.Schedule; }
     Document2 Controller.Host() { return this.Host; }
     Document2 Controller.GetDocument() { return this.Host; }
-    ItemSource Controller.__n1c9ae0764b8afab1d2438346() { return this.changes; }
+    ItemSource Controller.GetCommandProcessor() { return this.changes; }
     void Controller.MarkChanged(ChangeKind kind, ButtonState state) { this.AddPendingChanges(kind, state); }
 
     public void SetBusy(bool value)

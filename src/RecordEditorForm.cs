@@ -108,7 +108,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 	RosterGroup Controller.GetWorkspace() { return CurrentSlot(); }
 	Document2 Controller.Host() { return GetRepository(); }
 	Document2 Controller.GetDocument() { return GetRepository(); }
-	ItemSource Controller.__n1c9ae0764b8afab1d2438346() { return changeSource; }
+	ItemSource Controller.GetCommandProcessor() { return changeSource; }
 	void Controller.AddPendingChanges(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
 	void Controller.MarkChanged(ChangeKind kind, ButtonState state) { MarkPending(kind, state); }
 
