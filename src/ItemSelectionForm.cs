@@ -133,10 +133,10 @@ internal sealed class ItemSelectionForm : System.Windows.Forms.Form
         }
 
         // Every change publishes the whole current selection, not just the change.
-        gw bus = ServiceLocator.GetService().Resolve<gw>();
+        IMessageChannel bus = ServiceLocator.GetService().Resolve<IMessageChannel>();
         ItemHolder holder = new ItemHolder();
         holder.SetItems(selectedBlocks.ToArray());
-        bus.__n80caa47b6c075d3080387440<ItemHolder>(holder);
+        bus.Dispatch<ItemHolder>(holder);
 
         selectionLabel.Text = string.Format(ResourceStrings.GetString(2000393669), selectedBlocks.Count, document.GetTimeBlocks().Length);
 
@@ -165,10 +165,10 @@ internal sealed class ItemSelectionForm : System.Windows.Forms.Form
 
         RefreshItems();
 
-        gw bus = ServiceLocator.GetService().Resolve<gw>();
+        IMessageChannel bus = ServiceLocator.GetService().Resolve<IMessageChannel>();
         ItemHolder holder = new ItemHolder();
         holder.SetItems(selectedBlocks.ToArray());
-        bus.__n80caa47b6c075d3080387440<ItemHolder>(holder);
+        bus.Dispatch<ItemHolder>(holder);
 
         updatingList = false;
     }

@@ -50,10 +50,10 @@ internal sealed partial class MainForm : Form
             rosterPanel.GetInfoPanel().ClearAppointments();
 
             GetRosterView().SetItems(null);
-            gw service = ServiceLocator.GetService().Resolve<gw>();
+            IMessageChannel service = ServiceLocator.GetService().Resolve<IMessageChannel>();
             ItemHolder holder = new ItemHolder();
             holder.SetItems(null);
-            service.__n80caa47b6c075d3080387440<ItemHolder>(holder);
+            service.Dispatch<ItemHolder>(holder);
             // Forced collection only for true; the startup Load handler passes false.
             if (a)
                 GC.Collect();

@@ -11,7 +11,7 @@ internal static class MappingConfig
     {
 
         // Each call maps a service type to its implementation type. The calls chain, and the last
-        // one registers a ready MessageBus instance for gw instead of a type.
+        // one registers a ready MessageBus instance for IMessageChannel instead of a type.
         ServiceLocator.GetService()
             .RegisterType<DataService, SyncEngine>()
             .RegisterType<ViewWriter, SchemaLoader>()
@@ -26,6 +26,6 @@ internal static class MappingConfig
             .RegisterType<IRosterValidator, RosterFileService>()
             .RegisterType<ImporterBase, DataImporter>()
             .RegisterType<ReportBase, ScheduleReport>()
-            .RegisterInstance<gw>(new MessageBus());
+            .RegisterInstance<IMessageChannel>(new MessageBus());
     }
 }

@@ -65,9 +65,9 @@ using System.Collections.Generic;
             }
         }
 
-        void gw.__n80caa47b6c075d3080387440<T>(T message) { Dispatch(message); }
+        void IMessageChannel.Dispatch<T>(T message) { Dispatch(message); }
 
-        void gw.__n3599dde894b7683e878f4da5<T>(Action<T> handler) { Subscribe(handler); }
+        void IMessageChannel.Subscribe<T>(Action<T> handler) { Subscribe(handler); }
 
         #endregion
     }

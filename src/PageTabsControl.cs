@@ -53,7 +53,7 @@ sealed class PageTabsControl : UserControl
         // designer.
         if (System.ComponentModel.LicenseManager.UsageMode != System.ComponentModel.LicenseUsageMode.Designtime)
         {
-            ServiceLocator.GetService().Resolve<gw>().__n3599dde894b7683e878f4da5<ItemHolder>(new System.Action<ItemHolder>(this.OnItemsChanged));
+            ServiceLocator.GetService().Resolve<IMessageChannel>().Subscribe<ItemHolder>(new System.Action<ItemHolder>(this.OnItemsChanged));
         }
 
         this.pageTabs.Disposed += new System.EventHandler(this.pageTabs_Disposed);

@@ -4,14 +4,14 @@ using System;
 /// The message bus (MessageBus): handlers subscribe per message type and receive each message
 /// dispatched as that type.
 /// </summary>
-internal interface gw
+internal interface IMessageChannel
 {
-    void __n80caa47b6c075d3080387440<T>(T message) where T : IMessage;
+    void Dispatch<T>(T message) where T : IMessage;
 
-    void __n3599dde894b7683e878f4da5<T>(Action<T> handler);
+    void Subscribe<T>(Action<T> handler);
 }
 
-internal interface IMessageBus : gw
+internal interface IMessageBus : IMessageChannel
 {
     void Dispatch<T>(T message) where T : IMessage;
 
