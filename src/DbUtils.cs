@@ -24,9 +24,9 @@ internal sealed class ResultException : Exception
 
 internal sealed class SqlCeFileValidator : SOLMERENRosterUtil
 {
-	ValidationReport jj.__nd2d74c8f1c89e79be2e29823(string path) { return ValidateFile(path); }
+	ValidationReport IRosterFileValidator.ValidateFile(string path) { return ValidateFile(path); }
 
-	bool jj.__n86447b5979c0b9e44bf1c0f1(string path, string password) { return TryOpen(path, password); }
+	bool IRosterFileValidator.TryOpen(string path, string password) { return TryOpen(path, password); }
 
 	/// <summary>
 	/// Reports problems in the returned report instead of throwing.

@@ -19,7 +19,7 @@ internal static class MappingConfig
             .RegisterType<ChangeNotifier, DataSyncJob>()
             .RegisterType<ExporterBase, AccountExporter>()
             .RegisterType<ConstraintWriter, RosterExporter>()
-            .RegisterType<jj, SqlCeFileValidator>()
+            .RegisterType<IRosterFileValidator, SqlCeFileValidator>()
             .RegisterType<ImportService, DatabaseDeployer>()
             .RegisterType<DataContext, SqlCeDatabaseHelper>()
             .RegisterType<DocumentStore, RecordLookupService>()

@@ -13,9 +13,9 @@ internal sealed class RosterFileService : IRosterValidator
 {
     private ImportService Importer { get; set; }
 
-    private jj Store { get; set; }
+    private IRosterFileValidator Store { get; set; }
 
-    public RosterFileService(ImportService importer, jj store)
+    public RosterFileService(ImportService importer, IRosterFileValidator store)
     {
         Importer = importer;
         Store = store;
@@ -58,7 +58,7 @@ internal sealed class RosterFileService : IRosterValidator
     {
         try
         {
-            return Store.__nd2d74c8f1c89e79be2e29823(path);
+            return Store.ValidateFile(path);
         }
         catch (FileNotFoundException ex)
         {
@@ -74,7 +74,7 @@ internal sealed class RosterFileService : IRosterValidator
     {
         // Only paths with this suffix are checked against the password; every other path passes.
         if (path.EndsWith(ResourceStrings.grv(2000337164)))
-            return Store.__n86447b5979c0b9e44bf1c0f1(path, password);
+            return Store.TryOpen(path, password);
         return true;
     }
 
