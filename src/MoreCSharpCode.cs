@@ -27,7 +27,7 @@ internal sealed class RosterFileService : IRosterValidator
 
     ValidationReport IRosterValidator.Load(Document2 document, string path) { return SaveRosterChecked(document, path); }
 
-    ValidationReport IRosterValidator.CheckProtection(string path) { return __nd2c68cc6edda8077bb8d6939(path); }
+    ValidationReport IRosterValidator.CheckProtection(string path) { return ValidateFile(path); }
 
     bool IRosterValidator.VerifyKey(string path, string password) { return CheckFileAccess(path, password); }
 
@@ -54,7 +54,7 @@ internal sealed class RosterFileService : IRosterValidator
         }
     }
 
-    public ValidationReport __nd2c68cc6edda8077bb8d6939(string path)
+    public ValidationReport ValidateFile(string path)
     {
         try
         {
