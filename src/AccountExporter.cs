@@ -6,7 +6,7 @@ using System.Data.SqlServerCe;
 /// </summary>
 internal sealed class AccountExporter : ExporterBase
 {
-    public void __nb014a6c13cc3c03f94ab16ae(Document2 document, string version, out int currentGroupId)
+    public void LoadDocumentRow(Document2 document, string version, out int currentGroupId)
     {
         currentGroupId = -1;
         using (SqlCeDataReader reader = DataAccess.ReadDocumentRow())
@@ -21,7 +21,7 @@ internal sealed class AccountExporter : ExporterBase
     /// items, 8 timeout, 9 page count, 10 and 11 working hours, 12 and 13 report hours. A file with
     /// no settings row keeps the defaults.
     /// </summary>
-    public void __n8bb6618612f00a8b09daf906(Document2 document)
+    public void LoadDocumentSettings(Document2 document)
     {
         ReportOptions options = document.GetOptions();
         using (SqlCeDataReader reader = DataAccess.ReadDocumentSettings())
@@ -43,12 +43,12 @@ internal sealed class AccountExporter : ExporterBase
         }
     }
 
-    public void __nf36b59d571e88440fa513622(Document2 document, bool insertOnly)
+    public void SaveDocumentRow(Document2 document, bool insertOnly)
     {
         DataAccess.SaveDocumentRow(document.hqc() == null ? (int?)null : document.hqc().GetDatabaseId());
     }
 
-    public void __n7ee249a1600708e84442f7d9(Document2 document, bool insertOnly)
+    public void SaveDocumentSettings(Document2 document, bool insertOnly)
     {
         ReportOptions options = document.GetOptions();
         DataAccess.SaveDocumentSettings(options.GetPrimaryColor().ToArgb(), options.GetSecondaryColor().ToArgb(), options.GetAccentColor().ToArgb(),

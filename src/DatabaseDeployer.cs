@@ -362,8 +362,8 @@ internal sealed class DatabaseDeployer : ImportService
             try
             {
                 int targetId;
-                Exporter.__nb014a6c13cc3c03f94ab16ae(document, userName, out targetId);
-                Exporter.__n8bb6618612f00a8b09daf906(document);
+                Exporter.LoadDocumentRow(document, userName, out targetId);
+                Exporter.LoadDocumentSettings(document);
                 NotifyChanges(document, userName);
                 Views.ReadOverrides(document);
                 Views.LoadDefaults(document);
@@ -510,8 +510,8 @@ internal sealed class DatabaseDeployer : ImportService
                 Notifier.PurgeZones(document, insertOnly);
                 Views.SaveProgress(document, insertOnly);
                 Views.ApplyAll(document, insertOnly);
-                Exporter.__nf36b59d571e88440fa513622(document, insertOnly);
-                Exporter.__n7ee249a1600708e84442f7d9(document, insertOnly);
+                Exporter.SaveDocumentRow(document, insertOnly);
+                Exporter.SaveDocumentSettings(document, insertOnly);
 
                 // This is reached only after every writer has returned, and it is the single
                 // commit point for the whole save.
