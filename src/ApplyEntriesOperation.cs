@@ -28,7 +28,7 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
             items=PlacementExtensions.GetAllItems(group).Cast<DataRepository>().ToList();
           }
           foreach (DataRepository item in items) {
-            ElementState element=item.__nb546b32fccb813a4ff98a396().Get(pair.Key.GetKey());
+            ElementState element=item.GetAttributes().Get(pair.Key.GetKey());
             // The cast drops any fractional part of the progress value.
             element.SetDuration((int)pair.Value.GetProgress());
             element.SetIsSelected(pair.Value.GetCompleted());

@@ -17,5 +17,4 @@ internal static class DataRepositoryExtensions
     public static IAttributes Options(this DataRepository repository) { return repository.GetAttributes(); }
     public static IAttributes GetStateTable(this DataRepository repository) { return repository.GetAttributes(); }
     public static IAttributes GetElements(this DataRepository repository) { return repository.GetAttributes(); }
-    public static IAttributes __nb546b32fccb813a4ff98a396(this DataRepository repository) { return repository.GetAttributes(); }
 }

@@ -16,7 +16,7 @@ internal static class SheetExporter
     {
         // The attribute set is filled from the registry on every call, with one entry added per
         // matching descriptor.
-        IAttributes amm = c.__nb546b32fccb813a4ff98a396();
+        IAttributes amm = c.GetAttributes();
         amm.Clear();
         ReportOptions ctx = e.hra();
         Func<ItemDescriptor, bool> callSign = null;
