@@ -91,7 +91,7 @@ internal static class FontHelper
                 return font;
             }
         }
-        return CreateFont(fitInRange ? minimumFontSize : ((float)maximumFontSize));
+        return CreateFont(fitInRange ? minimumFontSize : maximumFontSize);
     }
 
     private static Font CreateFont(float size)

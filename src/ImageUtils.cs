@@ -208,7 +208,7 @@ static class ImageUtils
                 index = 0;
                 DateTime time = options.GetAnchor().GetPeriod().GetStart();
                 // The loop includes the end, so an 8-hour period gets 9 ticks, one at each end.
-                for (; time <= options.GetAnchor().GetPeriod().GetEnd(); time = time.AddHours((double)1))
+                for (; time <= options.GetAnchor().GetPeriod().GetEnd(); time = time.AddHours(1))
                 {
                     graphics.DrawLine(System.Drawing.Pens.Black, leftMargin + index * slotWidth * hourSlots, (float)(chartHeight - 1), leftMargin + index * slotWidth * hourSlots, (float)chartHeight);
                     index++;

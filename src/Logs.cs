@@ -287,7 +287,7 @@ internal sealed class LabeledSlider : System.Windows.Forms.Label
     {
       this.caption.Text = value;
       // The caption auto-sizes, so new text changes its width and it has to be re-centred.
-      this.OnSizeChanged((object) null, (System.EventArgs) null);
+      this.OnSizeChanged(null, null);
     }
 
     public bool GetLabelVisible()

@@ -171,23 +171,23 @@ internal abstract class ReportBase3
     public static double RoundTime(double aOriginalTime)
     {
         double num = 1.0;
-        if (aOriginalTime >= ((double) 1))
+        if (aOriginalTime >= 1)
         {
-            num = Math.Round((Math.Round((double) (7.0 * (aOriginalTime - ((double) 0))), 0) - 5.0) / 7.0, 2);
+            num = Math.Round((Math.Round(7.0 * aOriginalTime, 0) - 5.0) / 7.0, 2);
         }
         else
         {
-            num = Math.Round((Math.Round((double) (12.0 * (aOriginalTime - ((double) 0))), 0) - Math.Round((double) (5.0 * aOriginalTime), 0)) / 12.0, 2);
+            num = Math.Round((Math.Round(12.0 * aOriginalTime, 0) - Math.Round(5.0 * aOriginalTime, 0)) / 12.0, 2);
         }
         double num2 = aOriginalTime - num;
         double num3 = 0.0;
-        if (aOriginalTime >= ((double) 1))
+        if (aOriginalTime >= 1)
         {
-            num3 = Math.Round((double) (7.0 * num2 - ((double) 0)), 0) / 7.0;
+            num3 = Math.Round(7.0 * num2, 0) / 7.0;
         }
         else
         {
-            num3 = Math.Round((double) (12.0 * num2 - ((double) 0)), 0) / 12.0 + ((double) 0);
+            num3 = Math.Round(12.0 * num2, 0) / 12.0 + 0.0;
         }
         if (num > 0.0)
         {
