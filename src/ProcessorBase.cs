@@ -41,26 +41,22 @@ internal abstract class ProcessorBase : PendingChange
 
     public virtual string GetName()
     {
-        string result = this.name;
-        return result;
+        return this.name;
     }
 
     public virtual bool GetIsActive()
     {
-        bool result = this.isActive;
-        return result;
+        return this.isActive;
     }
 
     public virtual bool GetIsEnabled()
     {
-        bool result = this.enabled;
-        return result;
+        return this.enabled;
     }
 
     public ReportSection GetContext()
     {
-        ReportSection result = this.context;
-        return result;
+        return this.context;
     }
 
     public ReportSection SyncToHQStatus()
@@ -70,8 +66,6 @@ internal abstract class ProcessorBase : PendingChange
 
     protected string FormatText(string text, params string[] args)
     {
-        string[] array = args;
-        string result = LocalizedText.GetTextUnflagged(text, array);
-        return result;
+        return LocalizedText.GetTextUnflagged(text, args);
     }
 }
