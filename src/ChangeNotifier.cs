@@ -1,6 +1,6 @@
 /// <summary>
 /// Shift types, their relations, zones, appointments, priority items, list entries, label styles
-/// and accounts (DataSyncJob); the Notify and PushAccount members delete one removed item from the
+/// and accounts (DataSyncJob); the Notify and DeleteAccountFromFile members delete one removed item from the
 /// document's file at once.
 /// </summary>
 internal interface ChangeNotifier
@@ -39,7 +39,7 @@ internal interface ChangeNotifier
 
     void LoadAccounts(Document2 document);
 
-    void PushAccount(Account account, Document2 document);
+    void DeleteAccountFromFile(Account account, Document2 document);
 
     void NotifyItemRemoved(PriorityItem item, Document2 document);
 

@@ -24,7 +24,7 @@ internal sealed class DataSyncJob : ChangeNotifier
     void ChangeNotifier.LoadGroups(Document2 document, string version) { LoadGroups(document, version); }
     void ChangeNotifier.LoadTags(Document2 document, string version) { LoadTags(document, version); }
     void ChangeNotifier.LoadAccounts(Document2 document) { LoadAccounts(document); }
-    void ChangeNotifier.PushAccount(Account account, Document2 document) { PushAccount(account, document); }
+    void ChangeNotifier.DeleteAccountFromFile(Account account, Document2 document) { DeleteAccountFromFile(account, document); }
     void ChangeNotifier.NotifyItemRemoved(PriorityItem item, Document2 document) { PushGroup(item, document); }
     void ChangeNotifier.NotifyItemAdded(ListEntry entry, Document2 document) { PushTag(entry, document); }
     void ChangeNotifier.NotifySlotRemoved(ColoredSlot slot, Document2 document) { PushZone(slot, document); }
@@ -718,7 +718,7 @@ internal sealed class DataSyncJob : ChangeNotifier
         }
     }
 
-    public void PushAccount(Account account, Document2 document)
+    public void DeleteAccountFromFile(Account account, Document2 document)
     {
         string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabasePath(), document.GetDatabasePassword());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))

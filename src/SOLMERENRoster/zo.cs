@@ -46,7 +46,7 @@ namespace SOLMERENRoster
             // The notifier runs only under this condition, and before hsw.
             if (!(this.document.hre()) || this.document.hqu())
             {
-                ServiceLocator.GetService().Resolve<ChangeNotifier>().PushAccount(this.account, this.document);
+                ServiceLocator.GetService().Resolve<ChangeNotifier>().DeleteAccountFromFile(this.account, this.document);
             }
 
             this.document.hsw(this.account);
