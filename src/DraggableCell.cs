@@ -383,7 +383,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
         {
             return;
         }
-        this.GetItemList().ShowItemDetails(this);
+        this.GetItemList().RemoveEmployee(this);
     }
 
     #endregion

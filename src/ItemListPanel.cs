@@ -746,14 +746,9 @@ internal sealed class ItemListPanel : TextFormatPanel
     }
 
     /// <summary>
-    /// A cell dropped outside any shift: its employee leaves this shift, as with ShowItemDetails.
+    /// The cell's employee leaves this shift.
     /// </summary>
     public void RemoveEmployee (DraggableCell box)
-    {
-        this.ShowItemDetails(box);
-    }
-
-    public void ShowItemDetails (DraggableCell box)
     {
         AddPayCommand popup = new AddPayCommand(this.booking, box.GetRoster());
         CommandHistory.GetInstance().Execute(popup);
