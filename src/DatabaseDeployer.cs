@@ -39,11 +39,11 @@ internal sealed class DatabaseDeployer : ImportService
 
     ValidationReport ImportService.OpenDatabase(RosterGroup group) { return OpenDatabase(group); }
 
-    ValidationReport ImportService.LoadDocument(Document2 document, string path) { return SaveToPath(document, path); }
+    ValidationReport ImportService.LoadDocument(Document2 document, string path) { return LoadDocument(document, path); }
 
     ValidationReport ImportService.SaveDocumentFile(Document2 document, string path, SaveMode mode, string message, bool skipCompact) { return SaveDocumentFile(document, path, mode, message, skipCompact); }
 
-    ValidationReport ImportService.LoadDocument(Document2 document, string path, string version) { return SaveToFile(document, path, version); }
+    ValidationReport ImportService.LoadDocument(Document2 document, string path, string version) { return LoadDocument(document, path, version); }
 
     ValidationReport ImportService.UpgradeGroup(RosterGroup group, string version) { return OpenDatabase(group, version); }
 
@@ -60,16 +60,16 @@ internal sealed class DatabaseDeployer : ImportService
     /// <summary>
     /// This uses the default user name from the resource table.
     /// </summary>
-    public ValidationReport SaveToPath(Document2 document, string path)
+    public ValidationReport LoadDocument(Document2 document, string path)
     {
-        return SaveToFile(document, path, ResourceStrings.grv(2000334785));
+        return LoadDocument(document, path, ResourceStrings.grv(2000334785));
     }
 
     /// <summary>
     /// This requires an existing file that passes the connection test; otherwise the report
     /// explains why. Exceptions from the write are not caught here and reach the caller.
     /// </summary>
-    public ValidationReport SaveToFile(Document2 document, string path, string userName)
+    public ValidationReport LoadDocument(Document2 document, string path, string userName)
     {
         string connectionString = DatabaseHelper.BuildDatabasePath(path, document.hrg());
 
