@@ -25,7 +25,7 @@ internal sealed class RosterFileService : IRosterValidator
 
     ValidationReport IRosterValidator.ImportRosterSchedule(Document2 document, string path, bool copyOnly) { return SaveRosterAs(document, path, copyOnly); }
 
-    ValidationReport IRosterValidator.Load(Document2 document, string path) { return SaveRosterChecked(document, path); }
+    ValidationReport IRosterValidator.Load(Document2 document, string path) { return LoadRoster(document, path); }
 
     ValidationReport IRosterValidator.CheckProtection(string path) { return ValidateFile(path); }
 
@@ -78,7 +78,7 @@ internal sealed class RosterFileService : IRosterValidator
         return true;
     }
 
-    public ValidationReport SaveRosterChecked(Document2 document, string path)
+    public ValidationReport LoadRoster(Document2 document, string path)
     {
         try
         {
