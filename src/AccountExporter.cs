@@ -34,7 +34,7 @@ internal sealed class AccountExporter : ExporterBase
             options.SetRowHeight(reader.GetInt32(3));
             options.SetHeaderHeight(reader.GetInt32(4));
             options.SetGapSize(reader.GetInt32(5));
-            options.SetMarginSize(reader.GetInt32(6));
+            options.SetPixelsPerHour(reader.GetInt32(6));
             options.SetMaxItems(reader.GetInt32(7));
             options.SetTimeout(reader.GetInt32(8));
             options.SetPageCount(reader.GetInt32(9));
@@ -52,7 +52,7 @@ internal sealed class AccountExporter : ExporterBase
     {
         ReportOptions options = document.GetOptions();
         DataAccess.SaveDocumentSettings(options.GetPrimaryColor().ToArgb(), options.GetSecondaryColor().ToArgb(), options.GetAccentColor().ToArgb(),
-            options.GetRowHeight(), options.GetHeaderHeight(), options.GetGapSize(), options.GetMarginSize(), options.GetMaxItems(),
+            options.GetRowHeight(), options.GetHeaderHeight(), options.GetGapSize(), options.GetPixelsPerHour(), options.GetMaxItems(),
             options.GetTimeout(), options.GetPageCount(), options.GetWorkingHours().GetStart(), options.GetWorkingHours().GetEnd(),
             options.GetReportHours().GetStart(), options.GetReportHours().GetEnd());
     }

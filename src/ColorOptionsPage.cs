@@ -399,7 +399,7 @@ internal sealed class ColorOptionsPage : TooltipBaseForm {
             // stored value outside a control's Minimum/Maximum makes NumericUpDown throw.
             numInterval.Value = GetNavigator().GetRowHeight();
             numSpeed.Value = GetNavigator().GetHeaderHeight();
-            numFontSize.Value = GetNavigator().GetMarginSize();
+            numFontSize.Value = GetNavigator().GetPixelsPerHour();
             numZoom.Value = GetNavigator().GetMaxItems();
             dtInterval.SetRange(GetNavigator().GetReportHours());
             numPageBreaks.Value = GetNavigator().GetGapSize();
@@ -425,7 +425,7 @@ internal sealed class ColorOptionsPage : TooltipBaseForm {
         StoreOriginalColors();
         GetNavigator().SetRowHeight((int)numInterval.Value);
         GetNavigator().SetHeaderHeight((int)numSpeed.Value);
-        GetNavigator().SetMarginSize((int)numFontSize.Value);
+        GetNavigator().SetPixelsPerHour((int)numFontSize.Value);
         GetNavigator().SetMaxItems((int)numZoom.Value);
         GetNavigator().SetReportHours(dtInterval.GetRange());
         GetNavigator().SetGapSize((int)numPageBreaks.Value);

@@ -24,7 +24,7 @@ internal sealed class ReportOptions : DataRepository
 
 	private int gapSize;
 
-	private int marginSize;
+	private int pixelsPerHour;
 
 	private int maxItems;
 
@@ -55,7 +55,7 @@ internal sealed class ReportOptions : DataRepository
 		SetAccentColor(PaletteColors.LightGreenTint);
 		SetRowHeight(240);
 		SetHeaderHeight(300);
-		SetMarginSize(25);
+		SetPixelsPerHour(25);
 		SetMaxItems(20);
 		SetGapSize(1);
 		SetTimeout(480);
@@ -175,14 +175,14 @@ internal sealed class ReportOptions : DataRepository
 		gapSize = value;
 	}
 
-	public int GetMarginSize()
+	public int GetPixelsPerHour()
 	{
-		return marginSize;
+		return pixelsPerHour;
 	}
 
-	public void SetMarginSize(int value)
+	public void SetPixelsPerHour(int value)
 	{
-		marginSize = value;
+		pixelsPerHour = value;
 	}
 
 	public int GetMaxItems()
@@ -299,12 +299,11 @@ internal sealed class ReportOptions : DataRepository
 
 	// The callers' other names for the settings above. The layout's scale and duplex are the gap in
 	// minutes and the switch of the back-to-back check; the page count is the minute interval of
-	// the time pickers; the margin size is the height of an hour on the board; the working hours
-	// are an employee's default day window and the report hours the board's span.
+	// the time pickers; the working hours are an employee's default day window and the report
+	// hours the board's span.
 	public PageSettings2 GetPageSettings() { return GetLayout(); }
 	public PageSettings2 GetWarningSettings() { return GetLayout(); }
 	public PageSettings2 GetShiftRules() { return GetLayout(); }
-	public int GetPixelsPerHour() { return GetMarginSize(); }
 	public ReportRequest GetReportRequest() { return GetPageSetup(); }
 	public ReportRequest GetReportDefaults() { return GetPageSetup(); }
 	public int GetMaxShiftMinutes() { return GetTimeout(); }

@@ -254,7 +254,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// </summary>
     private int HourHeight()
     {
-        return rosterGroup.GetHost().hra().GetMarginSize();
+        return rosterGroup.GetHost().hra().GetPixelsPerHour();
     }
 
     /// <summary>
