@@ -37,7 +37,7 @@ internal sealed class AccountExporter : ExporterBase
             options.SetPixelsPerHour(reader.GetInt32(6));
             options.SetMaxItems(reader.GetInt32(7));
             options.SetTimeout(reader.GetInt32(8));
-            options.SetPageCount(reader.GetInt32(9));
+            options.SetMinuteInterval(reader.GetInt32(9));
             options.SetWorkingHours(new TimeWindow(reader.GetDateTime(10), reader.GetDateTime(11)));
             options.SetReportHours(new TimeWindow(reader.GetDateTime(12), reader.GetDateTime(13)));
         }
@@ -53,7 +53,7 @@ internal sealed class AccountExporter : ExporterBase
         ReportOptions options = document.GetOptions();
         DataAccess.SaveDocumentSettings(options.GetPrimaryColor().ToArgb(), options.GetSecondaryColor().ToArgb(), options.GetAccentColor().ToArgb(),
             options.GetRowHeight(), options.GetHeaderHeight(), options.GetGapSize(), options.GetPixelsPerHour(), options.GetMaxItems(),
-            options.GetTimeout(), options.GetPageCount(), options.GetWorkingHours().GetStart(), options.GetWorkingHours().GetEnd(),
+            options.GetTimeout(), options.GetMinuteInterval(), options.GetWorkingHours().GetStart(), options.GetWorkingHours().GetEnd(),
             options.GetReportHours().GetStart(), options.GetReportHours().GetEnd());
     }
 }

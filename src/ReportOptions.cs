@@ -46,7 +46,7 @@ internal sealed class ReportOptions : DataRepository
 
 	private BillingSettings chartSetup;
 
-	private int pageCount;
+	private int minuteInterval;
 
 	public ReportOptions()
 	{
@@ -102,7 +102,7 @@ internal sealed class ReportOptions : DataRepository
 		SetReportHours(new TimeWindow(DateTimeExtensions.WithHourMinute(ReleaseDates.ReleaseDate, 8, 0), DateTimeExtensions.WithHourMinute(ReleaseDates.ReleaseDate, 23, 0)));
 		SetWorkingHours(new TimeWindow(ReleaseDates.ReleaseDate, 8, 0, 23, 59));
 		SetChartSetup(new BillingSettings());
-		SetPageCount(15);
+		SetMinuteInterval(15);
 	}
 
 	public PageSettings2 GetLayout()
@@ -285,22 +285,22 @@ internal sealed class ReportOptions : DataRepository
 		chartSetup = value;
 	}
 
-	public int GetPageCount()
+	public int GetMinuteInterval()
 	{
-		return pageCount;
+		return minuteInterval;
 	}
 
-	public void SetPageCount(int value)
+	public void SetMinuteInterval(int value)
 	{
-		pageCount = value;
+		minuteInterval = value;
 	}
 
 	public IAttributes GetAttributes() { return GetPageSetupValue(); }
 
 	// The callers' other names for the settings above. The layout's scale and duplex are the gap in
-	// minutes and the switch of the back-to-back check; the page count is the minute interval of
-	// the time pickers; the working hours are an employee's default day window and the report
-	// hours the board's span.
+	// minutes and the switch of the back-to-back check; the minute interval is that of the time
+	// pickers; the working hours are an employee's default day window and the report hours the
+	// board's span.
 	public PageSettings2 GetPageSettings() { return GetLayout(); }
 	public PageSettings2 GetWarningSettings() { return GetLayout(); }
 	public PageSettings2 GetShiftRules() { return GetLayout(); }
@@ -315,9 +315,8 @@ internal sealed class ReportOptions : DataRepository
 	public List<string> GetPositionNames() { return GetColumnLabels(); }
 	public TimeWindow GetDefaultWindow() { return GetWorkingHours(); }
 	public TimeWindow GetTimeWindow() { return GetReportHours(); }
-	public int GetMinuteInterval() { return GetPageCount(); }
-	public int GetTimeInterval() { return GetPageCount(); }
-	public int GetTimeStepMinutes() { return GetPageCount(); }
+	public int GetTimeInterval() { return GetMinuteInterval(); }
+	public int GetTimeStepMinutes() { return GetMinuteInterval(); }
 
 	/// <summary>
 	/// No setting of this version turns the date-only mode on: the shift editor's date picker
