@@ -32,7 +32,7 @@ internal sealed class ReportOptions : DataRepository
 
 	private int timeout;
 
-	private SmtpOptions styleSet;
+	private SmtpOptions smtpOptions;
 
 	private Dictionary<int, ProgressState> rowStyles;
 
@@ -60,7 +60,7 @@ internal sealed class ReportOptions : DataRepository
 		SetGapSize(1);
 		SetTimeout(480);
 		SetPageSetup(new ReportRequest());
-		SetStyleSet(new SmtpOptions());
+		SetSmtpOptions(new SmtpOptions());
 		SetLayout(new PageSettings2());
 		SetPageSetupValue(new IAttributes());
 		SetRowStyles(new Dictionary<int, ProgressState>());
@@ -215,14 +215,14 @@ internal sealed class ReportOptions : DataRepository
 		timeout = value;
 	}
 
-	public SmtpOptions GetStyleSet()
+	public SmtpOptions GetSmtpOptions()
 	{
-		return styleSet;
+		return smtpOptions;
 	}
 
-	public void SetStyleSet(SmtpOptions value)
+	public void SetSmtpOptions(SmtpOptions value)
 	{
-		styleSet = value;
+		smtpOptions = value;
 	}
 
 	public Dictionary<int, ProgressState> GetRowStyles()
@@ -307,8 +307,7 @@ internal sealed class ReportOptions : DataRepository
 	public ReportRequest GetReportRequest() { return GetPageSetup(); }
 	public ReportRequest GetReportDefaults() { return GetPageSetup(); }
 	public int GetMaxShiftMinutes() { return GetTimeout(); }
-	public SmtpOptions GetSmtpOptions() { return GetStyleSet(); }
-	public SmtpOptions GetSender() { return GetStyleSet(); }
+	public SmtpOptions GetSender() { return GetSmtpOptions(); }
 	public List<string> GetNames() { return GetColumnLabels(); }
 	public List<string> GetModeNames() { return GetColumnLabels(); }
 	public List<string> GetPageNames() { return GetColumnLabels(); }
