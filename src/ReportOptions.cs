@@ -5,7 +5,7 @@ using SOLMERENRoster;
 
 /// <summary>
 /// Export settings with defaults. The constructor sets every field, so no object-valued getter
-/// returns null on a fresh instance. Layout, row styles, column labels, page setup value and chart
+/// returns null on a fresh instance. Layout, row styles, column labels, attributes and chart
 /// setup have private setters: callers change their contents but never replace them.
 /// </summary>
 internal sealed class ReportOptions : DataRepository
@@ -40,7 +40,7 @@ internal sealed class ReportOptions : DataRepository
 
 	private TimeWindow workingHours;
 
-	private IAttributes pageSetupValue;
+	private IAttributes attributes;
 
 	private TimeWindow reportHours;
 
@@ -62,7 +62,7 @@ internal sealed class ReportOptions : DataRepository
 		SetPageSetup(new ReportRequest());
 		SetSmtpOptions(new SmtpOptions());
 		SetLayout(new PageSettings2());
-		SetPageSetupValue(new IAttributes());
+		SetAttributes(new IAttributes());
 		SetRowStyles(new Dictionary<int, ProgressState>());
 		// Keys 0 to 19 each appear once. Dictionary.Add throws ArgumentException on a repeated
 		// key, so a new entry needs an unused key or the indexer.
@@ -255,14 +255,14 @@ internal sealed class ReportOptions : DataRepository
 		workingHours = value;
 	}
 
-	public IAttributes GetPageSetupValue()
+	public IAttributes GetAttributes()
 	{
-		return pageSetupValue;
+		return attributes;
 	}
 
-	private void SetPageSetupValue(IAttributes value)
+	private void SetAttributes(IAttributes value)
 	{
-		pageSetupValue = value;
+		attributes = value;
 	}
 
 	public TimeWindow GetReportHours()
@@ -294,8 +294,6 @@ internal sealed class ReportOptions : DataRepository
 	{
 		minuteInterval = value;
 	}
-
-	public IAttributes GetAttributes() { return GetPageSetupValue(); }
 
 	// The callers' other names for the settings above. The layout's scale and duplex are the gap in
 	// minutes and the switch of the back-to-back check; the minute interval is that of the time

@@ -30,7 +30,7 @@ internal sealed class SchemaLoader : ViewWriter
 	{
 		using (SqlCeDataReader rdr = DataAccess.ReadDefaultElements())
 		{
-			document.GetOptions().GetPageSetupValue().Clear();
+			document.GetOptions().GetAttributes().Clear();
 			// With no group, every row attaches to the document options.
 			ReadElements(rdr, null, false, document.GetOptions());
 		}

@@ -40,7 +40,7 @@ internal static class SheetExporter
         {
             // A clone is added, so the item gets its own state object rather than the one held by
             // the page setup.
-            ElementState vrv = ctx.GetPageSetupValue().Get(lsv.GetKey()).Clone();
+            ElementState vrv = ctx.GetAttributes().Get(lsv.GetKey()).Clone();
             amm.Add(vrv);
 
         }
@@ -52,7 +52,7 @@ internal static class SheetExporter
     /// <param name="context">The options to use.</param>
     public static void WriteHeaders(ReportOptions context)
     {
-        IAttributes amm = context.GetPageSetupValue();
+        IAttributes amm = context.GetAttributes();
         amm.Clear();
 
         // The call order sets the order in which columns are added. The second argument is both
