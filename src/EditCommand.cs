@@ -20,7 +20,7 @@ internal sealed class EditCommand : ProcessorBase
         this.updated = new ReportFilter(firstName, lastName, accountName, proRate, amount, classAmount, archived, slot, modeOfPayment, keyFob, permission, email, photo);
         this.updated.SetNote(notes);
         this.updated.SetSince(joinDate);
-        this.original = new ReportFilter(record.GetTitle(), record.GetSubtitle(), record.GetOwnerName(), record.GetIsEnabled(), record.GetMinAmount(), record.GetMaxAmount(), record.GetIncludeArchived(), record.GetKind(), record.GetPageSize(), record.GetCategory(), record.GetCode(), record.GetKeyword(), record.GetPayload());
+        this.original = new ReportFilter(record.GetTitle(), record.GetSubtitle(), record.GetOwnerName(), record.GetIsEnabled(), record.GetSalary(), record.GetHourlyRate(), record.IsFullTime(), record.GetKind(), record.GetPageSize(), record.GetCategory(), record.GetCode(), record.GetKeyword(), record.GetPayload());
         this.original.SetNote(record.GetNote());
         this.original.SetSince(record.GetSince());
         this.context.SetModified(true);
@@ -51,9 +51,9 @@ internal sealed class EditCommand : ProcessorBase
         to.SetSubtitle(from.GetSubtitle());
         to.SetOwnerName(from.GetOwnerName());
         to.SetIsEnabled(from.GetIsEnabled());
-        to.SetMinAmount(from.GetMinAmount());
-        to.SetMaxAmount(from.GetMaxAmount());
-        to.SetIncludeArchived(from.GetIncludeArchived());
+        to.SetSalary(from.GetSalary());
+        to.SetHourlyRate(from.GetHourlyRate());
+        to.SetIsFullTime(from.IsFullTime());
         to.SetKind(from.GetKind());
         to.SetPageSize(from.GetPageSize());
         to.SetCategory(from.GetCategory());

@@ -139,7 +139,7 @@ internal static class PayCalculator
     private static decimal CalculateSlotPay(WorkspaceSession session, TimeWindow slot, BillingSettings settings, SavedFileInfo[] holidays)
     {
         decimal pay = 0;
-        decimal rate = session.GetOwner().GetMaxAmount().Value;
+        decimal rate = session.GetOwner().GetHourlyRate().Value;
         // The limit window is taken for the slot's start date only, so a slot running past
         // midnight keeps that day's window.
         TimeWindow limitWindow = settings.GetDateRange().ForDate(slot.GetStart());
@@ -192,7 +192,7 @@ internal static class PayCalculator
         foreach (DayRecord day in group.GetShifts())
             hours += session.GetOwnerRoot().GetLoad(day);
 
-        decimal? hourlyRate = session.GetOwner().GetMaxAmount();
+        decimal? hourlyRate = session.GetOwner().GetHourlyRate();
         if (hourlyRate.HasValue)
         {
             foreach (DayRecord day in group.GetShifts())
@@ -207,31 +207,31 @@ internal static class PayCalculator
                 }
                 else
                 {
-                    totalPay += (decimal)session.GetOwnerRoot().GetLoad(day) * session.GetOwner().GetMaxAmount().Value;
+                    totalPay += (decimal)session.GetOwnerRoot().GetLoad(day) * session.GetOwner().GetHourlyRate().Value;
                 }
             }
             // Hourly staff are paid extra for bookings with hfx() set. Salaried staff lose pay for
             // bookings without it.
             foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => b.GetEntry().hfx()))
-                totalPay += session.GetOwner().GetMaxAmount().Value * (decimal)CalculateHolidayHours(booking, group);
+                totalPay += session.GetOwner().GetHourlyRate().Value * (decimal)CalculateHolidayHours(booking, group);
         }
         else
         {
-            decimal? salary = session.GetOwner().GetMinAmount();
+            decimal? salary = session.GetOwner().GetSalary();
             if (salary.HasValue)
             {
-                float weeklyHours = session.GetOwner().GetIncludeArchived()
+                float weeklyHours = session.GetOwner().IsFullTime()
                     ? group.GetHost().hra().GetChartSetup().GetHeaderHeight()
                     : group.GetHost().hra().GetChartSetup().GetRowHeight();
                 // Salary is prorated by day count. A 14-day group at 25 with 38 weekly hours gives
                 // 25 × 38 × 14 / 7 = 1900.
-                decimal pay = session.GetOwner().GetMinAmount().Value * (decimal)weeklyHours
+                decimal pay = session.GetOwner().GetSalary().Value * (decimal)weeklyHours
                     * ((group.GetStartDate() - group.GetEndDate()).Days + 1) / 7;
                 // Read-only groups keep the full amount with no booking deductions.
                 if (!group.IsReadOnly())
                 {
                     foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => !b.GetEntry().hfx()))
-                        pay -= session.GetOwner().GetMinAmount().Value * (decimal)CalculateHolidayHours(booking, group);
+                        pay -= session.GetOwner().GetSalary().Value * (decimal)CalculateHolidayHours(booking, group);
                 }
                 // A result of zero or below adds nothing.
                 if (pay > 0)

@@ -162,13 +162,13 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
             m_ExactRadio.Checked = true;
         // The stored value is used as an index and must be less than the number of mode names.
         m_ModeOfPaymentComboBox.SelectedIndex = CurrentName().GetPageSize();
-        m_Archived.Checked = CurrentName().GetIncludeArchived();
-        if (CurrentName().GetMinAmount().HasValue)
+        m_Archived.Checked = CurrentName().IsFullTime();
+        if (CurrentName().GetSalary().HasValue)
         {
             m_AccountBalanceRadioButton.Checked = true;
             // NumericUpDown.Value throws ArgumentOutOfRangeException outside the control's Minimum
             // and Maximum (Maximum 100000).
-            m_AccountBalanceColumn.Value = CurrentName().GetMinAmount().Value;
+            m_AccountBalanceColumn.Value = CurrentName().GetSalary().Value;
             // Only the selected balance keeps an amount. The other is zeroed, matching TrySave,
             // which sends null for it.
             m_AccountInClassBalanceColumn.Value = 0;
@@ -176,9 +176,9 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
         else
         {
             m_AccountInClassBalanceRadio.Checked = true;
-            // A record with no minimum amount must have a maximum amount, or Value throws
+            // A record with no salary must have an hourly rate, or Value throws
             // InvalidOperationException.
-            m_AccountInClassBalanceColumn.Value = CurrentName().GetMaxAmount().Value;
+            m_AccountInClassBalanceColumn.Value = CurrentName().GetHourlyRate().Value;
             m_AccountBalanceColumn.Value = 0;
         }
         // The currency list is filled only the first time. Later loads just select the record's

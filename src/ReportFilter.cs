@@ -61,19 +61,19 @@ internal sealed class ReportFilter : Record
     private int pageSize;
 
     /// <summary>
-    /// the minimum amount
+    /// the salary
     /// </summary>
-    private decimal? minAmount;
+    private decimal? salary;
 
     /// <summary>
-    /// the maximum amount
+    /// the hourly rate
     /// </summary>
-    private decimal? maxAmount;
+    private decimal? hourlyRate;
 
     /// <summary>
-    /// are archived entries included
+    /// is the employee full-time
     /// </summary>
-    private bool includeArchived;
+    private bool isFullTime;
 
     /// <summary>
     /// the kind of this filter
@@ -115,16 +115,16 @@ internal sealed class ReportFilter : Record
     /// </summary>
     private string note;
 
-    public ReportFilter(string title, string subtitle, string ownerName, bool isEnabled, decimal? minAmount, decimal? maxAmount, bool includeArchived, ColoredSlot kind, int pageSize, string category, string code, string keyword, byte[] payload)
+    public ReportFilter(string title, string subtitle, string ownerName, bool isEnabled, decimal? salary, decimal? hourlyRate, bool isFullTime, ColoredSlot kind, int pageSize, string category, string code, string keyword, byte[] payload)
     {
         this.SetTitle(title);
         this.SetSubtitle(subtitle);
         this.SetIsEnabled(isEnabled);
         this.SetOwnerName(ownerName);
-        this.SetMinAmount(minAmount);
-        this.SetMaxAmount(maxAmount);
+        this.SetSalary(salary);
+        this.SetHourlyRate(hourlyRate);
         this.SetKind(kind);
-        this.SetIncludeArchived(includeArchived);
+        this.SetIsFullTime(isFullTime);
         this.SetPageSize(pageSize);
         this.SetCode(code);
         this.SetCategory(category);
@@ -250,57 +250,57 @@ internal sealed class ReportFilter : Record
     }
 
     /// <summary>
-    /// get the minimum amount
+    /// get the salary
     /// </summary>
     /// <returns>the decimal</returns>
-    public decimal? GetMinAmount()
+    public decimal? GetSalary()
     {
-        return this.minAmount;
+        return this.salary;
     }
 
     /// <summary>
-    /// set the minimum amount
+    /// set the salary
     /// </summary>
     /// <param name="value">the new amount</param>
-    public void SetMinAmount(decimal? value)
+    public void SetSalary(decimal? value)
     {
-        this.minAmount = value;
+        this.salary = value;
     }
 
     /// <summary>
-    /// get the maximum amount
+    /// get the hourly rate
     /// </summary>
     /// <returns>the decimal</returns>
-    public decimal? GetMaxAmount()
+    public decimal? GetHourlyRate()
     {
-        return this.maxAmount;
+        return this.hourlyRate;
     }
 
     /// <summary>
-    /// set the maximum amount
+    /// set the hourly rate
     /// </summary>
     /// <param name="value">the new amount</param>
-    public void SetMaxAmount(decimal? value)
+    public void SetHourlyRate(decimal? value)
     {
-        this.maxAmount = value;
+        this.hourlyRate = value;
     }
 
     /// <summary>
-    /// get the flag which tells if archived entries are included
+    /// get the flag which tells if the employee is full-time
     /// </summary>
     /// <returns>the flag</returns>
-    public bool GetIncludeArchived()
+    public bool IsFullTime()
     {
-        return this.includeArchived;
+        return this.isFullTime;
     }
 
     /// <summary>
-    /// set the flag which tells if archived entries are included
+    /// set the flag which tells if the employee is full-time
     /// </summary>
     /// <param name="value">the new flag</param>
-    public void SetIncludeArchived(bool value)
+    public void SetIsFullTime(bool value)
     {
-        this.includeArchived = value;
+        this.isFullTime = value;
     }
 
     /// <summary>
@@ -662,7 +662,7 @@ internal sealed class ReportFilter : Record
         }).ToArray();
     }
     // The employee's fields under the callers' names: first and last name, position (0 to 5),
-    // active flag, hourly rate (GetMaxAmount), salary (GetMinAmount), full-time flag (GetIncludeArchived); the booking that covers a
+    // active flag, hourly rate, salary, full-time flag; the booking that covers a
     // window is a leave or holiday.
     public string GetFirstName() { return GetTitle(); }
     public string GetLastName() { return GetSubtitle(); }

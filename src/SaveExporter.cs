@@ -316,8 +316,8 @@ internal static class SaveExporter
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293772), pd.GetPageSize().ToString());
             // Null, zero and negative amounts all give an empty attribute and cannot be told apart
             // afterwards. 12.5 is written by ToString() in the current culture.
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348525), pd.GetMinAmount() == null || pd.GetMinAmount().Value <= 0 ? string.Empty : pd.GetMinAmount().ToString());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348318), pd.GetMaxAmount() == null || pd.GetMaxAmount().Value <= 0 ? string.Empty : pd.GetMaxAmount().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348525), pd.GetSalary() == null || pd.GetSalary().Value <= 0 ? string.Empty : pd.GetSalary().ToString());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348318), pd.GetHourlyRate() == null || pd.GetHourlyRate().Value <= 0 ? string.Empty : pd.GetHourlyRate().ToString());
             return;
         }
 

@@ -136,10 +136,10 @@ internal sealed class SyncEngine : DataService
                             filter.GetKeyword(),
                             filter.GetCategory(),
                             new Int32?(filter.GetPageSize()),
-                            filter.GetMinAmount(),
-                            filter.GetMaxAmount(),
+                            filter.GetSalary(),
+                            filter.GetHourlyRate(),
                             new Int32?(filter.GetKind().GetId()),
-                            new Int32?(((filter.GetIncludeArchived())) ? (2) : (1)),
+                            new Int32?(((filter.IsFullTime())) ? (2) : (1)),
                             filter.GetCode(),
                             filter.GetPayload(),
                             filter.GetNote(),
@@ -162,10 +162,10 @@ internal sealed class SyncEngine : DataService
                             filter.GetKeyword(),
                             filter.GetCategory(),
                             new Int32?(filter.GetPageSize()),
-                            filter.GetMinAmount(),
-                            filter.GetMaxAmount(),
+                            filter.GetSalary(),
+                            filter.GetHourlyRate(),
                             new Int32?(filter.GetKind().GetId()),
-                            new Int32?(((filter.GetIncludeArchived())) ? (2) : (1)),
+                            new Int32?(((filter.IsFullTime())) ? (2) : (1)),
                             filter.GetCode(),
                             filter.GetPayload(),
                             filter.GetNote(),
@@ -760,7 +760,7 @@ internal sealed class SyncEngine : DataService
             {
                 ReportFilter filter = null;
 
-                Boolean includeArchived = reader.GetInt32(10) == 2;
+                Boolean isFullTime = reader.GetInt32(10) == 2;
 
                 String title = reader.GetString(1);
                 String subtitle = reader.GetString(2);
@@ -768,14 +768,14 @@ internal sealed class SyncEngine : DataService
 
                 Boolean isEnabled = reader.GetBoolean(4);
 
-                Decimal? minAmount =
+                Decimal? salary =
                     SqlCeReaderExtensions.GetNullableDecimal(reader, 8, default(Decimal?));
 
-                Decimal? maxAmount =
+                Decimal? hourlyRate =
                     SqlCeReaderExtensions.GetNullableDecimal(reader, 9, default(Decimal?));
 
                 filter = new ReportFilter(title, subtitle, ownerName, isEnabled,
-                    minAmount, maxAmount, includeArchived, document.GetColoredSlots().First(slot =>
+                    salary, hourlyRate, isFullTime, document.GetColoredSlots().First(slot =>
                     {
                         return slot.GetDatabaseId() == reader.GetInt32(11);
                     }), reader.GetByte(7), SqlCeReaderExtensions.GetStringOrDefault(reader, 6, string.Empty), SqlCeReaderExtensions.GetStringOrDefault(reader, 12, string.Empty),

@@ -98,7 +98,7 @@ using CG = SOLMERENRoster.Properties.Resources;
 
         public bool HasOwnerFlag()
         {
-            return this.GetOwner().GetIncludeArchived();
+            return this.GetOwner().IsFullTime();
         }
 
         public ColoredSlot GetOwnerLayout()

@@ -60,7 +60,7 @@ public class StorageTests : IDisposable
                     block.GetBarColor().ToArgb(), null, block.GetMinutes(), block.IsLocked(), block.GetRow(), block.GetGuid().ToString()));
                 ReportFilter ann = roster.Ann;
                 ann.SetId(DataAccess.InsertFilter(ann.GetTitle(), ann.GetSubtitle(), ann.GetOwnerName(), ann.GetIsEnabled(), ann.GetKeyword(), ann.GetCategory(),
-                    ann.GetPageSize(), ann.GetMinAmount(), ann.GetMaxAmount(), ann.GetKind().GetId(), 1, ann.GetCode(), ann.GetPayload(), ann.GetNote(), ann.GetSince(), ann.GetRowGuid().ToString()));
+                    ann.GetPageSize(), ann.GetSalary(), ann.GetHourlyRate(), ann.GetKind().GetId(), 1, ann.GetCode(), ann.GetPayload(), ann.GetNote(), ann.GetSince(), ann.GetRowGuid().ToString()));
                 RosterGroup week = roster.Week;
                 week.SetDatabaseId(DataAccess.InsertGroup(week.GetName(), week.IsReadOnly(), week.GetSortOrder(), week.GetCreatedDate(), week.GetEndDate(), week.GetStartDate(), null, week.GetRowGuid().ToString()));
                 foreach (DayRecord day in week.GetShiftList())
@@ -98,7 +98,7 @@ public class StorageTests : IDisposable
         Assert.Equal(TestRoster.Dates(TestRoster.Monday), period.GetShifts().Select(d => d.GetDate()));
         ReportFilter employee = Assert.Single(opened.hqr());
         Assert.Equal("ann", employee.GetOwnerName());
-        Assert.Equal(20m, employee.GetMaxAmount());
+        Assert.Equal(20m, employee.GetHourlyRate());
         Booking2 loaded = Assert.Single(period.GetFirstShift().GetActiveEntries());
         Assert.Equal("Morning", loaded.GetTitle());
         Assert.Equal("D", loaded.GetStyle().GetPrimaryText());
