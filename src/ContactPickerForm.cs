@@ -39,7 +39,7 @@ internal sealed partial class ContactPickerForm : ValidatedUserControl
 
         foreach (ReportFilter source in GetConfiguration().GetReportFilters().Where(a => a.GetKind() == listView))
         {
-            localListView.Items.Add(new ListViewItem(new [] { source.GetSubtitle(), source.GetTitle(), source.GetOwnerName() }));
+            localListView.Items.Add(new ListViewItem(new [] { source.GetLastName(), source.GetTitle(), source.GetOwnerName() }));
         }
 
         ComboHelper.Fill(comboBoxTemplates, GetConfiguration().GetColoredSlots().Where(a => a != listView), null, false);

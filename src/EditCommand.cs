@@ -20,7 +20,7 @@ internal sealed class EditCommand : ProcessorBase
         this.updated = new ReportFilter(firstName, lastName, accountName, proRate, amount, classAmount, archived, slot, modeOfPayment, keyFob, permission, email, photo);
         this.updated.SetNote(notes);
         this.updated.SetSince(joinDate);
-        this.original = new ReportFilter(record.GetTitle(), record.GetSubtitle(), record.GetOwnerName(), record.GetIsEnabled(), record.GetSalary(), record.GetHourlyRate(), record.IsFullTime(), record.GetKind(), record.GetPageSize(), record.GetCategory(), record.GetCode(), record.GetKeyword(), record.GetPayload());
+        this.original = new ReportFilter(record.GetTitle(), record.GetLastName(), record.GetOwnerName(), record.GetIsEnabled(), record.GetSalary(), record.GetHourlyRate(), record.IsFullTime(), record.GetKind(), record.GetPageSize(), record.GetCategory(), record.GetCode(), record.GetKeyword(), record.GetPayload());
         this.original.SetNote(record.GetNote());
         this.original.SetSince(record.GetSince());
         this.context.SetModified(true);
@@ -48,7 +48,7 @@ internal sealed class EditCommand : ProcessorBase
     private static void CopyValues(ReportFilter from, ReportFilter to)
     {
         to.SetTitle(from.GetTitle());
-        to.SetSubtitle(from.GetSubtitle());
+        to.SetLastName(from.GetLastName());
         to.SetOwnerName(from.GetOwnerName());
         to.SetIsEnabled(from.GetIsEnabled());
         to.SetSalary(from.GetSalary());

@@ -150,7 +150,7 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
             return;
         }
         m_FirstNameColumn.Text = CurrentName().GetTitle();
-        m_LastNameColumn.Text = CurrentName().GetSubtitle();
+        m_LastNameColumn.Text = CurrentName().GetLastName();
         m_AccountNameColumn.Text = CurrentName().GetOwnerName();
         m_PhoneColumn.Text = CurrentName().GetKeyword();
         m_PermissionColumn.Text = CurrentName().GetCode();
@@ -323,7 +323,7 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
                 if (IsNewName())
                 {
                     errorString = "NameInUseMessage";
-                    param = new string[] { clash.GetOwnerName(), clash.GetTitle(), clash.GetSubtitle() };
+                    param = new string[] { clash.GetOwnerName(), clash.GetTitle(), clash.GetLastName() };
                 }
                 else
                 {

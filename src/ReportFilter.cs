@@ -36,9 +36,9 @@ internal sealed class ReportFilter : Record
     private string title;
 
     /// <summary>
-    /// the subtitle
+    /// the last name
     /// </summary>
-    private string subtitle;
+    private string lastName;
 
     /// <summary>
     /// the owner name
@@ -115,10 +115,10 @@ internal sealed class ReportFilter : Record
     /// </summary>
     private string note;
 
-    public ReportFilter(string title, string subtitle, string ownerName, bool isEnabled, decimal? salary, decimal? hourlyRate, bool isFullTime, ColoredSlot kind, int pageSize, string category, string code, string keyword, byte[] payload)
+    public ReportFilter(string title, string lastName, string ownerName, bool isEnabled, decimal? salary, decimal? hourlyRate, bool isFullTime, ColoredSlot kind, int pageSize, string category, string code, string keyword, byte[] payload)
     {
         this.SetTitle(title);
-        this.SetSubtitle(subtitle);
+        this.SetLastName(lastName);
         this.SetIsEnabled(isEnabled);
         this.SetOwnerName(ownerName);
         this.SetSalary(salary);
@@ -160,21 +160,21 @@ internal sealed class ReportFilter : Record
     }
 
     /// <summary>
-    /// get the subtitle
+    /// get the last name
     /// </summary>
     /// <returns>the string</returns>
-    public string GetSubtitle()
+    public string GetLastName()
     {
-        return this.subtitle;
+        return this.lastName;
     }
 
     /// <summary>
-    /// set the subtitle
+    /// set the last name
     /// </summary>
     /// <param name="value">the new string</param>
-    public void SetSubtitle(string value)
+    public void SetLastName(string value)
     {
-        this.subtitle = value;
+        this.lastName = value;
     }
 
     /// <summary>
@@ -665,7 +665,6 @@ internal sealed class ReportFilter : Record
     // active flag, hourly rate, salary, full-time flag; the booking that covers a
     // window is a leave or holiday.
     public string GetFirstName() { return GetTitle(); }
-    public string GetLastName() { return GetSubtitle(); }
     public int GetPositionNumber() { return GetPageSize(); }
     public bool IsActive() { return GetIsEnabled(); }
     public Booking[] GetBookings() { return GetFilteredItems(); }

@@ -309,7 +309,7 @@ internal static class SaveExporter
         {
             var pd = businessObject as ReportFilter;
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348472), pd.GetTitle());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348456), pd.GetSubtitle());
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348456), pd.GetLastName());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337352), pd.GetOwnerName());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000293791), pd.GetKind().GetRowGuid().ToString());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000348488), pd.GetIsEnabled() ? ResourceStrings.grv(2000305050) : ResourceStrings.grv(2000337471));

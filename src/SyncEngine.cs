@@ -130,7 +130,7 @@ internal sealed class SyncEngine : DataService
                         DataAccess.InsertFilter
                         (
                             filter.GetTitle(),
-                            filter.GetSubtitle(),
+                            filter.GetLastName(),
                             filter.GetOwnerName(),
                             new Boolean?(filter.GetIsEnabled()),
                             filter.GetKeyword(),
@@ -156,7 +156,7 @@ internal sealed class SyncEngine : DataService
                         (
                             new Int32?(filter.GetDatabaseId()),
                             filter.GetTitle(),
-                            filter.GetSubtitle(),
+                            filter.GetLastName(),
                             filter.GetOwnerName(),
                             new Boolean?(filter.GetIsEnabled()),
                             filter.GetKeyword(),

@@ -104,7 +104,7 @@ internal sealed class XmlExporter : ReportBase2
         {
             writer.WriteStartElement("Period");
             writer.WriteAttributeString("AllowedPointsMinimum", session.GetOwner().GetTitle());
-            writer.WriteAttributeString("AllowedPointsMaximum", session.GetOwner().GetSubtitle());
+            writer.WriteAttributeString("AllowedPointsMaximum", session.GetOwner().GetLastName());
             writer.WriteAttributeString("RequiredPoints", session.GetOwner().GetOwnerName());
             this.WriteEntries(session, metrics[session.GetOwner()][0], group, writer);
             this.WriteTimeOff(session, metrics[session.GetOwner()][1], group, writer);
