@@ -15,7 +15,7 @@ internal sealed class AddShiftCommand : ProcessorBase
         // order from this constructor's parameters.
         SetShiftData(new ReportFilter(code, title, desc, optionB, num2, num3, optionA, slot, num, str3, str4, str5, bytes));
         GetShiftData().SetNote(str7);
-        GetShiftData().SetSince(last);
+        GetShiftData().SetJoinDate(last);
         document = element;
         var args = new string[1];
         args[0] = desc;

@@ -19,10 +19,10 @@ internal sealed class EditCommand : ProcessorBase
         // The same parameter order as AddShiftCommand, which is not ReportFilter's order.
         this.updated = new ReportFilter(firstName, lastName, accountName, proRate, amount, classAmount, archived, slot, modeOfPayment, keyFob, permission, email, photo);
         this.updated.SetNote(notes);
-        this.updated.SetSince(joinDate);
-        this.original = new ReportFilter(record.GetTitle(), record.GetLastName(), record.GetOwnerName(), record.GetIsEnabled(), record.GetSalary(), record.GetHourlyRate(), record.IsFullTime(), record.GetKind(), record.GetPageSize(), record.GetCategory(), record.GetCode(), record.GetKeyword(), record.GetPayload());
+        this.updated.SetJoinDate(joinDate);
+        this.original = new ReportFilter(record.GetTitle(), record.GetLastName(), record.GetOwnerName(), record.GetIsEnabled(), record.GetSalary(), record.GetHourlyRate(), record.IsFullTime(), record.GetKind(), record.GetPageSize(), record.GetKeyFob(), record.GetPermission(), record.GetEmail(), record.GetPhoto());
         this.original.SetNote(record.GetNote());
-        this.original.SetSince(record.GetSince());
+        this.original.SetJoinDate(record.GetJoinDate());
         this.context.SetModified(true);
         this.context.SetRefreshNeeded(true);
         if (session != null)
@@ -56,11 +56,11 @@ internal sealed class EditCommand : ProcessorBase
         to.SetIsFullTime(from.IsFullTime());
         to.SetKind(from.GetKind());
         to.SetPageSize(from.GetPageSize());
-        to.SetCategory(from.GetCategory());
-        to.SetCode(from.GetCode());
-        to.SetKeyword(from.GetKeyword());
-        to.SetPayload(from.GetPayload());
+        to.SetKeyFob(from.GetKeyFob());
+        to.SetPermission(from.GetPermission());
+        to.SetEmail(from.GetEmail());
+        to.SetPhoto(from.GetPhoto());
         to.SetNote(from.GetNote());
-        to.SetSince(from.GetSince());
+        to.SetJoinDate(from.GetJoinDate());
     }
 }

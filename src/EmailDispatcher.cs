@@ -118,7 +118,7 @@ internal static class EmailDispatcher
             // blank keyword are listed by owner name and not sent.
             if (groups.Exists(group => PlacementExtensions.HasOwnedItem(group, candidateTarget)))
             {
-                if (StringExtensions.IsBlank(candidateTarget.GetKeyword()))
+                if (StringExtensions.IsBlank(candidateTarget.GetEmail()))
                 {
                     emailMessage = emailMessage + candidateTarget.GetOwnerName() + Environment.NewLine;
                 }
@@ -233,7 +233,7 @@ internal static class EmailDispatcher
                 keyMessage = keyMessage + ResourceStrings.GetString(2000337149) + LocalizedText.LookupTextOther(ResourceStrings.GetString(2000389283), new string[0]);
 
                 var mailSender = new MailSender(emailWorker.GetAccount());
-                result = mailSender.Send(emailWorker.GetAccount().GetUserName(), emailWorker.GetFromAddress(), target.GetKeyword(),
+                result = mailSender.Send(emailWorker.GetAccount().GetUserName(), emailWorker.GetFromAddress(), target.GetEmail(),
                    null, null, emailWorker.GetToAddress(), emailMessage, keyMessage, emailWorker.GetAttachments().ToArray());
             }
             catch (System.Exception ex)

@@ -152,9 +152,9 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
         m_FirstNameColumn.Text = CurrentName().GetTitle();
         m_LastNameColumn.Text = CurrentName().GetLastName();
         m_AccountNameColumn.Text = CurrentName().GetOwnerName();
-        m_PhoneColumn.Text = CurrentName().GetKeyword();
-        m_PermissionColumn.Text = CurrentName().GetCode();
-        m_KeyFobColumn.Text = CurrentName().GetCategory();
+        m_PhoneColumn.Text = CurrentName().GetEmail();
+        m_PermissionColumn.Text = CurrentName().GetPermission();
+        m_KeyFobColumn.Text = CurrentName().GetKeyFob();
         m_NotesColumn.Text = CurrentName().GetNote();
         if (CurrentName().GetIsEnabled())
             m_ProRateRadio.Checked = true;
@@ -194,13 +194,13 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
             m_PhotoViewer.Image = null;
         }
         // The clear button is enabled only when the record has a stored photo.
-        m_ClearPhotoButton.Enabled = CurrentName().GetPayload() != null;
-        if (CurrentName().GetPayload() != null)
-            m_PhotoViewer.Image = ImageUtils.LoadImage(CurrentName().GetPayload());
-        m_JoinDateColumn.Checked = CurrentName().GetSince().HasValue;
+        m_ClearPhotoButton.Enabled = CurrentName().GetPhoto() != null;
+        if (CurrentName().GetPhoto() != null)
+            m_PhotoViewer.Image = ImageUtils.LoadImage(CurrentName().GetPhoto());
+        m_JoinDateColumn.Checked = CurrentName().GetJoinDate().HasValue;
         // DateTimePicker.Value cannot be null. With no date, the old value is kept and only the
         // unchecked box marks the date as absent.
-        m_JoinDateColumn.Value = CurrentName().GetSince() ?? m_JoinDateColumn.Value;
+        m_JoinDateColumn.Value = CurrentName().GetJoinDate() ?? m_JoinDateColumn.Value;
     }
 
     /// <summary>

@@ -51,9 +51,9 @@ internal sealed class ReportFilter : Record
     private bool isEnabled;
 
     /// <summary>
-    /// the keyword
+    /// the e-mail address
     /// </summary>
-    private string keyword;
+    private string email;
 
     /// <summary>
     /// the page size
@@ -81,19 +81,19 @@ internal sealed class ReportFilter : Record
     private ColoredSlot kind;
 
     /// <summary>
-    /// the category
+    /// the key fob
     /// </summary>
-    private string category;
+    private string keyFob;
 
     /// <summary>
-    /// the code
+    /// the permission
     /// </summary>
-    private string code;
+    private string permission;
 
     /// <summary>
-    /// the date since when entries are taken
+    /// the join date
     /// </summary>
-    private DateTime? since;
+    private DateTime? joinDate;
 
     /// <summary>
     /// the export settings
@@ -106,16 +106,16 @@ internal sealed class ReportFilter : Record
     private ReservationBook viewState;
 
     /// <summary>
-    /// the payload
+    /// the photo
     /// </summary>
-    private byte[] payload;
+    private byte[] photo;
 
     /// <summary>
     /// the note
     /// </summary>
     private string note;
 
-    public ReportFilter(string title, string lastName, string ownerName, bool isEnabled, decimal? salary, decimal? hourlyRate, bool isFullTime, ColoredSlot kind, int pageSize, string category, string code, string keyword, byte[] payload)
+    public ReportFilter(string title, string lastName, string ownerName, bool isEnabled, decimal? salary, decimal? hourlyRate, bool isFullTime, ColoredSlot kind, int pageSize, string keyFob, string permission, string email, byte[] photo)
     {
         this.SetTitle(title);
         this.SetLastName(lastName);
@@ -126,10 +126,10 @@ internal sealed class ReportFilter : Record
         this.SetKind(kind);
         this.SetIsFullTime(isFullTime);
         this.SetPageSize(pageSize);
-        this.SetCode(code);
-        this.SetCategory(category);
-        this.SetPayload(payload);
-        this.SetKeyword(keyword);
+        this.SetPermission(permission);
+        this.SetKeyFob(keyFob);
+        this.SetPhoto(photo);
+        this.SetEmail(email);
         this.items = new List<Booking>();
         this.groups = new List<ContentHolder>();
         // This must run after SetOwnerName, because the export settings are built from the owner
@@ -214,21 +214,21 @@ internal sealed class ReportFilter : Record
     }
 
     /// <summary>
-    /// get the keyword
+    /// get the e-mail address
     /// </summary>
     /// <returns>the string</returns>
-    public string GetKeyword()
+    public string GetEmail()
     {
-        return this.keyword;
+        return this.email;
     }
 
     /// <summary>
-    /// set the keyword
+    /// set the e-mail address
     /// </summary>
     /// <param name="value">the new string</param>
-    public void SetKeyword(string value)
+    public void SetEmail(string value)
     {
-        this.keyword = value;
+        this.email = value;
     }
 
     /// <summary>
@@ -322,57 +322,57 @@ internal sealed class ReportFilter : Record
     }
 
     /// <summary>
-    /// get the category
+    /// get the key fob
     /// </summary>
     /// <returns>the string</returns>
-    public string GetCategory()
+    public string GetKeyFob()
     {
-        return this.category;
+        return this.keyFob;
     }
 
     /// <summary>
-    /// set the category
+    /// set the key fob
     /// </summary>
     /// <param name="value">the new string</param>
-    public void SetCategory(string value)
+    public void SetKeyFob(string value)
     {
-        this.category = value;
+        this.keyFob = value;
     }
 
     /// <summary>
-    /// get the code
+    /// get the permission
     /// </summary>
     /// <returns>the string</returns>
-    public string GetCode()
+    public string GetPermission()
     {
-        return this.code;
+        return this.permission;
     }
 
     /// <summary>
-    /// set the code
+    /// set the permission
     /// </summary>
     /// <param name="value">the new string</param>
-    public void SetCode(string value)
+    public void SetPermission(string value)
     {
-        this.code = value;
+        this.permission = value;
     }
 
     /// <summary>
-    /// get the date since when entries are taken
+    /// get the join date
     /// </summary>
     /// <returns>the date</returns>
-    public DateTime? GetSince()
+    public DateTime? GetJoinDate()
     {
-        return this.since;
+        return this.joinDate;
     }
 
     /// <summary>
-    /// set the date since when entries are taken
+    /// set the join date
     /// </summary>
     /// <param name="value">the new date</param>
-    public void SetSince(DateTime? value)
+    public void SetJoinDate(DateTime? value)
     {
-        this.since = value;
+        this.joinDate = value;
     }
 
     /// <summary>
@@ -460,21 +460,21 @@ internal sealed class ReportFilter : Record
     }
 
     /// <summary>
-    /// get the payload
+    /// get the photo
     /// </summary>
     /// <returns>the bytes</returns>
-    public byte[] GetPayload()
+    public byte[] GetPhoto()
     {
-        return this.payload;
+        return this.photo;
     }
 
     /// <summary>
-    /// set the payload
+    /// set the photo
     /// </summary>
     /// <param name="value">the new bytes</param>
-    public void SetPayload(byte[] value)
+    public void SetPhoto(byte[] value)
     {
-        this.payload = value;
+        this.photo = value;
     }
 
     /// <summary>

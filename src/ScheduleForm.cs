@@ -86,7 +86,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 			item.Tag = department;
 			this.groupsList.Items.Add(item);
 
-			if (string.IsNullOrEmpty(department.GetKeyword()))
+			if (string.IsNullOrEmpty(department.GetEmail()))
 			{
 				item.ForeColor = Color.Red;
 			}
@@ -721,7 +721,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 		// Groups without a keyword are shown in red by the constructor and can never be checked.
 		// Any attempt to check one is turned back to Unchecked here, whether it comes from a click
 		// or from code.
-		if (string.IsNullOrEmpty((this.groupsList.Items[e.Index].Tag as ReportFilter).GetKeyword()))
+		if (string.IsNullOrEmpty((this.groupsList.Items[e.Index].Tag as ReportFilter).GetEmail()))
 		{
 			e.NewValue = CheckState.Unchecked;
 		}
@@ -739,7 +739,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 			if (check)
 			{
 				// Groups without a keyword are skipped here as well, matching the ItemCheck rule.
-				if (!item.Checked && !string.IsNullOrEmpty((item.Tag as ReportFilter).GetKeyword()))
+				if (!item.Checked && !string.IsNullOrEmpty((item.Tag as ReportFilter).GetEmail()))
 				{
 					item.Checked = true;
 				}
@@ -770,7 +770,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 		{
 			if (item.Checked)
 			{
-				selDepts += (item.Tag as ReportFilter).GetKeyword() + ", ";
+				selDepts += (item.Tag as ReportFilter).GetEmail() + ", ";
 				info.GetItems().Add(item.Tag as ReportFilter);
 			}
 		}

@@ -133,17 +133,17 @@ internal sealed class SyncEngine : DataService
                             filter.GetLastName(),
                             filter.GetOwnerName(),
                             new Boolean?(filter.GetIsEnabled()),
-                            filter.GetKeyword(),
-                            filter.GetCategory(),
+                            filter.GetEmail(),
+                            filter.GetKeyFob(),
                             new Int32?(filter.GetPageSize()),
                             filter.GetSalary(),
                             filter.GetHourlyRate(),
                             new Int32?(filter.GetKind().GetId()),
                             new Int32?(((filter.IsFullTime())) ? (2) : (1)),
-                            filter.GetCode(),
-                            filter.GetPayload(),
+                            filter.GetPermission(),
+                            filter.GetPhoto(),
                             filter.GetNote(),
-                            filter.GetSince(),
+                            filter.GetJoinDate(),
                             filter.GetRowGuid().ToString()
                         )
                     );
@@ -159,17 +159,17 @@ internal sealed class SyncEngine : DataService
                             filter.GetLastName(),
                             filter.GetOwnerName(),
                             new Boolean?(filter.GetIsEnabled()),
-                            filter.GetKeyword(),
-                            filter.GetCategory(),
+                            filter.GetEmail(),
+                            filter.GetKeyFob(),
                             new Int32?(filter.GetPageSize()),
                             filter.GetSalary(),
                             filter.GetHourlyRate(),
                             new Int32?(filter.GetKind().GetId()),
                             new Int32?(((filter.IsFullTime())) ? (2) : (1)),
-                            filter.GetCode(),
-                            filter.GetPayload(),
+                            filter.GetPermission(),
+                            filter.GetPhoto(),
                             filter.GetNote(),
-                            filter.GetSince()
+                            filter.GetJoinDate()
                         );
                     }
                 }
@@ -782,7 +782,7 @@ internal sealed class SyncEngine : DataService
                     SqlCeReaderExtensions.GetStringOrDefault(reader, 5, default(string)), SqlCeReaderExtensions.GetBytes(reader, 13));
 
                 filter.SetNote(SqlCeReaderExtensions.GetStringOrDefault(reader, 14, string.Empty));
-                filter.SetSince(SqlCeReaderExtensions.GetNullableDateTime(reader, 15, default(System.DateTime?)));
+                filter.SetJoinDate(SqlCeReaderExtensions.GetNullableDateTime(reader, 15, default(System.DateTime?)));
                 filter.SetDatabaseId(reader.GetInt32(0));
                 filter.SetRowGuid(SqlCeReaderExtensions.GetGuid(reader, 16));
                 filter.SetLastModified(DateTimeExtensions.AsUtc(reader.GetDateTime(17)));

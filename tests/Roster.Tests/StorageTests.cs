@@ -59,8 +59,8 @@ public class StorageTests : IDisposable
                 block.SetId(DataAccess.InsertPage(block.GetPrimaryText(), block.GetSecondaryText(), block.GetShift().GetStart(), block.GetShift().GetEnd(),
                     block.GetBarColor().ToArgb(), null, block.GetMinutes(), block.IsLocked(), block.GetRow(), block.GetGuid().ToString()));
                 ReportFilter ann = roster.Ann;
-                ann.SetId(DataAccess.InsertFilter(ann.GetTitle(), ann.GetLastName(), ann.GetOwnerName(), ann.GetIsEnabled(), ann.GetKeyword(), ann.GetCategory(),
-                    ann.GetPageSize(), ann.GetSalary(), ann.GetHourlyRate(), ann.GetKind().GetId(), 1, ann.GetCode(), ann.GetPayload(), ann.GetNote(), ann.GetSince(), ann.GetRowGuid().ToString()));
+                ann.SetId(DataAccess.InsertFilter(ann.GetTitle(), ann.GetLastName(), ann.GetOwnerName(), ann.GetIsEnabled(), ann.GetEmail(), ann.GetKeyFob(),
+                    ann.GetPageSize(), ann.GetSalary(), ann.GetHourlyRate(), ann.GetKind().GetId(), 1, ann.GetPermission(), ann.GetPhoto(), ann.GetNote(), ann.GetJoinDate(), ann.GetRowGuid().ToString()));
                 RosterGroup week = roster.Week;
                 week.SetDatabaseId(DataAccess.InsertGroup(week.GetName(), week.IsReadOnly(), week.GetSortOrder(), week.GetCreatedDate(), week.GetEndDate(), week.GetStartDate(), null, week.GetRowGuid().ToString()));
                 foreach (DayRecord day in week.GetShiftList())
