@@ -45,7 +45,7 @@ internal sealed class AccountExporter : ExporterBase
 
     public void SaveDocumentRow(Document2 document, bool insertOnly)
     {
-        DataAccess.SaveDocumentRow(document.hqc() == null ? (int?)null : document.hqc().GetDatabaseId());
+        DataAccess.SaveDocumentRow(document.GetCurrentGroup() == null ? (int?)null : document.GetCurrentGroup().GetDatabaseId());
     }
 
     public void SaveDocumentSettings(Document2 document, bool insertOnly)

@@ -94,7 +94,7 @@ static partial class AppState {
                 break;
             case DiagnosticLevel.Records:
                 SetState(DiagnosticLevel.Assignments);
-                using (AssignmentForm dialog = new AssignmentForm(GetCurrentDocument().hqc().GetFirstShift(), null))
+                using (AssignmentForm dialog = new AssignmentForm(GetCurrentDocument().GetCurrentGroup().GetFirstShift(), null))
                     dialog.ShowWindowDialog();
                 break;
             default:
@@ -128,7 +128,7 @@ static partial class AppState {
                 break;
             case DiagnosticLevel.Finished:
                 SetState(DiagnosticLevel.Assignments);
-                using (AssignmentForm dialog = new AssignmentForm(GetCurrentDocument().hqc().GetFirstShift(), null))
+                using (AssignmentForm dialog = new AssignmentForm(GetCurrentDocument().GetCurrentGroup().GetFirstShift(), null))
                     dialog.ShowWindowDialog();
                 break;
             default:

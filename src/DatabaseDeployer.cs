@@ -382,17 +382,17 @@ internal sealed class DatabaseDeployer : ImportService
 
                 // Without a current group, the last entry of hqb() becomes current. An empty hqb()
                 // leaves it null, and all group writes below are skipped.
-                if (document.hqc() == null && document.hqb().Length > 0)
+                if (document.GetCurrentGroup() == null && document.hqb().Length > 0)
                 {
                     document.hqd(document.hqb()[document.hqb().Length - 1]);
                 }
 
-                if (document.hqc() != null)
+                if (document.GetCurrentGroup() != null)
                 {
-                    WriteGroup(document, document.hqc(), userName);
-                    if (document.hqc().GetParent() != null)
+                    WriteGroup(document, document.GetCurrentGroup(), userName);
+                    if (document.GetCurrentGroup().GetParent() != null)
                     {
-                        WriteGroup(document, document.hqc().GetParent(), userName);
+                        WriteGroup(document, document.GetCurrentGroup().GetParent(), userName);
                     }
                 }
 
@@ -401,15 +401,15 @@ internal sealed class DatabaseDeployer : ImportService
                 // the current group's first shift. With a previous group, the current group's
                 // last-shift bookings go to the previous group's first-shift list. Both groups are
                 // locked afterwards.
-                if (document.hqc() != null && !document.hqc().IsReadOnly())
+                if (document.GetCurrentGroup() != null && !document.GetCurrentGroup().IsReadOnly())
                 {
-                    RosterGroup next = document.hqc().GetNextGroup();
-                    RosterGroup previous = document.hqc().GetPreviousGroup();
+                    RosterGroup next = document.GetCurrentGroup().GetNextGroup();
+                    RosterGroup previous = document.GetCurrentGroup().GetPreviousGroup();
 
                     if (next != null)
                     {
                         WriteGroup(document, next, userName);
-                        List<Booking2> bookings = document.hqc().GetFirstShift().cpn();
+                        List<Booking2> bookings = document.GetCurrentGroup().GetFirstShift().cpn();
                         bookings.AddRange(next.GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
                     }
 
@@ -417,11 +417,11 @@ internal sealed class DatabaseDeployer : ImportService
                     {
                         WriteGroup(document, previous, userName);
                         List<Booking2> bookings = previous.GetFirstShift().cpn();
-                        bookings.AddRange(document.hqc().GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
+                        bookings.AddRange(document.GetCurrentGroup().GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
                         previous.SetLocked(true);
                     }
 
-                    document.hqc().SetLocked(true);
+                    document.GetCurrentGroup().SetLocked(true);
                 }
             }
             finally

@@ -148,18 +148,17 @@ internal sealed class Document2
     public List<RosterGroup> GetAllGroups() { return hrk(); }
     public List<RosterGroup> GetGroupList() { return hrk(); }
 
-    public RosterGroup hqc() { return currentGroup; }
-    public RosterGroup GetCurrentGroup() { return hqc(); }
-    public RosterGroup GetCurrentSchedule() { return hqc(); }
-    public RosterGroup GetMainGroup() { return hqc(); }
-    public RosterGroup GetGroup() { return hqc(); }
-    public RosterGroup GetSoldShiftSchedule() { return hqc(); }
+    public RosterGroup GetCurrentGroup() { return currentGroup; }
+    public RosterGroup GetCurrentSchedule() { return GetCurrentGroup(); }
+    public RosterGroup GetMainGroup() { return GetCurrentGroup(); }
+    public RosterGroup GetGroup() { return GetCurrentGroup(); }
+    public RosterGroup GetSoldShiftSchedule() { return GetCurrentGroup(); }
 
     /// <summary>
     /// The drag-and-drop refusal names the current period through these.
     /// </summary>
     public Document2 GetConfig() { return this; }
-    public RosterGroup GetConn() { return hqc(); }
+    public RosterGroup GetConn() { return GetCurrentGroup(); }
 
     public void hqd(RosterGroup group)
     {

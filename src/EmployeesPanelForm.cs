@@ -10,13 +10,13 @@ sealed class EmployeesPanelForm : TooltipBaseForm {
     public EmployeesPanelForm() : base(true) {
         InitializeComponent();
 
-        // The view is built from hqc() even when that is null; only the button depends on it being
+        // The view is built from GetCurrentGroup() even when that is null; only the button depends on it being
         // present.
-        scheduleView = new ScheduleView(GetPresenter().hqc(), ViewKind.EmployeesView, GetPresenter().hra().GetPageSetup());
+        scheduleView = new ScheduleView(GetPresenter().GetCurrentGroup(), ViewKind.EmployeesView, GetPresenter().hra().GetPageSetup());
         scheduleView.Dock = DockStyle.Fill;
         scheduleView.BackColor = Color.Transparent;
         contentPanel.Controls.Add(scheduleView);
-        btnReturnToCompany.Enabled = !(GetPresenter().hqc() == null);
+        btnReturnToCompany.Enabled = !(GetPresenter().GetCurrentGroup() == null);
 
         btnReturnToCompany.Click += this.OnClick_Save;
         scheduleView.SetToolTip(toolTip);

@@ -54,17 +54,17 @@ internal sealed class EntryEditCommand : ProcessorBase
             base.context.kpq(true);
             base.context.SetHasTitle(true);
         }
-        if (existing != null && existing.GetRow() != row && this.document.hqc() != null)
+        if (existing != null && existing.GetRow() != row && this.document.GetCurrentGroup() != null)
         {
             base.context.SetHasNotes(true);
         }
         // On a colour change with a current group, this collects that group's bookings that use
         // this block and still carry its old colour. It looks at active entries of every shift and
         // all entries of the first shift, and also collects every other group that has shifts.
-        if (this.document.hqc() != null && existing != null && this.updated.GetBarColor() != this.original.GetBarColor())
+        if (this.document.GetCurrentGroup() != null && existing != null && this.updated.GetBarColor() != this.original.GetBarColor())
         {
             base.context.SetItems(new List<Booking2>());
-            foreach (DayRecord current in this.document.hqc().GetShifts())
+            foreach (DayRecord current in this.document.GetCurrentGroup().GetShifts())
             {
                 foreach (Booking2 current2 in current.GetActiveEntries())
                 {
@@ -76,7 +76,7 @@ internal sealed class EntryEditCommand : ProcessorBase
                     }
                 }
             }
-            foreach (Booking2 current3 in this.document.hqc().GetFirstShift().GetAllEntries())
+            foreach (Booking2 current3 in this.document.GetCurrentGroup().GetFirstShift().GetAllEntries())
             {
                 if ((object) current3.GetStyle() == (object) existing && current3.GetColor() == existing.GetBarColor())
                 {
@@ -85,7 +85,7 @@ internal sealed class EntryEditCommand : ProcessorBase
             }
             foreach (RosterGroup current4 in this.document.hqb())
             {
-                if (current4.HasShifts() && (object) current4 != (object) this.document.hqc())
+                if (current4.HasShifts() && (object) current4 != (object) this.document.GetCurrentGroup())
                 {
                     base.context.kqd().Add(current4);
                 }

@@ -44,7 +44,7 @@ internal sealed partial class MainForm : Form
     public void RefreshDetails()
     {
         // Requires a current document; unlike RefreshSummary this does not check for null.
-        entryList.PopulateList(GetCurrentDocument().hqc());
+        entryList.PopulateList(GetCurrentDocument().GetCurrentGroup());
     }
     public void RefreshGrid()
     {
@@ -52,7 +52,7 @@ internal sealed partial class MainForm : Form
     }
     public List<ComponentBase> GetRosterItems(DataRepository a)
     {
-        return RosterComponentFactory.CreateComponents(GetCurrentDocument().hqc(), a);
+        return RosterComponentFactory.CreateComponents(GetCurrentDocument().GetCurrentGroup(), a);
     }
     public void RefreshSummary()
     {
@@ -66,7 +66,7 @@ internal sealed partial class MainForm : Form
 
         RefreshPassRate();
 
-        if (GetCurrentDocument() == null || GetCurrentDocument().hqc() == null)
+        if (GetCurrentDocument() == null || GetCurrentDocument().GetCurrentGroup() == null)
         {
             payPictureBox.Visible = false;
             countPictureBox.Visible = false;
@@ -88,11 +88,11 @@ internal sealed partial class MainForm : Form
     }
     public void RefreshTotals()
     {
-        if (GetCurrentDocument() != null && GetCurrentDocument().hqc() != null)
+        if (GetCurrentDocument() != null && GetCurrentDocument().GetCurrentGroup() != null)
         {
             float score;
             // score is filled by the same call that sums the pay.
-            decimal totalPay = PayCalculator.CalculateTotalPay(GetCurrentDocument().hqc(), out score);
+            decimal totalPay = PayCalculator.CalculateTotalPay(GetCurrentDocument().GetCurrentGroup(), out score);
             payLabel.Text = LocalizedText.LookupTextOther(ResourceStrings.grv(2000403325), SOLMERENRoster.Properties.Settings.Default.CurrencySymbol, totalPay.ToString(ResourceStrings.grv(2000296398)));
             scoreLabel.Text = LocalizedText.LookupTextOther(ResourceStrings.grv(2000403311), score.ToString(ResourceStrings.grv(2000403097)));
         }
@@ -102,11 +102,11 @@ internal sealed partial class MainForm : Form
         passRateLabel.Text = string.Empty;
         List<ScheduleOptions> options = new List<ScheduleOptions>();
         // Without a document, SetEvents receives an empty list rather than null.
-        if (GetCurrentDocument() != null && GetCurrentDocument().hqc() != null)
+        if (GetCurrentDocument() != null && GetCurrentDocument().GetCurrentGroup() != null)
         {
             float capacity = 0f;
             float priority = 0f;
-            options = ServiceLocator.GetService().Resolve<ReportBase>().GetIntervalReports(GetCurrentDocument().hqc());
+            options = ServiceLocator.GetService().Resolve<ReportBase>().GetIntervalReports(GetCurrentDocument().GetCurrentGroup());
             foreach (ScheduleOptions option in options)
             {
                 capacity += option.GetCapacity();

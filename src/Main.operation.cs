@@ -54,7 +54,7 @@ internal sealed partial class MainForm : Form
 
         EndProgress();
 
-        pageTabs.SelectTab(GetCurrentDocument().hqc());
+        pageTabs.SelectTab(GetCurrentDocument().GetCurrentGroup());
 
         RefreshAll();
         ApplyDocumentState(true);

@@ -26,7 +26,7 @@ internal sealed class MainForm2
     public MainForm2()
     {
         Func<bool> document = () => MainForm.GetCurrentDocument() != null;
-        Func<bool> period = () => document() && MainForm.GetCurrentDocument().hqc() != null;
+        Func<bool> period = () => document() && MainForm.GetCurrentDocument().GetCurrentGroup() != null;
         // The groups and shift-request editors refuse to open on an empty list.
         Func<bool> persons = () => document() && MainForm.GetCurrentDocument().GetPersons().Length > 0;
         Func<bool> requests = () => document() && MainForm.GetCurrentDocument().GetReportFilters().Length > 0;
@@ -254,8 +254,8 @@ internal sealed class MainForm2
     /// </summary>
     private static void OpenReport(ReportKind kind, ViewKind view)
     {
-        RosterGroup group = MainForm.GetCurrentDocument().hqc();
-        MainWindowLauncher.Open(group, group.GetHost().hra().GetPageSetup(), kind, view);
+        RosterGroup group = MainForm.GetCurrentDocument().GetCurrentGroup();
+        MainWindowLauncher.Open(group, group.GetHost().GetSettings().GetPageSetup(), kind, view);
     }
 
     private static Action Dialog(Func<ValidatedUserControl> create)

@@ -358,7 +358,7 @@ sealed class PageTabsControl : UserControl
         {
             if (this.pageTabs.SelectedTab.Controls.Count == 0)
             {
-                string groupName = MainForm.GetCurrentDocument() != null && MainForm.GetCurrentDocument().hqc() != null ? MainForm.GetCurrentDocument().hqc().GetName() : ResourceStrings.grv(2000401812);
+                string groupName = MainForm.GetCurrentDocument() != null && MainForm.GetCurrentDocument().GetCurrentGroup() != null ? MainForm.GetCurrentDocument().GetCurrentGroup().GetName() : ResourceStrings.grv(2000401812);
                 string format = ResourceStrings.grv(2000401798);
                 throw new System.InvalidOperationException(string.Format(format, this.pageTabs.SelectedTab.Text, groupName, this.pageTabs.TabCount, this.pageTabs.SelectedTab.Tag, this.pageTabs.SelectedTab.IsDisposed, this.pageTabs.SelectedTab.IsHandleCreated, this.pageTabs.IsDisposed, this.disposeTrace));
             }

@@ -32,9 +32,9 @@ internal sealed class PropertyEditCommand : ProcessorBase {
         }
         // updated exists only for an existing slot. The existing != null test must stay before the
         // colour comparison. The search runs only when the colour actually changes.
-        if ((this.document.hqc() != null) && (existing != null) && (this.updated.GetColor() != this.original.GetColor())) {
+        if ((this.document.GetCurrentGroup() != null) && (existing != null) && (this.updated.GetColor() != this.original.GetColor())) {
             this.context.SetItems(new List<Booking2>());
-            foreach (DayRecord day in this.document.hqc().GetShifts()) {
+            foreach (DayRecord day in this.document.GetCurrentGroup().GetShifts()) {
                 foreach (Booking2 entry in day.GetActiveEntries()) {
                     // Collects bookings whose entries have this slot as owner layout, first from
                     // active entries of each day, then from all entries of the first shift.
@@ -43,7 +43,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
                     }
                 }
             }
-            foreach (Booking2 entry in this.document.hqc().GetFirstShift().GetAllEntries()) {
+            foreach (Booking2 entry in this.document.GetCurrentGroup().GetFirstShift().GetAllEntries()) {
                 if (entry.GetEntries().Find(session => session.GetOwnerLayout() == existing) != null) {
                     this.context.kpt().Add(entry);
                 }
@@ -51,7 +51,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
             foreach (RosterGroup group in this.document.hqb()) {
                 // Other groups count only if they have shifts. The current group was already
                 // handled above.
-                if (group.HasShifts() && (group != this.document.hqc())) {
+                if (group.HasShifts() && (group != this.document.GetCurrentGroup())) {
                     if (group.GetEntries().Any(session => session.GetOwnerLayout() == existing)) {
                         this.context.kqd().Add(group);
                     }

@@ -20,9 +20,9 @@ internal sealed class RangeEditorControl : RuleEditorControl
         ranges.Height = 60;
         from.Format = to.Format = DateTimePickerFormat.Custom;
         from.CustomFormat = to.CustomFormat = CultureFormat();
-        if (document != null && document.hqc() != null)
+        if (document != null && document.GetCurrentGroup() != null)
         {
-            from.Value = to.Value = document.hqc().GetCreatedDate();
+            from.Value = to.Value = document.GetCurrentGroup().GetCreatedDate();
         }
         addButton.Text = "+";
         removeButton.Text = "-";

@@ -117,7 +117,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 		InitializeComponent();
 		HiddenLayout.Place(this);
 		useCache = cacheMode;
-		SetCurrentSlot(GetConfiguration() != null ? GetConfiguration().hqc() : null);
+		SetCurrentSlot(GetConfiguration() != null ? GetConfiguration().GetCurrentGroup() : null);
 		changeSource = new ItemSource(ResourceStrings.grv(2000392929));
 		editForm.SetController(this);
 		editForm.RegisterHelpTexts(GetTooltipTexts());

@@ -230,7 +230,7 @@ internal sealed class RosterForm2 : UserControl {
             return;
         }
 
-        RosterGroup period = dataSource.hqc();
+        RosterGroup period = dataSource.GetCurrentGroup();
         BookingStatus range = dateRangeControl.GetSelectedKind();
         // Without a current period, periodEnd is MinValue and periodStart is MaxValue, so the
         // period ranges match nothing.

@@ -24,7 +24,7 @@ internal class ValidatedUserControl : System.Windows.Forms.UserControl, IFormHos
         this.SetConfiguration(MainForm.GetCurrentDocument());
         if (this.GetConfiguration() != null)
         {
-            this.SetTheme(this.GetConfiguration().hqc());
+            this.SetTheme(this.GetConfiguration().GetCurrentGroup());
         }
 
         //Set up the dialog's tooltip owner         

@@ -29,14 +29,14 @@ internal static class PreviewManager
         MainForm form = MainForm.GetInstance();
         if (popup == null)
         {
-            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().hqc());
+            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().GetCurrentGroup());
             form.Controls.Add(popup);
             popup.LocationChanged += new EventHandler(OnPopupMoved);
         }
-        else if ((object)popup.GetSettings() != (object)MainForm.GetCurrentDocument().hqc())
+        else if ((object)popup.GetSettings() != (object)MainForm.GetCurrentDocument().GetCurrentGroup())
         {
             ClosePreview();
-            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().hqc());
+            popup = new SchedulePopup(session, MainForm.GetCurrentDocument().GetCurrentGroup());
             form.Controls.Add(popup);
             popup.LocationChanged += new EventHandler(OnPopupMoved);
         }

@@ -20,7 +20,7 @@ internal static class WorkflowActions {
     }
 
     if (confirmed) {
-      CommandHistory.GetInstance().Execute(new AttachCommand(employee,MainForm.GetCurrentDocument().hqc()));
+      CommandHistory.GetInstance().Execute(new AttachCommand(employee,MainForm.GetCurrentDocument().GetCurrentGroup()));
       return true;
     }
     return false;
@@ -98,7 +98,7 @@ internal static class WorkflowActions {
       return;
     }
     PreviewManager.HidePreview();
-    using (DerivedStore form=new DerivedStore(employee,target,MainForm.GetCurrentDocument().hqc())) {
+    using (DerivedStore form=new DerivedStore(employee,target,MainForm.GetCurrentDocument().GetCurrentGroup())) {
       form.ShowWindowDialog();
     }
   }
@@ -113,7 +113,7 @@ internal static class WorkflowActions {
   /// </summary>
   static bool CheckEmployeeSelected(WorkspaceSession employee) {
     if (!ContainsEmployee(employee)) {
-      RosterGroup current=MainForm.GetCurrentDocument().hqc();
+      RosterGroup current=MainForm.GetCurrentDocument().GetCurrentGroup();
       RosterGroup next=current.GetNextGroup();
       if (next==null) {
         throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture,ResourceStrings.grv(2000417763),current.GetName(),employee.GetOwnerName()));
@@ -130,7 +130,7 @@ internal static class WorkflowActions {
       throw new ArgumentNullException(ResourceStrings.grv(2000417621));
     }
     // A missing document or group is an error here, while IsCurrentShiftOwner just returns false.
-    RosterGroup current=MainForm.GetCurrentDocument()!=null&&MainForm.GetCurrentDocument().hqc()!=null?MainForm.GetCurrentDocument().hqc():null;
+    RosterGroup current=MainForm.GetCurrentDocument()!=null&&MainForm.GetCurrentDocument().GetCurrentGroup()!=null?MainForm.GetCurrentDocument().GetCurrentGroup():null;
     if (current==null) {
       throw new InvalidOperationException(ResourceStrings.grv(2000417601));
     }
@@ -149,16 +149,16 @@ internal static class WorkflowActions {
     return true;
   }
   public static bool ContainsEmployee(WorkspaceSession employee) {
-    if (MainForm.GetCurrentDocument()!=null&&MainForm.GetCurrentDocument().hqc()!=null) {
-      WorkspaceSession[] entries=MainForm.GetCurrentDocument().hqc().GetEntries();
+    if (MainForm.GetCurrentDocument()!=null&&MainForm.GetCurrentDocument().GetCurrentGroup()!=null) {
+      WorkspaceSession[] entries=MainForm.GetCurrentDocument().GetCurrentGroup().GetEntries();
       WorkspaceSession item=employee;
       return EnumerableExtensions.IndexOfItem<WorkspaceSession>(entries,item)>=0;
     }
     return false;
   }
   public static bool IsCurrentShiftOwner(Booking2 shift) {
-    if (MainForm.GetCurrentDocument()!=null&&MainForm.GetCurrentDocument().hqc()!=null) {
-      RosterGroup current=MainForm.GetCurrentDocument().hqc();
+    if (MainForm.GetCurrentDocument()!=null&&MainForm.GetCurrentDocument().GetCurrentGroup()!=null) {
+      RosterGroup current=MainForm.GetCurrentDocument().GetCurrentGroup();
       Booking2 item=shift;
       return current==item.GetSchedule().GetGroup();
     }

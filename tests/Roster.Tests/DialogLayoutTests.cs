@@ -85,7 +85,7 @@ public class DialogLayoutTests : IDisposable
     [Fact]
     public void ShiftEmployeesAndExportDialogsShowTheirControlsApartInsideTheWindowWithOk()
     {
-        Assert.Empty(LayoutFaults(new AssignmentForm(MainForm.GetCurrentDocument().hqc().GetFirstShift(), null)));
+        Assert.Empty(LayoutFaults(new AssignmentForm(MainForm.GetCurrentDocument().GetCurrentGroup().GetFirstShift(), null)));
         Assert.Empty(LayoutFaults(new RecordEditorForm(false)));
         Assert.Empty(LayoutFaults(new WelvaLin.SOLMERENRoster.ExportDialog()));
     }

@@ -189,7 +189,7 @@ public class MainWindowTests : IDisposable
     {
         TimeBlock type;
         RosterGroup week = NewRosterWithAPeriod(out type);
-        Assert.Same(week, MainForm.GetCurrentDocument().hqc());
+        Assert.Same(week, MainForm.GetCurrentDocument().GetCurrentGroup());
         Assert.Equal("W1", window.GetRosterView().pageTabs.SelectedTab.Text);
         TimelineView board = window.GetSelection();
         Assert.Same(week, board.GetSession());
@@ -330,7 +330,7 @@ public class MainWindowTests : IDisposable
     {
         TimeBlock type;
         DayRecord monday = NewRosterWithAPeriod(out type).GetFirstShift();
-        WorkspaceSession ann = MainForm.GetCurrentDocument().hqc().GetEntries().Single();
+        WorkspaceSession ann = MainForm.GetCurrentDocument().GetCurrentGroup().GetEntries().Single();
         foreach (OpenTarget tab in new[] { OpenTarget.First, OpenTarget.Second, OpenTarget.Third, OpenTarget.Fourth })
         {
             Assert.Empty(AnswerDialogsDuring(() => WorkflowActions.ExecuteEmployeeOperation(ann, tab)));
@@ -381,7 +381,7 @@ public class MainWindowTests : IDisposable
             }
         });
         Assert.Equal(new[] { typeof(ConfirmationForm), typeof(ErrorDialog), typeof(ScheduleDialog), typeof(ConfigurationForm), typeof(RecordEditorForm), typeof(AssignmentForm), typeof(ErrorDialog) }, screens);
-        Assert.NotNull(MainForm.GetCurrentDocument().hqc());
+        Assert.NotNull(MainForm.GetCurrentDocument().GetCurrentGroup());
         Assert.False(AppState.GetIsActive());
     }
 }

@@ -91,7 +91,7 @@ public class RosterModelTests : IDisposable
     public void NewRosterTakesAPeriodAShiftAndAnAssignmentWithUndoRedoAndSummary()
     {
         var r = new TestRoster();
-        Assert.Same(r.Week, r.Document.hqc());
+        Assert.Same(r.Week, r.Document.GetCurrentGroup());
         Assert.Equal(TestRoster.Dates(Monday), r.Week.GetShifts().Select(d => d.GetDate()));
         Assert.Same(r.Session, Assert.Single(r.Shift.GetEntries()));
         Assert.Same(r.Shift, Assert.Single(r.Session.GetItems()));

@@ -93,7 +93,7 @@ public class StorageTests : IDisposable
         typeof(DatabaseDeployer).GetMethod("WriteDocument", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(deployer, new object[] { opened, connectionString, "" });
 
-        RosterGroup period = opened.hqc();
+        RosterGroup period = opened.GetCurrentGroup();
         Assert.Equal("W1", Assert.Single(opened.hqb()).GetName());
         Assert.Equal(TestRoster.Dates(TestRoster.Monday), period.GetShifts().Select(d => d.GetDate()));
         ReportFilter employee = Assert.Single(opened.hqr());
