@@ -15,8 +15,8 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
   /// </summary>
   protected override int OnBegin() {
     foreach (var pair in progress) {
-      document.hra().GetRowStyles()[pair.Key.GetKey()].SetProgress(pair.Value.GetProgress());
-      document.hra().GetRowStyles()[pair.Key.GetKey()].SetCompleted(pair.Value.GetCompleted());
+      document.GetSettings().GetRowStyles()[pair.Key.GetKey()].SetProgress(pair.Value.GetProgress());
+      document.GetSettings().GetRowStyles()[pair.Key.GetKey()].SetCompleted(pair.Value.GetCompleted());
       
       foreach (RosterGroup group in document.hqb()) {
         if (group.HasShifts()) {

@@ -191,7 +191,7 @@ internal static class AssignmentRules
 
     private static PageSettings2 GetRules(Booking2 booking)
     {
-        return booking.GetSchedule().GetGroup().GetHost().hra().GetLayout();
+        return booking.GetSchedule().GetGroup().GetHost().GetSettings().GetLayout();
     }
 
     private static int GetMaxMinutes(Booking2 booking)

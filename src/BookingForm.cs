@@ -455,11 +455,11 @@ internal sealed class BookingForm : TextFormatPanel
             {
                 this.OnInputChanged(a, e);
             }),
-            this.GetRoster().hra().GetMinuteInterval());
+            this.GetRoster().GetSettings().GetMinuteInterval());
         DateTimeStepper.Attach(this.dateTimePicker0, true, new EventHandler((object a, EventArgs e) =>
         {
             this.OnInputChanged(a, e);
-        }), this.GetRoster().hra().GetMinuteInterval());
+        }), this.GetRoster().GetSettings().GetMinuteInterval());
 
         // Applying to other staff is offered only under an ItemEditorForm2 controller.
         this._enableAutoApply.Visible = this.GetController() is ItemEditorForm2;

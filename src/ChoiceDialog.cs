@@ -101,7 +101,7 @@ internal sealed class ChoiceDialog : ValidatedUserControl
         {
             if (this.rememberCheckBox.Checked)
             {
-                this.GetConfiguration().hra().SetPageSetup(this.view.GetModel());
+                this.GetConfiguration().GetSettings().SetPageSetup(this.view.GetModel());
             }
         }
     }

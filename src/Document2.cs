@@ -343,17 +343,16 @@ internal sealed class Document2
     }
 
     #region Settings
-    public ReportOptions hra() { return settings; }
-    public ReportOptions GetOptions() { return hra(); }
-    public ReportOptions GetSettings() { return hra(); }
-    public ReportOptions GetHeaderRow() { return hra(); }
-    public ReportOptions GetSheet() { return hra(); }
-    public ReportOptions GetDocument() { return hra(); }
-    public ReportOptions GetCurrentDocument() { return hra(); }
-    public ReportOptions GetExportSettings() { return hra(); }
-    public ReportOptions GetAppearance() { return hra(); }
-    public ReportOptions GetLimits() { return hra(); }
-    public ReportOptions GetCalendar() { return hra(); }
+    public ReportOptions GetOptions() { return GetSettings(); }
+    public ReportOptions GetSettings() { return settings; }
+    public ReportOptions GetHeaderRow() { return GetSettings(); }
+    public ReportOptions GetSheet() { return GetSettings(); }
+    public ReportOptions GetDocument() { return GetSettings(); }
+    public ReportOptions GetCurrentDocument() { return GetSettings(); }
+    public ReportOptions GetExportSettings() { return GetSettings(); }
+    public ReportOptions GetAppearance() { return GetSettings(); }
+    public ReportOptions GetLimits() { return GetSettings(); }
+    public ReportOptions GetCalendar() { return GetSettings(); }
     #endregion
 
     #region Names, path and password

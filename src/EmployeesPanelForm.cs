@@ -12,7 +12,7 @@ sealed class EmployeesPanelForm : TooltipBaseForm {
 
         // The view is built from GetCurrentGroup() even when that is null; only the button depends on it being
         // present.
-        scheduleView = new ScheduleView(GetPresenter().GetCurrentGroup(), ViewKind.EmployeesView, GetPresenter().hra().GetPageSetup());
+        scheduleView = new ScheduleView(GetPresenter().GetCurrentGroup(), ViewKind.EmployeesView, GetPresenter().GetSettings().GetPageSetup());
         scheduleView.Dock = DockStyle.Fill;
         scheduleView.BackColor = Color.Transparent;
         contentPanel.Controls.Add(scheduleView);
@@ -27,10 +27,10 @@ sealed class EmployeesPanelForm : TooltipBaseForm {
     }
 
     /// <summary>
-    /// Copies the view's model into the page setup of hra() before the form loads.
+    /// Copies the view's model into the page setup of GetSettings() before the form loads.
     /// </summary>
     public override void OnBeforeLoad() {
-        GetPresenter().hra().SetPageSetup(scheduleView.GetModel());
+        GetPresenter().GetSettings().SetPageSetup(scheduleView.GetModel());
     }
 
     /// <summary>

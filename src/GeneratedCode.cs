@@ -197,7 +197,7 @@ internal static class PayCalculator
         {
             foreach (DayRecord day in group.GetShifts())
             {
-                BillingSettings settings = group.GetHost().hra().GetChartSetup();
+                BillingSettings settings = group.GetHost().GetSettings().GetChartSetup();
                 // With no penalty rule on, pay is simply each day's load times the rate.
                 if (settings.IsActive() || settings.IsEnabled() || settings.IsDefault() || settings.IsApplied())
                 {
@@ -221,8 +221,8 @@ internal static class PayCalculator
             if (salary.HasValue)
             {
                 float weeklyHours = session.GetOwner().IsFullTime()
-                    ? group.GetHost().hra().GetChartSetup().GetHeaderHeight()
-                    : group.GetHost().hra().GetChartSetup().GetRowHeight();
+                    ? group.GetHost().GetSettings().GetChartSetup().GetHeaderHeight()
+                    : group.GetHost().GetSettings().GetChartSetup().GetRowHeight();
                 // Salary is prorated by day count. A 14-day group at 25 with 38 weekly hours gives
                 // 25 × 38 × 14 / 7 = 1900.
                 decimal pay = session.GetOwner().GetSalary().Value * (decimal)weeklyHours
@@ -288,7 +288,7 @@ internal static class PayCalculator
         // Bookings without IsTimed() count whole days times GetPadding(), so three days at 7.6 give
         // 22.8.
         if (!booking.IsTimed())
-            hours = ((end.Date - start.Date).Days + 1) * group.GetHost().hra().GetChartSetup().GetPadding();
+            hours = ((end.Date - start.Date).Days + 1) * group.GetHost().GetSettings().GetChartSetup().GetPadding();
         return hours;
     }
 

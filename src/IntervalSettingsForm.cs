@@ -19,9 +19,9 @@ internal sealed class IntervalSettingsForm : TooltipBaseForm
         InitializeComponent();
         ComboHelper.FillComboBox<int>(intervalComboBox, new int[] { 5, 15 },
             value => value.ToString(CultureInfo.InvariantCulture),
-            GetPresenter().hra().GetMinuteInterval(), false);
+            GetPresenter().GetSettings().GetMinuteInterval(), false);
         // The list can be changed only while the interval is 15. At 5 it stays fixed.
-        intervalComboBox.Enabled = GetPresenter().hra().GetMinuteInterval() == 15;
+        intervalComboBox.Enabled = GetPresenter().GetSettings().GetMinuteInterval() == 15;
     }
 
     protected override void Dispose(bool disposing)
@@ -69,9 +69,9 @@ internal sealed class IntervalSettingsForm : TooltipBaseForm
     public override void OnBeforeLoad()
     {
         int interval = ComboHelper.GetSelectedValue<int>(intervalComboBox);
-        if (interval != GetPresenter().hra().GetMinuteInterval())
+        if (interval != GetPresenter().GetSettings().GetMinuteInterval())
         {
-            GetPresenter().hra().SetMinuteInterval(interval);
+            GetPresenter().GetSettings().SetMinuteInterval(interval);
             // Undo history is cleared when the interval changes, so no earlier command is replayed
             // under the new interval.
             CommandHistory.GetInstance().Clear();

@@ -55,7 +55,7 @@ sealed class ItemPanel<T0> : Panel where T0 : DataRepository
     {
         // Items whose row style is marked completed are dropped before any control is built or
         // refreshed.
-        ReportOptions dataSource = GetViewSettings().GetSchedule().GetHost().hra();
+        ReportOptions dataSource = GetViewSettings().GetSchedule().GetHost().GetSettings();
         items = items.FindAll(delegate(ItemDescriptor item)
         {
             return !dataSource.GetRowStyles()[item.GetKey()].GetCompleted();

@@ -38,7 +38,7 @@ internal sealed class MainForm2
         Action employees = Dialog(() => new RecordEditorForm(false));
         // The report options in their report-checking mode, which open the report of the period
         // shown as the window appears.
-        Action scheduleReport = Dialog(() => new ChoiceDialog(ViewKind.ShiftView, MainForm.GetCurrentDocument().hra().GetPageSetup(), true));
+        Action scheduleReport = Dialog(() => new ChoiceDialog(ViewKind.ShiftView, MainForm.GetCurrentDocument().GetSettings().GetPageSetup(), true));
         Action autoRoster = Dialog(() => new ProgressDialog());
 
         mainMenu.ShowItemToolTips = true;

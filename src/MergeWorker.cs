@@ -19,7 +19,7 @@ internal sealed class MergeWorker
         document = potATrillion;
         backgroundWorker = worker;
         // The timeout is read once here, so later changes to the options do not reach this worker.
-        timeout = potATrillion.hra().GetTimeout();
+        timeout = potATrillion.GetSettings().GetTimeout();
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ internal sealed class MergeWorker
 
                                     // If the item cannot be placed, newMatch stays null and
                                     // nothing is ranked.
-                                    if (PlacementExtensions.CanPlaceItem(alphaShift.GetEmployee(), mira.GetAssignment(), document.hra().GetLayout()))
+                                    if (PlacementExtensions.CanPlaceItem(alphaShift.GetEmployee(), mira.GetAssignment(), document.GetSettings().GetLayout()))
                                     {
                                         newMatch = workPair.GetCurrentTask().Clone();
                                         pair = new ShiftSwap(
@@ -341,8 +341,8 @@ internal sealed class MergeWorker
         }
 
         // Don't match cross-matches that cannot be placed.
-        if (!PlacementExtensions.CanPlaceItem(delta.GetEmployee(), v.GetAssignment(), document.hra().GetLayout()) ||
-            !PlacementExtensions.CanPlaceItem(identity.GetEmployee(), epsilon.GetAssignment(), document.hra().GetLayout()))
+        if (!PlacementExtensions.CanPlaceItem(delta.GetEmployee(), v.GetAssignment(), document.GetSettings().GetLayout()) ||
+            !PlacementExtensions.CanPlaceItem(identity.GetEmployee(), epsilon.GetAssignment(), document.GetSettings().GetLayout()))
         {
             return false;
         }

@@ -143,7 +143,7 @@ internal static class RosterComponentFactory
                 components.Add(peakUsageMetric);
 
                 state = session.Options().Get(0);
-                state.SetExtras(new object[] { previousDay, nextDay, group.GetHost().hra().GetLayout() });
+                state.SetExtras(new object[] { previousDay, nextDay, group.GetHost().GetSettings().GetLayout() });
                 PairScorer pairScorer = new PairScorer(employee, state);
                 components.Add(pairScorer);
 
@@ -188,7 +188,7 @@ internal static class RosterComponentFactory
                 components.Add(streakScorer);
 
                 state = session.Options().Get(17);
-                state.SetExtras(new object[] { group, previousDay, nextDay, group.GetHost().hra().GetLayout() });
+                state.SetExtras(new object[] { group, previousDay, nextDay, group.GetHost().GetSettings().GetLayout() });
                 ShortTurnaroundRule shortTurnaroundRule = new ShortTurnaroundRule(employee, state);
                 components.Add(shortTurnaroundRule);
 
@@ -207,7 +207,7 @@ internal static class RosterComponentFactory
         // Keeps only components whose progress entry is not completed and whose second member
         // returns true. Every component's key must be present in progress, or the indexer throws
         // KeyNotFoundException.
-        Dictionary<int, ProgressState> progress = host.hra().GetRowStyles();
+        Dictionary<int, ProgressState> progress = host.GetSettings().GetRowStyles();
         components = components.FindAll(component =>
             !progress[component.__n9521d84afe2e9ceba0365d23()].GetCompleted() && component.__nd4d6032088692690420ba0f1());
 

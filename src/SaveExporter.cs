@@ -58,7 +58,7 @@ internal static class SaveExporter
     {
         var n = XmlNodeExtensions.AppendElement(xmlNode, ResourceStrings.grv(2000290389));
         // Summary notes are written in full every time, with no comparison against cached times.
-        var dNote = SummaryExtensions.ToSummaryDictionary(roster.hra().GetPageSetup());
+        var dNote = SummaryExtensions.ToSummaryDictionary(roster.GetSettings().GetPageSetup());
         foreach (var pair in dNote)
         {
             var nv = XmlNodeExtensions.AppendElement(n, ResourceStrings.grv(2000290418));

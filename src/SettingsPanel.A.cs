@@ -19,7 +19,7 @@ internal sealed class SettingsPanel : UserControl
     public SettingsPanel(ItemDescriptor descriptor, Document2 document)
     {
         this.descriptor = descriptor;
-        ProgressState state = document.hra().GetRowStyles()[descriptor.GetKey()];
+        ProgressState state = document.GetSettings().GetRowStyles()[descriptor.GetKey()];
         nameLabel.Text = descriptor.GetName();
         valueBox.Value = (decimal)state.GetProgress();
         usedBox.Checked = state.GetCompleted();

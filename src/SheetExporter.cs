@@ -18,7 +18,7 @@ internal static class SheetExporter
         // matching descriptor.
         IAttributes amm = c.GetAttributes();
         amm.Clear();
-        ReportOptions ctx = e.hra();
+        ReportOptions ctx = e.GetSettings();
         Func<ItemDescriptor, bool> callSign = null;
         // Only Booking2 and WorkspaceSession are accepted, and any other type throws. Bookings
         // take the descriptors where fns() is false and members take those where it is true, so
@@ -103,7 +103,7 @@ internal static class SheetExporter
         TimeWindow timeShop = session
                 .GetGroup()
                 .GetHost()
-                .hra()
+                .GetSettings()
                 .GetWorkingHours();
 
         TimeWindow eventTimeBlock = timeShop.ForDate(session.GetDate());

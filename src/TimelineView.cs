@@ -244,9 +244,9 @@ internal sealed class TimelineView : TextFormatPanel
         // Compact mode takes the width from GetHeaderHeight instead of GetRowHeight, and SetCompactMode re-applies it
         // to existing rows.
         if (compactMode == false)
-            return rosterGroup.GetHost().hra().GetRowHeight();
+            return rosterGroup.GetHost().GetSettings().GetRowHeight();
         else
-            return rosterGroup.GetHost().hra().GetHeaderHeight();
+            return rosterGroup.GetHost().GetSettings().GetHeaderHeight();
     }
 
     /// <summary>
@@ -254,7 +254,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// </summary>
     private int HourHeight()
     {
-        return rosterGroup.GetHost().hra().GetPixelsPerHour();
+        return rosterGroup.GetHost().GetSettings().GetPixelsPerHour();
     }
 
     /// <summary>
@@ -262,7 +262,7 @@ internal sealed class TimelineView : TextFormatPanel
     /// </summary>
     private int ConfiguredStartHour()
     {
-        return rosterGroup.GetHost().hra().GetReportHours().GetStartHour();
+        return rosterGroup.GetHost().GetSettings().GetReportHours().GetStartHour();
     }
 
     /// <summary>
@@ -271,10 +271,10 @@ internal sealed class TimelineView : TextFormatPanel
     private int ConfiguredEndHour()
     {
         int hour;
-        TimeWindow window = rosterGroup.GetHost().hra().GetReportHours();
+        TimeWindow window = rosterGroup.GetHost().GetSettings().GetReportHours();
         hour = window.GetEndHour();
         // Any minutes past the end hour round the end up to the next full hour, so 17:30 gives 18.
-        if (rosterGroup.GetHost().hra().GetReportHours().GetEndMinute() > 0)
+        if (rosterGroup.GetHost().GetSettings().GetReportHours().GetEndMinute() > 0)
             ++hour;
 
         return hour;
@@ -342,7 +342,7 @@ internal sealed class TimelineView : TextFormatPanel
             {
                 // The row that contains the items.
                 DropTarget row = new DropTarget(day, column, 0);
-                row.BackColor = (column % 2 == 0) ? rosterGroup.GetHost().hra().GetPrimaryColor() : rosterGroup.GetHost().hra().GetSecondaryColor();
+                row.BackColor = (column % 2 == 0) ? rosterGroup.GetHost().GetSettings().GetPrimaryColor() : rosterGroup.GetHost().GetSettings().GetSecondaryColor();
                 row.ContextMenuStrip = contextMenu;
 
                 // Set size and location.
@@ -411,7 +411,7 @@ internal sealed class TimelineView : TextFormatPanel
         }
 
         // Recalculate current hours per label.
-        int hoursPerLabel = GetSession().GetHost().hra().GetGapSize();
+        int hoursPerLabel = GetSession().GetHost().GetSettings().GetGapSize();
 
         // Repositioning time labels.
         index = 0;
@@ -536,7 +536,7 @@ internal sealed class TimelineView : TextFormatPanel
             }
 
             // Even and odd start rows alternate between GetPrimaryColor and GetSecondaryColor.
-            row.BackColor = (row.GetStartRow() % 2 == 0) ? rosterGroup.GetHost().hra().GetPrimaryColor() : rosterGroup.GetHost().hra().GetSecondaryColor();
+            row.BackColor = (row.GetStartRow() % 2 == 0) ? rosterGroup.GetHost().GetSettings().GetPrimaryColor() : rosterGroup.GetHost().GetSettings().GetSecondaryColor();
         }
         RepositionControls();
     }
@@ -1031,7 +1031,7 @@ internal sealed class TimelineView : TextFormatPanel
         }
 
         // Recalculate current hours per label.
-        int hoursPerLabel = GetSession().GetHost().hra().GetGapSize();
+        int hoursPerLabel = GetSession().GetHost().GetSettings().GetGapSize();
 
         // Remove all time labels.
         ComboHelper.ClearControlsAndDispose(timePanel.Controls);
@@ -1226,7 +1226,7 @@ internal sealed class TimelineView : TextFormatPanel
         }
         else if (sender == coverageMenuItem)
         {
-            ReportRequest request = day.GetGroup().GetHost().hra().GetPageSetup();
+            ReportRequest request = day.GetGroup().GetHost().GetSettings().GetPageSetup();
             request.GetLayout().SetState(day);
             request.GetLayout().SetLevel(1);
             MainWindowLauncher.Open(day.GetGroup(), request, ReportKind.Coverage, ViewKind.CoverageView);
