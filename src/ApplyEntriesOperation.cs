@@ -18,7 +18,7 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
       document.GetSettings().GetRowStyles()[pair.Key.GetKey()].SetProgress(pair.Value.GetProgress());
       document.GetSettings().GetRowStyles()[pair.Key.GetKey()].SetCompleted(pair.Value.GetCompleted());
       
-      foreach (RosterGroup group in document.hqb()) {
+      foreach (RosterGroup group in document.GetGroups()) {
         if (group.HasShifts()) {
           List<DataRepository> items=null;
           if (pair.Key.fns()) {

@@ -67,7 +67,7 @@ sealed class ChangeRequest : ProcessorBase
                 else if (!day.GetGroup().IsReadOnly())
                 {
                     //look for the group that starts on the following day
-                    RosterGroup[] groups = day.GetGroup().GetHost().hqb();
+                    RosterGroup[] groups = day.GetGroup().GetHost().GetGroups();
                     // TimeSpan.Days truncates, so a gap of 23 hours counts as 0 days and does not
                     // match.
                     nextGroup = groups.FirstOrDefault(group => (group.GetCreatedDate() - day.GetDate()).Days == 1);

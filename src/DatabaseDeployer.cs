@@ -374,17 +374,17 @@ internal sealed class DatabaseDeployer : ImportService
                 Data.LoadGroups(document);
 
                 // A targetId of -1 keeps the current group as it is. Any other id selects the
-                // hrk() entry whose GetDatabaseId() matches.
+                // GetAllGroups() entry whose GetDatabaseId() matches.
                 if (targetId != -1)
                 {
-                    document.hqd(document.hrk().Find(g => g.GetDatabaseId() == targetId));
+                    document.SetCurrentGroup(document.GetAllGroups().Find(g => g.GetDatabaseId() == targetId));
                 }
 
-                // Without a current group, the last entry of hqb() becomes current. An empty hqb()
+                // Without a current group, the last entry of GetGroups() becomes current. An empty GetGroups()
                 // leaves it null, and all group writes below are skipped.
-                if (document.GetCurrentGroup() == null && document.hqb().Length > 0)
+                if (document.GetCurrentGroup() == null && document.GetGroups().Length > 0)
                 {
-                    document.hqd(document.hqb()[document.hqb().Length - 1]);
+                    document.hqd(document.GetGroups()[document.GetGroups().Length - 1]);
                 }
 
                 if (document.GetCurrentGroup() != null)

@@ -139,14 +139,12 @@ internal sealed class Document2
     #endregion
 
     #region Schedule periods
-    public RosterGroup[] hqb() { return groups.GetActive(); }
-    public RosterGroup[] GetGroups() { return hqb(); }
-    public RosterGroup[] GetRosterGroups() { return hqb(); }
-    public RosterGroup[] GetSchedules() { return hqb(); }
-    public RosterGroup[] GetUserDataRoster() { return hqb(); }
-    public List<RosterGroup> hrk() { return groups.GetAll(); }
-    public List<RosterGroup> GetAllGroups() { return hrk(); }
-    public List<RosterGroup> GetGroupList() { return hrk(); }
+    public RosterGroup[] GetGroups() { return groups.GetActive(); }
+    public RosterGroup[] GetRosterGroups() { return GetGroups(); }
+    public RosterGroup[] GetSchedules() { return GetGroups(); }
+    public RosterGroup[] GetUserDataRoster() { return GetGroups(); }
+    public List<RosterGroup> GetAllGroups() { return groups.GetAll(); }
+    public List<RosterGroup> GetGroupList() { return GetAllGroups(); }
 
     public RosterGroup GetCurrentGroup() { return currentGroup; }
     public RosterGroup GetCurrentSchedule() { return GetCurrentGroup(); }
@@ -198,7 +196,7 @@ internal sealed class Document2
     /// </summary>
     public RosterGroup htd(RosterGroup group)
     {
-        return hqb().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetStartDate()).Days == 1);
+        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetStartDate()).Days == 1);
     }
 
     /// <summary>
@@ -206,7 +204,7 @@ internal sealed class Document2
     /// </summary>
     public RosterGroup hte(RosterGroup group)
     {
-        return hqb().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetStartDate()).Days == 1);
+        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetStartDate()).Days == 1);
     }
 
     public RosterGroup GetPreviousSchedule(RosterGroup group) { return htd(group); }

@@ -83,7 +83,7 @@ internal sealed class EntryEditCommand : ProcessorBase
                     base.context.kpt().Add(current3);
                 }
             }
-            foreach (RosterGroup current4 in this.document.hqb())
+            foreach (RosterGroup current4 in this.document.GetGroups())
             {
                 if (current4.HasShifts() && (object) current4 != (object) this.document.GetCurrentGroup())
                 {

@@ -18,7 +18,7 @@ internal sealed class RosterExporter : ConstraintWriter
     public void SaveEntries(Document2 document, bool saveAll)
     {
         DataAccess.ReparentOrphanGroups(null);
-        foreach (RosterGroup group in document.hrk())
+        foreach (RosterGroup group in document.GetAllGroups())
         {
             // Branch order matters. A group with IsDeleted() set is deleted unless saveAll or IsNew() is
             // set. In both cases it ends with id 0 and is never inserted.
@@ -87,7 +87,7 @@ internal sealed class RosterExporter : ConstraintWriter
             KeyValuePair<RosterGroup, int> currentPair = pair;
             // Find gives null when no loaded group has that id, and the group is then left without
             // a parent.
-            currentPair.Key.SetParent(document.hrk().Find(candidate => candidate.GetDatabaseId() == currentPair.Value));
+            currentPair.Key.SetParent(document.GetAllGroups().Find(candidate => candidate.GetDatabaseId() == currentPair.Value));
         }
         document.htc();
     }

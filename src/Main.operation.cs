@@ -33,9 +33,9 @@ internal sealed partial class MainForm : Form
 
         // One step per group: with 4 groups, Maximum is 4 and the fourth StepProgress fills the
         // bar.
-        StartProgress(GetCurrentDocument().hqb().Length, LocalizedText.LookupTextOther(ResourceStrings.grv(2000403161)));
+        StartProgress(GetCurrentDocument().GetGroups().Length, LocalizedText.LookupTextOther(ResourceStrings.grv(2000403161)));
 
-        foreach (RosterGroup group in GetCurrentDocument().hqb())
+        foreach (RosterGroup group in GetCurrentDocument().GetGroups())
         {
             if (IsDisposed || Disposing)
             {

@@ -86,7 +86,7 @@ internal sealed class RosterFileService : IRosterValidator
             if (report.IsDirty())
             {
                 SessionStateExtensions.ResetSelection(document);
-                foreach (RosterGroup group in document.hqb())
+                foreach (RosterGroup group in document.GetGroups())
                     SessionStateExtensions.ClearPageState(group);
             }
             return report;

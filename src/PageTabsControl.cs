@@ -251,7 +251,7 @@ sealed class PageTabsControl : UserControl
         page.Tag = ResourceStrings.grv(2000401924) + page.Controls.Count;
         // Inserted at the group's position in the host's group list, so tab order follows document
         // order.
-        this.pageTabs.TabPages.Insert(EnumerableExtensions.IndexOfItem<RosterGroup>(group.GetHost().hqb(), group), page);
+        this.pageTabs.TabPages.Insert(EnumerableExtensions.IndexOfItem<RosterGroup>(group.GetHost().GetGroups(), group), page);
         if (load)
         {
             if (!group.HasShifts())
@@ -454,7 +454,7 @@ sealed class PageTabsControl : UserControl
         {
             dialog.ShowWindowDialog();
             // The label is hidden only if the dialog left at least one group in the document.
-            if (this.GetDocument().hqb().Length > 0)
+            if (this.GetDocument().GetGroups().Length > 0)
             {
                 this.HideNoScheduleLabel();
             }

@@ -48,7 +48,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
                     this.context.kpt().Add(entry);
                 }
             }
-            foreach (RosterGroup group in this.document.hqb()) {
+            foreach (RosterGroup group in this.document.GetGroups()) {
                 // Other groups count only if they have shifts. The current group was already
                 // handled above.
                 if (group.HasShifts() && (group != this.document.GetCurrentGroup())) {

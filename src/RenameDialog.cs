@@ -82,7 +82,7 @@ internal sealed class RenameDialog : ValidatedUserControl {
         // result changes nothing.
         base.OnWindowClosing(e);
         if (GetDialogResult() == DialogResult.OK) {
-            RosterGroup[] groups = GetTheme().GetHost().hqb();
+            RosterGroup[] groups = GetTheme().GetHost().GetGroups();
             // Names are compared lower-cased with the new name trimmed, so one that differs from
             // an existing group only in case or surrounding spaces is refused.
             if (groups.Any(a => a.GetName().ToLower() == txtNewName.Text.Trim().ToLower())) {

@@ -72,7 +72,7 @@ internal static class SaveExporter
     {
         var nr = XmlNodeExtensions.AppendElement(xmlNode, ResourceStrings.grv(2000290405));
         XmlNode nv;
-        foreach (RosterGroup v in roster.hqb())
+        foreach (RosterGroup v in roster.GetGroups())
         {
             // The comparison is ordinal on the GetRowGuid() string, so the list entries must match that
             // text exactly. Groups not in the list get only id, current time and the status also

@@ -58,7 +58,7 @@ internal sealed class ScheduleCommand : ProcessorBase
 			{
 				// On the group's last day, the carry goes to the host's group that starts the
 				// following day. This is skipped if the current group is read-only.
-				nextGroup = filter.booking.GetGroup().GetHost().hqb().FirstOrDefault(new Func<RosterGroup, bool>(filter.IsNextDay));
+				nextGroup = filter.booking.GetGroup().GetHost().GetGroups().FirstOrDefault(new Func<RosterGroup, bool>(filter.IsNextDay));
 				if (nextGroup != null)
 				{
 					PayCalculator.PrepareRosterRules(nextGroup);

@@ -50,7 +50,7 @@ static class SessionStateExtensions
         {
             account.SetIsNew(false);
         }
-        foreach (RosterGroup group in document.hqb())
+        foreach (RosterGroup group in document.GetGroups())
         {
             ResetSelectionRecursive(group);
         }
@@ -137,7 +137,7 @@ static class SessionStateExtensions
         {
             account.MarkSaved();
         }
-        foreach (RosterGroup group in document.hrk())
+        foreach (RosterGroup group in document.GetAllGroups())
         {
             // Group state is released before deleted shifts and entries are removed.
             ReleaseGroupState(group);

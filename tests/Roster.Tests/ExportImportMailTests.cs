@@ -41,7 +41,7 @@ public class ExportImportMailTests : IDisposable
         history.Execute(addEmployee);
         DateTime[] days = Enumerable.Range(0, 7).Select(i => Monday.AddDays(i)).ToArray();
         history.Execute(new ScheduleTask("W1", Monday, 7, false, false, null, days, false, false, false, false, false, document));
-        week = document.hqb().Single();
+        week = document.GetGroups().Single();
         document.hqd(week);
         history.Execute(new ActivationSession(addEmployee.GetShiftData(), week, true));
         DayRecord monday = week.GetFirstShift();

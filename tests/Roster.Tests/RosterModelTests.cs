@@ -46,7 +46,7 @@ internal sealed class TestRoster
         Ann = addEmployee.GetShiftData();
 
         history.Execute(new ScheduleTask("W1", Monday, 7, false, false, null, Dates(Monday), false, false, false, false, false, Document));
-        Week = Document.hqb().Single();
+        Week = Document.GetGroups().Single();
         Document.hqd(Week);
         history.Execute(new ActivationSession(Ann, Week, true));
         Session = Week.GetEntries().Single();
@@ -121,7 +121,7 @@ public class RosterModelTests : IDisposable
         var copy = new ScheduleTask("W2", Monday.AddDays(7), 7, false, false, r.Week, TestRoster.Dates(Monday.AddDays(7)), true, false, true, true, false, r.Document);
         history.Execute(copy);
         Assert.False(history.HasUndo());
-        RosterGroup second = r.Document.hqb().Single(g => g != r.Week);
+        RosterGroup second = r.Document.GetGroups().Single(g => g != r.Week);
         Assert.Equal(TestRoster.Dates(Monday.AddDays(7)), second.GetShifts().Select(d => d.GetDate()));
         Booking2 copied = second.GetFirstShift().GetActiveEntries().Single();
         Assert.NotSame(r.Shift, copied);
@@ -146,7 +146,7 @@ public class RosterModelTests : IDisposable
         var withoutEmployees = new ScheduleTask("W3", Monday.AddDays(14), 7, false, false, r.Week, TestRoster.Dates(Monday.AddDays(14)), true, false, false, true, false, r.Document);
         history.Execute(withoutEmployees);
         RosterGroup third = withoutEmployees.GetSchedule();
-        Assert.Equal(3, r.Document.hqb().Length);
+        Assert.Equal(3, r.Document.GetGroups().Length);
         Assert.Empty(third.GetEntries());
         Assert.Equal("Morning", third.GetFirstShift().GetActiveEntries().Single().GetTitle());
         Assert.All(third.GetShifts().Skip(1), d => Assert.Empty(d.GetActiveEntries()));

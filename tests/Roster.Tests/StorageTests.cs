@@ -94,7 +94,7 @@ public class StorageTests : IDisposable
             .Invoke(deployer, new object[] { opened, connectionString, "" });
 
         RosterGroup period = opened.GetCurrentGroup();
-        Assert.Equal("W1", Assert.Single(opened.hqb()).GetName());
+        Assert.Equal("W1", Assert.Single(opened.GetGroups()).GetName());
         Assert.Equal(TestRoster.Dates(TestRoster.Monday), period.GetShifts().Select(d => d.GetDate()));
         ReportFilter employee = Assert.Single(opened.hqr());
         Assert.Equal("ann", employee.GetOwnerName());
