@@ -384,7 +384,7 @@ internal sealed class DatabaseDeployer : ImportService
                 // leaves it null, and all group writes below are skipped.
                 if (document.GetCurrentGroup() == null && document.GetGroups().Length > 0)
                 {
-                    document.hqd(document.GetGroups()[document.GetGroups().Length - 1]);
+                    document.SetCurrentGroup(document.GetGroups()[document.GetGroups().Length - 1]);
                 }
 
                 if (document.GetCurrentGroup() != null)

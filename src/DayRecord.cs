@@ -215,7 +215,7 @@ sealed class DayRecord : Record
       // supplies its first day, with no date gap check.
       if (!GetGroup().IsReadOnly())
       {
-        RosterGroup nextGroup = GetGroup().GetHost().hte(GetGroup());
+        RosterGroup nextGroup = GetGroup().GetHost().GetNextSchedule(GetGroup());
         if (nextGroup != null && nextGroup.HasShifts())
         {
           return nextGroup.GetFirstShift();
@@ -249,7 +249,7 @@ sealed class DayRecord : Record
       // check.
       if (!GetGroup().IsReadOnly())
       {
-        RosterGroup previousGroup = GetGroup().GetHost().htd(GetGroup());
+        RosterGroup previousGroup = GetGroup().GetHost().GetPreviousSchedule(GetGroup());
         if (previousGroup != null)
         {
           return previousGroup.GetLastShift();

@@ -158,7 +158,7 @@ internal sealed class Document2
     public Document2 GetConfig() { return this; }
     public RosterGroup GetConn() { return GetCurrentGroup(); }
 
-    public void hqd(RosterGroup group)
+    public void SetCurrentGroup(RosterGroup group)
     {
         currentGroup = group;
     }
@@ -166,22 +166,20 @@ internal sealed class Document2
     /// <summary>
     /// The period joins this document, and the periods are put back in order.
     /// </summary>
-    public void hsa(RosterGroup group)
+    public void AddSchedule(RosterGroup group)
     {
         groups.Add(group);
         group.SetHost(this);
-        htc();
+        SortGroups();
     }
 
-    public void AddSchedule(RosterGroup group) { hsa(group); }
-
-    public void hsb(RosterGroup group) { groups.Remove(group); }
+    public void RemoveSchedule(RosterGroup group) { groups.Remove(group); }
 
     /// <summary>
     /// Read-only (template) periods come first in their present order; the others follow, sorted
     /// by RosterGroup.CompareByDate.
     /// </summary>
-    public void htc()
+    public void SortGroups()
     {
         List<RosterGroup> all = groups.GetAll();
         List<RosterGroup> readOnly = all.FindAll(group => group.IsReadOnly());
@@ -194,7 +192,7 @@ internal sealed class Document2
     /// <summary>
     /// The first editable period whose last day is the day before this period's first day.
     /// </summary>
-    public RosterGroup htd(RosterGroup group)
+    public RosterGroup GetPreviousSchedule(RosterGroup group)
     {
         return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetStartDate()).Days == 1);
     }
@@ -202,13 +200,10 @@ internal sealed class Document2
     /// <summary>
     /// The first editable period whose first day is the day after this period's last day.
     /// </summary>
-    public RosterGroup hte(RosterGroup group)
+    public RosterGroup GetNextSchedule(RosterGroup group)
     {
         return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetStartDate()).Days == 1);
     }
-
-    public RosterGroup GetPreviousSchedule(RosterGroup group) { return htd(group); }
-    public RosterGroup GetNextSchedule(RosterGroup group) { return hte(group); }
     #endregion
 
     #region Filters

@@ -79,7 +79,7 @@ internal sealed class RosterExporter : ConstraintWriter
                 // This runs after columns 6 and 7 are applied, so the dates read by ReadDayDates() replace
                 // them.
                 LoadDateRange(group);
-                document.hsa(group);
+                document.AddSchedule(group);
             }
         }
         foreach (KeyValuePair<RosterGroup, int> pair in parentIds)
@@ -89,7 +89,7 @@ internal sealed class RosterExporter : ConstraintWriter
             // a parent.
             currentPair.Key.SetParent(document.GetAllGroups().Find(candidate => candidate.GetDatabaseId() == currentPair.Value));
         }
-        document.htc();
+        document.SortGroups();
     }
 
     /// <summary>

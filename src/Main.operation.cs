@@ -101,7 +101,7 @@ internal sealed partial class MainForm : Form
         // i may be null; the log then uses a fixed text instead of a name.
         DiagnosticLog.AddMessage(string.Format(ResourceStrings.grv(2000403181), i == null ? ResourceStrings.grv(2000308263) : i.GetName()));
 
-        GetCurrentDocument().hqd(i);
+        GetCurrentDocument().SetCurrentGroup(i);
 
         RefreshAll();
     }

@@ -380,7 +380,7 @@ internal sealed class RosterGroup : Record
         {
             return null;
         }
-        return GetHost().htd(this);
+        return GetHost().GetPreviousSchedule(this);
     }
 
     /// <summary>
@@ -392,7 +392,7 @@ internal sealed class RosterGroup : Record
         {
             return null;
         }
-        return GetHost().hte(this);
+        return GetHost().GetNextSchedule(this);
     }
 
     public string GetDBName()

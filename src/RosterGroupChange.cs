@@ -45,7 +45,7 @@ internal sealed class RosterGroupChange : ProcessorBase
         foreach (ItemBindingTask task in tasks)
             task.Begin();
 
-        host.hsb(group);
+        host.RemoveSchedule(group);
         group = null;
         isActive = false;
         return 0;

@@ -15,7 +15,7 @@ internal sealed class RemoveScheduleCommand : ProcessorBase
 
     protected override int OnBegin()
     {
-        document.hsb(group);
+        document.RemoveSchedule(group);
         document.SetModified(true);
         isActive = true;
         return 0;
@@ -23,7 +23,7 @@ internal sealed class RemoveScheduleCommand : ProcessorBase
 
     protected override int OnEnd()
     {
-        document.hsa(group);
+        document.AddSchedule(group);
         document.SetModified(true);
         isActive = false;
         return 0;

@@ -42,7 +42,7 @@ public class ExportImportMailTests : IDisposable
         DateTime[] days = Enumerable.Range(0, 7).Select(i => Monday.AddDays(i)).ToArray();
         history.Execute(new ScheduleTask("W1", Monday, 7, false, false, null, days, false, false, false, false, false, document));
         week = document.GetGroups().Single();
-        document.hqd(week);
+        document.SetCurrentGroup(week);
         history.Execute(new ActivationSession(addEmployee.GetShiftData(), week, true));
         DayRecord monday = week.GetFirstShift();
         MessageDispatch.ReportItem(new Booking2("Morning", monday, new TimeWindow(Monday, 9, 0, 17, 0), document.hro().Single(), null));

@@ -47,7 +47,7 @@ internal sealed class TestRoster
 
         history.Execute(new ScheduleTask("W1", Monday, 7, false, false, null, Dates(Monday), false, false, false, false, false, Document));
         Week = Document.GetGroups().Single();
-        Document.hqd(Week);
+        Document.SetCurrentGroup(Week);
         history.Execute(new ActivationSession(Ann, Week, true));
         Session = Week.GetEntries().Single();
         DayRecord monday = Week.GetFirstShift();
