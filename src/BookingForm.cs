@@ -893,7 +893,7 @@ internal sealed class BookingForm : TextFormatPanel
         if (!_enableAutoApply.Checked)
             return;
 
-        SelectableItem<ReportFilter>[] items = GetRoster().hqr()
+        SelectableItem<ReportFilter>[] items = GetRoster().GetReportFilters()
             .OrderBy(r => r.GetOwnerName())
             .Where(r => !ReferenceEquals(r, GetCurrentStaff()))
             .Select(CreateSelectableItem)

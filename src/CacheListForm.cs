@@ -52,7 +52,7 @@ internal sealed class CacheListForm : UserControl
     private void FillList()
     {
         this.list.Items.Clear();
-        foreach (ReportFilter record in this.group.GetHost().hqr())
+        foreach (ReportFilter record in this.group.GetHost().GetReportFilters())
         {
             if (!this.group.GetSessions().Any(session => session.GetOwner() == record))
             {

@@ -207,13 +207,11 @@ internal sealed class Document2
     #endregion
 
     #region Filters
-    public ReportFilter[] hqr() { return filters.GetActive(); }
-    public ReportFilter[] GetFilterArray() { return hqr(); }
-    public ReportFilter[] GetReportFilters() { return hqr(); }
-    public ReportFilter[] GetPersons() { return hqr(); }
-    public ReportFilter[] GetRecords() { return hqr(); }
-    public List<ReportFilter> hrl() { return filters.GetAll(); }
-    public List<ReportFilter> GetFilters() { return hrl(); }
+    public ReportFilter[] GetFilterArray() { return GetReportFilters(); }
+    public ReportFilter[] GetReportFilters() { return filters.GetActive(); }
+    public ReportFilter[] GetPersons() { return GetReportFilters(); }
+    public ReportFilter[] GetRecords() { return GetReportFilters(); }
+    public List<ReportFilter> GetFilters() { return filters.GetAll(); }
     public void AddFilter(ReportFilter filter) { filters.Add(filter); }
     public void Create(ReportFilter filter) { filters.Add(filter); }
     public void RemoveFilter(ReportFilter filter) { filters.Remove(filter); }
@@ -221,9 +219,8 @@ internal sealed class Document2
     #endregion
 
     #region Appointments
-    public Appointment[] hqs() { return appointments.GetActive(); }
-    public List<Appointment> hqt() { return appointments.GetAll(); }
-    public List<Appointment> GetAppointments() { return hqt(); }
+    public Appointment[] GetActiveAppointments() { return appointments.GetActive(); }
+    public List<Appointment> GetAppointments() { return appointments.GetAll(); }
     public void AddAppointment(Appointment appointment) { appointments.Add(appointment); }
     public void ApplyChange(Appointment appointment) { appointments.Add(appointment); }
     public void RemoveAppointment(Appointment appointment) { appointments.Remove(appointment); }

@@ -154,7 +154,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 			FillList();
 			suppressSelection = false;
 			importRadio.Visible = (createRadio.Visible = false);
-			if (GetConfiguration().hqr().Length > 0)
+			if (GetConfiguration().GetReportFilters().Length > 0)
 			{
 				recordList.SelectedIndex = 0;
 			}
@@ -164,7 +164,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 				ShowEmptyLabel(true);
 			}
 		}
-		deleteButton.Visible = (!useCache && GetConfiguration().hqr().Length > 0);
+		deleteButton.Visible = (!useCache && GetConfiguration().GetReportFilters().Length > 0);
 		reportButton.Visible = !useCache;
 		ClearPending();
 		if (AppState.GetIsActive())
@@ -326,7 +326,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 		recordList.BeginUpdate();
 		recordList.Items.Clear();
 		// The configuration's array is copied, so sorting it never reorders the source.
-		List<ReportFilter> list = new List<ReportFilter>(GetConfiguration().hqr());
+		List<ReportFilter> list = new List<ReportFilter>(GetConfiguration().GetReportFilters());
 		if (RecordEditorForm.sortComparison == null)
 		{
 			RecordEditorForm.sortComparison = new Comparison<ReportFilter>(RecordEditorForm.CompareByOwner);
@@ -470,7 +470,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 				{
 					SetWindowMessageText(ResourceStrings.grv(2000392704));
 				}
-				deleteButton.Visible = (GetConfiguration().hqr().Length > 0 && !useCache);
+				deleteButton.Visible = (GetConfiguration().GetReportFilters().Length > 0 && !useCache);
 			}
 			else if (importRadio.Checked)
 			{
@@ -556,7 +556,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 				this.pendingButtons = ButtonState.None;
 				this.FillList();
 				this.UpdateTitle();
-				if (this.GetConfiguration().hqr().Length > 0)
+				if (this.GetConfiguration().GetReportFilters().Length > 0)
 				{
 					this.recordList.SelectedIndex = 0;
 				}
@@ -566,7 +566,7 @@ internal sealed class RecordEditorForm : ValidatedUserControl, IEditorView, Cont
 					this.ShowEmptyLabel(true);
 				}
 			}
-			this.deleteButton.Visible = (this.GetConfiguration().hqr().Length > 0 && !this.useCache);
+			this.deleteButton.Visible = (this.GetConfiguration().GetReportFilters().Length > 0 && !this.useCache);
 			this.GetWindow().Invalidate(true);
 		};
 		this.reportButton.Image = ImageResources.ResourceBitmap76();

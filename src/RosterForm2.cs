@@ -237,7 +237,7 @@ internal sealed class RosterForm2 : UserControl {
         DateTime periodStart = period != null ? period.GetStartDate() : DateTime.MaxValue;
         DateTime periodEnd = period != null ? period.GetEndDate() : DateTime.MinValue;
 
-        foreach(Appointment c in dataSource.hqs()) {
+        foreach(Appointment c in dataSource.GetActiveAppointments()) {
             DateTime date = c.GetDate().Date;
             if(     range == BookingStatus.All
                 || (range == BookingStatus.Future && date >= periodStart)

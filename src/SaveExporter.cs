@@ -27,7 +27,7 @@ internal static class SaveExporter
         ndCache.AppendRecords(ToTypedList<Record>(roster.hro()), updateDictionaries.GetVariableTimes(), ResourceStrings.grv(2000290497), ResourceStrings.grv(2000303980));
         ndCache.AppendRecords(ToTypedList<Record>(roster.hrm()), updateDictionaries.GetProfileTimes(), ResourceStrings.grv(2000290550), ResourceStrings.grv(2000303838));
         ndCache.AppendRecords(ToTypedList<Record>(roster.hrv()), updateDictionaries.GetLinkTimes(), ResourceStrings.grv(2000290542), ResourceStrings.grv(2000303752));
-        ndCache.AppendRecords(ToTypedList<Record>(roster.hqr()), updateDictionaries.GetModuleTimes(), ResourceStrings.grv(2000303308), ResourceStrings.grv(2000290693));
+        ndCache.AppendRecords(ToTypedList<Record>(roster.GetReportFilters()), updateDictionaries.GetModuleTimes(), ResourceStrings.grv(2000303308), ResourceStrings.grv(2000290693));
 
         WriteFilterBookings(ndCache, roster, updateDictionaries);
         WriteSummary(ndCache, roster);
@@ -39,9 +39,9 @@ internal static class SaveExporter
     private static void WriteFilterBookings(XmlNode xmlNode, Document2 roster, ExportLookups updateTimes)
     {
         var n = XmlNodeExtensions.AppendElement(xmlNode, ResourceStrings.grv(2000290335));
-        // hqr() items are exported twice: as records in WriteDocument and here as the filters
+        // GetReportFilters() items are exported twice: as records in WriteDocument and here as the filters
         // whose bookings are listed. The foreach cast throws if an item is not a ReportFilter.
-        foreach (ReportFilter at in roster.hqr())
+        foreach (ReportFilter at in roster.GetReportFilters())
         foreach (Booking p in at.GetFilteredItems())
         {
             // Unchanged bookings return null and get no filter attribute. Bookings of every filter

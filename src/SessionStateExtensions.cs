@@ -18,7 +18,7 @@ static class SessionStateExtensions
         {
             container.SetIsNew(false);
         }
-        foreach (ReportFilter filter in document.hqr())
+        foreach (ReportFilter filter in document.GetReportFilters())
         {
             filter.SetIsNew(false);
             foreach (Booking booking in filter.GetFilteredItems())
@@ -30,7 +30,7 @@ static class SessionStateExtensions
                 holder.SetIsNew(false);
             }
         }
-        foreach (Appointment appointment in document.hqs())
+        foreach (Appointment appointment in document.GetActiveAppointments())
         {
             appointment.SetIsNew(false);
         }
@@ -100,7 +100,7 @@ static class SessionStateExtensions
         {
             slot.MarkSaved();
         }
-        foreach (ReportFilter filter in document.hrl())
+        foreach (ReportFilter filter in document.GetFilters())
         {
             filter.MarkSaved();
             foreach (Booking booking in filter.GetItems())
@@ -113,7 +113,7 @@ static class SessionStateExtensions
             }
         }
 
-        foreach (Appointment appointment in document.hqt())
+        foreach (Appointment appointment in document.GetAppointments())
         {
             appointment.MarkSaved();
         }
@@ -145,7 +145,7 @@ static class SessionStateExtensions
             group.RemoveDeletedEntries();
             group.SetIsExpanded(false);
         }
-        foreach (ReportFilter filter in document.hrl())
+        foreach (ReportFilter filter in document.GetFilters())
         {
             filter.GetExportSettings().SetEnabled(false);
             filter.GetViewState().auo(true);

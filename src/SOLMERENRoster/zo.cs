@@ -25,7 +25,7 @@ namespace SOLMERENRoster
             // Filters holding the account are captured here. OnBegin strips the account only from
             // these, not from filters added afterwards.
             this.filters = new List<ReportFilter>();
-            this.filters.AddRange(this.document.hqr().Where(filter => filter.GetFilteredGroups().Any(holder => holder.GetContent() == account)));
+            this.filters.AddRange(this.document.GetReportFilters().Where(filter => filter.GetFilteredGroups().Any(holder => holder.GetContent() == account)));
         }
 
         Account account;

@@ -96,7 +96,7 @@ public class StorageTests : IDisposable
         RosterGroup period = opened.GetCurrentGroup();
         Assert.Equal("W1", Assert.Single(opened.GetGroups()).GetName());
         Assert.Equal(TestRoster.Dates(TestRoster.Monday), period.GetShifts().Select(d => d.GetDate()));
-        ReportFilter employee = Assert.Single(opened.hqr());
+        ReportFilter employee = Assert.Single(opened.GetReportFilters());
         Assert.Equal("ann", employee.GetOwnerName());
         Assert.Equal(20m, employee.GetHourlyRate());
         Booking2 loaded = Assert.Single(period.GetFirstShift().GetActiveEntries());
