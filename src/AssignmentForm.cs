@@ -250,9 +250,9 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         DayRecord division = ComboHelper.GetSelectedValue<DayRecord>(cmbDivision);
         cmbEmployee.Items.Clear();
         // Employees already booked on the selected day are left out, sorted by name.
-        ComboHelper.FillItems<TimeBlock>(cmbEmployee, GetConfiguration().hro().Where(expEmp => division.FindEntry(expEmp) == null).OrderBy(expEmp => expEmp.GetPrimaryText()), null, false);
+        ComboHelper.FillItems<TimeBlock>(cmbEmployee, GetConfiguration().GetTimeBlocks().Where(expEmp => division.FindEntry(expEmp) == null).OrderBy(expEmp => expEmp.GetPrimaryText()), null, false);
         //// If there are no employees in the repository at all
-        if (GetConfiguration().hro().Length == 0) {
+        if (GetConfiguration().GetTimeBlocks().Length == 0) {
             SetWindowStatus(LocalizedText.GetText(Phrases.ToolbarNote_ElementsMissing, new string[0]));
         }
         else if (cmbEmployee.Items.Count == 0) {

@@ -228,17 +228,12 @@ internal sealed class Document2
     #endregion
 
     #region Shift types
-    public TimeBlock[] hro() { return blocks.GetActive(); }
-    public TimeBlock[] GetTimeBlocks() { return hro(); }
-    public TimeBlock[] GetPages() { return hro(); }
-    public TimeBlock[] GetBlocks() { return hro(); }
-    public List<TimeBlock> hrp() { return blocks.GetAll(); }
-    public List<TimeBlock> GetAllPages() { return hrp(); }
-    public void hsj(TimeBlock block) { blocks.Add(block); }
+    public TimeBlock[] GetTimeBlocks() { return blocks.GetActive(); }
+    public TimeBlock[] GetPages() { return GetTimeBlocks(); }
+    public TimeBlock[] GetBlocks() { return GetTimeBlocks(); }
+    public List<TimeBlock> GetAllPages() { return blocks.GetAll(); }
     public void AddPage(TimeBlock block) { blocks.Add(block); }
-    public void hsk(TimeBlock block) { blocks.Remove(block); }
     public void RemoveBlock(TimeBlock block) { blocks.Remove(block); }
-    public void hsq() { blocks.Sort(); }
     public void RefreshPages() { blocks.Sort(); }
     #endregion
 

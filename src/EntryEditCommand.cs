@@ -96,7 +96,7 @@ internal sealed class EntryEditCommand : ProcessorBase
     {
         if (this.isNew)
         {
-            this.document.hsj(this.block);
+            this.document.AddPage(this.block);
         }
         else
         {
@@ -115,7 +115,7 @@ internal sealed class EntryEditCommand : ProcessorBase
             this.block.SetLocked(this.updated.IsLocked());
             this.block.SetRow(this.updated.GetRow());
         }
-        this.document.hsq();
+        this.document.RefreshPages();
         this.block.SetModified(true);
         base.isActive = true;
         return 0;
@@ -124,7 +124,7 @@ internal sealed class EntryEditCommand : ProcessorBase
     {
         if (this.isNew)
         {
-            this.document.hsk(this.block);
+            this.document.RemoveBlock(this.block);
         }
         else
         {
@@ -141,7 +141,7 @@ internal sealed class EntryEditCommand : ProcessorBase
             this.block.SetLocked(this.original.IsLocked());
             this.block.SetRow(this.original.GetRow());
         }
-        this.document.hsq();
+        this.document.RefreshPages();
         this.block.SetModified(true);
         base.isActive = false;
         return 0;

@@ -213,7 +213,7 @@ internal static class MemberHelpers
 
     public static List<TimeBlock> GetSortedItems(Document2 document, ReportRequest request)
     {
-        var blocks = new List<TimeBlock>(document.hro());
+        var blocks = new List<TimeBlock>(document.GetTimeBlocks());
 
         if (request.GetLayout().GetLabel() == ResourceStrings.grv(2000301792))
         {

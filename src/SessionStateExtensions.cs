@@ -6,7 +6,7 @@ static class SessionStateExtensions
     {
         // Calls SetIsNew(false) on every item kind in the document, including bookings and groups
         // nested in each filter, then recurses into roster groups.
-        foreach (TimeBlock block in document.hro())
+        foreach (TimeBlock block in document.GetTimeBlocks())
         {
             block.SetIsNew(false);
         }
@@ -92,7 +92,7 @@ static class SessionStateExtensions
     {
         document.hqv(false);
         document.hrd(false);
-        foreach (TimeBlock block in document.hrp())
+        foreach (TimeBlock block in document.GetAllPages())
         {
             block.MarkSaved();
         }

@@ -45,7 +45,7 @@ public class ExportImportMailTests : IDisposable
         document.SetCurrentGroup(week);
         history.Execute(new ActivationSession(addEmployee.GetShiftData(), week, true));
         DayRecord monday = week.GetFirstShift();
-        MessageDispatch.ReportItem(new Booking2("Morning", monday, new TimeWindow(Monday, 9, 0, 17, 0), document.hro().Single(), null));
+        MessageDispatch.ReportItem(new Booking2("Morning", monday, new TimeWindow(Monday, 9, 0, 17, 0), document.GetTimeBlocks().Single(), null));
         history.Execute(new AssignmentCommand(monday.GetActiveEntries().Single(), null, week.GetEntries().Single(), new TimeWindow(Monday, 9, 0, 17, 0)));
     }
 

@@ -141,7 +141,7 @@ public class MainWindowTests : IDisposable
         Assert.Empty(AnswerDialogsDuring(Tool("New").PerformClick));
         Document2 document = MainForm.GetCurrentDocument();
         history.Execute(new EntryEditCommand("D", "Day", new TimeWindow(Monday, 9, 0, 17, 0), Color.Blue, null, null, 30, null, null, false, 0, document));
-        day = document.hro().Single();
+        day = document.GetTimeBlocks().Single();
         var addEmployee = new AddShiftCommand("Ann", "Smith", "ann", document.GetDefaultSlot(), 1, false, true, null, 20m, "", "", "", null, null, null, document);
         history.Execute(addEmployee);
         var addPeriod = new ScheduleTask("W1", Monday, 7, false, false, null, TestRoster.Dates(Monday), false, false, false, false, false, document);

@@ -40,7 +40,7 @@ internal sealed class TestRoster
         Document = new Document2(AccountStatus.None, true);
         SheetExporter.WriteHeaders(Document.GetHeaderRow());
         history.Execute(new EntryEditCommand("D", "Day", new TimeWindow(Monday, 9, 0, 17, 0), Color.Blue, null, null, 30, null, null, false, 0, Document));
-        Day = Document.hro().Single();
+        Day = Document.GetTimeBlocks().Single();
         var addEmployee = new AddShiftCommand("Ann", "Smith", "ann", Document.GetDefaultSlot(), 1, false, true, null, 20m, "", "", "", null, null, null, Document);
         history.Execute(addEmployee);
         Ann = addEmployee.GetShiftData();
