@@ -238,20 +238,15 @@ internal sealed class Document2
     #endregion
 
     #region Slots
-    public ColoredSlot[] hrm() { return slots.GetActive(); }
-    public ColoredSlot[] GetColoredSlots() { return hrm(); }
-    public ColoredSlot[] GetSlots() { return hrm(); }
-    public ColoredSlot[] GetZones() { return hrm(); }
-    public List<ColoredSlot> hrn() { return slots.GetAll(); }
-    public List<ColoredSlot> GetAllZones() { return hrn(); }
-    public void hse(ColoredSlot slot) { slots.Add(slot); }
+    public ColoredSlot[] GetColoredSlots() { return GetSlots(); }
+    public ColoredSlot[] GetSlots() { return slots.GetActive(); }
+    public ColoredSlot[] GetZones() { return GetSlots(); }
+    public List<ColoredSlot> GetAllZones() { return slots.GetAll(); }
     public void AddZone(ColoredSlot slot) { slots.Add(slot); }
-    public void hsf(ColoredSlot slot) { slots.Remove(slot); }
     public void RemoveSlot(ColoredSlot slot) { slots.Remove(slot); }
-    public void hsg() { slots.Sort(); }
-    public ColoredSlot hqq() { return defaultSlot; }
-    public ColoredSlot GetDefaultSlot() { return hqq(); }
-    public ColoredSlot GetBaseLayout() { return hqq(); }
+    public void SortSlots() { slots.Sort(); }
+    public ColoredSlot GetDefaultSlot() { return defaultSlot; }
+    public ColoredSlot GetBaseLayout() { return GetDefaultSlot(); }
     #endregion
 
     #region Priority items

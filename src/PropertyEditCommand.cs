@@ -66,7 +66,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
     /// </summary>
     protected override int OnBegin() {
         if (this.isNew) {
-            this.document.hse(this.slot);
+            this.document.AddZone(this.slot);
         } else {
             this.slot.SetPrimaryText(this.updated.GetPrimaryText());
             this.slot.SetSecondaryText(this.updated.GetSecondaryText());
@@ -77,19 +77,19 @@ internal sealed class PropertyEditCommand : ProcessorBase {
             this.slot.GetBlockedItems().Clear();
             this.slot.GetBlockedItems().AddRange(this.updated.GetBlockedItems());
         }
-        this.document.hsg();
+        this.document.SortSlots();
         this.slot.SetModified(true);
         this.isActive = true;
         return 0;
     }
 
     /// <summary>
-    /// Undoes OnBegin. A new slot is handed back through hsf, and an existing slot gets its
+    /// Undoes OnBegin. A new slot is handed back through RemoveSlot, and an existing slot gets its
     /// snapshot values back.
     /// </summary>
     protected override int OnEnd() {
         if (this.isNew) {
-            this.document.hsf(this.slot);
+            this.document.RemoveSlot(this.slot);
         } else {
             this.slot.SetPrimaryText(this.original.GetPrimaryText());
             this.slot.SetSecondaryText(this.original.GetSecondaryText());
@@ -99,7 +99,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
             this.slot.GetAllowedItems().AddRange(this.original.GetAllowedItems());
             this.slot.GetBlockedItems().Clear();
             this.slot.GetBlockedItems().AddRange(this.original.GetBlockedItems());
-            this.document.hsg();
+            this.document.SortSlots();
         }
         this.slot.SetModified(true);
         this.isActive = false;

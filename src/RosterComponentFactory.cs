@@ -117,12 +117,12 @@ internal static class RosterComponentFactory
                 components.Add(averageLoadRule);
 
                 state = booking.GetAttributes().Get(10);
-                state.SetExtras(new object[] { host.hqq() });
+                state.SetExtras(new object[] { host.GetDefaultSlot() });
                 QueueWaitEstimator queueWaitEstimator = new QueueWaitEstimator(shift, state);
                 components.Add(queueWaitEstimator);
 
                 state = booking.GetAttributes().Get(7);
-                state.SetExtras(new object[] { host.hqq() });
+                state.SetExtras(new object[] { host.GetDefaultSlot() });
                 ExcessItemFeeRule excessItemFeeRule = new ExcessItemFeeRule(shift, state);
                 components.Add(excessItemFeeRule);
 

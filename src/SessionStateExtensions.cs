@@ -10,7 +10,7 @@ static class SessionStateExtensions
         {
             block.SetIsNew(false);
         }
-        foreach (ColoredSlot slot in document.hrm())
+        foreach (ColoredSlot slot in document.GetSlots())
         {
             slot.SetIsNew(false);
         }
@@ -96,7 +96,7 @@ static class SessionStateExtensions
         {
             block.MarkSaved();
         }
-        foreach (ColoredSlot slot in document.hrn())
+        foreach (ColoredSlot slot in document.GetAllZones())
         {
             slot.MarkSaved();
         }
