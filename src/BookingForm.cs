@@ -472,7 +472,7 @@ internal sealed class BookingForm : TextFormatPanel
         _currentEvent = null;
         // With no program entries, the placeholder panel replaces the booking panel. Otherwise the
         // combo is filled only once, on the first load.
-        if (GetRoster().hrv().Length == 0)
+        if (GetRoster().GetActiveListEntries().Length == 0)
         {
             _events.Visible = false;
             panel8.Visible = true;
@@ -543,7 +543,7 @@ internal sealed class BookingForm : TextFormatPanel
     {
         ComboHelper.FillComboBox<ListEntry>(
             _programSelectCombobox,
-            GetRoster().hrv().ToList(),
+            GetRoster().GetActiveListEntries().ToList(),
             entry => entry.GetPrimaryText(),
             _currentEvent != null ? _currentEvent.GetEntry() : null,
             false);
@@ -878,7 +878,7 @@ internal sealed class BookingForm : TextFormatPanel
             {
                 // Only the placeholder panel's button swaps the panels back, and only once an
                 // entry exists.
-                if (sender == _selectProgram && GetRoster().hrv().Length > 0)
+                if (sender == _selectProgram && GetRoster().GetActiveListEntries().Length > 0)
                 {
                     panel8.Visible = false;
                     _events.Visible = true;

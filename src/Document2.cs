@@ -250,19 +250,17 @@ internal sealed class Document2
     #endregion
 
     #region Priority items
-    public PriorityItem[] hrr() { return priorities.GetActive(); }
-    public List<PriorityItem> hrq() { return priorities.GetAll(); }
-    public List<PriorityItem> GetPriorityItems() { return hrq(); }
+    public PriorityItem[] GetActivePriorityItems() { return priorities.GetActive(); }
+    public List<PriorityItem> GetPriorityItems() { return priorities.GetAll(); }
     public void AddPriorityItem(PriorityItem item) { priorities.Add(item); }
     public void RemovePriorityItem(PriorityItem item) { priorities.Remove(item); }
     public void RefreshPriorities() { priorities.Sort(); }
     #endregion
 
     #region Containers
-    public ItemContainer[] hrt() { return containers.GetActive(); }
-    public ItemContainer[] GetContainers() { return hrt(); }
-    public ItemContainer[] GetContainerArray() { return hrt(); }
-    public List<ItemContainer> hrs() { return containers.GetAll(); }
+    public ItemContainer[] GetContainers() { return containers.GetActive(); }
+    public ItemContainer[] GetContainerArray() { return GetContainers(); }
+    public List<ItemContainer> GetAllContainers() { return containers.GetAll(); }
     public void AddContainer(ItemContainer container) { containers.Add(container); }
     public void AddTimelinePanelLog(ItemContainer container) { containers.Add(container); }
     public void RemoveContainer(ItemContainer container) { containers.Remove(container); }
@@ -271,9 +269,8 @@ internal sealed class Document2
     #endregion
 
     #region List entries
-    public ListEntry[] hrv() { return listEntries.GetActive(); }
-    public List<ListEntry> hru() { return listEntries.GetAll(); }
-    public List<ListEntry> GetListEntries() { return hru(); }
+    public ListEntry[] GetActiveListEntries() { return listEntries.GetActive(); }
+    public List<ListEntry> GetListEntries() { return listEntries.GetAll(); }
     public void AddListEntry(ListEntry entry) { listEntries.Add(entry); }
     public void AddItem(ListEntry entry) { listEntries.Add(entry); }
     public void AddOwner(ListEntry entry) { listEntries.Add(entry); }

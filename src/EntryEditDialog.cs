@@ -187,7 +187,7 @@ internal sealed partial class EntryEditDialog : ValidatedUserControl
         {
             // Duplicate checks ignore case and surrounding spaces in the typed text. Finding the
             // entry being edited is not a clash.
-            ListEntry existing = this.GetConfiguration().hrv().FirstOrDefault(this.MatchesName);
+            ListEntry existing = this.GetConfiguration().GetActiveListEntries().FirstOrDefault(this.MatchesName);
             if (existing != null && existing != this.entry)
             {
                 message = this.FormatText(ResourceStrings.grv(2000396605),
@@ -197,7 +197,7 @@ internal sealed partial class EntryEditDialog : ValidatedUserControl
             {
                 // The description is checked only when no other entry shares the name, so at most
                 // one duplicate message is shown.
-                existing = this.GetConfiguration().hrv().FirstOrDefault(this.MatchesDescription);
+                existing = this.GetConfiguration().GetActiveListEntries().FirstOrDefault(this.MatchesDescription);
                 if (existing != null && existing != this.entry)
                 {
                     message = this.FormatText(ResourceStrings.grv(2000337411),

@@ -51,7 +51,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		bool merged = false;
 		int lastColumn = days.Count + (merged ? 2 : 1);
 		int row = startRow;
-		foreach (PriorityItem item in group.GetHost().hrr())
+		foreach (PriorityItem item in group.GetHost().GetActivePriorityItems())
 		{
 			worksheet.Cells[row, 1].Value = item.GetPrimaryText();
 			ExcelRange excelRange;
@@ -70,12 +70,12 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		}
 		row = startRow;
 		int column = (merged ? 3 : 2);
-		int itemCount = group.GetHost().hrr().Length;
+		int itemCount = group.GetHost().GetActivePriorityItems().Length;
 		foreach (DayRecord day in days)
 		{
 			// Reset per day so every day column starts level with the labels.
 			row = startRow;
-			foreach (PriorityItem item in group.GetHost().hrr())
+			foreach (PriorityItem item in group.GetHost().GetActivePriorityItems())
 			{
 				if (day.HasNoteFor(item))
 				{
@@ -101,7 +101,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		int result = row;
 		// Written only when the template has items and the layout enables it; otherwise the row
 		// comes back unchanged.
-		if (template.hrr().Length > 0 && GetPageLayout().kac())
+		if (template.GetActivePriorityItems().Length > 0 && GetPageLayout().kac())
 		{
 			ExcelRange excelRange = GetCellRange(row, 1, row, 1);
 			excelRange.Value = LocalizedText.LookupTextOther(ResourceStrings.grv(2000301876));

@@ -425,14 +425,14 @@ internal sealed partial class ProfileEditForm : ValidatedUserControl
         }
         else
         {
-            PriorityItem match = System.Linq.Enumerable.FirstOrDefault(GetConfiguration().hrr(), MatchesPrimaryText);
+            PriorityItem match = System.Linq.Enumerable.FirstOrDefault(GetConfiguration().GetActivePriorityItems(), MatchesPrimaryText);
             if (match != null && match != item)
             {
                 errorText = FormatText(ResourceStrings.grv(2000396605));
             }
             else
             {
-                match = System.Linq.Enumerable.FirstOrDefault(GetConfiguration().hrr(), (PriorityItem other) =>
+                match = System.Linq.Enumerable.FirstOrDefault(GetConfiguration().GetActivePriorityItems(), (PriorityItem other) =>
                 {
                     return other.GetSecondaryText().ToLower() == secondaryTextBox.Text.Trim().ToLower();
                 });

@@ -32,7 +32,7 @@ internal sealed class ItemEditor : ValidatedUserControl
         table.Controls.Add(new Label { AutoSize = true, Text = FormatMessage("PFTTakenColumn") });
         table.Controls.Add(textBox);
         Controls.Add(table);
-        ComboHelper.Fill<PriorityItem>(itemBox, GetConfiguration().hrr(), state == null ? null : state.GetParameters(), false);
+        ComboHelper.Fill<PriorityItem>(itemBox, GetConfiguration().GetActivePriorityItems(), state == null ? null : state.GetParameters(), false);
         if (state != null)
         {
             countBox.Value = state.GetPageIndex();

@@ -184,7 +184,7 @@ internal abstract class ReportBuilder : ReportBase2
         // table ends the same way in both cases.
         AddSeparatorRow(table);
 
-        if (currentGroup.GetHost().hrr().Length == 0 || !GetLayout().GetVisible())
+        if (currentGroup.GetHost().GetActivePriorityItems().Length == 0 || !GetLayout().GetVisible())
         {
             return false;
         }
@@ -197,7 +197,7 @@ internal abstract class ReportBuilder : ReportBase2
 
         Row priorityTableRow;
         int jdx;
-        foreach (PriorityItem item in currentGroup.GetHost().hrr())
+        foreach (PriorityItem item in currentGroup.GetHost().GetActivePriorityItems())
         {
             priorityTableRow = table.AddRow();
             // 2.5 is the label column width in centimetres.

@@ -381,7 +381,7 @@ internal abstract class ReportWriterBase : ReportBase2
 
         // When there are no items or GetVisible is false, nothing is written and false is
         // returned. The caller then writes the spacer itself.
-        if (reportData.hrr().Length == 0 || !GetLayout().GetVisible()) { return false; }
+        if (reportData.GetActivePriorityItems().Length == 0 || !GetLayout().GetVisible()) { return false; }
 
         writer.RenderBeginTag(HtmlTextWriterTag.Tr);
         writer.AddAttribute(HtmlTextWriterAttribute.Colspan, columns.ToString());
@@ -389,7 +389,7 @@ internal abstract class ReportWriterBase : ReportBase2
         writer.RenderEndTag();
 
         // Writes one row per item: its title, then one cell per record in column order.
-        foreach (PriorityItem fosUsage in group.GetHost().hrr())
+        foreach (PriorityItem fosUsage in group.GetHost().GetActivePriorityItems())
         {
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, Extensions2.ToHtml(GetStyle().GetHighlightColor()));

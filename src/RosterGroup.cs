@@ -405,7 +405,7 @@ internal sealed class RosterGroup : Record
     /// </summary>
     public ItemContainer[] GetGroups()
     {
-        return GetHost().hrt();
+        return GetHost().GetContainers();
     }
 
     public WorkspaceSession[] GetPastAssignmentsEndDates()

@@ -22,11 +22,11 @@ internal static class SaveExporter
         // Attribute grv(2000334288) is also the id attribute that ReadTimes reads keys from.
         XmlNodeExtensions.AppendAttribute(ndCache, ResourceStrings.grv(2000334288), roster.hqm().ToString());
 
-        ndCache.AppendRecords(ToTypedList<Record>(roster.hrr()), updateDictionaries.GetItemTimes(), ResourceStrings.grv(2000290466), ResourceStrings.grv(2000303784));
+        ndCache.AppendRecords(ToTypedList<Record>(roster.GetActivePriorityItems()), updateDictionaries.GetItemTimes(), ResourceStrings.grv(2000290466), ResourceStrings.grv(2000303784));
         ndCache.AppendRecords(ToTypedList<Record>(roster.hrx()), updateDictionaries.GetSheetTimes(), ResourceStrings.grv(2000290513), ResourceStrings.grv(2000337325));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetTimeBlocks()), updateDictionaries.GetVariableTimes(), ResourceStrings.grv(2000290497), ResourceStrings.grv(2000303980));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetSlots()), updateDictionaries.GetProfileTimes(), ResourceStrings.grv(2000290550), ResourceStrings.grv(2000303838));
-        ndCache.AppendRecords(ToTypedList<Record>(roster.hrv()), updateDictionaries.GetLinkTimes(), ResourceStrings.grv(2000290542), ResourceStrings.grv(2000303752));
+        ndCache.AppendRecords(ToTypedList<Record>(roster.GetActiveListEntries()), updateDictionaries.GetLinkTimes(), ResourceStrings.grv(2000290542), ResourceStrings.grv(2000303752));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetReportFilters()), updateDictionaries.GetModuleTimes(), ResourceStrings.grv(2000303308), ResourceStrings.grv(2000290693));
 
         WriteFilterBookings(ndCache, roster, updateDictionaries);

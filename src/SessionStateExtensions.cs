@@ -14,7 +14,7 @@ static class SessionStateExtensions
         {
             slot.SetIsNew(false);
         }
-        foreach (ItemContainer container in document.hrt())
+        foreach (ItemContainer container in document.GetContainers())
         {
             container.SetIsNew(false);
         }
@@ -34,11 +34,11 @@ static class SessionStateExtensions
         {
             appointment.SetIsNew(false);
         }
-        foreach (PriorityItem priority in document.hrr())
+        foreach (PriorityItem priority in document.GetActivePriorityItems())
         {
             priority.SetIsNew(false);
         }
-        foreach (ListEntry entry in document.hrv())
+        foreach (ListEntry entry in document.GetActiveListEntries())
         {
             entry.SetIsNew(false);
         }
@@ -117,11 +117,11 @@ static class SessionStateExtensions
         {
             appointment.MarkSaved();
         }
-        foreach (PriorityItem priority in document.hrq())
+        foreach (PriorityItem priority in document.GetPriorityItems())
         {
             priority.MarkSaved();
         }
-        foreach (ListEntry entry in document.hru())
+        foreach (ListEntry entry in document.GetListEntries())
         {
             entry.MarkSaved();
         }
@@ -129,7 +129,7 @@ static class SessionStateExtensions
         {
             style.MarkSaved();
         }
-        foreach (ItemContainer container in document.hrs())
+        foreach (ItemContainer container in document.GetAllContainers())
         {
             container.MarkSaved();
         }
