@@ -223,7 +223,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
 
     /// <summary>Re-initializes the location list, selecting the given location.</summary>
     private void InitializeProviderList(LabelStyle selected) {
-        ComboHelper.FillItems(cmbProviders, GetConfiguration().hrx(), selected, true);
+        ComboHelper.FillItems(cmbProviders, GetConfiguration().GetLabelStyles(), selected, true);
     }
 
     /// <summary>Enables the division list only when no repetition is chosen.</summary>

@@ -279,26 +279,19 @@ internal sealed class Document2
     #endregion
 
     #region Label styles
-    public LabelStyle[] hrx() { return styles.GetActive(); }
-    public LabelStyle[] GetLabelStyles() { return hrx(); }
-    public LabelStyle[] GetDevices() { return hrx(); }
-    public List<LabelStyle> hrw() { return styles.GetAll(); }
-    public List<LabelStyle> GetAllDevices() { return hrw(); }
-    public void hsu(LabelStyle style) { styles.Add(style); }
+    public LabelStyle[] GetLabelStyles() { return styles.GetActive(); }
+    public LabelStyle[] GetDevices() { return GetLabelStyles(); }
+    public List<LabelStyle> GetAllDevices() { return styles.GetAll(); }
     public void AddDevice(LabelStyle style) { styles.Add(style); }
-    public void hsv(LabelStyle style) { styles.Remove(style); }
     public void RemoveLabel(LabelStyle style) { styles.Remove(style); }
-    public void hsp() { styles.Sort(); }
+    public void SortLabelStyles() { styles.Sort(); }
     #endregion
 
     #region Accounts
-    public Account[] hrz() { return accounts.GetActive(); }
-    public Account[] GetProfiles() { return hrz(); }
-    public List<Account> hry() { return accounts.GetAll(); }
-    public List<Account> GetAccounts() { return hry(); }
+    public Account[] GetProfiles() { return accounts.GetActive(); }
+    public List<Account> GetAccounts() { return accounts.GetAll(); }
     public void AddAccount(Account account) { accounts.Add(account); }
     public void RemoveAccount(Account account) { accounts.Remove(account); }
-    public void hsw(Account account) { accounts.Remove(account); }
     public void RefreshAccounts() { accounts.Sort(); }
     #endregion
 

@@ -118,7 +118,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		int result = row;
 		// Same rule as the summary. Note columns are fixed at 1, 2 to 3 and 4 to 8, whatever
 		// lastColumn is.
-		if (template.hrx().Length > 0 && GetPageLayout().kag())
+		if (template.GetLabelStyles().Length > 0 && GetPageLayout().kag())
 		{
 			ExcelRangeExtensions.MakeBold(ExcelRangeExtensions.SetCellValue(GetCell(row, 1), LocalizedText.LookupTextOther(ResourceStrings.grv(2000301862))));
 			ExcelRange excelRange = GetCellRange(row, 1, row, lastColumn);
@@ -130,7 +130,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 			excelRange = GetCellRange(row, 1, row, lastColumn);
 			excelRange.Style.Border.Bottom.Style = ExcelBorderStyle.Double;
 			row++;
-			LabelStyle[] notes = template.hrx();
+			LabelStyle[] notes = template.GetLabelStyles();
 			foreach (LabelStyle note in notes)
 			{
 				ExcelRangeExtensions.MakeBold(ExcelRangeExtensions.SetCellValue(GetCell(row, 1), note.GetSecondaryText()));

@@ -211,7 +211,7 @@ internal sealed class RosterEditCommand : ProcessorBase
     {
         if (isNew)
         {
-            document.hsu(target);
+            document.AddDevice(target);
         }
         else
         {
@@ -220,8 +220,8 @@ internal sealed class RosterEditCommand : ProcessorBase
             target.SetText(updated.GetText());
             target.SetColor(updated.GetColor());
         }
-        // hsp() runs only when the edit is applied, not when it is reverted.
-        document.hsp();
+        // SortLabelStyles() runs only when the edit is applied, not when it is reverted.
+        document.SortLabelStyles();
         target.SetModified(true);
         isActive = true;
         return 0;
@@ -231,7 +231,7 @@ internal sealed class RosterEditCommand : ProcessorBase
     {
         if (isNew)
         {
-            document.hsv(target);
+            document.RemoveLabel(target);
         }
         else
         {

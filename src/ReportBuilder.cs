@@ -226,7 +226,7 @@ internal abstract class ReportBuilder : ReportBase2
     {
         // Built from the first group's host, so every page set shows the same legend. Null means
         // no legend: there are no labels, or GetHidden() is false.
-        if (host.hrx().Length == 0 || !GetLayout().GetHidden())
+        if (host.GetLabelStyles().Length == 0 || !GetLayout().GetHidden())
         {
             return null;
         }
@@ -249,7 +249,7 @@ internal abstract class ReportBuilder : ReportBase2
         tableHeaderRow.Cells[2].AddParagraph(LocalizedText.LookupTextOther(ResourceStrings.grv(2000301904), new string[0]));
 
         Row tableRow;
-        foreach (LabelStyle label in host.hrx())
+        foreach (LabelStyle label in host.GetLabelStyles())
         {
             tableRow = table.AddRow();
             DocumentExtensions.SetBold(tableRow.Cells[0].AddParagraph(), true).AddText(label.GetSecondaryText());

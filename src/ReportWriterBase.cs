@@ -328,7 +328,7 @@ internal abstract class ReportWriterBase : ReportBase2
     private void WriteCommonTable(HtmlReportWriter writer)
     {
         // The label table is written only when there are labels and GetHidden is true.
-        if (reportData.hrx().Length == 0 || !GetLayout().GetHidden()) { return; }
+        if (reportData.GetLabelStyles().Length == 0 || !GetLayout().GetHidden()) { return; }
 
         writer.AddAttribute(HtmlTextWriterAttribute.Border, ResourceStrings.grv(2000305050));
         writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, ResourceStrings.grv(2000337471));
@@ -351,7 +351,7 @@ internal abstract class ReportWriterBase : ReportBase2
         Extensions2.ApplyFormat(writer, LocalizedText.LookupTextOther(ResourceStrings.grv(2000301904)), true);
         writer.RenderEndTag();
 
-        foreach (LabelStyle person in reportData.hrx())
+        foreach (LabelStyle person in reportData.GetLabelStyles())
         {
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             Extensions2.ApplyFormat(writer, System.Net.WebUtility.HtmlEncode(person.GetSecondaryText()), true);

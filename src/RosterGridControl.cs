@@ -36,11 +36,11 @@ sealed class RosterGridControl : UserControl {
     }
 
     /// <summary>
-    /// Row i stands for account i of hrz(), and SaveChanges depends on that same index order. An
+    /// Row i stands for account i of GetProfiles(), and SaveChanges depends on that same index order. An
     /// account counts as assigned only if a holder holds that exact instance.
     /// </summary>
     public void RefreshRows() {
-        if (GetDocument().hrz().Length == 0)
+        if (GetDocument().GetProfiles().Length == 0)
             return;
         // In selection-only mode the existing rows are kept and only their check boxes are
         // updated. This assumes the grid already has one row per account.
@@ -48,15 +48,15 @@ sealed class RosterGridControl : UserControl {
             RefreshSelection();
             return;
         }
-        emptyPanel.Visible = GetDocument().hrz().Length == 0;
+        emptyPanel.Visible = GetDocument().GetProfiles().Length == 0;
         grid.Rows.Clear();
-        grid.Rows.Add(GetDocument().hrz().Length);
+        grid.Rows.Add(GetDocument().GetProfiles().Length);
         for (int rowIndex = 0; rowIndex < grid.Rows.Count; rowIndex++) {
             DataGridViewRow row = grid.Rows[rowIndex];
-            row.Cells[0].Value = GetDocument().hrz()[rowIndex].GetPrimaryText();
+            row.Cells[0].Value = GetDocument().GetProfiles()[rowIndex].GetPrimaryText();
             // Cells[1] is selectedColumn, the second column added to the grid.
             DataGridViewCheckBoxCell cell = (DataGridViewCheckBoxCell)row.Cells[1];
-            cell.Value = GetSession().GetOwner().GetFilteredGroups().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().hrz()[rowIndex]));
+            cell.Value = GetSession().GetOwner().GetFilteredGroups().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().GetProfiles()[rowIndex]));
         }
     }
 
@@ -67,8 +67,8 @@ sealed class RosterGridControl : UserControl {
     public bool SaveChanges(ItemSource source) {
         List<ContentHolder> added = new List<ContentHolder>();
         List<ContentHolder> removed = new List<ContentHolder>();
-        for (int index = 0; index < GetDocument().hrz().Length; index++) {
-            Account account = GetDocument().hrz()[index];
+        for (int index = 0; index < GetDocument().GetProfiles().Length; index++) {
+            Account account = GetDocument().GetProfiles()[index];
             ContentHolder existing = GetSession().GetOwner().GetFilteredGroups().FirstOrDefault(holder => ReferenceEquals(holder.GetContent(), account));
             bool wasSelected = existing != null;
             // This cast needs every check cell to hold a bool, which RefreshRows sets for each
@@ -88,9 +88,9 @@ sealed class RosterGridControl : UserControl {
     }
 
     private void RefreshSelection() {
-        for (int rowIndex = 0; rowIndex < GetDocument().hrz().Length; rowIndex++) {
+        for (int rowIndex = 0; rowIndex < GetDocument().GetProfiles().Length; rowIndex++) {
             DataGridViewCell cell = grid.Rows[rowIndex].Cells[1];
-            cell.Value = GetSession().GetOwner().GetFilteredGroups().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().hrz()[rowIndex]));
+            cell.Value = GetSession().GetOwner().GetFilteredGroups().Any(holder => ReferenceEquals(holder.GetContent(), GetDocument().GetProfiles()[rowIndex]));
         }
     }
 

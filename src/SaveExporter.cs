@@ -23,7 +23,7 @@ internal static class SaveExporter
         XmlNodeExtensions.AppendAttribute(ndCache, ResourceStrings.grv(2000334288), roster.hqm().ToString());
 
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetActivePriorityItems()), updateDictionaries.GetItemTimes(), ResourceStrings.grv(2000290466), ResourceStrings.grv(2000303784));
-        ndCache.AppendRecords(ToTypedList<Record>(roster.hrx()), updateDictionaries.GetSheetTimes(), ResourceStrings.grv(2000290513), ResourceStrings.grv(2000337325));
+        ndCache.AppendRecords(ToTypedList<Record>(roster.GetLabelStyles()), updateDictionaries.GetSheetTimes(), ResourceStrings.grv(2000290513), ResourceStrings.grv(2000337325));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetTimeBlocks()), updateDictionaries.GetVariableTimes(), ResourceStrings.grv(2000290497), ResourceStrings.grv(2000303980));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetSlots()), updateDictionaries.GetProfileTimes(), ResourceStrings.grv(2000290550), ResourceStrings.grv(2000303838));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetActiveListEntries()), updateDictionaries.GetLinkTimes(), ResourceStrings.grv(2000290542), ResourceStrings.grv(2000303752));

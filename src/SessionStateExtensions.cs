@@ -42,11 +42,11 @@ static class SessionStateExtensions
         {
             entry.SetIsNew(false);
         }
-        foreach (LabelStyle style in document.hrx())
+        foreach (LabelStyle style in document.GetLabelStyles())
         {
             style.SetIsNew(false);
         }
-        foreach (Account account in document.hrz())
+        foreach (Account account in document.GetProfiles())
         {
             account.SetIsNew(false);
         }
@@ -125,7 +125,7 @@ static class SessionStateExtensions
         {
             entry.MarkSaved();
         }
-        foreach (LabelStyle style in document.hrw())
+        foreach (LabelStyle style in document.GetAllDevices())
         {
             style.MarkSaved();
         }
@@ -133,7 +133,7 @@ static class SessionStateExtensions
         {
             container.MarkSaved();
         }
-        foreach (Account account in document.hry())
+        foreach (Account account in document.GetAccounts())
         {
             account.MarkSaved();
         }

@@ -43,13 +43,13 @@ namespace SOLMERENRoster
                 filter.RemoveGroupByKey(this.account);
             }
 
-            // The notifier runs only under this condition, and before hsw.
+            // The notifier runs only under this condition, and before RemoveAccount.
             if (!(this.document.hre()) || this.document.hqu())
             {
                 ServiceLocator.GetService().Resolve<ChangeNotifier>().DeleteAccountFromFile(this.account, this.document);
             }
 
-            this.document.hsw(this.account);
+            this.document.RemoveAccount(this.account);
             // The command stays inactive after running, so CommandHistory.Execute does not push it
             // and empties the whole history instead. Undo therefore never reaches OnEnd.
             this.isActive = false;
