@@ -71,7 +71,7 @@ internal sealed class DatabaseDeployer : ImportService
     /// </summary>
     public ValidationReport LoadDocument(Document2 document, string path, string userName)
     {
-        string connectionString = DatabaseHelper.BuildDatabasePath(path, document.hrg());
+        string connectionString = DatabaseHelper.BuildDatabasePath(path, document.GetPassword());
 
         if (!File.Exists(path))
         {
@@ -79,7 +79,7 @@ internal sealed class DatabaseDeployer : ImportService
         }
 
         ValidationReport result;
-        if (!DatabaseHelper.TryConnect(path, document.hrg(), true, out result))
+        if (!DatabaseHelper.TryConnect(path, document.GetPassword(), true, out result))
             return result;
 
         WriteDocument(document, connectionString, userName);
@@ -98,14 +98,14 @@ internal sealed class DatabaseDeployer : ImportService
         {
             // This is thrown inside the try, so a missing host file is logged and returned as the
             // generic failure report, like any write error.
-            if (!File.Exists(group.GetHost().hqg()))
-                throw new Exception(ResourceStrings.grv(2000302365) + group.GetHost().hqg());
+            if (!File.Exists(group.GetHost().GetFilePath()))
+                throw new Exception(ResourceStrings.grv(2000302365) + group.GetHost().GetFilePath());
 
             // The path stays in the last message while the group is written, so the catch block
             // can pass it to the error log. The finally block clears it on every outcome.
-            SetLastMessage(string.Format(ResourceStrings.grv(2000302566), group.GetHost().hqg()));
+            SetLastMessage(string.Format(ResourceStrings.grv(2000302566), group.GetHost().GetFilePath()));
 
-            using (var con = new SqlCeConnection(DatabaseHelper.BuildDatabasePath(group.GetHost().hqg(), group.GetHost().hrg())))
+            using (var con = new SqlCeConnection(DatabaseHelper.BuildDatabasePath(group.GetHost().GetFilePath(), group.GetHost().GetPassword())))
             {
                 con.Open();
                 DataAccess.SetConnection(con);
@@ -152,7 +152,7 @@ internal sealed class DatabaseDeployer : ImportService
                                                        new[] { path, MaxPathLength.ToString() }));
         }
 
-        string connectionString = DatabaseHelper.BuildConnectionString(path, document.hrg());
+        string connectionString = DatabaseHelper.BuildConnectionString(path, document.GetPassword());
         bool created = false;
 
         // CloseConnection also runs in the finally block below, so it runs before the save starts and again on
@@ -167,9 +167,9 @@ internal sealed class DatabaseDeployer : ImportService
                     {
                         // SaveAs overwrites any file at path with a copy of the document's current
                         // file. A missing source yields the not-found report for the target path.
-                        if (File.Exists(document.hqg()))
+                        if (File.Exists(document.GetFilePath()))
                         {
-                            File.Copy(document.hqg(), path, true);
+                            File.Copy(document.GetFilePath(), path, true);
                         }
                         else
                         {
@@ -185,7 +185,7 @@ internal sealed class DatabaseDeployer : ImportService
                         if (ex is DirectoryNotFoundException ||
                             ex is FileNotFoundException)
                         {
-                            return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302531), new[] { document.hqg() }));
+                            return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000302531), new[] { document.GetFilePath() }));
                         }
                         return new ValidationReport(new MetaHolder(ResourceStrings.grv(2000334599), new[] { path }), ex);
                     }
@@ -254,7 +254,7 @@ internal sealed class DatabaseDeployer : ImportService
                         return new ValidationReport(ResourceStrings.grv(2000302531), true);
 
                     ValidationReport r;
-                    if (!DatabaseHelper.TryConnect(path, document.hrg(), false, out r))
+                    if (!DatabaseHelper.TryConnect(path, document.GetPassword(), false, out r))
                         return r;
                 }
                 break;

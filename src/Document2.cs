@@ -15,7 +15,7 @@ internal enum AccountStatus
 /// The open roster file: its schedule periods, shift types, slots, filters, appointments, priority
 /// items, list entries, label styles, containers and accounts, its settings, file and database
 /// names, password and state flags. Removal only flags an item (IsDeleted()); each kind keeps its list
-/// and a cached array of the items not removed, which every change resets. htb purges the flagged
+/// and a cached array of the items not removed, which every change resets. PurgeRemoved purges the flagged
 /// items. Callers reach the same data under several names.
 /// </summary>
 internal sealed class Document2
@@ -298,7 +298,7 @@ internal sealed class Document2
     /// <summary>
     /// Drops every flagged item from every list, periods included.
     /// </summary>
-    public void htb()
+    public void PurgeRemoved()
     {
         groups.Purge();
         filters.Purge();
@@ -329,9 +329,8 @@ internal sealed class Document2
     /// <summary>
     /// The name shown in the window title: the file name once the document is saved or opened.
     /// </summary>
-    public string hqe() { return title; }
-    public string GetFileName() { return hqe(); }
-    public string GetRosterPeriod() { return hqe(); }
+    public string GetFileName() { return title; }
+    public string GetRosterPeriod() { return GetFileName(); }
     public void SetTitle(string value) { title = value; }
     public void SetFileName(string value) { title = value; }
     public void SetShortFilePath(string value) { title = value; }
@@ -344,36 +343,33 @@ internal sealed class Document2
     public void SetSubtitle(string value) { version = value; }
     public void SetFormat(string value) { version = value; }
 
-    public string hqk() { return employerName; }
+    public string GetEmployerName() { return employerName; }
     public void SetEmployerName(string value) { employerName = value; }
 
-    public string hqg() { return filePath; }
-    public string GetFilePath() { return hqg(); }
-    public string GetDatabasePath() { return hqg(); }
-    public string GetDatabaseName() { return hqg(); }
-    public string GetDataFolder() { return hqg(); }
+    public string GetFilePath() { return filePath; }
+    public string GetDatabasePath() { return GetFilePath(); }
+    public string GetDatabaseName() { return GetFilePath(); }
+    public string GetDataFolder() { return GetFilePath(); }
     public void SetFilePath(string value) { filePath = value; }
 
     /// <summary>
     /// The password the file on disk has now.
     /// </summary>
-    public string hrg() { return password; }
-    public string GetPassword() { return hrg(); }
-    public string GetDatabasePassword() { return hrg(); }
-    public string GetDatabaseFolder() { return hrg(); }
+    public string GetPassword() { return password; }
+    public string GetDatabasePassword() { return GetPassword(); }
+    public string GetDatabaseFolder() { return GetPassword(); }
     public void SetAccessKey(string value) { password = value; }
 
     /// <summary>
     /// The password the next save gives the file. Null means no change is pending, so it reads as
-    /// the present password; hrj stores a removed password as empty, which also means none.
+    /// the present password; SetNewPassword stores a removed password as empty, which also means none.
     /// </summary>
     public string GetNewPassword() { return newPassword ?? password; }
     public string GetNewAccessKey() { return GetNewPassword(); }
     public void SetNewAccessKey(string value) { newPassword = value; }
-    public void hrj(string value) { newPassword = value ?? string.Empty; }
+    public void SetNewPassword(string value) { newPassword = value ?? string.Empty; }
 
-    public Guid hqm() { return identifier; }
-    public Guid GetDeviceId() { return hqm(); }
+    public Guid GetDeviceId() { return identifier; }
     #endregion
 
     #region State flags

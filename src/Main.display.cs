@@ -36,7 +36,7 @@ internal sealed partial class MainForm : Form
     public void UpdateTitle()
     {
         if (GetCurrentDocument() != null)
-            Text = string.Format(ResourceStrings.grv(2000403245), ResourceStrings.grv(2000336770), ResourceStrings.grv(2000334785), GetCurrentDocument().hqe());
+            Text = string.Format(ResourceStrings.grv(2000403245), ResourceStrings.grv(2000336770), ResourceStrings.grv(2000334785), GetCurrentDocument().GetFileName());
         else
             Text = string.Format(ResourceStrings.grv(2000403265), ResourceStrings.grv(2000336770), ResourceStrings.grv(2000334785));
     }

@@ -116,7 +116,7 @@ internal sealed class RosterFileService : IRosterValidator
             SaveMode mode;
             // A new path gives SaveNew, unless hre() is set without hqu(), which gives SaveAs. The
             // same path gives SaveAs when hre() is set, and SaveExisting otherwise.
-            if (document.hqg() != path && (!document.hre() || document.hqu()))
+            if (document.GetFilePath() != path && (!document.hre() || document.hqu()))
             {
                 mode = SaveMode.SaveNew;
             }
@@ -127,8 +127,8 @@ internal sealed class RosterFileService : IRosterValidator
             else
             {
                 mode = SaveMode.SaveExisting;
-                if (document.hqg() != path)
-                    throw new ArgumentException(string.Format(ResourceStrings.grv(2000337194), document.hqg(), path));
+                if (document.GetFilePath() != path)
+                    throw new ArgumentException(string.Format(ResourceStrings.grv(2000337194), document.GetFilePath(), path));
             }
             ValidationReport report = Importer.SaveDocumentFile(document, path, mode, extra, copyOnly);
             // A copy leaves the document's session state in place.

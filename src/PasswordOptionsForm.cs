@@ -60,7 +60,7 @@ sealed class PasswordOptionsForm : TooltipBaseForm
     private void InitialisePage()
     {
         // A null or empty password both count as no password.
-        if (!string.IsNullOrEmpty(GetPresenter().hrg()))
+        if (!string.IsNullOrEmpty(GetPresenter().GetPassword()))
         {
             checkBoxUsePassword.Checked = true;
             buttonChangePassword.Enabled = true;
@@ -88,7 +88,7 @@ sealed class PasswordOptionsForm : TooltipBaseForm
     #region Event handlers
     private void buttonChangePassword_Click(object sender, EventArgs e)
     {
-        ChangePasswordForm form = new ChangePasswordForm(PasswordMode.Change, GetPresenter().hrg());
+        ChangePasswordForm form = new ChangePasswordForm(PasswordMode.Change, GetPresenter().GetPassword());
 
         try
         {
@@ -96,7 +96,7 @@ sealed class PasswordOptionsForm : TooltipBaseForm
             {
                 // The new password is stored only when the dialog returns OK; cancelling leaves it
                 // unchanged.
-                GetPresenter().hrj(form.GetNewPassword());
+                GetPresenter().SetNewPassword(form.GetNewPassword());
                 MessageDialogs.ShowInformationFormatted(ResourceStrings.grv(2000316010), new string[0]);
             }
         }
@@ -116,13 +116,13 @@ sealed class PasswordOptionsForm : TooltipBaseForm
 
         // If there is no password to remove, no dialog is needed and the password is cleared
         // straight away.
-        if (mode == PasswordMode.Remove && string.IsNullOrEmpty(GetPresenter().hrg()))
+        if (mode == PasswordMode.Remove && string.IsNullOrEmpty(GetPresenter().GetPassword()))
         {
             clearPassword = true;
         }
         else
         {
-            ChangePasswordForm form = new ChangePasswordForm(mode, GetPresenter().hrg());
+            ChangePasswordForm form = new ChangePasswordForm(mode, GetPresenter().GetPassword());
 
             try
             {
@@ -134,7 +134,7 @@ sealed class PasswordOptionsForm : TooltipBaseForm
                         buttonChangePassword.Enabled = true;
                         // The change button is enabled and the password stored only after the
                         // dialog is confirmed.
-                        GetPresenter().hrj(form.GetNewPassword());
+                        GetPresenter().SetNewPassword(form.GetNewPassword());
                     }
                     else
                     {
@@ -161,7 +161,7 @@ sealed class PasswordOptionsForm : TooltipBaseForm
             MessageDialogs.ShowInformationFormatted(ResourceStrings.grv(2000316024), new string[0]);
             buttonChangePassword.Enabled = false;
             // A null password is stored; InitialisePage treats it the same as an empty one.
-            GetPresenter().hrj(null);
+            GetPresenter().SetNewPassword(null);
         }
     }
     #endregion

@@ -18,9 +18,9 @@ internal static class SaveExporter
         var updateDictionaries = ReadLookups(xmlCache);
 
         var ndCache = XmlNodeExtensions.AppendElement(doc, ResourceStrings.grv(2000290483));
-        XmlNodeExtensions.AppendAttribute(ndCache, ResourceStrings.grv(2000331886), roster.hqk());
+        XmlNodeExtensions.AppendAttribute(ndCache, ResourceStrings.grv(2000331886), roster.GetEmployerName());
         // Attribute grv(2000334288) is also the id attribute that ReadTimes reads keys from.
-        XmlNodeExtensions.AppendAttribute(ndCache, ResourceStrings.grv(2000334288), roster.hqm().ToString());
+        XmlNodeExtensions.AppendAttribute(ndCache, ResourceStrings.grv(2000334288), roster.GetDeviceId().ToString());
 
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetActivePriorityItems()), updateDictionaries.GetItemTimes(), ResourceStrings.grv(2000290466), ResourceStrings.grv(2000303784));
         ndCache.AppendRecords(ToTypedList<Record>(roster.GetLabelStyles()), updateDictionaries.GetSheetTimes(), ResourceStrings.grv(2000290513), ResourceStrings.grv(2000337325));

@@ -84,8 +84,8 @@ static class SessionStateExtensions
     }
 
     /// <summary>
-    /// Calls hqv(false) and hrd(false), then MarkSaved on every document item, including each filter's
-    /// items and groups. Each group also loses deleted shifts and entries and is collapsed. htb
+    /// Calls SetNeedsRebuild(false) and SetModified(false), then MarkSaved on every document item, including each filter's
+    /// items and groups. Each group also loses deleted shifts and entries and is collapsed. PurgeRemoved
     /// runs last, after the filters' export and view settings are reset.
     /// </summary>
     public static void ReleaseSessionState(Document2 document)
@@ -150,7 +150,7 @@ static class SessionStateExtensions
             filter.GetExportSettings().SetEnabled(false);
             filter.GetViewState().auo(true);
         }
-        document.htb();
+        document.PurgeRemoved();
     }
 
     /// <summary>

@@ -118,7 +118,7 @@ sealed class XmlRequestBuilder
 
             XmlNode node = XmlNodeExtensions.AppendElement(requestBuilder.SelectSingleNode("connection/params"), "response");
             // Here the user guid comes from the document instance, not from a parameter.
-            XmlNodeExtensions.AppendAttribute(XmlNodeExtensions.AppendAttribute(node, "method", this.method_list), "userGuid", instance.hqm().ToString());
+            XmlNodeExtensions.AppendAttribute(XmlNodeExtensions.AppendAttribute(node, "method", this.method_list), "userGuid", instance.GetDeviceId().ToString());
 
             XmlElement themesNode = requestBuilder.CreateElement("themes");
             node.AppendChild(themesNode);
