@@ -147,7 +147,7 @@ static partial class AppState {
         // This relies on the declaration order of DiagnosticLevel: only states after Schedule ask
         // for confirmation. Answering No drops and closes the current document.
         if (GetState() > DiagnosticLevel.Schedule && MessageDialogs.ConfirmWarning(ResourceStrings.grv(2000417836), new string[0]) == DialogResult.No) {
-            GetCurrentDocument().hrd(false);
+            GetCurrentDocument().SetModified(false);
             MainForm.GetInstance().TryCloseDocument();
         }
         // The toolbars are refreshed and the session is reset whatever the answer was.

@@ -222,7 +222,7 @@ internal sealed class DatabaseDeployer : ImportService
                         // created is still false here. The log text carries the path, the mode and
                         // the last message for diagnosis.
                         string msg2 = String.Format(ResourceStrings.grv(2000302400),
-                                                    path, document.hre(), document.hqu(), saveMode, created, GetLastMessage());
+                                                    path, document.IsUntitled(), document.NeedsRebuild(), saveMode, created, GetLastMessage());
 
                         ErrorLog.SetLastMessage(msg2);
 
@@ -280,8 +280,8 @@ internal sealed class DatabaseDeployer : ImportService
         {
             string resultFile = String.Format(ResourceStrings.grv(2000302400),
                                               path,
-                                              document.hre(),
-                                              document.hqu(),
+                                              document.IsUntitled(),
+                                              document.NeedsRebuild(),
                                               saveMode,
                                               created,
                                               GetLastMessage());
@@ -318,8 +318,8 @@ internal sealed class DatabaseDeployer : ImportService
         {
             string resultFile = String.Format(ResourceStrings.grv(2000302263),
                                               path,
-                                              document.hre(),
-                                              document.hqu(),
+                                              document.IsUntitled(),
+                                              document.NeedsRebuild(),
                                               saveMode,
                                               created,
                                               GetLastMessage());

@@ -377,34 +377,31 @@ internal sealed class Document2
     /// Unsaved changes: the save prompt on close asks only when this is set.
     /// </summary>
     public bool HasChanges() { return dirty; }
-    public void hrd(bool value) { dirty = value; }
     public void SetModified(bool value) { dirty = value; }
 
     /// <summary>
-    /// Set for a new document until it is first saved under a name; while it is set (and hqu is
+    /// Set for a new document until it is first saved under a name; while it is set (and NeedsRebuild is
     /// not), removals are not written straight to a database file.
     /// </summary>
-    public bool hre() { return untitled; }
-    public bool IsUntitled() { return hre(); }
-    public bool IsSynchronized() { return hre(); }
-    public bool IsShared() { return hre(); }
-    public bool IsLinked() { return hre(); }
-    public bool IsRosterLess() { return hre(); }
-    public bool IsNew() { return hre(); }
-    public void hrf(bool value) { untitled = value; }
+    public bool IsUntitled() { return untitled; }
+    public bool IsSynchronized() { return IsUntitled(); }
+    public bool IsShared() { return IsUntitled(); }
+    public bool IsLinked() { return IsUntitled(); }
+    public bool IsRosterLess() { return IsUntitled(); }
+    public bool IsNew() { return IsUntitled(); }
     public void SetUntitled(bool value) { untitled = value; }
 
     /// <summary>
     /// Set when a save to a new path must write the whole document into a new file; a save clears
     /// it.
     /// </summary>
-    public bool hqu() { return rebuild; }
-    public bool IsDirty() { return hqu(); }
-    public bool IsOwner() { return hqu(); }
-    public bool IsPrimary() { return hqu(); }
-    public bool UsesRosters() { return hqu(); }
-    public bool IsPersistent() { return hqu(); }
-    public void hqv(bool value) { rebuild = value; }
+    public bool NeedsRebuild() { return rebuild; }
+    public bool IsDirty() { return NeedsRebuild(); }
+    public bool IsOwner() { return NeedsRebuild(); }
+    public bool IsPrimary() { return NeedsRebuild(); }
+    public bool UsesRosters() { return NeedsRebuild(); }
+    public bool IsPersistent() { return NeedsRebuild(); }
+    public void SetNeedsRebuild(bool value) { rebuild = value; }
 
     /// <summary>
     /// After a load or an upgrade the document matches its file: the items' change flags and the

@@ -82,8 +82,8 @@ internal sealed partial class MainForm : Form
 
                 SetCurrentDocument(i.GetOutput());
 
-                GetCurrentDocument().hrf(true);
-                GetCurrentDocument().hrd(true);
+                GetCurrentDocument().SetUntitled(true);
+                GetCurrentDocument().SetModified(true);
 
                 ApplyDocumentState(true);
 

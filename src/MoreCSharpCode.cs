@@ -114,13 +114,13 @@ internal sealed class RosterFileService : IRosterValidator
         {
             string extra = string.Empty;
             SaveMode mode;
-            // A new path gives SaveNew, unless hre() is set without hqu(), which gives SaveAs. The
-            // same path gives SaveAs when hre() is set, and SaveExisting otherwise.
-            if (document.GetFilePath() != path && (!document.hre() || document.hqu()))
+            // A new path gives SaveNew, unless IsUntitled() is set without NeedsRebuild(), which gives SaveAs. The
+            // same path gives SaveAs when IsUntitled() is set, and SaveExisting otherwise.
+            if (document.GetFilePath() != path && (!document.IsUntitled() || document.NeedsRebuild()))
             {
                 mode = SaveMode.SaveNew;
             }
-            else if (document.hre())
+            else if (document.IsUntitled())
             {
                 mode = SaveMode.SaveAs;
             }

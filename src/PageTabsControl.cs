@@ -74,7 +74,7 @@ sealed class PageTabsControl : UserControl
 
     /// <summary>
     /// Rename sets the tab text from the session name after the dialog returns OK, then calls
-    /// hrd(true) on the current document.
+    /// SetModified(true) on the current document.
     /// </summary>
     private void InitializeComponent()
     {
@@ -109,7 +109,7 @@ sealed class PageTabsControl : UserControl
                 {
                     if (this.pageTabs.SelectedTab != null)
                         this.pageTabs.SelectedTab.Text = this.GetSelectedPage().GetSession().GetName();
-                    this.GetDocument().hrd(true);
+                    this.GetDocument().SetModified(true);
                 }
             }
         });

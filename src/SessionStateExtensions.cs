@@ -90,8 +90,8 @@ static class SessionStateExtensions
     /// </summary>
     public static void ReleaseSessionState(Document2 document)
     {
-        document.hqv(false);
-        document.hrd(false);
+        document.SetNeedsRebuild(false);
+        document.SetModified(false);
         foreach (TimeBlock block in document.GetAllPages())
         {
             block.MarkSaved();

@@ -44,7 +44,7 @@ namespace SOLMERENRoster
             }
 
             // The notifier runs only under this condition, and before RemoveAccount.
-            if (!(this.document.hre()) || this.document.hqu())
+            if (!(this.document.IsUntitled()) || this.document.NeedsRebuild())
             {
                 ServiceLocator.GetService().Resolve<ChangeNotifier>().DeleteAccountFromFile(this.account, this.document);
             }
