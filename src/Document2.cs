@@ -153,10 +153,9 @@ internal sealed class Document2
     public RosterGroup GetSoldShiftSchedule() { return GetCurrentGroup(); }
 
     /// <summary>
-    /// The drag-and-drop refusal names the current period through these.
+    /// The drag-and-drop refusal names the current period through this.
     /// </summary>
     public Document2 GetConfig() { return this; }
-    public RosterGroup GetConn() { return GetCurrentGroup(); }
 
     public void SetCurrentGroup(RosterGroup group)
     {

@@ -147,7 +147,7 @@ internal static class SelectionState2
         {
             var str = ResourceStrings.GetText(2000418478);
             var args = new string[1];
-            args[0] = MainForm.GetCurrentDocument().GetConfig().GetConn().GetDBName();
+            args[0] = MainForm.GetCurrentDocument().GetConfig().GetCurrentGroup().GetDBName();
             return LocalizedText.GetTextUnflagged(str, args);
         }
 
@@ -300,7 +300,7 @@ internal static class SelectionState2
         {
             var str = ResourceStrings.GetText(2000418478);
             var args = new string[1];
-            args[0] = MainForm.GetCurrentDocument().GetConfig().GetConn().GetDBName();
+            args[0] = MainForm.GetCurrentDocument().GetConfig().GetCurrentGroup().GetDBName();
             return LocalizedText.GetTextUnflagged(str, args);
         }
 
