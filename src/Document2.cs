@@ -150,7 +150,6 @@ internal sealed class Document2
     public RosterGroup GetCurrentSchedule() { return GetCurrentGroup(); }
     public RosterGroup GetMainGroup() { return GetCurrentGroup(); }
     public RosterGroup GetGroup() { return GetCurrentGroup(); }
-    public RosterGroup GetSoldShiftSchedule() { return GetCurrentGroup(); }
 
     /// <summary>
     /// The drag-and-drop refusal names the current period through this.

@@ -92,10 +92,10 @@ internal static class ErrorReporter
                             int soldShiftRowsCount = 0;
                             int cellCount = 0;
 
-                            if (MainForm.GetCurrentDocument().GetSoldShiftSchedule() != null)
+                            if (MainForm.GetCurrentDocument().GetCurrentGroup() != null)
                             {
-                                soldShiftRowsCount = MainForm.GetCurrentDocument().GetSoldShiftSchedule().ListAllShiftRows().Length;
-                                foreach (DayRecord s in MainForm.GetCurrentDocument().GetSoldShiftSchedule().ListAllShiftRows())
+                                soldShiftRowsCount = MainForm.GetCurrentDocument().GetCurrentGroup().ListAllShiftRows().Length;
+                                foreach (DayRecord s in MainForm.GetCurrentDocument().GetCurrentGroup().ListAllShiftRows())
                                 { cellCount += s.GetActiveEntries().Length; }
                             }
 
