@@ -207,8 +207,6 @@ internal sealed class Document2
     #region Filters
     public ReportFilter[] GetFilterArray() { return GetReportFilters(); }
     public ReportFilter[] GetReportFilters() { return filters.GetActive(); }
-    public ReportFilter[] GetPersons() { return GetReportFilters(); }
-    public ReportFilter[] GetRecords() { return GetReportFilters(); }
     public List<ReportFilter> GetFilters() { return filters.GetAll(); }
     public void AddFilter(ReportFilter filter) { filters.Add(filter); }
     public void Create(ReportFilter filter) { filters.Add(filter); }

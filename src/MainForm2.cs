@@ -28,7 +28,7 @@ internal sealed class MainForm2
         Func<bool> document = () => MainForm.GetCurrentDocument() != null;
         Func<bool> period = () => document() && MainForm.GetCurrentDocument().GetCurrentGroup() != null;
         // The groups and shift-request editors refuse to open on an empty list.
-        Func<bool> persons = () => document() && MainForm.GetCurrentDocument().GetPersons().Length > 0;
+        Func<bool> persons = () => document() && MainForm.GetCurrentDocument().GetReportFilters().Length > 0;
         Func<bool> requests = () => document() && MainForm.GetCurrentDocument().GetReportFilters().Length > 0;
         Func<bool> canUndo = () => CommandHistory.GetInstance().HasUndo();
         Func<bool> canRedo = () => CommandHistory.GetInstance().HasRedo();

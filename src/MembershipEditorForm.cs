@@ -58,7 +58,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
         this.UpdatingCtrls = false;
 
         // Select the first group if possible
-        if (this.GetConfiguration().GetPersons().Length > 0)
+        if (this.GetConfiguration().GetReportFilters().Length > 0)
         {
             // Setting the index raises SelectedIndexChanged, which already shows the group; the
             // later ShowSelectedGroup call then returns early for the same group.
@@ -298,7 +298,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
     {
         if (grp != null)
         {
-            ReportFilter[] persons = this.GetConfiguration().GetPersons();
+            ReportFilter[] persons = this.GetConfiguration().GetReportFilters();
             // Evaluated lazily when the list is filled, against the group's current entries.
             IEnumerable<ReportFilter> nonmembers = persons
                 .Where(p => !grp.GetEntries().Contains(p));
@@ -314,7 +314,7 @@ internal sealed class MembershipEditorForm : ValidatedUserControl
         else
         {
             ComboHelper.SetItems(this.NonMembersList,
-                this.GetConfiguration().GetPersons().OrderBy(
+                this.GetConfiguration().GetReportFilters().OrderBy(
                     p => p.GetOwnerName()), p => p.GetOwnerName(), null, false);
             this.MembersList.Items.Clear();
             this.NameTextBox.Text = string.Empty;

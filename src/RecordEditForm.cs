@@ -314,7 +314,7 @@ sealed partial class RecordEditForm : TextFormatPanel, IFormHost
         {
             // The typed name is trimmed and both sides are lower-cased, so " Sam " clashes with an
             // existing "sam". Only the first match is taken.
-            var clash = CurrentDocument().GetRecords().FirstOrDefault(record => record.GetOwnerName().ToLower() == m_AccountNameColumn.Text.Trim().ToLower());
+            var clash = CurrentDocument().GetReportFilters().FirstOrDefault(record => record.GetOwnerName().ToLower() == m_AccountNameColumn.Text.Trim().ToLower());
             // A match on the record being edited is its own name, not a clash.
             if (clash != null && clash != CurrentName())
             {
