@@ -42,7 +42,7 @@ internal sealed class ConfirmationForm : ValidatedUserControl
             // Each OK replaces any earlier output with a fresh document.
             SetOutput(new Document2(AccountStatus.None, true));
 
-            SheetExporter.WriteHeaders(GetOutput().GetHeaderRow());
+            SheetExporter.WriteHeaders(GetOutput().GetSettings());
             GetOutput().SetTitle(ResourceStrings.GetString(2000305076));
             GetOutput().SetSubtitle(ResourceStrings.GetString(2000334785));
         }

@@ -311,14 +311,9 @@ internal sealed class Document2
     #region Settings
     public ReportOptions GetOptions() { return GetSettings(); }
     public ReportOptions GetSettings() { return settings; }
-    public ReportOptions GetHeaderRow() { return GetSettings(); }
-    public ReportOptions GetSheet() { return GetSettings(); }
-    public ReportOptions GetDocument() { return GetSettings(); }
-    public ReportOptions GetCurrentDocument() { return GetSettings(); }
     public ReportOptions GetExportSettings() { return GetSettings(); }
     public ReportOptions GetAppearance() { return GetSettings(); }
     public ReportOptions GetLimits() { return GetSettings(); }
-    public ReportOptions GetCalendar() { return GetSettings(); }
     #endregion
 
     #region Names, path and password

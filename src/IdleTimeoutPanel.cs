@@ -7,10 +7,10 @@ internal sealed partial class IdleTimeoutPanel : TooltipBaseForm
         InitializeComponent();
         cbAutoSave.CheckedChanged += (sender, e) => nudInterval.Enabled = cbAutoSave.Checked;
 
-        cbAutoSave.Checked = GetPresenter().GetDocument().GetPageSettings().GetDuplex();
+        cbAutoSave.Checked = GetPresenter().GetSettings().GetPageSettings().GetDuplex();
         // The stored value is minutes times 60, and integer division drops any remainder, so 150
         // shows as 2.
-        nudInterval.Value = GetPresenter().GetDocument().GetPageSettings().GetScale() / 60;
+        nudInterval.Value = GetPresenter().GetSettings().GetPageSettings().GetScale() / 60;
         // Set directly because CheckedChanged does not fire when the loaded value equals the
         // default.
         nudInterval.Enabled = cbAutoSave.Checked;
@@ -24,8 +24,8 @@ internal sealed partial class IdleTimeoutPanel : TooltipBaseForm
     public override void OnBeforeLoad()
     {
         // Minutes go back to the stored unit, so 5 becomes 300.
-        GetPresenter().GetDocument().GetPageSettings().SetScale((int)nudInterval.Value * 60);
-        GetPresenter().GetDocument().GetPageSettings().SetDuplex(cbAutoSave.Checked);
+        GetPresenter().GetSettings().GetPageSettings().SetScale((int)nudInterval.Value * 60);
+        GetPresenter().GetSettings().GetPageSettings().SetDuplex(cbAutoSave.Checked);
         MainForm.GetInstance().RefreshSummary();
     }
 

@@ -130,7 +130,7 @@ internal static class DocumentFiles
         Document2 document = new Document2();
         // Headers are written before any checks, even though the document is discarded whenever
         // null is returned.
-        SheetExporter.WriteHeaders(document.GetSheet());
+        SheetExporter.WriteHeaders(document.GetSettings());
 
         string accessKey;
         if (!GetTasksBeforeOpenResult(fileName, out accessKey))

@@ -797,7 +797,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 		string messageText, formatText;
 		this.BuildMessage(out messageText, out formatText);
 
-		bool wasGenerated = EmailDispatcher.SendNow(this.GetTheme().GetHost().GetCurrentDocument().GetSender(), subjectBox.Text, messageText, formatText, null, null, selDepts, this.attachments.ToArray());
+		bool wasGenerated = EmailDispatcher.SendNow(this.GetTheme().GetHost().GetSettings().GetSender(), subjectBox.Text, messageText, formatText, null, null, selDepts, this.attachments.ToArray());
 		// The window stays open if SendNow returns false.
 		if (wasGenerated)
 		{
@@ -816,8 +816,8 @@ internal sealed class ScheduleForm : ValidatedUserControl
 			ReportBase2 exporter = ReportFactory.Create(ReportKind.Schedule, ExportFormat.Html, format);
 
 			ReportRequest printOptions = new ReportRequest(); 
-            printOptions.SetPalette(this.GetConfiguration().GetCurrentDocument().GetReportRequest().GetPalette());
-            printOptions.SetLayout(this.GetConfiguration().GetCurrentDocument().GetReportRequest().GetLayout());
+            printOptions.SetPalette(this.GetConfiguration().GetSettings().GetReportRequest().GetPalette());
+            printOptions.SetLayout(this.GetConfiguration().GetSettings().GetReportRequest().GetLayout());
             printOptions.SetGroups(this.GetSelectedGroups().ToArray());
             // The output is compact exactly when other forms, not the current one, are being sent.
             printOptions.SetIsCompact(this.otherFormRadioButton.Checked);

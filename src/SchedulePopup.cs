@@ -213,7 +213,7 @@ internal sealed class SchedulePopup : UserControl, IPopupHost
         // The grid spans the group's own times and the calendar window together, with a partial
         // end hour rounded up. For example, 8:00–16:30 and 7–17 give minH 7 and maxH 17.
         int minH = viewTime.GetStartHour();
-        TimeWindow mTime = GetSettings().GetHost().GetCalendar().GetTimeWindow();
+        TimeWindow mTime = GetSettings().GetHost().GetSettings().GetTimeWindow();
         int maxH = viewTime.GetEndHour();
         if (viewTime.GetEndMinute() > 0) maxH++;
         if (minH > mTime.GetStartHour()) minH = mTime.GetStartHour();

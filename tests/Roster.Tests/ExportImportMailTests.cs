@@ -35,7 +35,7 @@ public class ExportImportMailTests : IDisposable
         Directory.CreateDirectory(folder);
 
         document = new Document2(AccountStatus.None, true);
-        SheetExporter.WriteHeaders(document.GetHeaderRow());
+        SheetExporter.WriteHeaders(document.GetSettings());
         history.Execute(new EntryEditCommand("D", "Day", new TimeWindow(Monday, 9, 0, 17, 0), Color.Blue, null, null, 30, null, null, false, 0, document));
         var addEmployee = new AddShiftCommand("Ann", "Smith", "ann", document.GetDefaultSlot(), 1, false, true, null, 20m, "", "", "", null, null, null, document);
         history.Execute(addEmployee);
@@ -183,7 +183,7 @@ public class ExportImportMailTests : IDisposable
                 using (new MainForm(new string[0]))
                 {
                     // ScheduleForm.SendByEmail: the typed addresses go in the last address argument.
-                    Assert.True(EmailDispatcher.SendNow(document.GetCurrentDocument().GetSender(), "Week 1", message, "Next week", null, null, "ann@example.org", new[] { roster }));
+                    Assert.True(EmailDispatcher.SendNow(document.GetSettings().GetSender(), "Week 1", message, "Next week", null, null, "ann@example.org", new[] { roster }));
                     // The send goes on in the background while the main window's loop runs.
                     DateTime deadline = DateTime.Now.AddSeconds(20);
                     while (!server.Done() && DateTime.Now < deadline)

@@ -38,7 +38,7 @@ internal sealed class TestRoster
     {
         var history = CommandHistory.GetInstance();
         Document = new Document2(AccountStatus.None, true);
-        SheetExporter.WriteHeaders(Document.GetHeaderRow());
+        SheetExporter.WriteHeaders(Document.GetSettings());
         history.Execute(new EntryEditCommand("D", "Day", new TimeWindow(Monday, 9, 0, 17, 0), Color.Blue, null, null, 30, null, null, false, 0, Document));
         Day = Document.GetTimeBlocks().Single();
         var addEmployee = new AddShiftCommand("Ann", "Smith", "ann", Document.GetDefaultSlot(), 1, false, true, null, 20m, "", "", "", null, null, null, Document);
