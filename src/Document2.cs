@@ -339,8 +339,6 @@ internal sealed class Document2
 
     public string GetFilePath() { return filePath; }
     public string GetDatabasePath() { return GetFilePath(); }
-    public string GetDatabaseName() { return GetFilePath(); }
-    public string GetDataFolder() { return GetFilePath(); }
     public void SetFilePath(string value) { filePath = value; }
 
     /// <summary>
@@ -348,7 +346,6 @@ internal sealed class Document2
     /// </summary>
     public string GetPassword() { return password; }
     public string GetDatabasePassword() { return GetPassword(); }
-    public string GetDatabaseFolder() { return GetPassword(); }
     public void SetAccessKey(string value) { password = value; }
 
     /// <summary>

@@ -327,7 +327,7 @@ internal sealed class ProjectDataSync : RelationWriter {
     /// </summary>
     public DataTable QueryTable(TimeBlock block, Document2 document) {
         string connectionString = DatabaseHelper.BuildDatabasePath(
-            document.GetDataFolder(), document.GetDatabaseName());
+            document.GetFilePath(), document.GetFilePath());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString)) {
             connection.Open();
             int blockId = block.GetId();

@@ -799,7 +799,7 @@ internal sealed class SyncEngine : DataService
 
         try
         {
-            string connectionString = DatabaseHelper.BuildDatabasePath(document.GetDatabaseName(), document.GetDatabaseFolder());
+            string connectionString = DatabaseHelper.BuildDatabasePath(document.GetFilePath(), document.GetPassword());
 
             using (SqlCeConnection connection = new SqlCeConnection(connectionString))
             {
@@ -847,13 +847,13 @@ internal sealed class SyncEngine : DataService
             ErrorLog.LogException(ex);
 
             if (ex.NativeError == 25035)
-                return new ValidationReport(new MetaHolder(ResourceStrings.GetString(2000334599), new string[] { document.GetDatabaseName() }), ex);
+                return new ValidationReport(new MetaHolder(ResourceStrings.GetString(2000334599), new string[] { document.GetFilePath() }), ex);
 
             if (ex.NativeError == 25039)
-                return new ValidationReport(new MetaHolder(ResourceStrings.GetString(2000302545), new string[] { document.GetDatabaseName() }), ex);
+                return new ValidationReport(new MetaHolder(ResourceStrings.GetString(2000302545), new string[] { document.GetFilePath() }), ex);
 
             if (ex.NativeError == 25046 || ex.NativeError == 25009)
-                return new ValidationReport(new MetaHolder(ResourceStrings.GetString(2000302531), new string[] { document.GetDatabaseName() }), ex);
+                return new ValidationReport(new MetaHolder(ResourceStrings.GetString(2000302531), new string[] { document.GetFilePath() }), ex);
 
             return new ValidationReport(ResourceStrings.GetString(2000337208), true, ex);
         }
@@ -868,7 +868,7 @@ internal sealed class SyncEngine : DataService
 
     public void ResetWithConnection(ReportFilter filter, Document2 document)
     {
-        string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabaseName(), document.GetDatabaseFolder());
+        string connectionString = DatabaseHelper.BuildConnectionString(document.GetFilePath(), document.GetPassword());
 
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))
         {
