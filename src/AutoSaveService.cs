@@ -106,7 +106,7 @@ internal static class AutoSaveService
         }
         try
         {
-            var maxFilename = FileNameHelper.GetTempFilePath(GetDocument().GetRosterPeriod());
+            var maxFilename = FileNameHelper.GetTempFilePath(GetDocument().GetFileName());
             var fileName = ServiceLocator.GetService().Resolve<IRosterValidator>().ImportRosterSchedule(GetDocument(), maxFilename, true);
             // Only a dirty result replaces the previous autosave. The old file is deleted, the new
             // file is copied, and its path is remembered and persisted.
@@ -128,7 +128,7 @@ internal static class AutoSaveService
                 }
                 try
                 {
-                    var destFileName = Path.Combine(path, GetDocument().GetRosterPeriod() + ResourceStrings.GetText(2000334637));
+                    var destFileName = Path.Combine(path, GetDocument().GetFileName() + ResourceStrings.GetText(2000334637));
                     // Overwrites any earlier copy made for the same roster period.
                     File.Copy(maxFilename, destFileName, true);
                 }

@@ -321,7 +321,6 @@ internal sealed class Document2
     /// The name shown in the window title: the file name once the document is saved or opened.
     /// </summary>
     public string GetFileName() { return title; }
-    public string GetRosterPeriod() { return GetFileName(); }
     public void SetTitle(string value) { title = value; }
     public void SetFileName(string value) { title = value; }
     public void SetShortFilePath(string value) { title = value; }
