@@ -242,7 +242,6 @@ internal sealed class Document2
     public void RemoveSlot(ColoredSlot slot) { slots.Remove(slot); }
     public void SortSlots() { slots.Sort(); }
     public ColoredSlot GetDefaultSlot() { return defaultSlot; }
-    public ColoredSlot GetBaseLayout() { return GetDefaultSlot(); }
     #endregion
 
     #region Priority items

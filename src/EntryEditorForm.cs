@@ -237,7 +237,7 @@ internal sealed class EntryEditorForm : TextFormatPanel
             this.listViewRecord.Items.Add(lvi);
             gameRating += entry.GetOwner().GetPageSize();
             // Counts entries whose layout level is at or above the document's base layout level.
-            if (entry.GetOwnerLayout().GetLevel() >= this.GetDocument().GetBaseLayout().GetLevel())
+            if (entry.GetOwnerLayout().GetLevel() >= this.GetDocument().GetDefaultSlot().GetLevel())
             {
                 x++;
             }
