@@ -382,11 +382,6 @@ internal sealed class Document2
     /// it.
     /// </summary>
     public bool NeedsRebuild() { return rebuild; }
-    public bool IsDirty() { return NeedsRebuild(); }
-    public bool IsOwner() { return NeedsRebuild(); }
-    public bool IsPrimary() { return NeedsRebuild(); }
-    public bool UsesRosters() { return NeedsRebuild(); }
-    public bool IsPersistent() { return NeedsRebuild(); }
     public void SetNeedsRebuild(bool value) { rebuild = value; }
 
     /// <summary>
