@@ -40,7 +40,7 @@ internal sealed class AddRowTask : ProcessorBase
         {
             filter.RefreshItemsFor(entry);
         }
-        if (!document.IsSynchronized() || document.NeedsRebuild())
+        if (!document.IsUntitled() || document.NeedsRebuild())
         {
             ServiceLocator.GetService().Resolve<ChangeNotifier>().NotifyItemAdded(entry, document);
         }

@@ -54,7 +54,7 @@ internal sealed class DetachHandlerTask : ProcessorBase
             doc.GetTimeBlocks().Where(block => block.GetKind() == this._group),
             block => block.SetKind(null));
 
-        if (!doc.IsRosterLess() || doc.NeedsRebuild())
+        if (!doc.IsUntitled() || doc.NeedsRebuild())
             ServiceLocator.GetService().Resolve<ChangeNotifier>()
                 .NotifyRemoved(this._group, doc);
 

@@ -370,11 +370,6 @@ internal sealed class Document2
     /// not), removals are not written straight to a database file.
     /// </summary>
     public bool IsUntitled() { return untitled; }
-    public bool IsSynchronized() { return IsUntitled(); }
-    public bool IsShared() { return IsUntitled(); }
-    public bool IsLinked() { return IsUntitled(); }
-    public bool IsRosterLess() { return IsUntitled(); }
-    public bool IsNew() { return IsUntitled(); }
     public void SetUntitled(bool value) { untitled = value; }
 
     /// <summary>

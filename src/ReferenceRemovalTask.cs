@@ -171,7 +171,7 @@ sealed class ReferenceRemovalTask : ProcessorBase
         }
 
         // Linked data that is not primary gets no removal notice.
-        if (!iptTermData.IsLinked() || iptTermData.NeedsRebuild())
+        if (!iptTermData.IsUntitled() || iptTermData.NeedsRebuild())
         {
             ServiceLocator.GetService().Get<ChangeNotifier>().NotifySlotRemoved(iptStaff, iptTermData);
         }

@@ -72,7 +72,7 @@ using System.Text;
             }
 
             this.document.RemoveFilter(filter);
-            if ((this.document.IsNew() == false) || (this.document.NeedsRebuild() == true))
+            if ((this.document.IsUntitled() == false) || (this.document.NeedsRebuild() == true))
             {
                 ServiceLocator.GetService().Resolve<DataService>().DeleteFilter(this.filter, this.document);
             }

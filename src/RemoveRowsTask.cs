@@ -75,7 +75,7 @@ internal sealed class RemoveRowsTask : ScheduleSyncCollection
                 pair.Key.GetParts().Remove(state);
             }
         }
-        if (!document.IsSynchronized() || document.NeedsRebuild())
+        if (!document.IsUntitled() || document.NeedsRebuild())
         {
             ServiceLocator.GetService().Resolve<ChangeNotifier>().NotifyBlockRemoved(block, document);
         }

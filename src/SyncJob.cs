@@ -41,7 +41,7 @@ internal sealed class SyncJob : ProcessorBase
 
         // The removal is announced only for unshared documents or by the owner. It happens before
         // the item leaves the document.
-        if (!this.document.IsShared() || this.document.NeedsRebuild())
+        if (!this.document.IsUntitled() || this.document.NeedsRebuild())
         {
             ServiceLocator.GetService().Resolve<ChangeNotifier>().NotifyItemRemoved(this.priorityItem, this.document);
         }
