@@ -44,7 +44,7 @@ internal sealed class ConfirmationForm : ValidatedUserControl
 
             SheetExporter.WriteHeaders(GetOutput().GetSettings());
             GetOutput().SetTitle(ResourceStrings.GetString(2000305076));
-            GetOutput().SetSubtitle(ResourceStrings.GetString(2000334785));
+            GetOutput().SetVersion(ResourceStrings.GetString(2000334785));
         }
     }
 

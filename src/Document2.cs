@@ -322,15 +322,12 @@ internal sealed class Document2
     public string GetFileName() { return title; }
     public void SetTitle(string value) { title = value; }
     public void SetFileName(string value) { title = value; }
-    public void SetShortFilePath(string value) { title = value; }
 
     /// <summary>
     /// The program version the file was written with.
     /// </summary>
     public string GetVersion() { return version; }
     public void SetVersion(string value) { version = value; }
-    public void SetSubtitle(string value) { version = value; }
-    public void SetFormat(string value) { version = value; }
 
     public string GetEmployerName() { return employerName; }
     public void SetEmployerName(string value) { employerName = value; }

@@ -114,7 +114,7 @@ internal static class DocumentFiles
             // until it is set again.
             document.SetAccessKey(document.GetNewAccessKey());
             document.SetNewAccessKey(null);
-            document.SetFormat(ResourceStrings.GetString(2000334785));
+            document.SetVersion(ResourceStrings.GetString(2000334785));
             SOLMERENRoster.Properties.Settings.Default.LastFileSavedByUser = fileName;
             SOLMERENRoster.Properties.Settings.Default.Save();
         }

@@ -109,7 +109,7 @@ internal sealed class SqlCeDatabaseHelper : DataContext {
             document = new Document2();
             document.SetEmployerName(employerName);
             document.SetFilePath(filePath);
-            document.SetShortFilePath(System.IO.Path.GetFileName(filePath));
+            document.SetFileName(System.IO.Path.GetFileName(filePath));
             report = importService.LoadDocument(document, filePath, targetVersion);
             // A load or group-upgrade report that is not dirty is returned as it is. The document
             // is reset and attached to the report only when every step came back dirty.
