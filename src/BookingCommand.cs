@@ -20,7 +20,7 @@ sealed class BookingCommand : ProcessorBase
     /// </summary>
     protected override Int32 OnBegin()
     {
-        _rp.AddTimelinePanelLog(_resource);
+        _rp.AddContainer(_resource);
         isActive = true;
 
         return 0;
@@ -28,7 +28,7 @@ sealed class BookingCommand : ProcessorBase
 
     protected override Int32 OnEnd()
     {
-        _rp.RemoveTimelinePanelLog(_resource);
+        _rp.RemoveContainer(_resource);
         isActive = false;
         return 0;
     }

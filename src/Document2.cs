@@ -257,9 +257,7 @@ internal sealed class Document2
     public ItemContainer[] GetContainerArray() { return GetContainers(); }
     public List<ItemContainer> GetAllContainers() { return containers.GetAll(); }
     public void AddContainer(ItemContainer container) { containers.Add(container); }
-    public void AddTimelinePanelLog(ItemContainer container) { containers.Add(container); }
     public void RemoveContainer(ItemContainer container) { containers.Remove(container); }
-    public void RemoveTimelinePanelLog(ItemContainer container) { containers.Remove(container); }
     public void RefreshContainers() { containers.Sort(); }
     #endregion
 
