@@ -44,7 +44,7 @@ internal sealed class AddRowTask : ProcessorBase
         {
             ServiceLocator.GetService().Resolve<ChangeNotifier>().NotifyItemAdded(entry, document);
         }
-        document.AddItem(entry);
+        document.AddListEntry(entry);
         isActive = false;
         return 0;
     }

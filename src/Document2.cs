@@ -265,10 +265,8 @@ internal sealed class Document2
     public ListEntry[] GetActiveListEntries() { return listEntries.GetActive(); }
     public List<ListEntry> GetListEntries() { return listEntries.GetAll(); }
     public void AddListEntry(ListEntry entry) { listEntries.Add(entry); }
-    public void AddItem(ListEntry entry) { listEntries.Add(entry); }
-    public void AddOwner(ListEntry entry) { listEntries.Add(entry); }
-    public void DeleteOwner(ListEntry entry) { listEntries.Remove(entry); }
-    public void ConfirmOwner() { listEntries.Sort(); }
+    public void RemoveListEntry(ListEntry entry) { listEntries.Remove(entry); }
+    public void SortListEntries() { listEntries.Sort(); }
     #endregion
 
     #region Label styles

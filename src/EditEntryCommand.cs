@@ -43,7 +43,7 @@ internal sealed class EditEntryCommand : ProcessorBase
     {
         if (isAdd)
         {
-            dbTran.AddOwner(this.owner);
+            dbTran.AddListEntry(this.owner);
         }
         else
         {
@@ -54,7 +54,7 @@ internal sealed class EditEntryCommand : ProcessorBase
         }
 
         // Runs for both add and edit; OnEnd has no matching call.
-        dbTran.ConfirmOwner();
+        dbTran.SortListEntries();
         owner.SetEnabled(true);
         this.isActive = true;
         return 0;
@@ -68,7 +68,7 @@ internal sealed class EditEntryCommand : ProcessorBase
         // Undoing an add deletes the entry from dbTran; undoing an edit restores the snapshot.
         if (isAdd)
         {
-            dbTran.DeleteOwner(this.owner);
+            dbTran.RemoveListEntry(this.owner);
         }
         else
         {
