@@ -34,14 +34,14 @@ internal sealed class AddShiftCommand : ProcessorBase
 
     protected override int OnBegin()
     {
-        document.Create(GetShiftData());
+        document.AddFilter(GetShiftData());
         isActive = true;
         return 0;
     }
 
     protected override int OnEnd()
     {
-        document.Delete(GetShiftData());
+        document.RemoveFilter(GetShiftData());
         isActive = false;
         return 0;
     }

@@ -209,9 +209,7 @@ internal sealed class Document2
     public ReportFilter[] GetReportFilters() { return filters.GetActive(); }
     public List<ReportFilter> GetFilters() { return filters.GetAll(); }
     public void AddFilter(ReportFilter filter) { filters.Add(filter); }
-    public void Create(ReportFilter filter) { filters.Add(filter); }
     public void RemoveFilter(ReportFilter filter) { filters.Remove(filter); }
-    public void Delete(ReportFilter filter) { filters.Remove(filter); }
     #endregion
 
     #region Appointments
