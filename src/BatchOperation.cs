@@ -28,7 +28,7 @@ internal sealed class BatchOperation : ProcessorBase
     {
         foreach (Appointment appointment in appointments)
         {
-            document.ApplyChange(appointment);
+            document.AddAppointment(appointment);
         }
 
         isActive = true;
@@ -40,7 +40,7 @@ internal sealed class BatchOperation : ProcessorBase
     {
         foreach (Appointment appointment in appointments)
         {
-            document.RevertChange(appointment);
+            document.RemoveAppointment(appointment);
         }
 
         isActive = false;

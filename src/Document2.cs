@@ -216,9 +216,7 @@ internal sealed class Document2
     public Appointment[] GetActiveAppointments() { return appointments.GetActive(); }
     public List<Appointment> GetAppointments() { return appointments.GetAll(); }
     public void AddAppointment(Appointment appointment) { appointments.Add(appointment); }
-    public void ApplyChange(Appointment appointment) { appointments.Add(appointment); }
     public void RemoveAppointment(Appointment appointment) { appointments.Remove(appointment); }
-    public void RevertChange(Appointment appointment) { appointments.Remove(appointment); }
     #endregion
 
     #region Shift types
