@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Small helpers over sequences and lists. (Moved here from datatype.cs, where version B called
+/// Small helpers over sequences and lists. (Moved here from EditEntryDialog.cs, where version B called
 /// the class CollectionExtensions.)
 /// </summary>
 static class EnumerableExtensions

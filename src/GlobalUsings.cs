@@ -1,2 +1,2 @@
-// The classes of namespace SOLMERENRoster (zo.cs, CostGraph, ServiceLocator, ...) serve the global code too.
+// The classes of namespace SOLMERENRoster (CommandHistory.cs, CostGraph, ServiceLocator, ...) serve the global code too.
 global using SOLMERENRoster;

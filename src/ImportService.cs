@@ -1,6 +1,6 @@
 /// <summary>
 /// The document reader and writer (DatabaseDeployer) as RosterFileService and SqlCeDatabaseHelper
-/// call it. Main.vb.cs's class of the same name is version B (its PaymentSource).
+/// call it. ImportService.2.cs's class of the same name is version B (its PaymentSource).
 /// </summary>
 internal interface ImportService
 {
