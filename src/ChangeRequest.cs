@@ -40,7 +40,7 @@ sealed class ChangeRequest : ProcessorBase
         // skips that part.
         if (newState.GetPeriod() == originalState.GetPeriod())
         {
-            context.kpw(target);
+            context.SetTitle(target);
             return;
         }
 
@@ -98,18 +98,18 @@ sealed class ChangeRequest : ProcessorBase
         }
         else if (nextDay == null)
         {
-            context.kpy(target.GetSchedule());
+            context.SetKeyColumn(target.GetSchedule());
         }
         else
         {
-            context.kpz().Add(booking.GetSchedule());
+            context.GetColumns().Add(booking.GetSchedule());
             if (nextDay.GetGroup() != booking.GetSchedule().GetGroup())
             {
                 context.GetGroups().Add(nextDay.GetGroup());
             }
             else
             {
-                context.kpz().Add(nextDay);
+                context.GetColumns().Add(nextDay);
             }
         }
         // This is reached on every path where the period changed.

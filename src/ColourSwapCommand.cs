@@ -16,7 +16,7 @@ sealed class ColourSwapCommand : ProcessorBase
         previousColor = booking.GetColor();
         newColor = color;
         name = FormatText(ResourceStrings.grv(2000335076), new string[] { this.booking.GetTitle() });
-        context.kpw(this.booking);
+        context.SetTitle(this.booking);
     }
 
     protected override int OnBegin()

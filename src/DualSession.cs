@@ -36,7 +36,7 @@ internal sealed class DualSession : ProcessorBase {
             new[] {secondSession.GetOwnerName(), firstSession.GetOwnerName()});
         context.SetItems(bookings);
         context.SetHasTitle(true);
-        context.kpm(true);
+        context.SetHasTotals(true);
     }
 
     protected override int OnBegin() {

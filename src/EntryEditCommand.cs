@@ -51,7 +51,7 @@ internal sealed class EntryEditCommand : ProcessorBase
         if ((existing == null && minutes > 0) || 
             (existing != null && (this.original.GetMinutes() != this.updated.GetMinutes() || this.original.IsLocked() != this.updated.IsLocked())))
         {
-            base.context.kpq(true);
+            base.context.SetHasBorders(true);
             base.context.SetHasTitle(true);
         }
         if (existing != null && existing.GetRow() != row && this.document.GetCurrentGroup() != null)
@@ -72,7 +72,7 @@ internal sealed class EntryEditCommand : ProcessorBase
                     // count.
                     if ((object) current2.GetStyle() == (object) existing && current2.GetColor() == existing.GetBarColor())
                     {
-                        base.context.kpt().Add(current2);
+                        base.context.GetItems().Add(current2);
                     }
                 }
             }
@@ -80,14 +80,14 @@ internal sealed class EntryEditCommand : ProcessorBase
             {
                 if ((object) current3.GetStyle() == (object) existing && current3.GetColor() == existing.GetBarColor())
                 {
-                    base.context.kpt().Add(current3);
+                    base.context.GetItems().Add(current3);
                 }
             }
             foreach (RosterGroup current4 in this.document.GetGroups())
             {
                 if (current4.HasShifts() && (object) current4 != (object) this.document.GetCurrentGroup())
                 {
-                    base.context.kqd().Add(current4);
+                    base.context.GetFilters().Add(current4);
                 }
             }
         }

@@ -27,7 +27,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
         // The slot is built or changed only in OnBegin, not here.
         this.enabled = false;
         if (!this.isNew) {
-            this.context.kpm(true);
+            this.context.SetHasTotals(true);
             this.context.SetHasTitle(true);
         }
         // updated exists only for an existing slot. The existing != null test must stay before the
@@ -39,13 +39,13 @@ internal sealed class PropertyEditCommand : ProcessorBase {
                     // Collects bookings whose entries have this slot as owner layout, first from
                     // active entries of each day, then from all entries of the first shift.
                     if (entry.GetEntries().Find(session => session.GetOwnerLayout() == existing) != null) {
-                        this.context.kpt().Add(entry);
+                        this.context.GetItems().Add(entry);
                     }
                 }
             }
             foreach (Booking2 entry in this.document.GetCurrentGroup().GetFirstShift().GetAllEntries()) {
                 if (entry.GetEntries().Find(session => session.GetOwnerLayout() == existing) != null) {
-                    this.context.kpt().Add(entry);
+                    this.context.GetItems().Add(entry);
                 }
             }
             foreach (RosterGroup group in this.document.GetGroups()) {
@@ -53,7 +53,7 @@ internal sealed class PropertyEditCommand : ProcessorBase {
                 // handled above.
                 if (group.HasShifts() && (group != this.document.GetCurrentGroup())) {
                     if (group.GetEntries().Any(session => session.GetOwnerLayout() == existing)) {
-                        this.context.kqd().Add(group);
+                        this.context.GetFilters().Add(group);
                     }
                 }
             }

@@ -207,20 +207,12 @@ internal sealed class ReportSection
         return !GetGroups().Contains(a);
     }
 
-    // The commands reach the accessors above under these names (same order); Add merges a child
-    // command's section into this one.
+    // Add merges a child command's section into this one.
     public void Add(ReportSection a) { MergeFrom(a); }
-    public void kpm(bool a) { SetHasTotals(a); }
-    public void kpq(bool a) { SetHasBorders(a); }
-    public List<Booking2> kpt() { return GetItems(); }
-    public void kpw(Booking2 a) { SetTitle(a); }
-    public void kpy(DayRecord a) { SetKeyColumn(a); }
-    public List<DayRecord> kpz() { return GetColumns(); }
-    public List<RosterGroup> kqd() { return GetFilters(); }
 
-    // The commands' own names for the same flags and lists: SetHasTitle = the roster changed, kpm =
-    // totals to refresh, SetHasNotes = the whole view to rebuild; the booking, days and periods to
-    // redraw.
+    // The commands' own names for the same flags and lists: SetHasTitle = the roster changed,
+    // SetHasTotals = totals to refresh, SetHasNotes = the whole view to rebuild; the booking, days
+    // and periods to redraw.
     public void SetModified(bool a) { SetHasTitle(a); }
     public void SetChanged(bool a) { SetHasTitle(a); }
     public void SetRequiresSave(bool a) { SetHasTitle(a); }
@@ -229,21 +221,21 @@ internal sealed class ReportSection
     public void SetPending(bool a) { SetHasTitle(a); }
     public void SetCanRedo(bool a) { SetHasTitle(a); }
     public void SetRefreshSchedule(bool a) { SetHasTitle(a); }
-    public void SetRefreshNeeded(bool a) { kpm(a); }
-    public void SetRequiresRefresh(bool a) { kpm(a); }
-    public void SetRefreshTotals(bool a) { kpm(a); }
-    public void SetRefreshEntries(bool a) { kpm(a); }
-    public void SetCanUndo(bool a) { kpm(a); }
+    public void SetRefreshNeeded(bool a) { SetHasTotals(a); }
+    public void SetRequiresRefresh(bool a) { SetHasTotals(a); }
+    public void SetRefreshTotals(bool a) { SetHasTotals(a); }
+    public void SetRefreshEntries(bool a) { SetHasTotals(a); }
+    public void SetCanUndo(bool a) { SetHasTotals(a); }
     public void SetLayoutChanged(bool a) { SetHasNotes(a); }
     public void SetLayoutDirty(bool a) { SetHasNotes(a); }
     public void SetAccountsChanged(bool a) { SetHasNotes(a); }
-    public void Track(Booking2 a) { kpw(a); }
-    public void Register(Booking2 a) { kpw(a); }
+    public void Track(Booking2 a) { SetTitle(a); }
+    public void Register(Booking2 a) { SetTitle(a); }
     public void SetEntries(List<Booking2> a) { SetItems(a); }
     public void SetAffectedItems(List<Booking2> a) { SetItems(a); }
-    public List<Booking2> GetPendingItems() { return kpt(); }
-    public void AddChangedDay(DayRecord a) { kpy(a); }
-    public List<DayRecord> GetChangedDays() { return kpz(); }
+    public List<Booking2> GetPendingItems() { return GetItems(); }
+    public void AddChangedDay(DayRecord a) { SetKeyColumn(a); }
+    public List<DayRecord> GetChangedDays() { return GetColumns(); }
     public List<RosterGroup> GetChangedGroups() { return GetGroups(); }
     public List<RosterGroup> GetPendingSchedules() { return GetGroups(); }
     public void AddGroups(List<RosterGroup> a) { GetGroups().AddRange(a); }

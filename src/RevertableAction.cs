@@ -12,7 +12,7 @@ internal sealed class RevertableAction : ProcessorBase
     {
         this.booking = booking;
         this.locked = locked;
-        context.kpw(booking);
+        context.SetTitle(booking);
     }
 
     protected override int OnBegin()

@@ -83,18 +83,18 @@ internal sealed class ScheduleCommand : ProcessorBase
 		}
 		else if (nextDay == null)
 		{
-			this.context.kpy(this.booking.GetSchedule());
+			this.context.SetKeyColumn(this.booking.GetSchedule());
 		}
 		else
 		{
-			this.context.kpz().Add(this.targetDay);
+			this.context.GetColumns().Add(this.targetDay);
 			if (nextDay.GetGroup() != filter.booking.GetGroup())
 			{
 				this.context.GetGroups().Add(nextDay.GetGroup());
 			}
 			else
 			{
-				this.context.kpz().Add(nextDay);
+				this.context.GetColumns().Add(nextDay);
 			}
 		}
 		this.context.SetHasTitle(true);

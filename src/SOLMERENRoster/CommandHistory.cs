@@ -89,7 +89,7 @@ namespace SOLMERENRoster
             // The context receives its own list of the session's items as they are at
             // construction.
             this.context.SetItems(new List<Booking2>(session.GetItems()));
-            this.context.kpm(true);
+            this.context.SetHasTotals(true);
             this.name = FormatText(state ? ResourceStrings.grv(2000335030) : ResourceStrings.grv(2000334980), new string[] { this.session.GetOwnerName() });
         }
 
@@ -817,7 +817,7 @@ namespace SOLMERENRoster
             // The context receives its own list of the session's items as they are at
             // construction.
             this.context.SetItems(new List<Booking2>(session.GetItems()));
-            this.context.kpm(true);
+            this.context.SetHasTotals(true);
             this.context.SetHasTitle(true);
         }
 
