@@ -26,9 +26,9 @@ internal sealed class AddPayCommand : ProcessorBase
         booking.RemoveEntry(session);
         if (flagged)
         {
-            session.GetOwnerRoot().auu(booking, false);
+            session.GetOwnerRoot().SetBlocked(booking, false);
         }
-        session.GetOwnerRoot().auo(true);
+        session.GetOwnerRoot().SetDirty(true);
         isActive = true;
         return 0;
     }
@@ -38,9 +38,9 @@ internal sealed class AddPayCommand : ProcessorBase
         booking.AddEntry(session, window);
         if (flagged)
         {
-            session.GetOwnerRoot().auu(booking, true);
+            session.GetOwnerRoot().SetBlocked(booking, true);
         }
-        session.GetOwnerRoot().auo(true);
+        session.GetOwnerRoot().SetDirty(true);
         isActive = false;
         return 0;
     }

@@ -178,7 +178,7 @@ internal sealed class Booking2 : Record, DataRepository
     }
 
     /// <summary>
-    /// Each session is added once, and the link is kept on both sides. aus is called only on that
+    /// Each session is added once, and the link is kept on both sides. AddItem is called only on that
     /// first add.
     /// </summary>
     public void AddEntry(WorkspaceSession session, TimeWindow window)
@@ -190,7 +190,7 @@ internal sealed class Booking2 : Record, DataRepository
             {
                 session.AddItem(this);
             }
-            session.GetOwnerRoot().aus(this, window);
+            session.GetOwnerRoot().AddItem(this, window);
         }
     }
 

@@ -87,7 +87,7 @@ internal sealed class MergeWorker
                                     // Nodes are indexed by GetPriority and edges by GetSequence,
                                     // and both must be valid indexes into the clone's lists.
                                     newMatch.GetNodes()[mira.GetPriority()].RemoveEntry(alphaShift.GetSequence());
-                                    newMatch.GetEdges()[alphaShift.GetSequence()].GetTemplate().ava(newMatch.GetNodes()[mira.GetPriority()].GetAssignment());
+                                    newMatch.GetEdges()[alphaShift.GetSequence()].GetTemplate().RemoveItem(newMatch.GetNodes()[mira.GetPriority()].GetAssignment());
                                 }
                                 else
                                 {
@@ -95,11 +95,11 @@ internal sealed class MergeWorker
                                     if (!alphaShift.GetEmployee().GetOwnerLayout().Allows(mira.GetAssignment().GetStyle()) ||
                                         !mira.GetAssignment().GetStyle().azj(alphaShift.GetEmployee().GetOwnerLayout()) ||
                                         (!pageSettings.GetIsPrintable() &&
-                                        alphaShift.GetTemplate().aup(mira.GetAssignment().GetSchedule())) ||
-                                        alphaShift.GetTemplate().avd(mira.GetAssignment()) != mira.GetAssignment().GetPeriod())
+                                        alphaShift.GetTemplate().HasEntryFor(mira.GetAssignment().GetSchedule())) ||
+                                        alphaShift.GetTemplate().GetSlotFor(mira.GetAssignment()) != mira.GetAssignment().GetPeriod())
                                     {
-                                        // The aup test applies only when the page settings are not
-                                        // printable. The avd period must equal the assignment's
+                                        // The HasEntryFor test applies only when the page settings are not
+                                        // printable. The GetSlotFor period must equal the assignment's
                                         // period exactly.
                                         continue;
                                     }
@@ -125,7 +125,7 @@ internal sealed class MergeWorker
                                         newMatch.GetNodes()[mira.GetPriority()].GetEntries().Add(clonedShift);
                                         clonedShift.GetEntries().Add(newMatch.GetNodes()[mira.GetPriority()]);
 
-                                        clonedShift.GetTemplate().aus(
+                                        clonedShift.GetTemplate().AddItem(
                                             newMatch.GetNodes()[mira.GetPriority()].GetAssignment(),
                                             PlacementExtensions.GetSlotAt(clonedShift.GetEmployee(), newMatch.GetNodes()[mira.GetPriority()].GetAssignment(), timeout));
                                     }
@@ -209,16 +209,16 @@ internal sealed class MergeWorker
                                             crossCopy.RemoveEntry(crossDept.GetPriority());
 
                                             // Slots are set with the same timeout used for single
-                                            // matches, and after that ava is called on each copy.
-                                            workerCopy.GetTemplate().aus(
+                                            // matches, and after that RemoveItem is called on each copy.
+                                            workerCopy.GetTemplate().AddItem(
                                                 newMatch.GetNodes()[crossDept.GetPriority()].GetAssignment(),
                                                 PlacementExtensions.GetSlotAt(workerCopy.GetEmployee(), newMatch.GetNodes()[crossDept.GetPriority()].GetAssignment(), timeout));
-                                            crossCopy.GetTemplate().aus(
+                                            crossCopy.GetTemplate().AddItem(
                                                 newMatch.GetNodes()[mira.GetPriority()].GetAssignment(),
                                                 PlacementExtensions.GetSlotAt(crossCopy.GetEmployee(), newMatch.GetNodes()[mira.GetPriority()].GetAssignment(), timeout));
 
-                                            workerCopy.GetTemplate().ava(newMatch.GetNodes()[mira.GetPriority()].GetAssignment());
-                                            crossCopy.GetTemplate().ava(newMatch.GetNodes()[crossDept.GetPriority()].GetAssignment());
+                                            workerCopy.GetTemplate().RemoveItem(newMatch.GetNodes()[mira.GetPriority()].GetAssignment());
+                                            crossCopy.GetTemplate().RemoveItem(newMatch.GetNodes()[crossDept.GetPriority()].GetAssignment());
 
 
                                             if (newMatch != null)
@@ -347,11 +347,11 @@ internal sealed class MergeWorker
             return false;
         }
 
-        // The aup test applies only when the page settings are not printable, the same rule as for
+        // The HasEntryFor test applies only when the page settings are not printable, the same rule as for
         // single matches.
         if (!pageSettings.GetIsPrintable())
         {
-            if (delta.GetTemplate().aup(v.GetAssignment().GetSchedule()) || identity.GetTemplate().aup(epsilon.GetAssignment().GetSchedule()))
+            if (delta.GetTemplate().HasEntryFor(v.GetAssignment().GetSchedule()) || identity.GetTemplate().HasEntryFor(epsilon.GetAssignment().GetSchedule()))
             {
                 return false;
             }

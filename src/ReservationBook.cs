@@ -424,25 +424,19 @@ internal sealed partial class ReservationBook
     public TimeWindow GetPeriodFor(Booking2 item) { return GetSlot(item); }
     public TimeWindow GetAllowedWindow(Booking2 item) { return GetSlot(item); }
     public TimeWindow GetDutyOrContractTimeRange(Booking2 item) { return GetSlot(item); }
-    public TimeWindow avd(Booking2 item) { return GetSlotFor(item); }
     public TimeWindow GetDefaultWindow(Booking2 item) { return GetSlotFor(item); }
     public TimeWindow SuggestWindow(Booking2 item) { return GetSlotFor(item); }
     public TimeWindow GetAnnualLeave(Booking2 item) { return GetSlotFor(item); }
     public TimeWindow Rearrange(Booking2 item, Booking2 excluded) { return GetFirstGap(item, excluded); }
-    public TimeWindow auz(DayRecord day) { return GetSpan(day); }
     public TimeWindow GetAvailability(DayRecord day) { return GetSpan(day); }
     public TimeWindow GetWindowFor(DayRecord day) { return GetSpan(day); }
-    public float aux(DayRecord day) { return GetLoad(day); }
     public float GetHoursForDay(DayRecord day) { return GetLoad(day); }
     public float GetDayCost(DayRecord day) { return GetLoad(day); }
-    public bool aup(DayRecord day) { return HasEntryFor(day); }
     public bool Matches(DayRecord day) { return HasEntryFor(day); }
     public bool IsAvailable(DayRecord day) { return HasEntryFor(day); }
     public int GetNumberOfWeeksToRun(DayRecord day) { return CountEntries(day); }
     public List<Booking2> GetBookingsForDay(DayRecord day) { return GetItemsFor(day); }
-    public void aus(Booking2 item, TimeWindow slot) { AddItem(item, slot); }
     public void SetWindow(Booking2 item, TimeWindow slot) { UpdateItem(item, slot); }
-    public void ava(Booking2 item) { RemoveItem(item); }
     public bool CanPlace(DayRecord day, TimeWindow slot, Booking2 item) { return IsSlotFree(day, slot, item); }
     public bool IsInInclusiveRange(Booking2 item, TimeWindow slot) { return CanAssignSlot(item, slot); }
     public bool IsIncluded(Booking2 item) { return IsBlocked(item); }
@@ -450,12 +444,10 @@ internal sealed partial class ReservationBook
     public bool IsFixed(Booking2 item) { return IsBlocked(item); }
     public bool CanManipulateRoster(Booking2 item) { return IsBlocked(item); }
     public bool GetEntryData(Booking2 item) { return IsBlocked(item); }
-    public void auu(Booking2 item, bool blocked) { SetBlocked(item, blocked); }
     public void SetIncluded(Booking2 item, bool blocked) { SetBlocked(item, blocked); }
     public void SetFlagged(Booking2 item, bool blocked) { SetBlocked(item, blocked); }
     public void SetEntryData(Booking2 item, bool blocked) { SetBlocked(item, blocked); }
     public bool HasPendingChanges() { return GetDirty(); }
-    public void auo(bool value) { SetDirty(value); }
     public void SetModified(bool value) { SetDirty(value); }
     public void SetIsModified(bool value) { SetDirty(value); }
 

@@ -34,7 +34,7 @@ internal sealed class ScoreRule : MetricBase
 
         foreach (DayRecord ipt in goal.GetShifts())
         {
-            total += owner.GetTemplate().aux(ipt);
+            total += owner.GetTemplate().GetLoad(ipt);
         }
 
         // The total is kept so the message can show it next to the limit.

@@ -148,7 +148,7 @@ static class SessionStateExtensions
         foreach (ReportFilter filter in document.GetFilters())
         {
             filter.GetExportSettings().SetEnabled(false);
-            filter.GetViewState().auo(true);
+            filter.GetViewState().SetDirty(true);
         }
         document.PurgeRemoved();
     }

@@ -110,7 +110,7 @@ internal static class SheetExporter
 
         // An unset window for the member leaves the day's hours unchanged and skips the same-day
         // check.
-        TimeWindow personTimeBlock = shop.GetOwnerRoot().auz(session);
+        TimeWindow personTimeBlock = shop.GetOwnerRoot().GetSpan(session);
 
         if (!personTimeBlock.IsUnset())
         {

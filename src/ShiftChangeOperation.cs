@@ -22,7 +22,7 @@ internal sealed class ShiftChangeOperation : ProcessorBase {
     context.SetItems(new List<Booking2>(session.GetItems()));
   }
   protected override int OnBegin() {
-    session.GetOwnerRoot().auo(true);
+    session.GetOwnerRoot().SetDirty(true);
     // OnEnd walks this snapshot, so it restores exactly the shifts seen here. A shift added after
     // construction has no window entry, and OnEnd would fail for it.
     shifts=new List<Booking2>(session.GetItems());
@@ -34,7 +34,7 @@ internal sealed class ShiftChangeOperation : ProcessorBase {
       if (force||!shift.IsLocked()&&!flaggedShifts.Contains(shift)) {
         shift.RemoveEntry(session);
         if (flaggedShifts.Contains(shift)) {
-          session.GetOwnerRoot().auu(shift,false);
+          session.GetOwnerRoot().SetBlocked(shift,false);
         }
       }
     }
@@ -47,12 +47,12 @@ internal sealed class ShiftChangeOperation : ProcessorBase {
       if (force||!shift.IsLocked()&&!flaggedShifts.Contains(shift)) {
         shift.AddEntry(session,windows[shift]);
         if (flaggedShifts.Contains(shift)) {
-          session.GetOwnerRoot().auu(shift,true);
+          session.GetOwnerRoot().SetBlocked(shift,true);
         }
       }
     }
 
-    session.GetOwnerRoot().auo(true);
+    session.GetOwnerRoot().SetDirty(true);
     isActive=false;
     return 0;
   }
