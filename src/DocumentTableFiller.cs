@@ -96,7 +96,7 @@ sealed class DocumentTableFiller : ReportBuilder
 									ownerWritten = true;
 								}
 								DocumentExtensions.AddFormattedTextWrapped(paragraph, session.GetOwnerName(), DefaultFont, MigraDocCore.DocumentObjectModel.TextFormat.Bold, 2.2f);
-								if (!GetRequest().ifl().GetSelected())
+								if (!GetRequest().GetLayout().GetSelected())
 								{
 									paragraph.AddText(ResourceStrings.grv(2000337149) + timeWindow.FormatRange());
 								}

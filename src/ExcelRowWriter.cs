@@ -68,7 +68,7 @@ sealed class ExcelRowWriter : ExcelSectionWriter
             columnIndex++;
         }
 
-        this.worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().ifl().GetPosition());
+        this.worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().GetLayout().GetPosition());
         // Returns the row after the last one written, where the next section starts.
         return rowIndex;
     }

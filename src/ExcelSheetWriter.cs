@@ -114,7 +114,7 @@ sealed class ExcelSheetWriter : ExcelSectionWriter
     // Set the width of the name column.
     ExcelRange nameColumnCell = GetCellRange(excelPageLinePosition, 1, excelPageLinePosition, 1);
     // The range is only used to reach the worksheet. The width applies to the whole first column.
-    nameColumnCell.Worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().ifl().GetPosition());
+    nameColumnCell.Worksheet.Column(1).Width = ReportBase3.RoundTime(GetRequest().GetLayout().GetPosition());
 
     return excelPageLinePosition;
   }

@@ -97,7 +97,7 @@ sealed class ExcelTableWriter : ExcelSectionWriter
 								}
 								hasText = true;
 								range.RichText.Add(session.GetOwnerName()).Bold = true;
-								if (!GetRequest().ifl().GetSelected())
+								if (!GetRequest().GetLayout().GetSelected())
 								{
 									range.RichText.Add(ResourceStrings.grv(2000337149) + timeWindow.FormatRange()).Bold = false;
 								}

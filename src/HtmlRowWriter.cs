@@ -13,15 +13,15 @@ internal sealed class HtmlRowWriter : ReportWriterBase
     /// <param name="lgk">The writer.</param>
     protected override void WriteBody(RosterGroup session, List<DayRecord> ctx, HtmlReportWriter lgk)
     {
-        // When ifv() is false every member is written. When it is true, only members whose owner
-        // equals ifn() are written, in the order GetSortedMembers gives.
+        // When HasSource() is false every member is written. When it is true, only members whose owner
+        // equals GetSource() are written, in the order GetSortedMembers gives.
         foreach (
             WorkspaceSession padKey in
             MemberHelpers.GetSortedMembers(session)
                 .Where(
                     srk =>
-                        !GetOptions().ifv() ||
-                        (srk.GetOwner() == GetOptions().ifn())))
+                        !GetOptions().HasSource() ||
+                        (srk.GetOwner() == GetOptions().GetSource())))
         {
             lgk.RenderBeginTag(HtmlTextWriterTag.Tr);
             lgk.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, ResourceStrings.grv(2000291034));

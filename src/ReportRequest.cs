@@ -146,16 +146,10 @@ internal sealed class ReportRequest
         return GetSource() != null;
     }
 
-    // The writers read the layout, the palette and the source under these names too.
-    public SessionOptions ifl() { return GetLayout(); }
-
+    // The writers read the layout and the palette under these names too.
     public SessionOptions GetOptions() { return GetLayout(); }
 
     public SessionOptions GetDisplay() { return GetLayout(); }
 
     public ColorScheme ExcelHeading() { return GetPalette(); }
-
-    public bool ifv() { return HasSource(); }
-
-    public ReportFilter ifn() { return GetSource(); }
 }
