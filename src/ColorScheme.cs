@@ -97,17 +97,13 @@ internal sealed class ColorScheme
     // The report writers' names: the day headings (primary fill, secondary and accent text), the
     // shift-type rows (border), the employee rows (text), the priority rows (highlight) and the
     // separator rows (footer).
-    public Color ius() { return GetPrimaryColor(); }
     public Color Fill() { return GetPrimaryColor(); }
     public Color GetDateColumnColor() { return GetPrimaryColor(); }
-    public Color iuu() { return GetSecondaryColor(); }
     public Color FontColor() { return GetSecondaryColor(); }
-    public Color iuw() { return GetAccentColor(); }
     public Color FontColorSecondary() { return GetAccentColor(); }
     public Color GetOccupiedColor() { return GetBorderColor(); }
     public Color GetClockInOutColor() { return GetTextColor(); }
     public Color GetSchedErrorBrush() { return GetTextColor(); }
-    public Color ive() { return GetHighlightColor(); }
     public Color GetEmptyRowColor() { return GetFooterColor(); }
     public Color GetSeparatorColor() { return GetFooterColor(); }
     public Color GetDataErrorBrush() { return GetFooterColor(); }

@@ -64,7 +64,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 			{
 				excelRange = GetCellRange(row, 1, row, 1);
 			}
-			ExcelRangeExtensions.SetFillColor(excelRange, GetColorScheme().ive());
+			ExcelRangeExtensions.SetFillColor(excelRange, GetColorScheme().GetHighlightColor());
 			excelRange.Style.WrapText = true;
 			row++;
 		}
@@ -176,9 +176,9 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 			ExcelRange excelRange = GetCellRange(headerRow, column, headerRow + 1, column);
 			excelRange.Style.HorizontalAlignment = ExcelHorizontalAlignment.Center;
 			excelRange.Style.Font.Bold = true;
-			ExcelRangeExtensions.SetFillColor(excelRange, GetColorScheme().ius());
-			GetCellRange(headerRow, column, headerRow, column).Style.Font.Color.SetColor(GetColorScheme().iuu());
-			GetCell(headerRow + 1, column).Style.Font.Color.SetColor(GetColorScheme().iuw());
+			ExcelRangeExtensions.SetFillColor(excelRange, GetColorScheme().GetPrimaryColor());
+			GetCellRange(headerRow, column, headerRow, column).Style.Font.Color.SetColor(GetColorScheme().GetSecondaryColor());
+			GetCell(headerRow + 1, column).Style.Font.Color.SetColor(GetColorScheme().GetAccentColor());
 			column++;
 		}
 		StyleHeaderRow(headerRow + 2, column - 1);
