@@ -10,7 +10,7 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
   }
   /// <summary>
   /// Copies each descriptor's progress and completed state onto the document entry. It also copies
-  /// them onto every item of groups that have shifts. fns() picks the group's entries, or else all
+  /// them onto every item of groups that have shifts. IsMetric() picks the group's entries, or else all
   /// placed items.
   /// </summary>
   protected override int OnBegin() {
@@ -21,7 +21,7 @@ internal sealed class ApplyEntriesOperation : ProcessorBase {
       foreach (RosterGroup group in document.GetGroups()) {
         if (group.HasShifts()) {
           List<DataRepository> items=null;
-          if (pair.Key.fns()) {
+          if (pair.Key.IsMetric()) {
             items=group.GetEntries().Cast<DataRepository>().ToList();
           }
           else {

@@ -51,6 +51,6 @@ internal sealed class ItemDescriptor
 
     public void SetVisible(bool value) { visible = value; }
     public void SetIsMetric(bool value) { isMetric = value; }
-    public bool fns() { return isMetric; }
+    public bool IsMetric() { return isMetric; }
     public bool IsDirect() { return isMetric; }
 }

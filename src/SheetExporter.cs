@@ -21,15 +21,15 @@ internal static class SheetExporter
         ReportOptions ctx = e.GetSettings();
         Func<ItemDescriptor, bool> callSign = null;
         // Only Booking2 and WorkspaceSession are accepted, and any other type throws. Bookings
-        // take the descriptors where fns() is false and members take those where it is true, so
+        // take the descriptors where IsMetric() is false and members take those where it is true, so
         // the two split the registry between them.
         if(c is Booking2)
         {
-            callSign = l => !l.fns();
+            callSign = l => !l.IsMetric();
         }
         else if (c is WorkspaceSession)
         {
-            callSign = l => l.fns();
+            callSign = l => l.IsMetric();
         }
         else
         {

@@ -349,7 +349,7 @@ internal sealed class ShiftPropertiesForm : ValidatedUserControl, IEditorView {
         if (page == this.timelineTab) {
             this.timelinePanel.RebuildLayout();
         } else if (page == this.itemsTab) {
-            this.itemPanel.Populate(TypeRegistry.GetRegistry().Values.Where(descriptor => !descriptor.fns()).ToList());
+            this.itemPanel.Populate(TypeRegistry.GetRegistry().Values.Where(descriptor => !descriptor.IsMetric()).ToList());
         } else if (page == this.entriesTab) {
             this.entryEditor.RefreshView();
         } else {
