@@ -33,10 +33,10 @@ internal interface ComponentBase
     /// <summary>
     /// The rule code, the key of its column state and of its row style.
     /// </summary>
-    int __n9521d84afe2e9ceba0365d23();
+    int GetPriority();
 
     /// <summary>
     /// Whether the rule is switched on for its item.
     /// </summary>
-    bool __nd4d6032088692690420ba0f1();
+    bool GetIsFiltered();
 }

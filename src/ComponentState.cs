@@ -123,8 +123,8 @@ abstract class ComponentState : ComponentBase {
 	public bool IsSatisfied() { return IsActive; }
 	public bool IsDummy() { return IsActive; }
 	bool ComponentBase.IsActive() { return IsActive; }
-	public int __n9521d84afe2e9ceba0365d23() { return Priority; }
-	public bool __nd4d6032088692690420ba0f1() { return IsFiltered; }
+	public int GetPriority() { return Priority; }
+	public bool GetIsFiltered() { return IsFiltered; }
 	#endregion
 	#region | METHODS |
 

@@ -209,7 +209,7 @@ internal static class RosterComponentFactory
         // KeyNotFoundException.
         Dictionary<int, ProgressState> progress = host.GetSettings().GetRowStyles();
         components = components.FindAll(component =>
-            !progress[component.__n9521d84afe2e9ceba0365d23()].GetCompleted() && component.__nd4d6032088692690420ba0f1());
+            !progress[component.GetPriority()].GetCompleted() && component.GetIsFiltered());
 
         return components;
     }
