@@ -118,7 +118,7 @@ internal sealed class HighlightCalendar : System.Windows.Forms.MonthCalendar
                         }
                         else if (DateTime.Compare(current2.GetEnd(), this.displayStart) >= 0)
                         {
-                            using (Brush brush3 = new SolidBrush(graphics.GetNearestColor(current2.GetEntry().hfv())))
+                            using (Brush brush3 = new SolidBrush(graphics.GetNearestColor(current2.GetEntry().GetSwatchColor())))
                             {
                                 DateTime dateTime = current2.GetStart();
                                 // Inclusive walk from GetStart() to GetEnd(), one cell per day.

@@ -36,8 +36,6 @@ internal sealed class ListEntry : TextPair
     }
 
     // Other names callers use for the swatch colour and the active flag.
-    public Color hfv() { return swatchColor; }
     public Color GetColor() { return swatchColor; }
-    public bool hfx() { return active; }
     public void SetEnabled(bool value) { active = value; }
 }

@@ -210,9 +210,9 @@ internal static class PayCalculator
                     totalPay += (decimal)session.GetOwnerRoot().GetLoad(day) * session.GetOwner().GetHourlyRate().Value;
                 }
             }
-            // Hourly staff are paid extra for bookings with hfx() set. Salaried staff lose pay for
+            // Hourly staff are paid extra for bookings with IsActive() set. Salaried staff lose pay for
             // bookings without it.
-            foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => b.GetEntry().hfx()))
+            foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => b.GetEntry().IsActive()))
                 totalPay += session.GetOwner().GetHourlyRate().Value * (decimal)CalculateHolidayHours(booking, group);
         }
         else
@@ -230,7 +230,7 @@ internal static class PayCalculator
                 // Read-only groups keep the full amount with no booking deductions.
                 if (!group.IsReadOnly())
                 {
-                    foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => !b.GetEntry().hfx()))
+                    foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => !b.GetEntry().IsActive()))
                         pay -= session.GetOwner().GetSalary().Value * (decimal)CalculateHolidayHours(booking, group);
                 }
                 // A result of zero or below adds nothing.

@@ -152,7 +152,7 @@ internal sealed class StatusLabel : System.Windows.Forms.Label
         if (HasConflict())
         {
             // this overrides the default holiday colour
-            this.BackColor = target.GetEntry().hfv();
+            this.BackColor = target.GetEntry().GetSwatchColor();
         }
         else
         {
