@@ -61,7 +61,7 @@ internal sealed class DropTarget : TimelinePanel
 			if (SelectionState2.HasSelectedDay())
 			{
 				e.Effect = DragDropEffects.Move;
-				MainForm.GetInstance().GetStatusLabel().Text = LocalizedText.GetTextUnflagged(ResourceStrings.grv(2000318644), SelectionState2.GetCurrentEmployee().jcj(), SelectionState2.GetSelectedDay().GetWorkspace().GetTitle());
+				MainForm.GetInstance().GetStatusLabel().Text = LocalizedText.GetTextUnflagged(ResourceStrings.grv(2000318644), SelectionState2.GetCurrentEmployee().GetOwnerName(), SelectionState2.GetSelectedDay().GetWorkspace().GetTitle());
 			}
 			else if (SelectionState2.HasSelectedInterval())
 			{

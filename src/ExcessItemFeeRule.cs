@@ -15,7 +15,7 @@ internal sealed class ExcessItemFeeRule : RecordEditorBase
         size = 0;
         foreach (EmployeeRosterItem item in model.GetEntries())
         {
-            if (item.GetEmployee().jcr().GetWeight() >= slot.GetWeight())
+            if (item.GetEmployee().GetOwnerLayout().GetWeight() >= slot.GetWeight())
             {
                 size++;
             }

@@ -105,7 +105,7 @@ internal sealed class QueueWaitEstimator : RecordEditorBase
         // weights count as covered.
         foreach (EmployeeRosterItem item in this.model.GetEntries())
         {
-          if (item.GetEmployee().jcr().GetWeight() >= slot.GetWeight())
+          if (item.GetEmployee().GetOwnerLayout().GetWeight() >= slot.GetWeight())
             ++index;
         }
         this.size = index;

@@ -135,8 +135,5 @@ using CG = SOLMERENRoster.Properties.Resources;
             this.GetOwnerRoot().RemoveItem(item);
         }
 
-        public String jcj() { return this.GetOwnerName(); }
-        public ColoredSlot jcr() { return this.GetOwnerLayout(); }
-
         #endregion
     }
