@@ -12,9 +12,9 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         InitializeComponent();
         HiddenLayout.Place(this);
 
-        // The same GetTheme().ckd() flag also picks the minute-step picker mode further down, so
+        // The same GetTheme().IsReadOnly() flag also picks the minute-step picker mode further down, so
         // the date style and time step change together.
-        m_DateFormat = GetTheme().ckd() ? DateFormat.DayOfWeekBritishNumeral : DateFormat.DayOfWeekAmericanNumeral;
+        m_DateFormat = GetTheme().IsReadOnly() ? DateFormat.DayOfWeekBritishNumeral : DateFormat.DayOfWeekAmericanNumeral;
 
         // Keep this at 20: the employee name copied in when an employee is selected is truncated
         // to the same length.
@@ -25,7 +25,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         ucTimePeriod.SetRange(new TimeWindow(DateTime.Today, 8, 0, 12, 0));
         InitializeProviderList(null);
         // Ensure the list is populated with the correct people
-        ComboHelper.FillComboBox(cmbDivision, GetTheme().ckb(), div => div.GetDate().ToFormattedDate(m_DateFormat), monthInfo, false);
+        ComboHelper.FillComboBox(cmbDivision, GetTheme().GetShifts(), div => div.GetDate().ToFormattedDate(m_DateFormat), monthInfo, false);
         // Must run after cmbDivision is filled, because it reads the selected division to leave
         // out employees already booked on that day.
         InitializeEmployeeList();
@@ -49,7 +49,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         GetTooltipTexts().Add(ucTimePeriod, Phrases.Time);
         GetTooltipTexts().Add(cmbProviders, Phrases.Location);
         GetTooltipTexts().Add(btnProvidersAdd, Phrases.ssProvider_TextChanged_Add);
-        if (GetTheme().ckd())
+        if (GetTheme().IsReadOnly())
             ucTimePeriod.SetSelectionMode(PickerMode.MinuteStep);
         else
             ucTimePeriod.SetSelectionMode(PickerMode.FiveMinutes);

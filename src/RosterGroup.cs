@@ -76,11 +76,6 @@ internal sealed class RosterGroup : Record
         return readOnly;
     }
 
-    public bool ckd()
-    {
-        return IsReadOnly();
-    }
-
     public bool IsVariableWeek()
     {
         return IsReadOnly();
@@ -229,11 +224,6 @@ internal sealed class RosterGroup : Record
             NumberRepeatedWeekdays();
         }
         return activeShifts;
-    }
-
-    public DayRecord[] ckb()
-    {
-        return GetShifts();
     }
 
     public DayRecord[] GetRecords()
