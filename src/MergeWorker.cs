@@ -93,7 +93,7 @@ internal sealed class MergeWorker
                                 {
                                     //Skip shifts outside the allowed matching bounds.
                                     if (!alphaShift.GetEmployee().GetOwnerLayout().Allows(mira.GetAssignment().GetStyle()) ||
-                                        !mira.GetAssignment().GetStyle().azj(alphaShift.GetEmployee().GetOwnerLayout()) ||
+                                        !mira.GetAssignment().GetStyle().CanAssign(alphaShift.GetEmployee().GetOwnerLayout()) ||
                                         (!pageSettings.GetIsPrintable() &&
                                         alphaShift.GetTemplate().HasEntryFor(mira.GetAssignment().GetSchedule())) ||
                                         alphaShift.GetTemplate().GetSlotFor(mira.GetAssignment()) != mira.GetAssignment().GetPeriod())
@@ -327,9 +327,9 @@ internal sealed class MergeWorker
 
         //Don't match shifts that are outside of the allowed bounds.
         if (!delta.GetEmployee().GetOwnerLayout().Allows(v.GetAssignment().GetStyle()) ||
-            !v.GetAssignment().GetStyle().azj(delta.GetEmployee().GetOwnerLayout()) ||
+            !v.GetAssignment().GetStyle().CanAssign(delta.GetEmployee().GetOwnerLayout()) ||
             !identity.GetEmployee().GetOwnerLayout().Allows(epsilon.GetAssignment().GetStyle()) ||
-            !epsilon.GetAssignment().GetStyle().azj(identity.GetEmployee().GetOwnerLayout()))
+            !epsilon.GetAssignment().GetStyle().CanAssign(identity.GetEmployee().GetOwnerLayout()))
         {
             return false;
         }

@@ -198,7 +198,6 @@ internal sealed class TimeBlock : TextPair
     public float GetTargetHours() { return GetShift().GetDurationHours(); }
     public int GetExtraCount() { return (GetShift().GetEnd().Date - GetShift().GetStart().Date).Days; }
     public int GetLevel() { return GetId(); }
-    public bool azj(ColoredSlot slot) { return CanAssign(slot); }
 
     #endregion
 }
