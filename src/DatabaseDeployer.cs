@@ -409,15 +409,15 @@ internal sealed class DatabaseDeployer : ImportService
                     if (next != null)
                     {
                         WriteGroup(document, next, userName);
-                        List<Booking2> bookings = document.GetCurrentGroup().GetFirstShift().cpn();
-                        bookings.AddRange(next.GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
+                        List<Booking2> bookings = document.GetCurrentGroup().GetFirstShift().GetAllEntries();
+                        bookings.AddRange(next.GetLastShift().GetActiveEntries().Where(b => b.GetPeriod().IsStartDaySet()));
                     }
 
                     if (previous != null)
                     {
                         WriteGroup(document, previous, userName);
-                        List<Booking2> bookings = previous.GetFirstShift().cpn();
-                        bookings.AddRange(document.GetCurrentGroup().GetLastShift().cpf().Where(b => b.GetPeriod().IsStartDaySet()));
+                        List<Booking2> bookings = previous.GetFirstShift().GetAllEntries();
+                        bookings.AddRange(document.GetCurrentGroup().GetLastShift().GetActiveEntries().Where(b => b.GetPeriod().IsStartDaySet()));
                         previous.SetLocked(true);
                     }
 

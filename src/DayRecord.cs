@@ -306,6 +306,4 @@ sealed class DayRecord : Record
   public string GetAvailableOn() { return GetDateLabel(); }
   public string GetDayInformation() { return FormatDate(DateFormat.DayOfWeek); }
   public Booking2[] GetBookings() { return GetActiveEntries(); }
-  public Booking2[] cpf() { return GetActiveEntries(); }
-  public List<Booking2> cpn() { return GetAllEntries(); }
 }
