@@ -78,7 +78,6 @@ internal sealed class DerivedStore : ValidatedUserControl, Controller
     }
 
     public WorkspaceSession GetSession() { return this.session; }
-    public WorkspaceSession ago() { return this.session; }
     public RosterGroup GetRosterGroup() { return this.group; }
     public RosterGroup Schedule() { return this.group; }
     public RosterGroup GetWorkspace() { return this.group; }

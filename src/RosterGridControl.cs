@@ -20,7 +20,7 @@ sealed class RosterGridControl : UserControl {
     }
 
     private WorkspaceSession GetSession() {
-        return GetModel().ago();
+        return GetModel().GetSession();
     }
 
     public DerivedStore GetModel() {
