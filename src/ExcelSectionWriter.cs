@@ -101,7 +101,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		int result = row;
 		// Written only when the template has items and the layout enables it; otherwise the row
 		// comes back unchanged.
-		if (template.GetActivePriorityItems().Length > 0 && GetPageLayout().kac())
+		if (template.GetActivePriorityItems().Length > 0 && GetPageLayout().GetVisible())
 		{
 			ExcelRange excelRange = GetCellRange(row, 1, row, 1);
 			excelRange.Value = LocalizedText.LookupTextOther(ResourceStrings.grv(2000301876));
@@ -118,7 +118,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		int result = row;
 		// Same rule as the summary. Note columns are fixed at 1, 2 to 3 and 4 to 8, whatever
 		// lastColumn is.
-		if (template.GetLabelStyles().Length > 0 && GetPageLayout().kag())
+		if (template.GetLabelStyles().Length > 0 && GetPageLayout().GetHidden())
 		{
 			ExcelRangeExtensions.MakeBold(ExcelRangeExtensions.SetCellValue(GetCell(row, 1), LocalizedText.LookupTextOther(ResourceStrings.grv(2000301862))));
 			ExcelRange excelRange = GetCellRange(row, 1, row, lastColumn);

@@ -122,10 +122,8 @@ internal sealed class SessionOptions
 	// GetPosition is the name column's width; SetState and SetLevel pick the day and the day count
 	// of a day view. The report writers' other names for some of them follow.
 	public bool GetProcessSchedByDate() { return GetEnabled(); }
-	public bool kac() { return GetVisible(); }
 	public bool ShowOwner() { return GetLocked(); }
 	public bool ShowsOwner() { return GetLocked(); }
-	public bool kag() { return GetHidden(); }
 	public bool HideTimes() { return GetSelected(); }
 	public bool IsNamesOnly() { return GetSelected(); }
 	public bool HideEmptyRows() { return GetExpanded(); }
