@@ -7,12 +7,4 @@ internal sealed class Account : TextPair
         : base(primaryText, secondaryText)
     {
     }
-
-    /// <summary>
-    /// The name used in command titles.
-    /// </summary>
-    public string efp()
-    {
-        return GetPrimaryText();
-    }
 }

@@ -18,7 +18,7 @@ namespace SOLMERENRoster
         public FilteredAssignmentCommand(Account account, Document2 document)
         {
             this.account = account;
-            this.name = FormatText(ResourceStrings.grv(2000335180), new string[] { account.efp() });
+            this.name = FormatText(ResourceStrings.grv(2000335180), new string[] { account.GetPrimaryText() });
             this.document = document;
             this.enabled = false;
 
