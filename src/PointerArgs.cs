@@ -10,7 +10,7 @@ internal sealed class PointerArgs : System.EventArgs
         this.position = position;
     }
 
-    public int iss()
+    public int GetPosition()
     {
         return position;
     }

@@ -220,14 +220,14 @@ sealed class TimelinePanel : Panel
     // Holding only Control while dragging copies this value to every unlocked slider of the same
     // kind.
     if( Control.ModifierKeys == Keys.Control )
-      this.SetAllSliders( args.iss( ), slider.GetDraggable( ) );
+      this.SetAllSliders( args.GetPosition( ), slider.GetDraggable( ) );
     this.NotifyChanged( );
   }
 
   private void OnSliderValueChanged( ValueSlider slider, PointerArgs args )
   {
     DateTime time;
-    slider.SetLabelText( this.PixelsToTime( args.iss( ), out time ) );
+    slider.SetLabelText( this.PixelsToTime( args.GetPosition( ), out time ) );
     slider.SetSpacingBefore( time.Hour );
     slider.SetSpacingAfter( time.Minute );
 
