@@ -27,7 +27,7 @@ internal sealed class ErrorMessage
         return key;
     }
 
-    public void fem(string value)
+    public void SetKey(string value)
     {
         key = value;
     }
@@ -64,7 +64,7 @@ internal sealed class ErrorInfo
         return key;
     }
 
-    public void cwo(string value)
+    public void SetKey(string value)
     {
         key = value;
     }

@@ -43,12 +43,12 @@ internal sealed partial class ResultLog {
 
 		if(isRead) {
             ErrorMessage message = new ErrorMessage();
-            message.fem(commandText);
+            message.SetKey(commandText);
             GetMessages().Add(message);
 
 		} else {
             ErrorInfo record = new ErrorInfo();
-            record.cwo(commandText);
+            record.SetKey(commandText);
             GetRecords().Add(record);
 		}
     }
