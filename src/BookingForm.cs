@@ -135,7 +135,7 @@ internal sealed class BookingForm : TextFormatPanel
             {
                 ev = _eventsInRange.SelectedRows[0].Tag as Booking;
                 this.GetController().GetCommandProcessor().Execute(new SyncOperation(ev, this.GetCurrentStaff()));
-                var overwriteValidation = this.GetActivePeriod() != null && ev.GetStart() <= GetActivePeriod().GetStartDate() && ev.GetEnd() >= this.GetActivePeriod().GetCreatedDate();
+                var overwriteValidation = this.GetActivePeriod() != null && ev.GetStart() <= GetActivePeriod().GetLastDate() && ev.GetEnd() >= this.GetActivePeriod().GetCreatedDate();
                 this.MarkChanged(overwriteValidation);
                 this._eventsInRange.Rows.Remove(this._eventsInRange.SelectedRows[0]);
                 this._calendar.SetCellRanges(GetCurrentStaff().GetFilteredItems());
@@ -608,8 +608,8 @@ internal sealed class BookingForm : TextFormatPanel
 
         // With no active period, periodEnd is MinValue and periodStart is MaxValue, so Future and
         // Past match nothing. Only the All preset is offered in that case anyway.
-        DateTime periodEnd = GetActivePeriod() != null ? GetActivePeriod().GetEndDate() : DateTime.MinValue;
-        DateTime periodStart = GetActivePeriod() != null ? GetActivePeriod().GetStartDate() : DateTime.MaxValue;
+        DateTime periodEnd = GetActivePeriod() != null ? GetActivePeriod().GetFirstDate() : DateTime.MinValue;
+        DateTime periodStart = GetActivePeriod() != null ? GetActivePeriod().GetLastDate() : DateTime.MaxValue;
         foreach (Booking booking in GetCurrentStaff().GetFilteredItems())
         {
             // InPeriod and Custom keep a booking only if it starts no later than the range start
@@ -758,11 +758,11 @@ internal sealed class BookingForm : TextFormatPanel
             var probe = new Booking();
             probe.SetStart(DateTimeExtensions.WithHourMinute(dateTimePicker1.Value, 0, 0));
             probe.SetEnd(DateTimeExtensions.WithHourMinute(dateTimePicker0.Value, 0, 0));
-            if (probe.GetStart() <= GetActivePeriod().GetStartDate() && probe.GetEnd() >= GetActivePeriod().GetCreatedDate())
+            if (probe.GetStart() <= GetActivePeriod().GetLastDate() && probe.GetEnd() >= GetActivePeriod().GetCreatedDate())
             {
                 affectsPeriod = true;
             }
-            else if (_currentEvent != null && _currentEvent.GetStart() <= GetActivePeriod().GetStartDate() && _currentEvent.GetEnd() >= GetActivePeriod().GetCreatedDate())
+            else if (_currentEvent != null && _currentEvent.GetStart() <= GetActivePeriod().GetLastDate() && _currentEvent.GetEnd() >= GetActivePeriod().GetCreatedDate())
             {
                 affectsPeriod = true;
             }

@@ -150,12 +150,12 @@ internal sealed partial class DateSelectionView : ValidatedUserControl
                 {
                     // For editable themes, a day on or before the previous group's start is
                     // skipped with a warning. So is a day on or after the next group's end.
-                    if (previousGroup != null && previousGroup.GetStartDate() >= dateTime)
+                    if (previousGroup != null && previousGroup.GetLastDate() >= dateTime)
                     {
                         MessageDialogs.ShowWarningFormatted(ResourceStrings.GetString(2000400991), new string[] { DateTimeExtensions.ToFormattedDate(dateTime, DateFormat.Short), previousGroup.GetName() });
                         flag = false;
                     }
-                    else if (nextGroup != null && nextGroup.GetEndDate() <= dateTime)
+                    else if (nextGroup != null && nextGroup.GetFirstDate() <= dateTime)
                     {
                         MessageDialogs.ShowWarningFormatted(ResourceStrings.GetString(2000400991), new string[] { DateTimeExtensions.ToFormattedDate(dateTime, DateFormat.Short), nextGroup.GetName() });
                         flag = false;

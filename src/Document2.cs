@@ -192,7 +192,7 @@ internal sealed class Document2
     /// </summary>
     public RosterGroup GetPreviousSchedule(RosterGroup group)
     {
-        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetStartDate()).Days == 1);
+        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetLastDate()).Days == 1);
     }
 
     /// <summary>
@@ -200,7 +200,7 @@ internal sealed class Document2
     /// </summary>
     public RosterGroup GetNextSchedule(RosterGroup group)
     {
-        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetStartDate()).Days == 1);
+        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetLastDate()).Days == 1);
     }
     #endregion
 

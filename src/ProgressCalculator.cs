@@ -39,7 +39,7 @@ internal sealed class ProgressCalculator : MetricBase
 
             // Days are grouped into 7-day blocks counted from the created date, not calendar
             // weeks. A trailing block of fewer than 7 days is never scored.
-            for (DateTime date = group.GetCreatedDate(); date <= group.GetStartDate(); date = date.AddDays(1))
+            for (DateTime date = group.GetCreatedDate(); date <= group.GetLastDate(); date = date.AddDays(1))
             {
                 dayInWeek++;
 

@@ -44,14 +44,14 @@ internal sealed class RosterExporter : ConstraintWriter
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
                 Guid groupGuid = group.GetRowGuid();
                 group.SetDatabaseId(DataAccess.InsertGroup(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
-                    group.GetEndDate(), group.GetStartDate(), parentId, groupGuid.ToString()));
+                    group.GetFirstDate(), group.GetLastDate(), parentId, groupGuid.ToString()));
             }
             else if (group.IsModified())
             {
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
                 DataAccess.UpdateGroup(group.GetDatabaseId(), name, group.IsReadOnly(), group.GetCreatedDate(),
-                    group.GetEndDate(), group.GetStartDate(), parentId);
+                    group.GetFirstDate(), group.GetLastDate(), parentId);
             }
             group.SetLastModified(DataAccess.GetTimestamp(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.GetDatabaseId()));
         }
@@ -71,9 +71,9 @@ internal sealed class RosterExporter : ConstraintWriter
                 if (!reader.IsDBNull(4))
                     parentIds.Add(group, reader.GetInt32(4));
                 if (!reader.IsDBNull(6))
-                    group.SetStartDate(reader.GetDateTime(6));
+                    group.SetLastDate(reader.GetDateTime(6));
                 if (!reader.IsDBNull(7))
-                    group.SetEndDate(reader.GetDateTime(7));
+                    group.SetFirstDate(reader.GetDateTime(7));
                 group.SetRowGuid(SqlCeReaderExtensions.GetGuid(reader, 8));
                 group.SetLastModified(DateTimeExtensions.AsUtc(reader.GetDateTime(9)));
                 // This runs after columns 6 and 7 are applied, so the dates read by ReadDayDates() replace
@@ -93,8 +93,8 @@ internal sealed class RosterExporter : ConstraintWriter
     }
 
     /// <summary>
-    /// Stores the earliest date as EndDate and the latest as StartDate. The pay code counts days as
-    /// StartDate minus EndDate plus one. When ReadDayDates() yields no rows, the dates already set are kept.
+    /// Stores the earliest date as FirstDate and the latest as LastDate. The pay code counts days as
+    /// LastDate minus FirstDate plus one. When ReadDayDates() yields no rows, the dates already set are kept.
     /// </summary>
     private static void LoadDateRange(RosterGroup group)
     {
@@ -107,8 +107,8 @@ internal sealed class RosterExporter : ConstraintWriter
         if (dates.Count == 0)
             return;
         dates.Sort();
-        group.SetEndDate(dates.First());
-        group.SetStartDate(dates.Last());
+        group.SetFirstDate(dates.First());
+        group.SetLastDate(dates.Last());
     }
 }
 
@@ -226,7 +226,7 @@ internal static class PayCalculator
                 // Salary is prorated by day count. A 14-day group at 25 with 38 weekly hours gives
                 // 25 × 38 × 14 / 7 = 1900.
                 decimal pay = session.GetOwner().GetSalary().Value * (decimal)weeklyHours
-                    * ((group.GetStartDate() - group.GetEndDate()).Days + 1) / 7;
+                    * ((group.GetLastDate() - group.GetFirstDate()).Days + 1) / 7;
                 // Read-only groups keep the full amount with no booking deductions.
                 if (!group.IsReadOnly())
                 {
@@ -275,9 +275,9 @@ internal static class PayCalculator
 
     public static float CalculateHolidayHours(Booking booking, RosterGroup group)
     {
-        // A booking wholly outside EndDate to StartDate gives 0. Any other booking is clipped to
+        // A booking wholly outside FirstDate to LastDate gives 0. Any other booking is clipped to
         // the first and last shift dates.
-        if (booking.GetEnd().Date < group.GetEndDate() || booking.GetStart().Date > group.GetStartDate())
+        if (booking.GetEnd().Date < group.GetFirstDate() || booking.GetStart().Date > group.GetLastDate())
             return 0f;
         DateTime start = booking.GetStart() < group.GetFirstShift().GetDate() ? group.GetFirstShift().GetDate() : booking.GetStart();
         DateTime end = booking.GetEnd().Date > group.GetLastShift().GetDate()

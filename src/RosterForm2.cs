@@ -234,8 +234,8 @@ internal sealed class RosterForm2 : UserControl {
         BookingStatus range = dateRangeControl.GetSelectedKind();
         // Without a current period, periodEnd is MinValue and periodStart is MaxValue, so the
         // period ranges match nothing.
-        DateTime periodStart = period != null ? period.GetStartDate() : DateTime.MaxValue;
-        DateTime periodEnd = period != null ? period.GetEndDate() : DateTime.MinValue;
+        DateTime periodStart = period != null ? period.GetLastDate() : DateTime.MaxValue;
+        DateTime periodEnd = period != null ? period.GetFirstDate() : DateTime.MinValue;
 
         foreach(Appointment c in dataSource.GetActiveAppointments()) {
             DateTime date = c.GetDate().Date;

@@ -13,8 +13,8 @@ internal sealed class RosterGroup : Record
     private DayRecord[] activeShifts;
     private List<WorkspaceSession> entries;
     private WorkspaceSession[] activeEntries;
-    private DateTime? startDate;
-    private DateTime? endDate;
+    private DateTime? lastDate;
+    private DateTime? firstDate;
     private bool expanded;
     private RosterGroup parent;
     private string name;
@@ -145,8 +145,8 @@ internal sealed class RosterGroup : Record
     }
 
     /// <summary>
-    /// True once the days are loaded or created; until then the dates come from SetStartDate and
-    /// SetEndDate.
+    /// True once the days are loaded or created; until then the dates come from SetLastDate and
+    /// SetFirstDate.
     /// </summary>
     public bool HasShifts()
     {
@@ -172,45 +172,45 @@ internal sealed class RosterGroup : Record
     }
 
     /// <summary>
-    /// The date of the last day. The pay code counts days as GetStartDate minus GetEndDate plus one.
+    /// The date of the last day. The pay code counts days as GetLastDate minus GetFirstDate plus one.
     /// </summary>
-    public DateTime GetStartDate()
+    public DateTime GetLastDate()
     {
         if (HasShifts())
         {
             return GetLastShift().GetDate();
         }
-        if (!startDate.HasValue)
+        if (!lastDate.HasValue)
         {
             throw new InvalidOperationException();
         }
-        return startDate.Value;
+        return lastDate.Value;
     }
 
-    public void SetStartDate(DateTime value)
+    public void SetLastDate(DateTime value)
     {
-        startDate = value;
+        lastDate = value;
     }
 
     /// <summary>
     /// The date of the first day.
     /// </summary>
-    public DateTime GetEndDate()
+    public DateTime GetFirstDate()
     {
         if (HasShifts())
         {
             return GetFirstShift().GetDate();
         }
-        if (!endDate.HasValue)
+        if (!firstDate.HasValue)
         {
             throw new InvalidOperationException();
         }
-        return endDate.Value;
+        return firstDate.Value;
     }
 
-    public void SetEndDate(DateTime value)
+    public void SetFirstDate(DateTime value)
     {
-        endDate = value;
+        firstDate = value;
     }
 
     /// <summary>
@@ -424,7 +424,7 @@ internal sealed class RosterGroup : Record
         {
             return 1;
         }
-        return first.GetEndDate().CompareTo(second.GetEndDate());
+        return first.GetFirstDate().CompareTo(second.GetFirstDate());
     }
 
     /// <summary>

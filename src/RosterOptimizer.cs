@@ -61,7 +61,7 @@ internal sealed class RosterOptimizer
             {
                 // Stops at the first booking that starts after the group's start date. Every
                 // booking listed after it is skipped, whatever its own dates.
-                if (booking.GetStart() > group.GetStartDate())
+                if (booking.GetStart() > group.GetLastDate())
                 {
                     break;
                 }
@@ -73,7 +73,7 @@ internal sealed class RosterOptimizer
                         {
                             // Untimed bookings add only the days inside the created-to-start
                             // range, stored without time of day.
-                            if (day >= group.GetCreatedDate() && day <= group.GetStartDate())
+                            if (day >= group.GetCreatedDate() && day <= group.GetLastDate())
                             {
                                 workDays.Add(day.Date);
                             }

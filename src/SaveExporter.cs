@@ -298,8 +298,8 @@ internal static class SaveExporter
         {
             var roster = businessObject as RosterGroup;
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000325574), DateTimeExtensions.ToShortDate(roster.GetCreatedDate()));
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290922), DateTimeExtensions.ToShortDate(roster.GetEndDate()));
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289901), DateTimeExtensions.ToShortDate(roster.GetStartDate()));
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290922), DateTimeExtensions.ToShortDate(roster.GetFirstDate()));
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289901), DateTimeExtensions.ToShortDate(roster.GetLastDate()));
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337485), roster.GetName());
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000338552), roster.IsReadOnly() ? ResourceStrings.grv(2000305050) : ResourceStrings.grv(2000337471));
             return;

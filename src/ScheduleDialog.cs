@@ -289,7 +289,7 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
             }
 
             var total = ComboHelper.GetSelectedValue<int>(this.cbRosterLength);
-            DateTime realEnd = template.GetEndDate();
+            DateTime realEnd = template.GetFirstDate();
             DateTime realStart = template.GetCreatedDate();
             // Rejects templates whose span reaches the chosen length. For example, created on day
             // 0 with a length of 28, an end on day 28 or later fails. The message shows total / 7,
@@ -301,9 +301,9 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
                 return false;
             }
 
-            // The copied span is inclusive. For example, created on day 0 and started on day 13
+            // The copied span is inclusive. For example, created on day 0 and last on day 13
             // gives 14, and it is then capped at the roster length.
-            var dutyDays = (template.GetStartDate() - template.GetCreatedDate()).Days + 1;
+            var dutyDays = (template.GetLastDate() - template.GetCreatedDate()).Days + 1;
             total = dutyDays > total ? total : dutyDays;
             firstDate = startDate;
             lastDate = startDate.AddDays(total - 1);
@@ -321,9 +321,9 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
             // Overlapping rosters are not allowed
             foreach (var rosterGroup in this.GetConfiguration().GetRosterGroups().Where(g => !g.IsReadOnly()))
             {
-                // An editable roster counts as overlapping only when its end is on or before
-                // lastDate and its start is on or after firstDate.
-                if (rosterGroup.GetEndDate() <= lastDate && rosterGroup.GetStartDate() >= firstDate)
+                // An editable roster counts as overlapping only when its first date is on or before
+                // lastDate and its last date is on or after firstDate.
+                if (rosterGroup.GetFirstDate() <= lastDate && rosterGroup.GetLastDate() >= firstDate)
                 {
                     MessageDialogs.ShowWarningFormatted(ResourceStrings.RosterDateOverlapping, new[] { rosterGroup.GetName() });
                     return false;
@@ -333,8 +333,8 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
 
         // Prepare the rules of the adjoining rosters and of the template
         var list = new RosterGroup[] {
-            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsReadOnly() && (firstDate - g.GetStartDate()).Days == 1),
-            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsReadOnly() && (g.GetEndDate() - lastDate).Days == 1)
+            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsReadOnly() && (firstDate - g.GetLastDate()).Days == 1),
+            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsReadOnly() && (g.GetFirstDate() - lastDate).Days == 1)
         }.ToList();
 
         // The template joins the neighbours only for the two template types. Otherwise it is null

@@ -265,7 +265,7 @@ internal sealed class ScheduleTask : ProcessorBase
             if (schedule.GetCreatedDate() != schedule.GetFirstShift().GetDate())
             {
                 RosterGroup previousGroup = document.GetSchedules().FirstOrDefault(
-                    group => (schedule.GetCreatedDate() - group.GetStartDate()).Days == 1 && !group.IsReadOnly());
+                    group => (schedule.GetCreatedDate() - group.GetLastDate()).Days == 1 && !group.IsReadOnly());
                 if (previousGroup != null)
                 {
                     PayCalculator.PrepareRosterRules(previousGroup);

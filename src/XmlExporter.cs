@@ -91,7 +91,7 @@ internal sealed class XmlExporter : ReportBase2
     {
         writer.WriteStartElement("Agreement");
         writer.WriteAttributeString("Id", group.GetName());
-        writer.WriteAttributeString("StartDate", DateTimeExtensions.ToFormattedDate(group.GetEndDate(), DateFormat.Export));
+        writer.WriteAttributeString("StartDate", DateTimeExtensions.ToFormattedDate(group.GetFirstDate(), DateFormat.Export));
         writer.WriteStartElement("Periods");
 
         // get all teams
@@ -127,11 +127,11 @@ internal sealed class XmlExporter : ReportBase2
         foreach (Booking booking in session.GetOwner().GetFilteredItems())
         {
             // rule out any time off outside agreement period
-            if (booking.GetEnd().Date < group.GetEndDate())
+            if (booking.GetEnd().Date < group.GetFirstDate())
             {
                 continue;
             }
-            else if (booking.GetStart().Date > group.GetStartDate())
+            else if (booking.GetStart().Date > group.GetLastDate())
             {
                 continue;
             }
