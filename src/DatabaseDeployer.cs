@@ -71,7 +71,7 @@ internal sealed class DatabaseDeployer : ImportService
     /// </summary>
     public ValidationReport LoadDocument(Document2 document, string path, string userName)
     {
-        string connectionString = DatabaseHelper.BuildDatabasePath(path, document.GetPassword());
+        string connectionString = DatabaseHelper.BuildTempPathConnectionString(path, document.GetPassword());
 
         if (!File.Exists(path))
         {
@@ -105,7 +105,7 @@ internal sealed class DatabaseDeployer : ImportService
             // can pass it to the error log. The finally block clears it on every outcome.
             SetLastMessage(string.Format(ResourceStrings.grv(2000302566), group.GetHost().GetFilePath()));
 
-            using (var con = new SqlCeConnection(DatabaseHelper.BuildDatabasePath(group.GetHost().GetFilePath(), group.GetHost().GetPassword())))
+            using (var con = new SqlCeConnection(DatabaseHelper.BuildTempPathConnectionString(group.GetHost().GetFilePath(), group.GetHost().GetPassword())))
             {
                 con.Open();
                 DataAccess.SetConnection(con);

@@ -22,7 +22,7 @@ internal static class DatabaseHelper
     /// A null or empty password falls back to the default decrypted in the static constructor.
     /// Other values are decrypted first. The temp folder becomes the third format argument.
     /// </summary>
-    public static string BuildDatabasePath(string path, string password)
+    public static string BuildTempPathConnectionString(string path, string password)
     {
         try
         {
@@ -289,8 +289,8 @@ internal static class DatabaseHelper
 
         if (document.GetPassword() != document.GetNewPassword())
         {
-            string target = BuildDatabasePath(path, document.GetNewPassword());
-            string source = BuildDatabasePath(path, document.GetPassword());
+            string target = BuildTempPathConnectionString(path, document.GetNewPassword());
+            string source = BuildTempPathConnectionString(path, document.GetPassword());
 
             try
             {

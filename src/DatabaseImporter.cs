@@ -67,7 +67,7 @@ internal sealed class DatabaseImporter : DocumentService
     public ResultLog ValidateAndImport(EntityCatalog catalog, string filePath, string suffix)
     {
         // Despite its name this value is used as the connection string when the catalog is loaded.
-        string connectionString = SqlCeDatabaseHelper.BuildTempDatabasePath(filePath, catalog.GetPrefix());
+        string connectionString = SqlCeDatabaseHelper.BuildTempPathConnectionString(filePath, catalog.GetPrefix());
         if (!File.Exists(filePath))
         {
             return new ResultLog(new ErrorMessage(Strings.Get(607511437), new string[] { filePath }));
@@ -118,11 +118,11 @@ internal sealed class DatabaseImporter : DocumentService
             // neither file exists no connection is opened.
             if (File.Exists(folder.Navigator().GetSubtitle()))
             {
-                connection = new SqlCeConnection(SqlCeDatabaseHelper.BuildTempDatabasePath(folder.Navigator().GetSubtitle(), folder.Navigator().GetPrefix()));
+                connection = new SqlCeConnection(SqlCeDatabaseHelper.BuildTempPathConnectionString(folder.Navigator().GetSubtitle(), folder.Navigator().GetPrefix()));
             }
             else if (File.Exists(folder.Navigator().GetDescription()))
             {
-                connection = new SqlCeConnection(SqlCeDatabaseHelper.BuildTempDatabasePath(folder.Navigator().GetDescription(), folder.Navigator().GetPrefix()));
+                connection = new SqlCeConnection(SqlCeDatabaseHelper.BuildTempPathConnectionString(folder.Navigator().GetDescription(), folder.Navigator().GetPrefix()));
             }
             else
             {

@@ -142,7 +142,7 @@ internal sealed class SqlCeFileValidator : SOLMERENRosterUtil
 	{
 		try
 		{
-			string connString = DatabaseHelper.BuildDatabasePath(sqlDB, file);
+			string connString = DatabaseHelper.BuildTempPathConnectionString(sqlDB, file);
 
 			using (SqlCeConnection conn = new SqlCeConnection(connString))
 			{

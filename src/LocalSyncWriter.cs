@@ -397,7 +397,7 @@ internal sealed class LocalSyncWriter : ProfileSource {
         ResultLog result = new ResultLog();
         try {
             // This opens the temporary database path, not the one built in SavePage.
-            string connectionString = SqlCeDatabaseHelper.BuildTempDatabasePath(catalog.GetSubtitle(), catalog.GetPrefix());
+            string connectionString = SqlCeDatabaseHelper.BuildTempPathConnectionString(catalog.GetSubtitle(), catalog.GetPrefix());
             using (SqlCeConnection connection = new SqlCeConnection(connectionString)) {
                 string query = Strings.atg(607485493);
                 SqlCeCommand command = new SqlCeCommand(query, connection);

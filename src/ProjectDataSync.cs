@@ -326,7 +326,7 @@ internal sealed class ProjectDataSync : RelationWriter {
     /// result. The filled table stays usable after the connection is closed.
     /// </summary>
     public DataTable QueryTable(TimeBlock block, Document2 document) {
-        string connectionString = DatabaseHelper.BuildDatabasePath(
+        string connectionString = DatabaseHelper.BuildTempPathConnectionString(
             document.GetFilePath(), document.GetFilePath());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString)) {
             connection.Open();

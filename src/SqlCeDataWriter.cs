@@ -288,7 +288,7 @@ internal sealed class SqlCeDataWriter : CustomerSource
 
     public DataTable QueryTable(ScheduleEntry schedule, EntityCatalog roster)
     {
-        string connectionstring = SqlCeDatabaseHelper.BuildTempDatabasePath(roster.GetSubtitle(), roster.GetPrefix());
+        string connectionstring = SqlCeDatabaseHelper.BuildTempPathConnectionString(roster.GetSubtitle(), roster.GetPrefix());
         using (SqlCeConnection connection = new SqlCeConnection(connectionstring))
         {
             connection.Open();

@@ -14,7 +14,7 @@ internal sealed class SqlCeDatabaseHelper
         defaultPassword = CryptoHelper.DecryptTripleDes(savedMdp, Strings.atg(607513489), Strings.atg(607513522));
     }
 
-    public static string BuildTempDatabasePath(string file, string mdp)
+    public static string BuildTempPathConnectionString(string file, string mdp)
     {
         try
         {
@@ -230,8 +230,8 @@ internal sealed class SqlCeDatabaseHelper
 
         if (catalog.GetPrefix() != catalog.GetSuffix())
         {
-            string tempFileConnectionString = BuildTempDatabasePath(file, catalog.GetSuffix());
-            string mainFileConnectionString = BuildTempDatabasePath(file, catalog.GetPrefix());
+            string tempFileConnectionString = BuildTempPathConnectionString(file, catalog.GetSuffix());
+            string mainFileConnectionString = BuildTempPathConnectionString(file, catalog.GetPrefix());
 
             try
             {

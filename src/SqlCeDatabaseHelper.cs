@@ -13,7 +13,7 @@ internal sealed class SqlCeDatabaseHelper : DataContext {
     public bool QueryScalarMatches(string filePath, string password, string version) {
         string statement = default;
         ErrorLog.SetLastMessage(string.Format(ResourceStrings.GetString(2000338973), filePath));
-        string connectionString = DatabaseHelper.BuildDatabasePath(filePath, password);
+        string connectionString = DatabaseHelper.BuildTempPathConnectionString(filePath, password);
         System.Data.SqlServerCe.SqlCeConnection conn = new System.Data.SqlServerCe.SqlCeConnection(connectionString);
         try {
             conn.Open();

@@ -23,9 +23,9 @@ internal sealed class SqlCeMigrationRunner : ActionBase {
 
     sql = "SELECT VALUE FROM Infos WHERE Name = 'Version'";
 
-    // This check opens the file through the path returned by BuildTempDatabasePath, while
+    // This check opens the file through BuildTempPathConnectionString, while
     // UpgradeDatabase uses BuildConnectionString on the same file.
-    var connectionString = SqlCeDatabaseHelper.BuildTempDatabasePath(dataSource, password);
+    var connectionString = SqlCeDatabaseHelper.BuildTempPathConnectionString(dataSource, password);
 
     // A missing or unreadable version row makes the cast or the comparison throw, and nothing here
     // catches it, so the caller sees the exception.

@@ -799,7 +799,7 @@ internal sealed class SyncEngine : DataService
 
         try
         {
-            string connectionString = DatabaseHelper.BuildDatabasePath(document.GetFilePath(), document.GetPassword());
+            string connectionString = DatabaseHelper.BuildTempPathConnectionString(document.GetFilePath(), document.GetPassword());
 
             using (SqlCeConnection connection = new SqlCeConnection(connectionString))
             {
