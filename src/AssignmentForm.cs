@@ -12,9 +12,9 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         InitializeComponent();
         HiddenLayout.Place(this);
 
-        // The same GetTheme().IsReadOnly() flag also picks the minute-step picker mode further down, so
+        // The same GetTheme().IsTemplate() flag also picks the minute-step picker mode further down, so
         // the date style and time step change together.
-        m_DateFormat = GetTheme().IsReadOnly() ? DateFormat.DayOfWeekBritishNumeral : DateFormat.DayOfWeekAmericanNumeral;
+        m_DateFormat = GetTheme().IsTemplate() ? DateFormat.DayOfWeekBritishNumeral : DateFormat.DayOfWeekAmericanNumeral;
 
         // Keep this at 20: the employee name copied in when an employee is selected is truncated
         // to the same length.
@@ -49,7 +49,7 @@ sealed partial class AssignmentForm : ValidatedUserControl {
         GetTooltipTexts().Add(ucTimePeriod, Phrases.Time);
         GetTooltipTexts().Add(cmbProviders, Phrases.Location);
         GetTooltipTexts().Add(btnProvidersAdd, Phrases.ssProvider_TextChanged_Add);
-        if (GetTheme().IsReadOnly())
+        if (GetTheme().IsTemplate())
             ucTimePeriod.SetSelectionMode(PickerMode.MinuteStep);
         else
             ucTimePeriod.SetSelectionMode(PickerMode.FiveMinutes);

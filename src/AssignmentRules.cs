@@ -141,7 +141,7 @@ internal static class AssignmentRules
         {
             flags |= AccessFlags.ShortBreak;
         }
-        if (!booking.GetSchedule().GetGroup().IsReadOnly())
+        if (!booking.GetSchedule().GetGroup().IsTemplate())
         {
             if (session.GetOwner().HasItemSpanning(booking.GetPeriod()))
             {

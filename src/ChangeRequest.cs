@@ -64,7 +64,7 @@ sealed class ChangeRequest : ProcessorBase
                     followUp = new BookDayCommand(day.GetDate().AddDays(1), day.GetGroup());
                     needsNextDay = true;
                 }
-                else if (!day.GetGroup().IsReadOnly())
+                else if (!day.GetGroup().IsTemplate())
                 {
                     //look for the group that starts on the following day
                     RosterGroup[] groups = day.GetGroup().GetHost().GetGroups();

@@ -401,7 +401,7 @@ internal sealed class DatabaseDeployer : ImportService
                 // the current group's first shift. With a previous group, the current group's
                 // last-shift bookings go to the previous group's first-shift list. Both groups are
                 // locked afterwards.
-                if (document.GetCurrentGroup() != null && !document.GetCurrentGroup().IsReadOnly())
+                if (document.GetCurrentGroup() != null && !document.GetCurrentGroup().IsTemplate())
                 {
                     RosterGroup next = document.GetCurrentGroup().GetNextGroup();
                     RosterGroup previous = document.GetCurrentGroup().GetPreviousGroup();
@@ -452,7 +452,7 @@ internal sealed class DatabaseDeployer : ImportService
         Views.LoadSubtrees(group);
 
         group.SetHasShifts(true);
-        if (group.IsReadOnly())
+        if (group.IsTemplate())
         {
             group.SetLocked(true);
         }

@@ -20,7 +20,7 @@ internal sealed partial class DateSelectionView : ValidatedUserControl
     {
         InitializeComponent();
         // Read-only themes list dates in the long format.
-        if (GetTheme().IsReadOnly())
+        if (GetTheme().IsTemplate())
             dateFormat = DateFormat.Long;
         LoadDates();
         GetHelpButton().Visible = false;
@@ -130,12 +130,12 @@ internal sealed partial class DateSelectionView : ValidatedUserControl
         // The previous neighbour is used only when it is not read-only. A negative index leaves
         // both neighbours null.
         if (index > 0)
-            if (!GetTheme().GetHost().GetGroups()[index - 1].IsReadOnly())
+            if (!GetTheme().GetHost().GetGroups()[index - 1].IsTemplate())
                 previousGroup = GetTheme().GetHost().GetGroups()[index - 1];
         int nextIndex = EnumerableExtensions.IndexOfItem<RosterGroup>(GetTheme().GetHost().GetGroups(), GetTheme());
         if (nextIndex >= 0)
             if (nextIndex < GetTheme().GetHost().GetGroups().Length - 1)
-                if (!GetTheme().GetHost().GetGroups()[nextIndex + 1].IsReadOnly())
+                if (!GetTheme().GetHost().GetGroups()[nextIndex + 1].IsTemplate())
                     nextGroup = GetTheme().GetHost().GetGroups()[nextIndex + 1];
         ItemSource batch = new ItemSource(LocalizedText.GetTextUnflagged(ResourceStrings.GetString(2000400941), new string[] { GetTheme().GetName() }));
         foreach (System.Windows.Forms.ListViewItem listViewItem in dateListView.CheckedItems)
@@ -146,7 +146,7 @@ internal sealed partial class DateSelectionView : ValidatedUserControl
             {
                 DateTime dateTime = (DateTime)listViewItem.Tag;
                 bool flag = true;
-                if (!GetTheme().IsReadOnly())
+                if (!GetTheme().IsTemplate())
                 {
                     // For editable themes, a day on or before the previous group's start is
                     // skipped with a warning. So is a day on or after the next group's end.

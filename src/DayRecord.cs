@@ -213,7 +213,7 @@ sealed class DayRecord : Record
 
       // At the group's last day, a read-only group ends the chain. Otherwise the host's next group
       // supplies its first day, with no date gap check.
-      if (!GetGroup().IsReadOnly())
+      if (!GetGroup().IsTemplate())
       {
         RosterGroup nextGroup = GetGroup().GetHost().GetNextSchedule(GetGroup());
         if (nextGroup != null && nextGroup.HasShifts())
@@ -247,7 +247,7 @@ sealed class DayRecord : Record
 
       // At the group's first day, the previous group's last day is returned without any date
       // check.
-      if (!GetGroup().IsReadOnly())
+      if (!GetGroup().IsTemplate())
       {
         RosterGroup previousGroup = GetGroup().GetHost().GetPreviousSchedule(GetGroup());
         if (previousGroup != null)
@@ -262,7 +262,7 @@ sealed class DayRecord : Record
   public string GetDateLabel()
   {
     // Read-only groups show the long date, and all others show the short one.
-    if (GetGroup() != null && GetGroup().IsReadOnly())
+    if (GetGroup() != null && GetGroup().IsTemplate())
     {
       return DateTimeExtensions.ToFormattedDate(date, DateFormat.LongDate);
     }

@@ -180,8 +180,8 @@ internal sealed class Document2
     public void SortGroups()
     {
         List<RosterGroup> all = groups.GetAll();
-        List<RosterGroup> readOnly = all.FindAll(group => group.IsReadOnly());
-        all.RemoveAll(group => group.IsReadOnly());
+        List<RosterGroup> readOnly = all.FindAll(group => group.IsTemplate());
+        all.RemoveAll(group => group.IsTemplate());
         all.Sort(RosterGroup.CompareByDate);
         all.InsertRange(0, readOnly);
         groups.Sort();
@@ -192,7 +192,7 @@ internal sealed class Document2
     /// </summary>
     public RosterGroup GetPreviousSchedule(RosterGroup group)
     {
-        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (group.GetCreatedDate() - candidate.GetLastDate()).Days == 1);
+        return GetGroups().FirstOrDefault(candidate => !candidate.IsTemplate() && (group.GetCreatedDate() - candidate.GetLastDate()).Days == 1);
     }
 
     /// <summary>
@@ -200,7 +200,7 @@ internal sealed class Document2
     /// </summary>
     public RosterGroup GetNextSchedule(RosterGroup group)
     {
-        return GetGroups().FirstOrDefault(candidate => !candidate.IsReadOnly() && (candidate.GetCreatedDate() - group.GetLastDate()).Days == 1);
+        return GetGroups().FirstOrDefault(candidate => !candidate.IsTemplate() && (candidate.GetCreatedDate() - group.GetLastDate()).Days == 1);
     }
     #endregion
 

@@ -85,7 +85,7 @@ sealed class DocumentSyncForm : ValidatedUserControl
         var personnel = GetConfiguration().GetGroups();
 
         // Read-only groups are never offered, so they can never be sent to head office.
-        foreach (RosterGroup p in personnel.Where(g => !g.IsReadOnly()))
+        foreach (RosterGroup p in personnel.Where(g => !g.IsTemplate()))
         {
             dlgPersonnel.Items.Add(new SelectableItem<RosterGroup>(p, p.GetName()));
         }

@@ -79,7 +79,7 @@ sealed class ExcelScheduleWriter : ExcelSectionWriter
         {
             String head = DateTimeExtensions.ToFormattedDate(rev.GetDate(), DateFormat.Ordinal);
 
-            if (!iq.IsReadOnly())
+            if (!iq.IsTemplate())
             {
                 head = head + IXmlRosterStatics.StrCellValueVertialCrossDot_Trap + rev.FormatDate(DateFormat.DayOfWeek);
             }

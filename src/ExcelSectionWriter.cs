@@ -167,7 +167,7 @@ internal abstract class ExcelSectionWriter : ReportBase3, ReportBase2
 		{
 			worksheet.Column(column).Width = ReportBase3.RoundTime(10.0);
 			worksheet.Cells[headerRow, column].Value = day.GetDateText();
-			if (!group.IsReadOnly())
+			if (!group.IsTemplate())
 			{
 				// Read-only groups leave the short date blank, but the cell is still filled and
 				// styled.

@@ -26,7 +26,7 @@ sealed class ItemBindingTask : ProcessorBase
 		{
 			return;
 		}
-		if (!record.GetGroup().IsReadOnly())
+		if (!record.GetGroup().IsTemplate())
 		{
 			RosterGroup previous = record.GetGroup().GetPreviousGroup();
 			if (previous != null && previous.HasShifts() && previous.GetFirstShift().GetAllEntries().Count > 0)

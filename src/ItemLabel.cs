@@ -37,7 +37,7 @@ internal sealed class ItemLabel : GradientLabel
 	/// </summary>
 	public void UpdateText()
 	{
-		if (GetItem().GetGroup().IsReadOnly())
+		if (GetItem().GetGroup().IsTemplate())
 			this.Text = GetItem().FormatDate(DateFormat.Compact);
 		else
 			this.Text = GetItem().FormatDate(DateFormat.Standard);

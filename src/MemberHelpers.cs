@@ -143,7 +143,7 @@ internal static class MemberHelpers
     public static string FormatLineRange(ReportRequest request, RosterGroup group, List<DayRecord> days, int pageIndex, int pageCount)
     {
         string text;
-        if (group.IsReadOnly())
+        if (group.IsTemplate())
         {
             text = LocalizedText.LookupTextOther(ResourceStrings.grv(2000301733), group.GetName());
 
@@ -167,7 +167,7 @@ internal static class MemberHelpers
             return LocalizedText.LookupTextOther(ResourceStrings.grv(2000302016));
         }
 
-        return LocalizedText.LookupTextOther(group.IsReadOnly() ? ResourceStrings.grv(2000301994) : ResourceStrings.grv(2000301814), group.GetName());
+        return LocalizedText.LookupTextOther(group.IsTemplate() ? ResourceStrings.grv(2000301994) : ResourceStrings.grv(2000301814), group.GetName());
     }
 
     public static List<WorkspaceSession> GetSortedMembers(RosterGroup group)

@@ -167,7 +167,7 @@ internal abstract class ReportBuilder : ReportBase2
         {
             cell = tableHeaderRow.Cells[jdx++];
             cell.AddParagraph(day.GetDateText()).Format.Font.Color = DocumentExtensions.ToMigraColor(GetPalette().GetSecondaryColor());
-            if (!currentGroup.IsReadOnly())
+            if (!currentGroup.IsTemplate())
             {
                 cell.AddParagraph(day.FormatDate(DateFormat.DayName)).Format.Font.Color = DocumentExtensions.ToMigraColor(GetPalette().GetAccentColor());
             }

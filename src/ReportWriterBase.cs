@@ -308,7 +308,7 @@ internal abstract class ReportWriterBase : ReportBase2
 
             writer.RenderEndTag();
             // The short date is shown under the date text only for groups that are not read-only.
-            if (!file.IsReadOnly())
+            if (!file.IsTemplate())
             {
                 writer.WriteBreak();
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Color, Extensions2.ToHtml(GetStyle().GetAccentColor()));

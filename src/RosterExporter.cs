@@ -43,14 +43,14 @@ internal sealed class RosterExporter : ConstraintWriter
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
                 Guid groupGuid = group.GetRowGuid();
-                group.SetDatabaseId(DataAccess.InsertGroup(name, group.IsReadOnly(), group.GetSortOrder(), group.GetCreatedDate(),
+                group.SetDatabaseId(DataAccess.InsertGroup(name, group.IsTemplate(), group.GetSortOrder(), group.GetCreatedDate(),
                     group.GetFirstDate(), group.GetLastDate(), parentId, groupGuid.ToString()));
             }
             else if (group.IsModified())
             {
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
-                DataAccess.UpdateGroup(group.GetDatabaseId(), name, group.IsReadOnly(), group.GetCreatedDate(),
+                DataAccess.UpdateGroup(group.GetDatabaseId(), name, group.IsTemplate(), group.GetCreatedDate(),
                     group.GetFirstDate(), group.GetLastDate(), parentId);
             }
             group.SetLastModified(DataAccess.GetTimestamp(ResourceStrings.grv(2000302309), ResourceStrings.grv(2000338465), group.GetDatabaseId()));
@@ -228,7 +228,7 @@ internal static class PayCalculator
                 decimal pay = session.GetOwner().GetSalary().Value * (decimal)weeklyHours
                     * ((group.GetLastDate() - group.GetFirstDate()).Days + 1) / 7;
                 // Read-only groups keep the full amount with no booking deductions.
-                if (!group.IsReadOnly())
+                if (!group.IsTemplate())
                 {
                     foreach (Booking booking in session.GetOwner().GetFilteredItems().Where(b => !b.GetEntry().IsActive()))
                         pay -= session.GetOwner().GetSalary().Value * (decimal)CalculateHolidayHours(booking, group);
@@ -255,7 +255,7 @@ internal static class PayCalculator
             if (!report.IsDirty())
                 throw new ResultException(report);
         }
-        if (group.IsLocked() || group.IsReadOnly())
+        if (group.IsLocked() || group.IsTemplate())
             return;
         RosterGroup nextGroup = group.GetNextGroup();
         if (nextGroup != null)

@@ -532,7 +532,7 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
 
         foreach (DayRecord day in days)
         {
-            DateFormat format = day.GetGroup().IsReadOnly() ? DateFormat.WeekdayOnly : DateFormat.WeekdayAndDate;
+            DateFormat format = day.GetGroup().IsTemplate() ? DateFormat.WeekdayOnly : DateFormat.WeekdayAndDate;
             string header_name = DateTimeExtensions.ToFormattedDate( day.GetDate(), format );
 
             _rosterDataGrid.Columns.Add(new RosterColumn()

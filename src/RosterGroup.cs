@@ -71,29 +71,29 @@ internal sealed class RosterGroup : Record
         return GetSortOrder();
     }
 
-    public bool IsReadOnly()
+    public bool IsTemplate()
     {
         return readOnly;
     }
 
     public bool IsVariableWeek()
     {
-        return IsReadOnly();
+        return IsTemplate();
     }
 
     public bool IsAbbreviated()
     {
-        return IsReadOnly();
+        return IsTemplate();
     }
 
     public bool IsExtended()
     {
-        return IsReadOnly();
+        return IsTemplate();
     }
 
     public bool IsEmpty()
     {
-        return IsReadOnly();
+        return IsTemplate();
     }
 
     /// <summary>
@@ -408,7 +408,7 @@ internal sealed class RosterGroup : Record
     /// </summary>
     public bool IsTokenIgnored()
     {
-        return IsReadOnly();
+        return IsTemplate();
     }
 
     /// <summary>
@@ -433,7 +433,7 @@ internal sealed class RosterGroup : Record
     /// </summary>
     private void NumberRepeatedWeekdays()
     {
-        if (IsReadOnly() && GetSortOrder() > 7)
+        if (IsTemplate() && GetSortOrder() > 7)
         {
             Dictionary<DayOfWeek, int> counts = new Dictionary<DayOfWeek, int>();
             foreach (DayRecord day in activeShifts)

@@ -301,7 +301,7 @@ internal static class SaveExporter
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000290922), DateTimeExtensions.ToShortDate(roster.GetFirstDate()));
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000289901), DateTimeExtensions.ToShortDate(roster.GetLastDate()));
             XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000337485), roster.GetName());
-            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000338552), roster.IsReadOnly() ? ResourceStrings.grv(2000305050) : ResourceStrings.grv(2000337471));
+            XmlNodeExtensions.AppendAttribute(xmlNode, ResourceStrings.grv(2000338552), roster.IsTemplate() ? ResourceStrings.grv(2000305050) : ResourceStrings.grv(2000337471));
             return;
         }
 

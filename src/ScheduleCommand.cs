@@ -54,7 +54,7 @@ internal sealed class ScheduleCommand : ProcessorBase
 				this.followUpCommand = new BookDayCommand(filter.booking.GetDate().AddDays(1.0), filter.booking.GetGroup());
 				flag = true;
 			}
-			else if (!filter.booking.GetGroup().IsReadOnly())
+			else if (!filter.booking.GetGroup().IsTemplate())
 			{
 				// On the group's last day, the carry goes to the host's group that starts the
 				// following day. This is skipped if the current group is read-only.

@@ -60,21 +60,21 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
 
         // Select the current group unless it is read-only
         var selectGroup = this.GetTheme() != null 
-                        && !this.GetTheme().IsReadOnly() 
+                        && !this.GetTheme().IsTemplate() 
                         ? this.GetTheme() : null;
 
         // Read-only groups go to the team list and editable groups to the individual list. Only
         // the individual list can preselect the current group.
         ComboHelper.FillComboBox(
             this.cbTeam,
-            this.GetConfiguration().GetRosterGroups().Where(g => g.IsReadOnly()),
+            this.GetConfiguration().GetRosterGroups().Where(g => g.IsTemplate()),
             g => g.GetName(),
             null,
             false);
 
         ComboHelper.FillComboBox(
             this.cbIndividual,
-            this.GetConfiguration().GetRosterGroups().Where(g => !g.IsReadOnly()),
+            this.GetConfiguration().GetRosterGroups().Where(g => !g.IsTemplate()),
             g => g.GetName(),
             selectGroup,
             false);
@@ -319,7 +319,7 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
         if (!this.cbStartingWeek.Checked)
         {
             // Overlapping rosters are not allowed
-            foreach (var rosterGroup in this.GetConfiguration().GetRosterGroups().Where(g => !g.IsReadOnly()))
+            foreach (var rosterGroup in this.GetConfiguration().GetRosterGroups().Where(g => !g.IsTemplate()))
             {
                 // An editable roster counts as overlapping only when its first date is on or before
                 // lastDate and its last date is on or after firstDate.
@@ -333,8 +333,8 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
 
         // Prepare the rules of the adjoining rosters and of the template
         var list = new RosterGroup[] {
-            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsReadOnly() && (firstDate - g.GetLastDate()).Days == 1),
-            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsReadOnly() && (g.GetFirstDate() - lastDate).Days == 1)
+            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsTemplate() && (firstDate - g.GetLastDate()).Days == 1),
+            this.GetConfiguration().GetRosterGroups().FirstOrDefault(g => !g.IsTemplate() && (g.GetFirstDate() - lastDate).Days == 1)
         }.ToList();
 
         // The template joins the neighbours only for the two template types. Otherwise it is null

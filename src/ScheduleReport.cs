@@ -105,7 +105,7 @@ internal sealed class ScheduleReport : ReportBase
                                 row[ResourceStrings.GetString(2000338514)] = group.GetName();
                                 row[ResourceStrings.GetString(2000338525)] = booking.GetTitle();
                                 row[ResourceStrings.GetString(2000338509)] = booking.GetSchedule().GetDate();
-                                row[ResourceStrings.GetString(2000338552)] = group.IsReadOnly();
+                                row[ResourceStrings.GetString(2000338552)] = group.IsTemplate();
 
                                 table.Rows.Add(row);
                             }
@@ -146,7 +146,7 @@ internal sealed class ScheduleReport : ReportBase
         var slots = new List<TimeWindow>();
         foreach (RosterGroup current in document.GetGroups())
         {
-            if (current.IsReadOnly())
+            if (current.IsTemplate())
             {
                 continue;
             }

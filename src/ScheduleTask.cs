@@ -258,14 +258,14 @@ internal sealed class ScheduleTask : ProcessorBase
         }
 
         // Read-only periods skip all linking with neighbouring periods.
-        if (!schedule.IsReadOnly())
+        if (!schedule.IsTemplate())
         {
             // Adds a shift on the created date when the period starting one day earlier ends with
             // an overnight entry. TimeSpan.Days counts whole days only.
             if (schedule.GetCreatedDate() != schedule.GetFirstShift().GetDate())
             {
                 RosterGroup previousGroup = document.GetSchedules().FirstOrDefault(
-                    group => (schedule.GetCreatedDate() - group.GetLastDate()).Days == 1 && !group.IsReadOnly());
+                    group => (schedule.GetCreatedDate() - group.GetLastDate()).Days == 1 && !group.IsTemplate());
                 if (previousGroup != null)
                 {
                     PayCalculator.PrepareRosterRules(previousGroup);
@@ -279,7 +279,7 @@ internal sealed class ScheduleTask : ProcessorBase
             // A following period that does not yet have a shift on its created date gets one
             // through BookDayCommand.
             RosterGroup followingGroup = document.GetSchedules().FirstOrDefault(
-                group => !group.IsReadOnly() && (group.GetCreatedDate() - schedule.GetLastShift().GetDate()).Days == 1);
+                group => !group.IsTemplate() && (group.GetCreatedDate() - schedule.GetLastShift().GetDate()).Days == 1);
             if (followingGroup != null)
             {
                 PayCalculator.PrepareRosterRules(followingGroup);
@@ -376,7 +376,7 @@ internal sealed class ScheduleTask : ProcessorBase
 
                 // On a first day that directly follows the previous period, the day window starts
                 // earlier to cover that owner's overnight entries which run outside their own day.
-                if (!schedule.IsReadOnly() && day == schedule.GetFirstShift() && previousSchedule != null && day.IsOneDayAfter(previousSchedule.GetLastShift()))
+                if (!schedule.IsTemplate() && day == schedule.GetFirstShift() && previousSchedule != null && day.IsOneDayAfter(previousSchedule.GetLastShift()))
                 {
                     foreach (Booking2 entry in previousSchedule.GetLastShift().GetActiveEntries())
                     {
@@ -417,7 +417,7 @@ internal sealed class ScheduleTask : ProcessorBase
                                 // Placement is refused when the owner already has an item after
                                 // the window. On the last day, overnight entries must also fit
                                 // around the next period's first shift.
-                                if (!schedule.IsReadOnly() && session.GetOwner().HasItemAfter(window))
+                                if (!schedule.IsTemplate() && session.GetOwner().HasItemAfter(window))
                                 {
                                     canPlace = false;
                                 }

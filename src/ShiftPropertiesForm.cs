@@ -221,7 +221,7 @@ internal sealed class ShiftPropertiesForm : ValidatedUserControl, IEditorView {
         this.tree.BeginUpdate();
         this.tree.Nodes.Clear();
         // A read-only theme shows days in compact date format.
-        DateFormat format = this.GetTheme().IsReadOnly() ? DateFormat.Compact : DateFormat.Full;
+        DateFormat format = this.GetTheme().IsTemplate() ? DateFormat.Compact : DateFormat.Full;
         foreach (DayRecord day in this.booking.GetSchedule().GetGroup().GetShifts()) {
             // Top-level nodes carry a DayRecord in Tag, and child nodes carry a Booking2. Only
             // active entries are listed.

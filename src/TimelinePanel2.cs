@@ -146,7 +146,7 @@ sealed class TimelinePanel2 : Panel
                 // once per day of the period.
                 if (index == 0 || (h == 0 && index > 0))
                 {
-                    var format = this.GetSchedule().GetSchedule().GetGroup().IsReadOnly() ? DateFormat.WeekdayAndDate : DateFormat.ShortDate;
+                    var format = this.GetSchedule().GetSchedule().GetGroup().IsTemplate() ? DateFormat.WeekdayAndDate : DateFormat.ShortDate;
                     Label lb = new Label() { AutoSize = true, Location = new Point(10, Y0 + index * this.PixelsPerHour) };
                     lb.Text = DateTimeExtensions.ToFormattedDate(dt, format);
                     Controls.Add(lb);
@@ -281,7 +281,7 @@ sealed class TimelinePanel2 : Panel
 
                 continue;
             }
-            else if (!GetSchedule().GetSchedule().GetGroup().IsReadOnly())
+            else if (!GetSchedule().GetSchedule().GetGroup().IsTemplate())
             {
                 // Blocked times are checked only when the group is not read-only.
                 if (s.GetOwner().IsBlockedTimeInclusive(tsRange))

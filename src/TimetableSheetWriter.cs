@@ -54,7 +54,7 @@ internal sealed class TimetableSheetWriter : ExcelSectionWriter
 
             range = GetCellRange(headingRow + 1, column, headingRow + 1, column + laneWidth - 1);
             ExcelRangeExtensions.MergeRange(range);
-            if (!group.IsReadOnly())
+            if (!group.IsTemplate())
                 worksheet.Cells[headingRow + 1, column].Value = day.FormatDate(DateFormat.Heading);
 
             range.Style.HorizontalAlignment = ExcelHorizontalAlignment.Center;

@@ -51,7 +51,7 @@ internal static class WorkflowActions {
     if (day.GetAllEntries().Count>0) {
       DayRecord previous=day.GetPreviousDay();
       MessageDialogs.ShowWarningFormatted(ResourceStrings.grv(2000417735),new[] {
-        previous.GetGroup().IsReadOnly()?previous.GetDateText():DateTimeExtensions.ToFormattedDate(previous.GetDate(),DateFormat.LongFormatWithDayOfWeek)
+        previous.GetGroup().IsTemplate()?previous.GetDateText():DateTimeExtensions.ToFormattedDate(previous.GetDate(),DateFormat.LongFormatWithDayOfWeek)
       });
       return;
     }
