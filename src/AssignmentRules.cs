@@ -173,7 +173,7 @@ internal static class AssignmentRules
         {
             flags |= AccessFlags.Unavailable;
         }
-        if (session.IsEnabled())
+        if (session.IsLocked())
         {
             flags |= AccessFlags.Locked;
         }

@@ -46,7 +46,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
     }
 
     /// <summary>
-    /// A left-button drag starts only when IsEnabled() is false, the list is not read-only,
+    /// A left-button drag starts only when IsLocked() is false, the list is not read-only,
     /// ContainsEmployee holds and IsBlocked is false. DoDragDrop blocks until the drop ends, and a None
     /// result resets the selection display. Double-click collapses the list before opening the
     /// fourth view. The context menu is built after layout resumes.
@@ -72,7 +72,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
             //ボタンが押されていない時はドラッグしない
             if (e.Button != System.Windows.Forms.MouseButtons.Left)
                 return;
-            if (this.GetRoster().IsEnabled())
+            if (this.GetRoster().IsLocked())
                 return;
             if (this.GetItemList().IsReadOnly())
                 return;
@@ -128,7 +128,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
         this.editTimeRangeMenuItem.Click += new System.EventHandler((sender, e) =>
         {
             Booking2 workspace = this.GetItemList().GetWorkspace();
-            if (this.GetRoster().IsEnabled()
+            if (this.GetRoster().IsLocked()
                 || this.GetItemList().IsReadOnly()
                 || this.GetRoster().GetOwnerRoot().IsBlocked(workspace))
             {
@@ -316,7 +316,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
     /// </summary>
     private void OnContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        bool canEdit = !(this.GetRoster().IsEnabled()
+        bool canEdit = !(this.GetRoster().IsLocked()
             || this.GetItemList().IsReadOnly()
             || this.GetRoster().GetOwnerRoot().IsBlocked(this.GetItemList().GetWorkspace()));
         foreach (ToolStripItem i in this.contextMenu.Items)
@@ -371,7 +371,7 @@ internal sealed class DraggableCell : System.Windows.Forms.Label
     private void OnShowDetailsClick(object sender, EventArgs e)
     {
         // Repeats the canEdit checks so the action stays guarded however it is invoked.
-        if (this.GetRoster().IsEnabled())
+        if (this.GetRoster().IsLocked())
         {
             return;
         }

@@ -413,7 +413,7 @@ internal sealed class EntryEditorForm : TextFormatPanel
             WorkspaceSession entry = lvi.Tag as WorkspaceSession;
             if (entry != null)
             {
-                if (entry.IsEnabled() || entry.GetOwnerRoot().IsFixed(this.GetCurrentEntity()))
+                if (entry.IsLocked() || entry.GetOwnerRoot().IsFixed(this.GetCurrentEntity()))
                 {
                     blocked = true;
                 }

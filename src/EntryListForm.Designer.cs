@@ -67,7 +67,7 @@ sealed class EntryListForm : TextFormatPanel {
 			}
 
 			WorkspaceSession acct = e.Item.Tag as WorkspaceSession;
-			if (acct == null || acct.IsEnabled() == false) {
+			if (acct == null || acct.IsLocked() == false) {
 
 				// Let the list draw it
 				e.DrawDefault = true;
@@ -568,7 +568,7 @@ sealed class EntryListForm : TextFormatPanel {
 		if (acct != null) {
 
 			/* Toggle the state */
-			ToggleStateCommand cmd = new ToggleStateCommand(acct, !acct.IsEnabled());
+			ToggleStateCommand cmd = new ToggleStateCommand(acct, !acct.IsLocked());
 			CommandHistory.GetInstance().Execute(cmd);
 		}
 	} // void ToggleEmployeeState(object sender, EventArgs e)
@@ -613,7 +613,7 @@ sealed class EntryListForm : TextFormatPanel {
 			WorkspaceSession acct = this.GetSelectedSession();
 
 			/* Update the menu */
-			if (acct.IsEnabled() == false) {
+			if (acct.IsLocked() == false) {
 				this.copyAppointmentMenuItem.Text = this.FormatLabel(ResourceStrings.Get(2000292533), new string[0]);
 				this.copyAppointmentMenuItem.Image = ImageResources.ResourceBitmap01();
 			} else {

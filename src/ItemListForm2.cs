@@ -157,7 +157,7 @@ internal sealed partial class ItemListForm2 : TextFormatPanel
                     // Column 1 holds an empty sub-item, so the marker is its only content.
                     case 1:
                     {
-                        if (current.IsEnabled() == true)
+                        if (current.IsLocked() == true)
                         {
                             overlay = lvStaff.SmallImageList.Images[0];
                         }
@@ -263,7 +263,7 @@ internal sealed partial class ItemListForm2 : TextFormatPanel
             ListViewItem lvi = new ListViewItem(subItems);
             
             //set the text colors
-            if (entry.IsEnabled() == true || isOnAnnualLeave == true || isTokenAvailable == true)
+            if (entry.IsLocked() == true || isOnAnnualLeave == true || isTokenAvailable == true)
             {
                 // Red colours the whole row and takes precedence; orange only marks the contract
                 // cell, and only when no red condition holds.
@@ -680,7 +680,7 @@ internal sealed partial class ItemListForm2 : TextFormatPanel
             else if (column == SortColumn.Card)
             {
                 // For booleans false sorts before true.
-                result = lhs.IsEnabled().CompareTo(rhs.IsEnabled());
+                result = lhs.IsLocked().CompareTo(rhs.IsLocked());
             }
 
             if (reverseSort == false)

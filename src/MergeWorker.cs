@@ -56,7 +56,7 @@ internal sealed class MergeWorker
 
                         foreach (EmployeeRosterItem alphaShift in workPair.GetCurrentTask().GetEdges())
                         {
-                            if (alphaShift.GetEmployee().IsEnabled())
+                            if (alphaShift.GetEmployee().IsLocked())
                             {
                                 continue;
                             }
@@ -313,7 +313,7 @@ internal sealed class MergeWorker
 
         //Don't match locked shifts or enabled people.
         if (epsilon.GetAssignment().IsLocked() || v.GetAssignment().IsLocked() ||
-            delta.GetEmployee().IsEnabled() || identity.GetEmployee().IsEnabled())
+            delta.GetEmployee().IsLocked() || identity.GetEmployee().IsLocked())
         {
             return false;
         }

@@ -327,8 +327,8 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
         }
 
         // Assigning Checked raises CheckedChanged whenever the value differs.
-        _availableJobExists.Checked = GetRosterData().IsEnabled();
-        _imageLabel.Image = _imageList.Images[GetRosterData().IsEnabled() ? 0 : 1];
+        _availableJobExists.Checked = GetRosterData().IsLocked();
+        _imageLabel.Image = _imageList.Images[GetRosterData().IsLocked() ? 0 : 1];
     }
 
     /// <summary>
@@ -683,13 +683,13 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
         string msg = string.Empty;
         TimeWindow window = TimeWindow.Empty();
 
-        // The checks run in order: a locked shift, then an enabled roster, then a missing default
+        // The checks run in order: a locked shift, then a locked roster, then a missing default
         // window. The first one that fails supplies the warning.
         if ( itemCell.GetLinkedEntry().IsLocked() )
         {
             msg = ResourceStrings.GetString(2000317468);
         }
-        else if ( GetRosterData().IsEnabled() )
+        else if ( GetRosterData().IsLocked() )
         {
             msg = ResourceStrings.GetString(2000317454);
         }
@@ -949,8 +949,8 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
     {
         bool changed = false;
 
-        // While the roster is enabled, no pay is added at all.
-        if (GetRosterData().IsEnabled())
+        // While the roster is locked, no pay is added at all.
+        if (GetRosterData().IsLocked())
         {
             MessageDialogs.ShowWarningFormatted(ResourceStrings.GetString(2000317454), new string[0]);
             return;
@@ -1056,7 +1056,7 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
         {
             ToggleStateCommand command = new ToggleStateCommand( GetRosterData(), _availableJobExists.Checked );
             GetContext().GetCommandProcessor().Execute( command );
-            _imageLabel.Image = _imageList.Images[GetRosterData().IsEnabled() ? 0 : 1];
+            _imageLabel.Image = _imageList.Images[GetRosterData().IsLocked() ? 0 : 1];
         }
     }
 

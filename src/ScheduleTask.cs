@@ -338,7 +338,7 @@ internal sealed class ScheduleTask : ProcessorBase
             // Each source session becomes a new session for the same owner, with its enabled state
             // and a clone of its options.
             WorkspaceSession session = new WorkspaceSession(sourceSession.GetOwner());
-            session.SetEnabled(sourceSession.IsEnabled());
+            session.SetLocked(sourceSession.IsLocked());
             session.SetOptions(sourceSession.Options().Clone());
             if (!skipExport)
             {

@@ -161,7 +161,7 @@ internal static class SelectionState2
         }
         else
         {
-            if (target.IsEnabled())
+            if (target.IsLocked())
             {
                 var args1 = new string[1];
                 args1[0] = target.GetOwnerName();
@@ -240,7 +240,7 @@ internal static class SelectionState2
             {
                 // A list item dropped on a cell is a plain assignment, so only the dragged
                 // employee is checked.
-                if (from.IsEnabled())
+                if (from.IsLocked())
                 {
                     var args9 = new string[1];
                     args9[0] = from.GetOwnerName();
@@ -333,7 +333,7 @@ internal static class SelectionState2
             }
             else if (HasSelectedItem())
             {
-                if (resource.IsEnabled())
+                if (resource.IsLocked())
                 {
                     message = ResourceStrings.GetText(2000418372);
                 }

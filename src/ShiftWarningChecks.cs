@@ -145,7 +145,7 @@ internal static class ShiftWarningChecks
         {
             text = ResourceStrings.GetText(2000317468);
         }
-        else if (a.IsEnabled())
+        else if (a.IsLocked())
         {
             text = ResourceStrings.GetText(2000317454);
         }

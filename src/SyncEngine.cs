@@ -83,14 +83,14 @@ internal sealed class SyncEngine : DataService
                             // from the database.
                             if (session.IsNew() || saveAll)
                             {
-                                session.SetId(DataAccess.InsertSession(new Int32?(session.GetOwner().GetId()), new Int32?(group.GetId()), new Boolean?(session.IsEnabled()), session.GetRowGuid().ToString()));
+                                session.SetId(DataAccess.InsertSession(new Int32?(session.GetOwner().GetId()), new Int32?(group.GetId()), new Boolean?(session.IsLocked()), session.GetRowGuid().ToString()));
                                 session.SetLastModified(DataAccess.GetLastModified(ResourceStrings.GetString(2000303323), ResourceStrings.GetString(2000351520), session.GetId()));
                             }
                             else
                             {
                                 if (session.IsModified())
                                 {
-                                    DataAccess.UpdateSession(new Int32?(session.GetDatabaseId()), new Boolean?(session.IsEnabled()));
+                                    DataAccess.UpdateSession(new Int32?(session.GetDatabaseId()), new Boolean?(session.IsLocked()));
                                 }
                             }
                         }
@@ -624,7 +624,7 @@ internal sealed class SyncEngine : DataService
 
                 session.SetDatabaseId(reader.GetInt32(0));
                 session.SetRowGuid(SqlCeReaderExtensions.GetGuid(reader, 2));
-                session.SetEnabled(reader.GetBoolean(4));
+                session.SetLocked(reader.GetBoolean(4));
                 // Stored times are marked as UTC on load.
                 session.SetLastModified(DateTimeExtensions.AsUtc(reader.GetDateTime(3)));
 

@@ -181,7 +181,7 @@ sealed class TimelinePanel2 : Panel
 
             // The icon marks an entry that is enabled, or failing that one whose owner can
             // manipulate the roster; these same conditions disable both handles below.
-            if (resource.IsEnabled())
+            if (resource.IsLocked())
             {
                 lbResText.Image = ImageResources.ResourceBitmap01();
                 lbResText.ImageAlign = ContentAlignment.MiddleRight;
@@ -214,7 +214,7 @@ sealed class TimelinePanel2 : Panel
             juggled.Size = new Size(ColumnWidth, juggled.Size.Height);
             // Editable only when the entry is not enabled, the schedule is not locked and the
             // owner cannot manipulate the roster.
-            juggled.Enabled = !resource.IsEnabled() && !GetSchedule().IsLocked() && !resource.GetOwnerRoot().CanManipulateRoster(GetSchedule());
+            juggled.Enabled = !resource.IsLocked() && !GetSchedule().IsLocked() && !resource.GetOwnerRoot().CanManipulateRoster(GetSchedule());
             // ValidateAndCommit and MoveAllSliders cast this Tag back to the session.
             juggled.Tag = resource;
 
@@ -229,7 +229,7 @@ sealed class TimelinePanel2 : Panel
             juggled2.Location = new Point(i * (ColumnWidth + CellSpacing), 0);
             juggled2.SetPosition((int)((tsRange.GetEnd() - GetSchedule().GetPeriod().GetStart()).TotalHours * this.PixelsPerHour));
             juggled2.Size = new Size(ColumnWidth, juggled2.Size.Height);
-            juggled2.Enabled = !resource.IsEnabled() && !GetSchedule().IsLocked() && !resource.GetOwnerRoot().CanManipulateRoster(GetSchedule());
+            juggled2.Enabled = !resource.IsLocked() && !GetSchedule().IsLocked() && !resource.GetOwnerRoot().CanManipulateRoster(GetSchedule());
             juggled2.Tag = resource;
             _panel.Controls.Add(juggled2);
 
@@ -356,7 +356,7 @@ sealed class TimelinePanel2 : Panel
         {
             // Only sessions that are not enabled are moved, the same ones whose handles are
             // editable.
-            if (s.Enabled && !((WorkspaceSession)s.Tag).IsEnabled())
+            if (s.Enabled && !((WorkspaceSession)s.Tag).IsLocked())
             {
                 s.SetPosition(position);
             }

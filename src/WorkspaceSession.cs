@@ -15,7 +15,7 @@ using CG = SOLMERENRoster.Properties.Resources;
 
         private List<Booking2> items;
         private ReportFilter owner;
-        private bool enabled;
+        private bool locked;
         private IAttributes options;
 
         #endregion
@@ -24,7 +24,7 @@ using CG = SOLMERENRoster.Properties.Resources;
 
         /// <summary>
         /// A fresh Guid is drawn on every construction, so two sessions for one filter still have
-        /// different ids. Enabled starts false.
+        /// different ids. Locked starts false.
         /// </summary>
         public WorkspaceSession(ReportFilter filter)
         {
@@ -53,14 +53,14 @@ using CG = SOLMERENRoster.Properties.Resources;
             return this.GetOwner().GetOwnerName();
         }
 
-        public bool IsEnabled()
+        public bool IsLocked()
         {
-            return this.enabled;
+            return this.locked;
         }
 
-        public void SetEnabled(bool value)
+        public void SetLocked(bool value)
         {
-            this.enabled = value;
+            this.locked = value;
         }
 
         [

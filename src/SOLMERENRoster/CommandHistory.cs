@@ -83,7 +83,7 @@ namespace SOLMERENRoster
 
             // The previous state is read at construction. Undo restores the state as it was when
             // the command was built, not when it ran.
-            this.previousState = session.IsEnabled();
+            this.previousState = session.IsLocked();
             this.newState = state;
 
             // The context receives its own list of the session's items as they are at
@@ -100,7 +100,7 @@ namespace SOLMERENRoster
         /// </summary>
         protected override int OnBegin()
         {
-            this.session.SetEnabled(this.newState);
+            this.session.SetLocked(this.newState);
             // SetModified(true) follows the state change in both directions.
             this.session.SetModified(true);
             this.isActive = true;
@@ -113,7 +113,7 @@ namespace SOLMERENRoster
         /// </summary>
         protected override int OnEnd()
         {
-            this.session.SetEnabled(this.previousState);
+            this.session.SetLocked(this.previousState);
             this.session.SetModified(true);
             this.isActive = false;
 

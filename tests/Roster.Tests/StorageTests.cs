@@ -71,7 +71,7 @@ public class StorageTests : IDisposable
                 shift.SetStoredId(DataAccess.InsertBooking(shift.GetTitle(), shift.GetPeriod().GetStart(), shift.GetPeriod().GetEnd(), shift.IsLocked(), null, shift.GetNotes(),
                     block.GetStoredId(), shift.GetSchedule().GetStoredId(), null, shift.GetGuid().ToString()));
                 WorkspaceSession session = roster.Session;
-                session.SetId(DataAccess.InsertSession(ann.GetId(), week.GetId(), session.IsEnabled(), session.GetRowGuid().ToString()));
+                session.SetId(DataAccess.InsertSession(ann.GetId(), week.GetId(), session.IsLocked(), session.GetRowGuid().ToString()));
                 // The zone keeps the shift type out; its links are written as the save does.
                 zone.GetBlockedItems().Add(block);
                 ServiceLocator.GetService().Resolve<ChangeNotifier>().LogRelationshipChanges(document, true);
