@@ -125,7 +125,7 @@ internal sealed class FilterLinkPanel : TextFormatPanel {
             string[] positionArgs = new string[1];
             positionArgs[0] = session.GetOwnerLayout().GetName();
             string tsmiEmployee0 = this.FormatLabel(ResourceStrings.GetString(2000319634), positionArgs);
-            string tsmiEmployee1 = this.FormatLabel(session.HasOwnerFlag() ? ResourceStrings.GetString(2000319630) : ResourceStrings.GetString(2000319644), new string[0]);
+            string tsmiEmployee1 = this.FormatLabel(session.IsFullTime() ? ResourceStrings.GetString(2000319630) : ResourceStrings.GetString(2000319644), new string[0]);
             this.cMenuStrip.Items.Add(new System.Windows.Forms.ToolStripMenuItem(this.FormatLabel(ResourceStrings.GetString(2000319784), new string[0])) {
                 Tag = ChangeHandle.Instance
             });

@@ -52,7 +52,7 @@ internal static class MemberHelpers
 
         if (summary == string.Empty)
         {
-            summary = filter.member.HasOwnerFlag() ? options.GetTitle() : options.GetDescription();
+            summary = filter.member.IsFullTime() ? options.GetTitle() : options.GetDescription();
         }
         return summary;
     }
@@ -115,7 +115,7 @@ internal static class MemberHelpers
 
             if (matching == string.Empty)
             {
-                matching = session.HasOwnerFlag() ? options.GetTitle() : options.GetDescription();
+                matching = session.IsFullTime() ? options.GetTitle() : options.GetDescription();
             }
         }
         return matching;

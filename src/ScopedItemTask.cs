@@ -63,7 +63,7 @@ sealed class ScopedItemTask : ProcessorBase
 				items.AddRange(group.GetEntries().Where(other => other.GetOwnerLayout() == session.GetOwnerLayout()).Cast<DataRepository>().ToList());
 				break;
 			case ChangeHandle.Status:
-				items.AddRange(group.GetEntries().Where(other => other.HasOwnerFlag() == session.HasOwnerFlag()).Cast<DataRepository>().ToList());
+				items.AddRange(group.GetEntries().Where(other => other.IsFullTime() == session.IsFullTime()).Cast<DataRepository>().ToList());
 				break;
 			case ChangeHandle.Type:
 				items.AddRange(PlacementExtensions.GetAllItems(group).Where(other => other.GetStyle() == booking.GetStyle()).Cast<DataRepository>().ToList());

@@ -96,7 +96,7 @@ using CG = SOLMERENRoster.Properties.Resources;
             return this.GetOwner().GetViewState();
         }
 
-        public bool HasOwnerFlag()
+        public bool IsFullTime()
         {
             return this.GetOwner().IsFullTime();
         }
