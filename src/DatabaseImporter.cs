@@ -453,7 +453,7 @@ internal sealed class DatabaseImporter : DocumentService
         Invoices.LoadFolderInvoices(folder);
         // The folder is marked before the IsLoaded check, and sorting is only flagged when the
         // folder reports itself as loaded.
-        folder.SetDeleted2(true);
+        folder.SetDataLoaded(true);
         if (folder.IsLoaded())
         {
             folder.SetSorted(true);

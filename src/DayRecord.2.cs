@@ -276,7 +276,7 @@ sealed class DayRecord : SyncState
                 
                 if (nextGroup != null)
                 {
-                    if (nextGroup.IsDeleted())
+                    if (nextGroup.IsDataLoaded())
                     {
                         return nextGroup.FirstRecord();
                     }

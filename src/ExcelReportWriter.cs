@@ -46,7 +46,7 @@ internal abstract class ExcelReportWriter :
         {
             Folder section = this.GetSettings( ).GetItems( )[ sectionIndex ];
 
-            if ( !section.IsDeleted( ) )
+            if ( !section.IsDataLoaded( ) )
             {
                 RateCalculator.Prepare( section );
             }

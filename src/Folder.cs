@@ -17,7 +17,7 @@ internal sealed class Folder : SyncState
     private DateTime _baseDateAndTime;
     private bool _baseDateInferredFromReadData;
     private EntityCatalog _layout = null;
-    private bool _deleted;
+    private bool _dataLoaded;
     private bool _sorted;
     private int _daysPerWeek;
 
@@ -78,7 +78,7 @@ internal sealed class Folder : SyncState
 
     public DayRecord FirstRecord()
     {
-        if (!IsDeleted())
+        if (!IsDataLoaded())
         {
             throw new InvalidOperationException(
                 "Cannot call GetFirstDay() on a Program with IsSyntheticStart()==true."
@@ -89,7 +89,7 @@ internal sealed class Folder : SyncState
 
     public DayRecord LastRecord()
     {
-        if (!IsDeleted())
+        if (!IsDataLoaded())
         {
             throw new InvalidOperationException(
                 "Cannot call GetLastDay() on a Program with IsSyntheticStart()==true."
@@ -136,18 +136,18 @@ internal sealed class Folder : SyncState
         _layout = layout;
     }
 
-    public bool IsDeleted()
+    public bool IsDataLoaded()
     {
-        return _deleted;
+        return _dataLoaded;
     }
-    public void SetDeleted2(bool deleted)
+    public void SetDataLoaded(bool loaded)
     {
-        _deleted = deleted;
+        _dataLoaded = loaded;
     }
 
     public DateTime StartDate()
     {
-        if (IsDeleted())
+        if (IsDataLoaded())
         {
             return LastRecord().GetDate();
         }
@@ -165,7 +165,7 @@ internal sealed class Folder : SyncState
     }
     public DateTime EndDate()
     {
-        if (IsDeleted())
+        if (IsDataLoaded())
         {
             return FirstRecord().GetDate();
         }

@@ -18,12 +18,12 @@ internal sealed class GroupAttachCommand : FormComponentBase
 		this.displayName = string.Format(Strings.atg("SOLMERENRibbon.UserInterface.Cmd.CommandRoster.Title_add"), record.FormatDateText());
 		this.context.dhy(true);
 		this.context.dhq(true);
-		// When the last record of an unloaded group is removed, a deleted following folder that
+		// When the last record of an unloaded group is removed, a loaded following folder that
 		// still has pending entries is recorded in the context as well.
 		if (record == record.GetGroup().LastRecord() && !record.GetGroup().IsLoaded())
 		{
 			Folder next = record.GetGroup().NavigateDown();
-			if (next != null && next.IsDeleted() && next.FirstRecord().GetPendingEntries().Count > 0)
+			if (next != null && next.IsDataLoaded() && next.FirstRecord().GetPendingEntries().Count > 0)
 			{
 				this.context.dil().Add(next);
 			}

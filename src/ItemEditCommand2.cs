@@ -84,8 +84,8 @@ internal sealed class ItemEditCommand2 : FormComponentBase
             }
             foreach (Folder folder in _catalog.GetActiveEntries())
             {
-                // Deleted folders other than the selected one are recorded as affected too.
-                if (folder.IsDeleted() && folder != _catalog.GetSelectedEntry())
+                // Loaded folders other than the selected one are recorded as affected too.
+                if (folder.IsDataLoaded() && folder != _catalog.GetSelectedEntry())
                 {
                     context.GetAffectedFolders().Add(folder);
                 }

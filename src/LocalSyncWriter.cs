@@ -22,7 +22,7 @@ internal sealed class LocalSyncWriter : ProfileSource {
     /// <param name="whole">Write all entities.</param>
     public void PushSiteChanges(EntityCatalog catalog, bool whole) {
         foreach (Folder folder in catalog.GetActiveEntries()) {
-            if (folder.IsDeleted()) {
+            if (folder.IsDataLoaded()) {
                 if (whole || folder.IsFlagged() || folder.GetDeleted()) {
                     foreach (StaffRoster roster in folder.BookmarkList()) {
                         // An enabled roster that is still present is treated as removed in
@@ -93,7 +93,7 @@ internal sealed class LocalSyncWriter : ProfileSource {
     /// <param name="whole">Write all entities.</param>
     public void PushRowAssignments(EntityCatalog catalog, bool whole) {
         foreach (Folder folder in catalog.GetEntries()) {
-            if (!folder.IsDeleted()) {
+            if (!folder.IsDataLoaded()) {
                 continue;
             }
             if (whole || folder.IsFlagged() || folder.GetDeleted()) {
@@ -145,7 +145,7 @@ internal sealed class LocalSyncWriter : ProfileSource {
     /// <param name="whole">Write all entities.</param>
     public void PushRecordDates(EntityCatalog catalog, bool whole) {
         foreach (Folder folder in catalog.GetActiveEntries()) {
-            if (folder.IsDeleted()) {
+            if (folder.IsDataLoaded()) {
                 if (whole || folder.IsFlagged() || folder.GetDeleted()) {
                     foreach (StaffRoster roster in folder.Bookmarks()) {
                         if (!whole && !roster.GetDeleted()) {

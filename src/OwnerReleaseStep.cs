@@ -17,7 +17,7 @@ internal sealed class OwnerReleaseStep : ItemCollectionBase
 
         removedRules = new Dictionary<GridModel, List<CacheRule>>();
 
-        foreach (Folder folder in catalog.GetActiveEntries().Where(f => f.IsDeleted()))
+        foreach (Folder folder in catalog.GetActiveEntries().Where(f => f.IsDataLoaded()))
         {
             StaffRoster assigned = folder.Bookmarks().FirstOrDefault((StaffRoster r) => r.GetEmployee() == item);
             if (assigned != null)

@@ -52,7 +52,7 @@ internal sealed class RemoveReferencesCommand : FormComponentBase
             foreach (Folder folder2 in System.Linq.Enumerable.Where<Folder>(this.catalog.GetActiveEntries(), delegate(Folder item)
             {
                 Folder folder = item;
-                return folder.IsDeleted();
+                return folder.IsDataLoaded();
             }))
             {
                 if (System.Linq.Enumerable.Any<StaffRoster>(folder2.Bookmarks(), delegate(StaffRoster item)

@@ -58,8 +58,8 @@ internal abstract class ReportRenderer : IReportBuilder
         for (int index = 0; index < settings.GetItems().Length; index++)
         {
             Folder folder = settings.GetItems()[index];
-            // Deleted folders are still rendered, just without rate preparation.
-            if (!folder.IsDeleted())
+            // Loaded folders are still rendered, just without rate preparation.
+            if (!folder.IsDataLoaded())
             {
                 RateCalculator.Prepare(folder);
             }

@@ -72,9 +72,9 @@ internal abstract class RosterPdfReportBase : IReportBuilder
 		document.Styles[Strings.atg(607476104)].ParagraphFormat.AddTabStop(Strings.atg(607476155), TabAlignment.Center);
 		foreach (Folder folder in settings.GetItems())
 		{
-			if (!folder.IsDeleted())
+			if (!folder.IsDataLoaded())
 			{
-				// Deleted folders skip rate preparation but still get sections.
+				// Loaded folders skip rate preparation but still get sections.
 				RateCalculator.Prepare(folder);
 			}
 			AddFolderSections(folder, document);

@@ -16,9 +16,9 @@ internal sealed class ScheduleReportBuilder : AlertSource
 
         Folder[] activeFolders = catalog.GetActiveEntries();
 
-        // When every active entry is deleted, an empty table with fixed columns is built here
+        // When every active entry is loaded, an empty table with fixed columns is built here
         // instead of asking Customers, and flag records that choice for the loop below.
-        if (CollectionExtensions.AllMatch(activeFolders, n => n.IsDeleted()))
+        if (CollectionExtensions.AllMatch(activeFolders, n => n.IsDataLoaded()))
         {
             dataTable = new DataTable();
 
@@ -89,9 +89,9 @@ internal sealed class ScheduleReportBuilder : AlertSource
     {
         SlotRecord[] slots = null;
 
-        // Slots are loaded only when some active entry is not deleted; otherwise slots stays null
-        // and only the deleted branch below reads data.
-        if (!CollectionExtensions.AllMatch(catalog.GetActiveEntries(), n => n.IsDeleted()))
+        // Slots are loaded only when some active entry is not loaded; otherwise slots stays null
+        // and only the loaded branch below reads data.
+        if (!CollectionExtensions.AllMatch(catalog.GetActiveEntries(), n => n.IsDataLoaded()))
         {
             ResultLog loaded = Profiles.LoadSlots(owner, null, null, catalog);
             // A log that is not dirty is returned unchanged to the caller, so its payload is not
@@ -113,7 +113,7 @@ internal sealed class ScheduleReportBuilder : AlertSource
                 continue;
             }
 
-            if (!folder.IsDeleted())
+            if (!folder.IsDataLoaded())
             {
                 // Slots are matched to the entry by primary id.
                 matchedSlots.AddRange(

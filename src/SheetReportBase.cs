@@ -78,9 +78,9 @@ internal abstract class SheetReportBase : MergeType, IReportBuilder
 		for (int i = 0; i < this.huq().GetItems().Length; i++)
 		{
 			Folder folder = this.huq().GetItems()[i];
-			if (!folder.IsDeleted())
+			if (!folder.IsDataLoaded())
 			{
-				// Deleted folders are not prepared, but their sections are still written.
+				// Loaded folders are not prepared, but their sections are still written.
 				RateCalculator.Prepare(folder);
 			}
 			if (!this.huq().GetIsHidden())

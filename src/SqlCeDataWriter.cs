@@ -21,11 +21,11 @@ internal sealed class SqlCeDataWriter : CustomerSource
     public void SaveItems(
         EntityCatalog roster, bool showTimestamps)
     {
-        // Only folders that pass the IsDeleted, flag and deletion tests are written, unless
+        // Only folders that pass the IsDataLoaded, flag and deletion tests are written, unless
         // showTimestamps forces every active folder.
         foreach (Folder generator in roster.GetActiveEntries())
         {
-            if (!generator.IsDeleted() || !(
+            if (!generator.IsDataLoaded() || !(
                 showTimestamps || 
                 generator.IsFlagged() || generator.GetDeleted()))
             {
@@ -96,8 +96,8 @@ internal sealed class SqlCeDataWriter : CustomerSource
     {
         foreach (Folder generator in roster.GetActiveEntries())
         {
-            // As in SaveItems, showTimestamps admits a folder only when IsDeleted is true.
-            if (generator.IsDeleted() &&
+            // As in SaveItems, showTimestamps admits a folder only when IsDataLoaded is true.
+            if (generator.IsDataLoaded() &&
                 (showTimestamps || generator.IsFlagged() || generator.GetDeleted()))
             {
                 foreach (DayRecord month in generator.RecordList())
@@ -141,7 +141,7 @@ internal sealed class SqlCeDataWriter : CustomerSource
     {
         foreach (Folder generator in roster.GetActiveEntries())
         {
-            if (!generator.IsDeleted() || !(
+            if (!generator.IsDataLoaded() || !(
                 showTimestamps ||
                 generator.IsFlagged() || generator.GetDeleted()))
             {

@@ -118,10 +118,10 @@ internal sealed class SqlCeMigrationRunner : ActionBase {
         return result;
       }
 
-      // Folders marked deleted are skipped; each loaded folder's log replaces the previous one, so
+      // Folders already loaded are skipped; each folder loaded here replaces the previous log, so
       // only the last result is kept.
       foreach (Folder folder in catalog.GetActiveEntries()) {
-        if (!folder.IsDeleted()) {
+        if (!folder.IsDataLoaded()) {
           result = documentService.LoadFolder(folder, version);
           if (!result.GetIsDirty()) {
             return result;
