@@ -38,7 +38,7 @@ sealed class ItemMetadata
     label = value;
   }
 
-  public bool HasName()
+  public bool IsNameEmpty()
   {
     return string.IsNullOrEmpty(GetName());
   }

@@ -216,8 +216,8 @@ internal sealed class ReportForm2 : ValidatedUserControl
         namedItemsListView.Items.Clear();
         foreach (ItemMetadata item in section.GetCells())
         {
-            // Unnamed items fill the three-column list; named items fill the two-column list.
-            if (!item.HasName())
+            // Items with a name fill the three-column list; items without one fill the two-column list.
+            if (!item.IsNameEmpty())
             {
                 unnamedItemsListView.Items.Add(new ListViewItem(new string[3]
                 {
@@ -236,9 +236,9 @@ internal sealed class ReportForm2 : ValidatedUserControl
             }
         }
 
-        // An empty section counts as having no unnamed items and takes the message path; any
-        // unnamed item sets a status instead.
-        if (section.GetCells().Where((ItemMetadata item) => !item.HasName()).ToList().Count == 0)
+        // An empty section counts as having no named items and takes the message path; any
+        // named item sets a status instead.
+        if (section.GetCells().Where((ItemMetadata item) => !item.IsNameEmpty()).ToList().Count == 0)
         {
             SetWindowMessage(LocalizedText.GetTextUnflagged(ResourceStrings.GetString(2000337583)));
         }

@@ -89,7 +89,7 @@ internal sealed partial class ValidationForm : ValidatedUserControl
         {
             foreach (ItemMetadata row in section.GetCells())
             {
-                if (row.HasName())
+                if (row.IsNameEmpty())
                 {
                     // Row numbers are shown one-based, so row 0 appears as row 1.
                     RtxbErrors.AppendText(String.Format(ResourceStrings.GetString(2000393455), row.GetDescription(), row.GetNumber() + 1, row.GetLabel(), unobserved));
@@ -107,8 +107,8 @@ internal sealed partial class ValidationForm : ValidatedUserControl
                 }
             }
 
-            List<ItemMetadata> unnamedCells = section.GetCells().Where(a => !a.HasName()).ToList();
-            if (unnamedCells.Count == 0)
+            List<ItemMetadata> namedCells = section.GetCells().Where(a => !a.IsNameEmpty()).ToList();
+            if (namedCells.Count == 0)
             {
                 SetWindowMessage(LocalizedText.GetTextUnflagged(ResourceStrings.GetString(2000337745), new string[0]));
             }
