@@ -120,12 +120,12 @@ internal sealed class AppointmentEditAction : FormComponentBase
 
 	private void CheckStaffRanges()
 	{
-		// Throws on the first linked staff member whose allowed range does not contain the entry's
+		// Throws on the first linked staff member whose allowed range does not lie within the entry's
 		// current range, naming the range, the employee and the allowed range.
 		foreach (StaffRoster staff in info.Children())
 		{
 			TimeRange allowed = staff.GetConflicts().GetRangeFor(info);
-			if (allowed.Contains(info.Style()))
+			if (allowed.IsWithin(info.Style()))
 			{
 				continue;
 			}
@@ -179,7 +179,7 @@ internal sealed class AppointmentEditAction : FormComponentBase
 				TimeRange dayrange = staff.GetContract().GetDayRange(info.Source());
 				// Contracts whose day range overlaps the new range drop this entry; each affected
 				// staff member is kept in breaks so undo can include it again.
-				if (info.Style().Overlaps(dayrange) && staff.GetContract().IsIncluded(info))
+				if (info.Style().IsDisjoint(dayrange) && staff.GetContract().IsIncluded(info))
 				{
 					staff.GetContract().SetIncluded(info, false);
 					breaks.Add(staff);

@@ -19,7 +19,7 @@ internal static class BookingRules
         }
         TimeRange p = technician.GetContract().eye(nonService.Source());
         TimeRange n = nonService.Style();
-        if (n.Contains(p))
+        if (n.IsWithin(p))
         {
             return true;
         }
@@ -94,7 +94,7 @@ internal static class BookingRules
         {
             if (givenTime.IsOnDayOf(nonService.Source()))
             {
-                return givenTime.Contains(technician.GetContract().eye(nonService.Source()));
+                return givenTime.IsWithin(technician.GetContract().eye(nonService.Source()));
             }
             else
             {
@@ -107,7 +107,7 @@ internal static class BookingRules
                 }
                 else
                 {
-                    return givenTime.Contains(technician.GetContract().eye(homeLocation));
+                    return givenTime.IsWithin(technician.GetContract().eye(homeLocation));
                 }
             }
         }
@@ -117,16 +117,16 @@ internal static class BookingRules
             // check; the range is a struct, so the caller's value is left unchanged.
             TimeRange g2 = givenTime;
             g2.SetEnd(DateTimeExtensions.WithHourAndMinute(g2.GetStart(), 23, 59));
-            return g2.Contains(technician.GetContract().eye(nonService.Source()));
+            return g2.IsWithin(technician.GetContract().eye(nonService.Source()));
         }
     }
 
     /// <summary>
-    /// Throws ArgumentException when the booking window does not satisfy Contains against baseTime.
+    /// Throws ArgumentException when baseTime does not lie within the booking window.
     /// </summary>
     public static void EnsureContains(TimeRange baseTime, TrackedItem requestType)
     {
-        if (!baseTime.Contains(requestType.Style()))
+        if (!baseTime.IsWithin(requestType.Style()))
         {
             throw new System.ArgumentException(string.Format(Strings.atg(607483631), baseTime.FormatFull(), requestType.Style().FormatFull()));
         }

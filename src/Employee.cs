@@ -158,7 +158,7 @@ public bool IsWithinLimits(DayRecord day, TimeRange period, TrackedItem shift)
 var availabilities = GetBusyPeriods(day, day.GetDate().Day != period.GetEnd().Day);
 var current = shift != null ? periodsByShift[shift.GetId()] : TimeRange.CreateEmpty();
 foreach (var busy in availabilities)
-if (busy.IsSeparateFrom(period))
+if (busy.Overlaps(period))
 {
 // A busy period equal to the shift's own current period is allowed, so a shift does not block
 // itself.
@@ -206,7 +206,7 @@ System.Collections.Generic.List<TimeRange> candidates = new System.Collections.G
 foreach (var gap in gaps)
 {
 TimeRange candidate = gap;
-if (candidate.IsSeparateFrom(shift.Style()) && candidate.DurationHours() > 0f)
+if (candidate.Overlaps(shift.Style()) && candidate.DurationHours() > 0f)
 {
 if (candidate.StartsBefore(shift.Style()))
 candidate.SetStart(shift.Style().GetStart());

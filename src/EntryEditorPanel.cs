@@ -152,7 +152,7 @@ internal sealed class EntryEditorPanel : UserControl
          foreach (StaffRoster roster in GetCurrentEntry().Children())
          {
             // Every roster must still lie within the new range.
-            if (!roster.GetConflicts().RangeFor(GetCurrentEntry()).Contains(range))
+            if (!roster.GetConflicts().RangeFor(GetCurrentEntry()).IsWithin(range))
             {
                fits = false;
                break;

@@ -57,7 +57,7 @@ internal sealed class ReportCriteria
     {
         // An item matches when its source date equals a selected date or any selected segment is
         // separate from its style. Throws if dates or segments were never set.
-        return GetDates().Any(x => x == item.Source().dft()) || GetSegments().Any(x => x.IsSeparateFrom(item.Style()));
+        return GetDates().Any(x => x == item.Source().dft()) || GetSegments().Any(x => x.Overlaps(item.Style()));
     }
 
     public override string ToString()

@@ -104,7 +104,7 @@ internal sealed class ScheduleItemCommand : FormComponentBase {
         TimeRange _period = _roster.GetContract().GetPeriod(mDay);
         // The item is excluded from every roster contract whose period for this day it does not
         // overlap.
-        if (mItem.Style().Overlaps(_period)) {
+        if (mItem.Style().IsDisjoint(_period)) {
           _roster.GetContract().SetExcluded(mItem, false);
         } else {
           _roster.GetContract().SetExcluded(mItem, true);

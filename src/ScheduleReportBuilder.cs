@@ -159,7 +159,7 @@ internal sealed class ScheduleReportBuilder : AlertSource
 
     /// <summary>
     /// The item's span is cut into 15-minute slots, and each slot counts the staff ranges for which
-    /// IsSeparateFrom returns true. For example, a 09:00 to 10:00 item gives 4 slots, and if 3 of
+    /// Overlaps returns true. For example, a 09:00 to 10:00 item gives 4 slots, and if 3 of
     /// them have a count above zero the percent is 75.
     /// </summary>
     public OccupancyStatistics ComputeOccupancy(TrackedItem item)
@@ -185,7 +185,7 @@ internal sealed class ScheduleReportBuilder : AlertSource
 
             foreach (TimeRange range in ranges)
             {
-                if (range.IsSeparateFrom(slot))
+                if (range.Overlaps(slot))
                 {
                     occupied++;
                 }

@@ -461,17 +461,17 @@ internal sealed class ScheduleView
                 continue;
             }
 
-            // When the conflict range for a day is set and does not contain the column's range,
+            // When the conflict range for a day is set and does not lie within the column's range,
             // the column is reset to the contract range, widened to the whole day when that too
             // falls outside the limit.
             TimeRange limitRange = this.GetTermData( ).GetConflicts( ).GetRangeFor( column.GetDay( ) );
 
-            if ( !limitRange.IsEmpty( ) && !limitRange.Contains( column.GetRange( ) ) )
+            if ( !limitRange.IsEmpty( ) && !limitRange.IsWithin( column.GetRange( ) ) )
             {
                 adjusted = true;
                 TimeRange contractRange = this.GetTermData( ).GetContract( ).GetRangeFor( column.GetDay( ) );
 
-                if ( !limitRange.Contains( contractRange ) )
+                if ( !limitRange.IsWithin( contractRange ) )
                 {
                     contractRange.SetStart( DateTimeExtensions.WithHourAndMinute( column.GetDay( ).GetDate( ), 0, 0 ) );
                     contractRange.SetEnd( DateTimeExtensions.WithHourAndMinute( column.GetDay( ).GetDate( ), 23, 59 ) );

@@ -112,10 +112,10 @@ internal sealed class SlotEditorForm : ValidatingUserControl
 
         start.SetCurrentDay(origRoster.Source().GetDate());
 
-        // The selected range must cover the item's current range, otherwise the form refuses to
+        // The selected range must lie within the item's current range, otherwise the form refuses to
         // open and the message lists the selected range, the item's range and the contract's day
         // range.
-        if (!bounds.Contains(origRoster.Style()))
+        if (!bounds.IsWithin(origRoster.Style()))
         {
             string s = string.Format(Strings.Get(607439512), bounds.FormatFull(), origRoster.Style().FormatFull(), m_team.GetContract().GetDayRange(origRoster.Source()).FormatFull());
             throw new ArgumentOutOfRangeException(s);

@@ -138,21 +138,21 @@ internal struct TimeRange
     /// <summary>
     /// True when this range lies within x, inclusive at both ends.
     /// </summary>
-    public bool Contains(TimeRange x)
+    public bool IsWithin(TimeRange x)
     {
         return GetStart() >= x.GetStart() && GetEnd() <= x.GetEnd();
     }
 
     /// <summary>
-    /// True when the ranges do not intersect, touching ends included; IsSeparateFrom is true when
+    /// True when the ranges do not intersect, touching ends included; Overlaps is true when
     /// they do intersect.
     /// </summary>
-    public bool Overlaps(TimeRange x)
+    public bool IsDisjoint(TimeRange x)
     {
         return EndsBeforeStart(x) || StartsAfterEnd(x);
     }
 
-    public bool IsSeparateFrom(TimeRange x)
+    public bool Overlaps(TimeRange x)
     {
         return !EndsBeforeStart(x) && !StartsAfterEnd(x);
     }
