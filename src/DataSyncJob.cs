@@ -25,9 +25,9 @@ internal sealed class DataSyncJob : ChangeNotifier
     void ChangeNotifier.LoadTags(Document2 document, string version) { LoadTags(document, version); }
     void ChangeNotifier.LoadAccounts(Document2 document) { LoadAccounts(document); }
     void ChangeNotifier.DeleteAccountFromFile(Account account, Document2 document) { DeleteAccountFromFile(account, document); }
-    void ChangeNotifier.NotifyItemRemoved(PriorityItem item, Document2 document) { PushGroup(item, document); }
-    void ChangeNotifier.NotifyItemAdded(ListEntry entry, Document2 document) { PushTag(entry, document); }
-    void ChangeNotifier.NotifySlotRemoved(ColoredSlot slot, Document2 document) { PushZone(slot, document); }
+    void ChangeNotifier.NotifyItemRemoved(PriorityItem item, Document2 document) { DeleteGroupFromFile(item, document); }
+    void ChangeNotifier.NotifyItemAdded(ListEntry entry, Document2 document) { DeleteTagFromFile(entry, document); }
+    void ChangeNotifier.NotifySlotRemoved(ColoredSlot slot, Document2 document) { DeleteZoneFromFile(slot, document); }
     void ChangeNotifier.NotifyRemoved(LabelStyle style, Document2 document) { PushDevice(style, document); }
     void ChangeNotifier.NotifyBlockRemoved(TimeBlock block, Document2 document) { PushPage(block, document); }
 
@@ -640,7 +640,7 @@ internal sealed class DataSyncJob : ChangeNotifier
         }
     }
 
-    public void PushZone(ColoredSlot zone, Document2 document)
+    public void DeleteZoneFromFile(ColoredSlot zone, Document2 document)
     {
         string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabasePath(), document.GetDatabasePassword());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))
@@ -661,7 +661,7 @@ internal sealed class DataSyncJob : ChangeNotifier
         }
     }
 
-    public void PushGroup(PriorityItem item, Document2 document)
+    public void DeleteGroupFromFile(PriorityItem item, Document2 document)
     {
         string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabasePath(), document.GetDatabasePassword());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))
@@ -699,7 +699,7 @@ internal sealed class DataSyncJob : ChangeNotifier
         }
     }
 
-    public void PushTag(ListEntry entry, Document2 document)
+    public void DeleteTagFromFile(ListEntry entry, Document2 document)
     {
         string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabasePath(), document.GetDatabasePassword());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))
