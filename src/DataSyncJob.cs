@@ -28,8 +28,8 @@ internal sealed class DataSyncJob : ChangeNotifier
     void ChangeNotifier.NotifyItemRemoved(PriorityItem item, Document2 document) { DeleteGroupFromFile(item, document); }
     void ChangeNotifier.NotifyItemAdded(ListEntry entry, Document2 document) { DeleteTagFromFile(entry, document); }
     void ChangeNotifier.NotifySlotRemoved(ColoredSlot slot, Document2 document) { DeleteZoneFromFile(slot, document); }
-    void ChangeNotifier.NotifyRemoved(LabelStyle style, Document2 document) { PushDevice(style, document); }
-    void ChangeNotifier.NotifyBlockRemoved(TimeBlock block, Document2 document) { PushPage(block, document); }
+    void ChangeNotifier.NotifyRemoved(LabelStyle style, Document2 document) { DeleteDeviceFromFile(style, document); }
+    void ChangeNotifier.NotifyBlockRemoved(TimeBlock block, Document2 document) { DeletePageFromFile(block, document); }
 
     #region "Sync"
 
@@ -613,15 +613,15 @@ internal sealed class DataSyncJob : ChangeNotifier
     }
     #endregion
 
-    #region "Push"
+    #region "Delete from file"
 
     /// <summary>
-    /// Each Push method opens its own connection from the document's path and password and hands it
+    /// Each FromFile method opens its own connection from the document's path and password and hands it
     /// to DataAccess. CloseConnection runs in finally, so DataAccess is released even if the delete
     /// throws. The using block then disposes the connection. These methods only remove the item;
     /// nothing is inserted or updated.
     /// </summary>
-    public void PushPage(TimeBlock page, Document2 document)
+    public void DeletePageFromFile(TimeBlock page, Document2 document)
     {
         string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabasePath(), document.GetDatabasePassword());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))
@@ -680,7 +680,7 @@ internal sealed class DataSyncJob : ChangeNotifier
         }
     }
 
-    public void PushDevice(LabelStyle device, Document2 document)
+    public void DeleteDeviceFromFile(LabelStyle device, Document2 document)
     {
         string connectionString = DatabaseHelper.BuildConnectionString(document.GetDatabasePath(), document.GetDatabasePassword());
         using (SqlCeConnection connection = new SqlCeConnection(connectionString))
