@@ -34,15 +34,15 @@ internal sealed class AddRowTask : ProcessorBase
 
     protected override int OnBegin()
     {
-        // Filters are refreshed first. The notification is sent next, and it goes out before the
-        // entry is added to the document.
+        // Filters are refreshed first. The entry is deleted from the file next, before it is added
+        // to the document.
         foreach (ReportFilter filter in filters)
         {
             filter.RefreshItemsFor(entry);
         }
         if (!document.IsUntitled() || document.NeedsRebuild())
         {
-            ServiceLocator.GetService().Resolve<ChangeNotifier>().NotifyItemAdded(entry, document);
+            ServiceLocator.GetService().Resolve<ChangeNotifier>().DeleteTagFromFile(entry, document);
         }
         document.AddListEntry(entry);
         isActive = false;

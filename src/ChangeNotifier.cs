@@ -1,7 +1,7 @@
 /// <summary>
 /// Shift types, their relations, zones, appointments, priority items, list entries, label styles
-/// and accounts (DataSyncJob); the Notify and DeleteAccountFromFile members delete one removed item from the
-/// document's file at once.
+/// and accounts (DataSyncJob); the Notify, DeleteAccountFromFile and DeleteTagFromFile members delete
+/// one removed item from the document's file at once.
 /// </summary>
 internal interface ChangeNotifier
 {
@@ -43,7 +43,7 @@ internal interface ChangeNotifier
 
     void NotifyItemRemoved(PriorityItem item, Document2 document);
 
-    void NotifyItemAdded(ListEntry entry, Document2 document);
+    void DeleteTagFromFile(ListEntry entry, Document2 document);
 
     void NotifySlotRemoved(ColoredSlot slot, Document2 document);
 

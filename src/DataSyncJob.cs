@@ -26,7 +26,7 @@ internal sealed class DataSyncJob : ChangeNotifier
     void ChangeNotifier.LoadAccounts(Document2 document) { LoadAccounts(document); }
     void ChangeNotifier.DeleteAccountFromFile(Account account, Document2 document) { DeleteAccountFromFile(account, document); }
     void ChangeNotifier.NotifyItemRemoved(PriorityItem item, Document2 document) { DeleteGroupFromFile(item, document); }
-    void ChangeNotifier.NotifyItemAdded(ListEntry entry, Document2 document) { DeleteTagFromFile(entry, document); }
+    void ChangeNotifier.DeleteTagFromFile(ListEntry entry, Document2 document) { DeleteTagFromFile(entry, document); }
     void ChangeNotifier.NotifySlotRemoved(ColoredSlot slot, Document2 document) { DeleteZoneFromFile(slot, document); }
     void ChangeNotifier.NotifyRemoved(LabelStyle style, Document2 document) { DeleteDeviceFromFile(style, document); }
     void ChangeNotifier.NotifyBlockRemoved(TimeBlock block, Document2 document) { DeletePageFromFile(block, document); }
