@@ -124,7 +124,7 @@ internal static class BookingRules
     /// <summary>
     /// Throws ArgumentException when baseTime does not lie within the booking window.
     /// </summary>
-    public static void EnsureContains(TimeRange baseTime, TrackedItem requestType)
+    public static void EnsureWithin(TimeRange baseTime, TrackedItem requestType)
     {
         if (!baseTime.IsWithin(requestType.Style()))
         {

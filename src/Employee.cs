@@ -62,7 +62,7 @@ return num;
 }
 public void Register(TrackedItem shift, TimeRange period)
 {
-BookingRules.EnsureContains(period, shift);
+BookingRules.EnsureWithin(period, shift);
 // The key is the shift id, so registering a shift again replaces its period here but adds a second
 // entry in the day list.
 periodsByShift[shift.GetId()] = period;
@@ -75,7 +75,7 @@ entriesByDay[num].Add(new ShiftEntry(shift, period));
 }
 public void Replace(TrackedItem shift, TimeRange period)
 {
-BookingRules.EnsureContains(period, shift);
+BookingRules.EnsureWithin(period, shift);
 // The shift must already be registered for this day, or the lookup fails with a null reference.
 entriesByDay[shift.Source().GetId()].Find(ci => ci.GetShift() == shift).SetPeriod(period);
 periodsByShift[shift.GetId()] = period;

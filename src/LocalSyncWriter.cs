@@ -158,9 +158,9 @@ internal sealed class LocalSyncWriter : ProfileSource {
                         }
                         foreach (TrackedItem tracked in roster.GetShifts()) {
                             TimeRange range = roster.GetConflicts().gdl(tracked);
-                            // Widens or checks the range against the shift before it is stored, so
-                            // the stored span covers the shift.
-                            BookingRules.EnsureContains(range, tracked);
+                            // Checks that the range lies within the shift's booking window before it
+                            // is stored; throws if not.
+                            BookingRules.EnsureWithin(range, tracked);
                             DataAccess.UpdateSchedule(tracked.ResolveId(), roster.ResolveId(), range.GetStart(), range.GetEnd(), folder.ResolveId());
                         }
                     }
