@@ -639,27 +639,27 @@ internal sealed class EntityCatalog {
     }
 
     /// <summary>
-    /// Returns the first unloaded active entry for which this entry's EndDate minus the candidate's
-    /// StartDate is exactly one whole day. TimeSpan.Days truncates, so a gap of 1 day 23 hours
+    /// Returns the first unloaded active entry for which this entry's FirstDate minus the candidate's
+    /// LastDate is exactly one whole day. TimeSpan.Days truncates, so a gap of 1 day 23 hours
     /// still counts as 1. Returns null when no entry matches.
     /// </summary>
     public Folder FindPreviousDayEntry(Folder entry) {
         return this.GetActiveEntries().FirstOrDefault(delegate(Folder candidate) {
             if (!candidate.IsLoaded()) {
-                return (entry.EndDate() - candidate.StartDate()).Days == 1;
+                return (entry.FirstDate() - candidate.LastDate()).Days == 1;
             }
             return false;
         });
     }
 
     /// <summary>
-    /// Mirror of the previous-day search: the candidate's EndDate minus this entry's StartDate must
+    /// Mirror of the previous-day search: the candidate's FirstDate minus this entry's LastDate must
     /// be exactly one whole day. The first match in active-entry order wins.
     /// </summary>
     public Folder FindNextDayEntry(Folder entry) {
         return this.GetActiveEntries().FirstOrDefault(delegate(Folder candidate) {
             if (!candidate.IsLoaded()) {
-                return (candidate.EndDate() - entry.StartDate()).Days == 1;
+                return (candidate.FirstDate() - entry.LastDate()).Days == 1;
             }
             return false;
         });

@@ -9,8 +9,8 @@ internal sealed class Folder : SyncState
     private StaffRoster[] _Parts;
     private DayRecord[] _Days;
 
-    private DateTime? _beginDate;
-    private DateTime? _endDate;
+    private DateTime? _lastDate;
+    private DateTime? _firstDate;
     private bool _modified = false;
     private Folder _previousVersion;
     private string _name;
@@ -145,41 +145,41 @@ internal sealed class Folder : SyncState
         _dataLoaded = loaded;
     }
 
-    public DateTime StartDate()
+    public DateTime LastDate()
     {
         if (IsDataLoaded())
         {
             return LastRecord().GetDate();
         }
-        if (!_beginDate.HasValue)
+        if (!_lastDate.HasValue)
         {
             throw new InvalidOperationException(
                 "The program must have at least one day or have a specified start date."
             );
         }
-        return _beginDate.Value;
+        return _lastDate.Value;
     }
-    public void SetStartDate(DateTime BeginDate)
+    public void SetLastDate(DateTime lastDate)
     {
-        _beginDate = BeginDate;
+        _lastDate = lastDate;
     }
-    public DateTime EndDate()
+    public DateTime FirstDate()
     {
         if (IsDataLoaded())
         {
             return FirstRecord().GetDate();
         }
-        if (!_endDate.HasValue)
+        if (!_firstDate.HasValue)
         {
             throw new InvalidOperationException(
                 "The program must have at least one day or have a specified end date."
             );
         }
-        return _endDate.Value;
+        return _firstDate.Value;
     }
-    public void SetEndDate(DateTime EndDate)
+    public void SetFirstDate(DateTime firstDate)
     {
-        _endDate = EndDate;
+        _firstDate = firstDate;
     }
 
     public List<StaffRoster> BookmarkList()
@@ -333,7 +333,7 @@ internal sealed class Folder : SyncState
             }
             else
             {
-                return prog.EndDate().CompareTo(checkProg.EndDate());
+                return prog.FirstDate().CompareTo(checkProg.FirstDate());
             }
         }
     }

@@ -44,11 +44,11 @@ internal sealed class ImportService : PaymentSource
                 // Names longer than 20 characters are cut to their first 20, e.g. a 25-character
                 // name is stored as characters 0 to 19. A folder without a parent is stored with a
                 // null parent id.
-                target.SetSecondaryId(DataAccess.InsertDatedRecord(current.Name().Length < 20 ? current.Name() : current.Name().Substring(0, 20), current.IsLoaded(), current.Level(), current.Created(), current.EndDate(), current.StartDate(), current.Parent() is null ? default(int?) : current.Parent().ResolveId(), repeatGuid.ToString()));
+                target.SetSecondaryId(DataAccess.InsertDatedRecord(current.Name().Length < 20 ? current.Name() : current.Name().Substring(0, 20), current.IsLoaded(), current.Level(), current.Created(), current.FirstDate(), current.LastDate(), current.Parent() is null ? default(int?) : current.Parent().ResolveId(), repeatGuid.ToString()));
             }
             else if (current.GetSynced())
             {
-                DataAccess.UpdateTimedRecord(current.GetPrimaryId(), current.Name().Length < 20 ? current.Name() : current.Name().Substring(0, 20), current.IsLoaded(), current.Created(), current.EndDate(), current.StartDate(), current.Parent() is null ? default(int?) : current.Parent().ResolveId());
+                DataAccess.UpdateTimedRecord(current.GetPrimaryId(), current.Name().Length < 20 ? current.Name() : current.Name().Substring(0, 20), current.IsLoaded(), current.Created(), current.FirstDate(), current.LastDate(), current.Parent() is null ? default(int?) : current.Parent().ResolveId());
             }
 
             // Runs for every folder that was not skipped, including newly inserted ones.
@@ -76,8 +76,8 @@ internal sealed class ImportService : PaymentSource
                 if (!dr.IsDBNull(4))
                     parentIds.Add(folder, dr.GetInt32(4));
 
-                if (!dr.IsDBNull(6)) folder.SetStartDate(dr.GetDateTime(6));
-                if (!dr.IsDBNull(7)) folder.SetEndDate(dr.GetDateTime(7));
+                if (!dr.IsDBNull(6)) folder.SetLastDate(dr.GetDateTime(6));
+                if (!dr.IsDBNull(7)) folder.SetFirstDate(dr.GetDateTime(7));
 
                 folder.SetRecordKey(DataReaderExtensions.GetGuid(dr, 8));
                 folder.SetCreatedAt(DateTimeExtensions.AsUtc(dr.GetDateTime(9)));
@@ -112,12 +112,12 @@ internal sealed class ImportService : PaymentSource
 
         dates.Sort();
 
-        // The earliest date goes to the end date and the latest to the start date. A folder with
+        // The earliest date goes to the first date and the latest to the last date. A folder with
         // no dated rows keeps the dates read from its record.
         if (dates.Count == 0)
             return;
 
-        folder.SetEndDate(dates.First());
-        folder.SetStartDate(dates.Last());
+        folder.SetFirstDate(dates.First());
+        folder.SetLastDate(dates.Last());
     }
 }

@@ -157,7 +157,7 @@ internal sealed class RosterScheduleControl : UserControl
                 var absence = this.dgv.SelectedRows[0].Tag as Absence;
                 var command = new EntryChangeCommand(absence, this.GetCurrentItem());
                 this.GetPresenter().DeletionQueue().__n0e9c0f0486690cdebe168cf8(command);
-                bool affectsFolder = this.GetActivePeriod() != null && absence.ane() <= this.GetActivePeriod().StartDate() && absence.ang() >= this.GetActivePeriod().Created();
+                bool affectsFolder = this.GetActivePeriod() != null && absence.ane() <= this.GetActivePeriod().LastDate() && absence.ang() >= this.GetActivePeriod().Created();
                 this.NotifyChanged(affectsFolder);
                 this.dgv.Rows.Remove(this.dgv.SelectedRows[0]);
                 this.calRos.clg(this.GetCurrentItem().gil());
@@ -714,8 +714,8 @@ internal sealed class RosterScheduleControl : UserControl
         }
         // Without an active period the bounds are set to MinValue and MaxValue. LoadRangeOptions
         // then leaves only Custom, which adds every row.
-        var periodEnd = (this.GetActivePeriod() != null) ? this.GetActivePeriod().EndDate() : DateTime.MinValue;
-        var periodStart = (this.GetActivePeriod() != null) ? this.GetActivePeriod().StartDate() : DateTime.MaxValue;
+        var periodEnd = (this.GetActivePeriod() != null) ? this.GetActivePeriod().FirstDate() : DateTime.MinValue;
+        var periodStart = (this.GetActivePeriod() != null) ? this.GetActivePeriod().LastDate() : DateTime.MaxValue;
         foreach (Absence row in this.GetCurrentItem().gil())
         {
             // Custom adds every row with no date test. The present-and-future case uses the dates
@@ -869,11 +869,11 @@ internal sealed class RosterScheduleControl : UserControl
                 // Both ends are set to 00:00 here, unlike the times that are saved above.
                 cur.anf(DateTimeExtensions.WithHourAndMinute(this.dtpDate2.Value, 0, 0));
                 cur.anh(DateTimeExtensions.WithHourAndMinute(this.dtpDate1.Value, 0, 0));
-                if (cur.ane() <= this.GetActivePeriod().StartDate() && cur.ang() >= this.GetActivePeriod().Created())
+                if (cur.ane() <= this.GetActivePeriod().LastDate() && cur.ang() >= this.GetActivePeriod().Created())
                 {
                     curRsc = true;
                 }
-                else if (this.editedAbsence != null && this.editedAbsence.ane() <= this.GetActivePeriod().StartDate() && this.editedAbsence.ang() >= this.GetActivePeriod().Created())
+                else if (this.editedAbsence != null && this.editedAbsence.ane() <= this.GetActivePeriod().LastDate() && this.editedAbsence.ang() >= this.GetActivePeriod().Created())
                 {
                     curRsc = true;
                 }

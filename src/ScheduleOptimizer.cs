@@ -55,9 +55,9 @@ internal sealed class ScheduleOptimizer
             // by ank adds a blocking range once for each of its days.
             foreach (Absence d in req.GetContext().GetEmployee().gil())
             {
-                // Loop stops at the first absence starting after StartDate, so absences are
+                // Loop stops at the first absence starting after LastDate, so absences are
                 // expected in start order.
-                if (d.ane() > problem.StartDate())
+                if (d.ane() > problem.LastDate())
                 {
                     break;
                 }
@@ -69,7 +69,7 @@ internal sealed class ScheduleOptimizer
                 {
                     if (!d.ank())
                     {
-                        if (day >= problem.Created() && day <= problem.StartDate())
+                        if (day >= problem.Created() && day <= problem.LastDate())
                         {
                             violationDates.Add(day.Date);
                         }

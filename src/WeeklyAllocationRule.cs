@@ -31,9 +31,9 @@ internal sealed class WeeklyAllocationRule : RuleBase
 
 		int missingCount = 0;
 		bool groupSchedFail = false;
-		// Days run from Created() to StartDate() inclusive in blocks of seven. Any trailing days
+		// Days run from Created() to LastDate() inclusive in blocks of seven. Any trailing days
 		// that do not fill a whole block are never scored.
-		for (var i = schedModel.Created(); i <= schedModel.StartDate(); i = i.AddDays(1))
+		for (var i = schedModel.Created(); i <= schedModel.LastDate(); i = i.AddDays(1))
 		{
 			weekCount++;
 			var doleSched = schedModel.Records().FirstOrDefault(a => a.GetDate().Date == i.Date);
