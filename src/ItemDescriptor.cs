@@ -52,5 +52,4 @@ internal sealed class ItemDescriptor
     public void SetVisible(bool value) { visible = value; }
     public void SetIsMetric(bool value) { isMetric = value; }
     public bool IsMetric() { return isMetric; }
-    public bool IsDirect() { return isMetric; }
 }

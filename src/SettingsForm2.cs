@@ -27,7 +27,7 @@ internal sealed class SettingsForm2 : ValidatedUserControl
             int standart_s;
             int standart_n;
 
-            if (paper.IsDirect())
+            if (paper.IsMetric())
             {
                 standart_s = 0;
                 standart_n = asl_direct_paper_counter++;
