@@ -26,23 +26,23 @@ sealed class BookDayCommand : ProcessorBase
 
         if (!prepared)
         {
-            // When the new day becomes the group's first shift, the next group's rules are
-            // prepared. When it becomes the last, the previous group's are.
+            // When the new day becomes the group's first shift, the previous group's rules are
+            // prepared. When it becomes the last, the next group's are.
             if (object.ReferenceEquals(day, group.GetFirstShift()))
             {
-                RosterGroup next = group.GetNextGroup();
-                if (next != null)
+                RosterGroup previous = group.GetPreviousGroup();
+                if (previous != null)
                 {
-                    PayCalculator.PrepareRosterRules(next);
+                    PayCalculator.PrepareRosterRules(previous);
                 }
             }
 
             if (object.ReferenceEquals(day, group.GetLastShift()))
             {
-                RosterGroup previousGroup = group.GetPreviousGroup();
-                if (previousGroup != null)
+                RosterGroup nextGroup = group.GetNextGroup();
+                if (nextGroup != null)
                 {
-                    PayCalculator.PrepareRosterRules(previousGroup);
+                    PayCalculator.PrepareRosterRules(nextGroup);
                 }
             }
 

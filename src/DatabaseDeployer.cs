@@ -397,28 +397,28 @@ internal sealed class DatabaseDeployer : ImportService
                 }
 
                 // Neighbour handling runs only for a current group that is not read-only. With a
-                // next group, the bcn() bookings from its last shift are appended to the list from
-                // the current group's first shift. With a previous group, the current group's
-                // last-shift bookings go to the previous group's first-shift list. Both groups are
+                // previous group, the bcn() bookings from its last shift are appended to the list from
+                // the current group's first shift. With a next group, the current group's
+                // last-shift bookings go to the next group's first-shift list. Both groups are
                 // locked afterwards.
                 if (document.GetCurrentGroup() != null && !document.GetCurrentGroup().IsTemplate())
                 {
-                    RosterGroup next = document.GetCurrentGroup().GetNextGroup();
                     RosterGroup previous = document.GetCurrentGroup().GetPreviousGroup();
-
-                    if (next != null)
-                    {
-                        WriteGroup(document, next, userName);
-                        List<Booking2> bookings = document.GetCurrentGroup().GetFirstShift().GetAllEntries();
-                        bookings.AddRange(next.GetLastShift().GetActiveEntries().Where(b => b.GetPeriod().IsStartDaySet()));
-                    }
+                    RosterGroup next = document.GetCurrentGroup().GetNextGroup();
 
                     if (previous != null)
                     {
                         WriteGroup(document, previous, userName);
-                        List<Booking2> bookings = previous.GetFirstShift().GetAllEntries();
+                        List<Booking2> bookings = document.GetCurrentGroup().GetFirstShift().GetAllEntries();
+                        bookings.AddRange(previous.GetLastShift().GetActiveEntries().Where(b => b.GetPeriod().IsStartDaySet()));
+                    }
+
+                    if (next != null)
+                    {
+                        WriteGroup(document, next, userName);
+                        List<Booking2> bookings = next.GetFirstShift().GetAllEntries();
                         bookings.AddRange(document.GetCurrentGroup().GetLastShift().GetActiveEntries().Where(b => b.GetPeriod().IsStartDaySet()));
-                        previous.SetLocked(true);
+                        next.SetLocked(true);
                     }
 
                     document.GetCurrentGroup().SetLocked(true);

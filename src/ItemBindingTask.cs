@@ -20,7 +20,7 @@ sealed class ItemBindingTask : ProcessorBase
 		name = FormatText(ResourceStrings.grv(2000335693), record.GetDateText());
 		context.SetHasNotes(true);
 		context.SetHasTitle(true);
-		// The previous group is considered only when the last shift of an editable group is
+		// The next group is considered only when the last shift of an editable group is
 		// removed, and only if its first shift has entries.
 		if (record != record.GetGroup().GetLastShift())
 		{
@@ -28,10 +28,10 @@ sealed class ItemBindingTask : ProcessorBase
 		}
 		if (!record.GetGroup().IsTemplate())
 		{
-			RosterGroup previous = record.GetGroup().GetPreviousGroup();
-			if (previous != null && previous.HasShifts() && previous.GetFirstShift().GetAllEntries().Count > 0)
+			RosterGroup next = record.GetGroup().GetNextGroup();
+			if (next != null && next.HasShifts() && next.GetFirstShift().GetAllEntries().Count > 0)
 			{
-				context.GetGroups().Add(previous);
+				context.GetGroups().Add(next);
 			}
 		}
 	}

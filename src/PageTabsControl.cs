@@ -398,20 +398,20 @@ sealed class PageTabsControl : UserControl
                 PayCalculator.PrepareRosterRules(view.GetSession());
             }
 
-            RosterGroup next = view.GetSession().GetNextGroup();
-            if (next != null)
-            {
-                if (!next.HasShifts() && !next.IsLocked())
-                {
-                    PayCalculator.PrepareRosterRules(next);
-                }
-            }
             RosterGroup previous = view.GetSession().GetPreviousGroup();
             if (previous != null)
             {
                 if (!previous.HasShifts() && !previous.IsLocked())
                 {
                     PayCalculator.PrepareRosterRules(previous);
+                }
+            }
+            RosterGroup next = view.GetSession().GetNextGroup();
+            if (next != null)
+            {
+                if (!next.HasShifts() && !next.IsLocked())
+                {
+                    PayCalculator.PrepareRosterRules(next);
                 }
             }
             // Remove then Add moves the view to the end, so the list runs from least to most

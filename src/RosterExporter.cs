@@ -242,8 +242,8 @@ internal static class PayCalculator
     }
 
     /// <summary>
-    /// Loads this group and the next group when they have no shifts. Then it replaces this group's
-    /// first-shift entries with the next group's last-shift entries that have a start day set.
+    /// Loads this group and the previous group when they have no shifts. Then it replaces this group's
+    /// first-shift entries with the previous group's last-shift entries that have a start day set.
     /// Locking makes later calls return before the copy.
     /// </summary>
     public static void PrepareRosterRules(RosterGroup group)
@@ -257,18 +257,18 @@ internal static class PayCalculator
         }
         if (group.IsLocked() || group.IsTemplate())
             return;
-        RosterGroup nextGroup = group.GetNextGroup();
-        if (nextGroup != null)
+        RosterGroup previousGroup = group.GetPreviousGroup();
+        if (previousGroup != null)
         {
-            if (!nextGroup.HasShifts())
+            if (!previousGroup.HasShifts())
             {
-                ValidationReport report = ServiceLocator.GetService().Resolve<IRosterValidator>().OpenRoster(nextGroup);
+                ValidationReport report = ServiceLocator.GetService().Resolve<IRosterValidator>().OpenRoster(previousGroup);
                 if (!report.IsDirty())
                     throw new ResultException(report);
             }
             group.GetFirstShift().GetAllEntries().Clear();
             group.GetFirstShift().GetAllEntries().AddRange(
-                nextGroup.GetLastShift().GetActiveEntries().Where(entry => entry.GetPeriod().IsStartDaySet()));
+                previousGroup.GetLastShift().GetActiveEntries().Where(entry => entry.GetPeriod().IsStartDaySet()));
         }
         group.SetLocked(true);
     }

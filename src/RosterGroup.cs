@@ -364,7 +364,7 @@ internal sealed class RosterGroup : Record
     /// The period that ends the day before this one starts: its last day's overnight entries run
     /// into this period's first day.
     /// </summary>
-    public RosterGroup GetNextGroup()
+    public RosterGroup GetPreviousGroup()
     {
         if (GetHost() == null)
         {
@@ -376,7 +376,7 @@ internal sealed class RosterGroup : Record
     /// <summary>
     /// The period that starts the day after this one ends.
     /// </summary>
-    public RosterGroup GetPreviousGroup()
+    public RosterGroup GetNextGroup()
     {
         if (GetHost() == null)
         {

@@ -21,23 +21,23 @@ internal sealed class RosterGroupChange : ProcessorBase
 
         name = FormatText(ResourceStrings.GetString(2000335263), new string[] { group.GetName() });
 
-        RosterGroup previous = group.GetPreviousGroup();
+        RosterGroup next = group.GetNextGroup();
 
-        // The previous group is registered only when its first shift has entries, which OnBegin
+        // The next group is registered only when its first shift has entries, which OnBegin
         // clears.
-        if (previous != null && previous.GetFirstShift().GetAllEntries().Count > 0)
-            context.GetGroups().Add(previous);
+        if (next != null && next.GetFirstShift().GetAllEntries().Count > 0)
+            context.GetGroups().Add(next);
     }
 
     /// <summary>
-    /// Order: clear the previous group's first shift, attach entries, bind shifts, then hand the
+    /// Order: clear the next group's first shift, attach entries, bind shifts, then hand the
     /// group to the host. The group reference is then dropped, so this change runs once.
     /// </summary>
     protected override int OnBegin()
     {
-        RosterGroup previous = group.GetPreviousGroup();
-        if (previous != null)
-            (previous.GetFirstShift().GetAllEntries()).Clear();
+        RosterGroup next = group.GetNextGroup();
+        if (next != null)
+            (next.GetFirstShift().GetAllEntries()).Clear();
 
         foreach (AttachCommand command in commands)
             command.Begin();

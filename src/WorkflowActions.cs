@@ -108,18 +108,18 @@ internal static class WorkflowActions {
     }
   }
   /// <summary>
-  /// Throws when the employee is not in the current group and no next group exists. Otherwise it
-  /// warns with the next group's name and returns false.
+  /// Throws when the employee is not in the current group and no previous group exists. Otherwise it
+  /// warns with the previous group's name and returns false.
   /// </summary>
   static bool CheckEmployeeSelected(WorkspaceSession employee) {
     if (!ContainsEmployee(employee)) {
       RosterGroup current=MainForm.GetCurrentDocument().GetCurrentGroup();
-      RosterGroup next=current.GetNextGroup();
-      if (next==null) {
+      RosterGroup previous=current.GetPreviousGroup();
+      if (previous==null) {
         throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture,ResourceStrings.grv(2000417763),current.GetName(),employee.GetOwnerName()));
       }
       MessageDialogs.ShowWarningFormatted(ResourceStrings.grv(2000417579),new[] {
-        next.GetName()
+        previous.GetName()
       });
       return false;
     }
@@ -135,14 +135,14 @@ internal static class WorkflowActions {
       throw new InvalidOperationException(ResourceStrings.grv(2000417601));
     }
     if (!IsCurrentShiftOwner(shift)) {
-      RosterGroup next=current.GetNextGroup();
-      if (next==null) {
+      RosterGroup previous=current.GetPreviousGroup();
+      if (previous==null) {
         // The owner can be null, and the message then uses a fallback string.
         RosterGroup owner=shift.GetSchedule().GetGroup();
         throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture,ResourceStrings.grv(2000417632),current.GetName(),shift.GetTitle(),owner!=null?owner.GetName():ResourceStrings.grv(2000308263)));
       }
       MessageDialogs.ShowWarningFormatted(ResourceStrings.grv(2000417474),new[] {
-        next.GetName()
+        previous.GetName()
       });
       return false;
     }
