@@ -643,8 +643,8 @@ internal sealed class ReportFilter : Record
     /// <returns>the bookings</returns>
     public Booking[] GetItemsForSelection(DayRecord selection)
     {
-        // With an empty group, the bookings are not looked at at all.
-        if (selection.GetGroup().IsEmpty())
+        // With a template group, the bookings are not looked at at all.
+        if (selection.GetGroup().IsTemplate())
         {
             return new Booking[0];
         }

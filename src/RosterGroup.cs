@@ -76,26 +76,6 @@ internal sealed class RosterGroup : Record
         return readOnly;
     }
 
-    public bool IsVariableWeek()
-    {
-        return IsTemplate();
-    }
-
-    public bool IsAbbreviated()
-    {
-        return IsTemplate();
-    }
-
-    public bool IsExtended()
-    {
-        return IsTemplate();
-    }
-
-    public bool IsEmpty()
-    {
-        return IsTemplate();
-    }
-
     /// <summary>
     /// The period's own changed flag, read by the save code.
     /// </summary>

@@ -194,7 +194,7 @@ internal sealed class RosterPanel : UserControl
 
                 string[] itemColumns = new string[3];
 
-                if (staff.GetSchedule().GetGroup().IsVariableWeek())
+                if (staff.GetSchedule().GetGroup().IsTemplate())
                 {
                     if (staff.GetSchedule().GetGroup().GetWeekCount() > 7)
                     {
@@ -331,7 +331,7 @@ internal sealed class RosterPanel : UserControl
 
                 string[] itemColumns = new string[2];
 
-                if (staff.GetSchedule().GetGroup().IsVariableWeek())
+                if (staff.GetSchedule().GetGroup().IsTemplate())
                 {
                     if (staff.GetSchedule().GetGroup().GetWeekCount() > 7)
                     {

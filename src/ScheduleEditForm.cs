@@ -67,7 +67,7 @@ internal sealed class ScheduleEditForm : ValidatedUserControl
         }
         else
         {
-            if ( this . booking . GetSchedule ( ) . GetGroup ( ) . IsExtended ( ) )
+            if ( this . booking . GetSchedule ( ) . GetGroup ( ) . IsTemplate ( ) )
               this . rangeSelector . SetSelectionMode ( PickerMode . NextDayExtended ) ;
             else
               this . rangeSelector . SetSelectionMode ( PickerMode . NextDay ) ;
