@@ -228,12 +228,12 @@ internal sealed partial class ItemListForm2 : TextFormatPanel
 		int i = 0, staffIndex = 0;
 
 		//the entries sorted by name
-        var pastAssignmentEndDates = roster.GetSchedule().GetProperties().GetPastAssignmentsEndDates().ToList();
+        var entries = roster.GetSchedule().GetProperties().GetEntries().ToList();
         // Sorted by name so the row order, and with it the index counted in i, follows the names.
-        pastAssignmentEndDates.Sort(RowComparers.CompareByName);
+        entries.Sort(RowComparers.CompareByName);
 
 		//the entries
-        foreach (var entry in pastAssignmentEndDates)
+        foreach (var entry in entries)
 		{
             // Entries the booking already contains are skipped before i is incremented, so i stays
             // equal to the row index.

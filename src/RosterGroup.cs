@@ -378,11 +378,6 @@ internal sealed class RosterGroup : Record
         return GetHost().GetContainers();
     }
 
-    public WorkspaceSession[] GetPastAssignmentsEndDates()
-    {
-        return GetEntries();
-    }
-
     /// <summary>
     /// A template period has no real dates, so an employee's leave is not checked against it.
     /// </summary>
