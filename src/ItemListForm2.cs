@@ -245,8 +245,8 @@ internal sealed partial class ItemListForm2 : TextFormatPanel
             bool isContract = entry.GetOwnerSchema().IsContract(roster);
             TimeWindow annualLeave = entry.GetOwnerRoot().GetAnnualLeave(roster);
             bool isOnAnnualLeave = annualLeave.IsUnset();
-            // Always false when the schedule ignores tokens.
-            bool isTokenAvailable = roster.GetSchedule().GetProperties().IsTokenIgnored() == false && entry.GetOwner().HasItemSpanning(roster.GetPeriod());
+            // Always false for a template period, which has no real dates.
+            bool isTokenAvailable = roster.GetSchedule().GetProperties().IsTemplate() == false && entry.GetOwner().HasItemSpanning(roster.GetPeriod());
 
             // One value per column; indices 2 to 4 hold MessageTextFive or MessageTextSix, which
             // the drawing and ItemComparer compare against.

@@ -379,14 +379,6 @@ internal sealed class RosterGroup : Record
     }
 
     /// <summary>
-    /// A template period has no real dates, so an employee's leave is not checked against it.
-    /// </summary>
-    public bool IsTokenIgnored()
-    {
-        return IsTemplate();
-    }
-
-    /// <summary>
     /// Comparison for List.Sort: removed periods first, the others by their first date.
     /// </summary>
     public static int CompareByDate(RosterGroup first, RosterGroup second)
