@@ -58,7 +58,7 @@ sealed class ChangeRequest : ProcessorBase
             {
                 // Example: a group created on the 1st with sort order 7 ends on the 7th, so a day
                 // on the 3rd with no next day books the 4th.
-                if (day.GetDate() != day.GetGroup().GetCreatedDate().AddDays(day.GetGroup().GetSortOrder() - 1))
+                if (day.GetDate() != day.GetGroup().GetCreatedDate().AddDays(day.GetGroup().GetDayCount() - 1))
                 {
                     //the next day of this group has not been created yet
                     followUp = new BookDayCommand(day.GetDate().AddDays(1), day.GetGroup());

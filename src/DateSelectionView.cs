@@ -95,7 +95,7 @@ internal sealed partial class DateSelectionView : ValidatedUserControl
     private void LoadDates()
     {
         DateTime currentDate = GetTheme().GetCreatedDate();
-        for (int i = 0; i < GetTheme().GetSortOrder(); i++)
+        for (int i = 0; i < GetTheme().GetDayCount(); i++)
         {
             string dateText = DateTimeExtensions.ToFormattedDate(currentDate, dateFormat);
             bool isBooked = GetTheme().GetShifts()

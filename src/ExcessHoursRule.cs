@@ -30,7 +30,7 @@ internal sealed class ExcessHoursRule : MetricBase
             int num4 = 0;
             if (num2 > 0)
             {
-                num4 = group.GetSortOrder() - num2;
+                num4 = group.GetDayCount() - num2;
             }
             else
             {

@@ -43,7 +43,7 @@ internal sealed class RosterExporter : ConstraintWriter
                 string name = group.GetName().Length < 20 ? group.GetName() : group.GetName().Substring(0, 20);
                 int? parentId = group.GetParent() == null ? (int?)null : group.GetParent().GetDatabaseId();
                 Guid groupGuid = group.GetRowGuid();
-                group.SetDatabaseId(DataAccess.InsertGroup(name, group.IsTemplate(), group.GetSortOrder(), group.GetCreatedDate(),
+                group.SetDatabaseId(DataAccess.InsertGroup(name, group.IsTemplate(), group.GetDayCount(), group.GetCreatedDate(),
                     group.GetFirstDate(), group.GetLastDate(), parentId, groupGuid.ToString()));
             }
             else if (group.IsModified())

@@ -336,9 +336,9 @@ internal sealed class RosterForm : TextFormatPanel, IFormHost
     /// </summary>
     public void BuildWeekFilter()
     {
-        // Counts the seven-day blocks needed to cover GetSortOrder(), rounding up. For example, 10
+        // Counts the seven-day blocks needed to cover GetDayCount(), rounding up. For example, 10
         // gives 2, 14 gives 2 and 15 gives 3.
-        int dates_in_pay_period = (int)Math.Ceiling(GetSchedule().GetSortOrder() / 7.0);
+        int dates_in_pay_period = (int)Math.Ceiling(GetSchedule().GetDayCount() / 7.0);
 
         // With a single week the filter stays hidden and the grid shows every day.
         if (dates_in_pay_period > 1)

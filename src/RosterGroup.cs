@@ -23,19 +23,19 @@ internal sealed class RosterGroup : Record
     private Document2 host;
     private bool hasShifts;
     private bool locked;
-    private int sortOrder;
+    private int dayCount;
 
     /// <summary>
     /// A read-only (template) period starts locked, so it is never linked with its neighbours.
     /// </summary>
-    public RosterGroup(string name, DateTime createdDate, int sortOrder, bool readOnly)
+    public RosterGroup(string name, DateTime createdDate, int dayCount, bool readOnly)
     {
         shifts = new List<DayRecord>();
         entries = new List<WorkspaceSession>();
         SetName(name);
         this.readOnly = readOnly;
         this.createdDate = createdDate;
-        this.sortOrder = sortOrder;
+        this.dayCount = dayCount;
         if (readOnly)
         {
             SetLocked(true);
@@ -61,14 +61,9 @@ internal sealed class RosterGroup : Record
     /// <summary>
     /// The number of days the period spans.
     /// </summary>
-    public int GetSortOrder()
+    public int GetDayCount()
     {
-        return sortOrder;
-    }
-
-    public int GetWeekCount()
-    {
-        return GetSortOrder();
+        return dayCount;
     }
 
     public bool IsTemplate()
@@ -400,7 +395,7 @@ internal sealed class RosterGroup : Record
     /// </summary>
     private void NumberRepeatedWeekdays()
     {
-        if (IsTemplate() && GetSortOrder() > 7)
+        if (IsTemplate() && GetDayCount() > 7)
         {
             Dictionary<DayOfWeek, int> counts = new Dictionary<DayOfWeek, int>();
             foreach (DayRecord day in activeShifts)

@@ -196,7 +196,7 @@ internal sealed class RosterPanel : UserControl
 
                 if (staff.GetSchedule().GetGroup().IsTemplate())
                 {
-                    if (staff.GetSchedule().GetGroup().GetWeekCount() > 7)
+                    if (staff.GetSchedule().GetGroup().GetDayCount() > 7)
                     {
                         itemColumns[0] = String.Format(ResourceStrings.GetString(2000320239), staff.GetSchedule().GetDateText(), staff.GetSchedule().GetSortOrder(), staff.GetTitle());
                     }
@@ -333,7 +333,7 @@ internal sealed class RosterPanel : UserControl
 
                 if (staff.GetSchedule().GetGroup().IsTemplate())
                 {
-                    if (staff.GetSchedule().GetGroup().GetWeekCount() > 7)
+                    if (staff.GetSchedule().GetGroup().GetDayCount() > 7)
                     {
                         itemColumns[0] = String.Format(ResourceStrings.GetString(2000320239), staff.GetSchedule().GetDateText(), staff.GetSchedule().GetSortOrder(), staff.GetTitle());
                     }

@@ -49,7 +49,7 @@ internal sealed class ScheduleCommand : ProcessorBase
 			// The group's last day is its created date plus (sort order − 1). For example, created
 			// on the 1st with sort order 7 gives the 7th. A booking before that day carries into
 			// the next day of the same group.
-			if (filter.booking.GetDate() != filter.booking.GetGroup().GetCreatedDate().AddDays((double)(filter.booking.GetGroup().GetSortOrder() - 1)))
+			if (filter.booking.GetDate() != filter.booking.GetGroup().GetCreatedDate().AddDays((double)(filter.booking.GetGroup().GetDayCount() - 1)))
 			{
 				this.followUpCommand = new BookDayCommand(filter.booking.GetDate().AddDays(1.0), filter.booking.GetGroup());
 				flag = true;

@@ -25,7 +25,7 @@ internal sealed class SchedulePopup : UserControl, IPopupHost
         SetSettings(member);
         // Above 7 the width is capped at 370 and the body scrolls instead of growing. A height of
         // 0 in MaximumSize leaves the height unlimited.
-        if (member.GetSortOrder() > 7)
+        if (member.GetDayCount() > 7)
         {
             this.MaximumSize = new Size(370, 0);
             this.MinimumSize = new Size(100, 350);

@@ -154,7 +154,7 @@ internal sealed class ScheduleTask : ProcessorBase
             Dictionary<DayOfWeek, List<DayRecord>> sourceDaysByWeekday = new Dictionary<DayOfWeek, List<DayRecord>>();
             // Groups the source days by weekday in date order. A date with no source shift
             // contributes a null slot.
-            for (int i = 0; i < source.GetSortOrder(); i++)
+            for (int i = 0; i < source.GetDayCount(); i++)
             {
                 DateTime date = source.GetFirstShift().GetDate().AddDays(i);
                 List<DayRecord> days;
@@ -169,7 +169,7 @@ internal sealed class ScheduleTask : ProcessorBase
 
             DayRecord previousDay = null;
             Dictionary<DayOfWeek, int> weekdayCounts = new Dictionary<DayOfWeek, int>();
-            for (int i = 0; i < schedule.GetSortOrder(); i++)
+            for (int i = 0; i < schedule.GetDayCount(); i++)
             {
                 DateTime date = schedule.GetCreatedDate().AddDays(i);
                 int occurrence;

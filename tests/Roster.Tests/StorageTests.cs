@@ -62,7 +62,7 @@ public class StorageTests : IDisposable
                 ann.SetId(DataAccess.InsertFilter(ann.GetTitle(), ann.GetLastName(), ann.GetOwnerName(), ann.GetIsEnabled(), ann.GetEmail(), ann.GetKeyFob(),
                     ann.GetPageSize(), ann.GetSalary(), ann.GetHourlyRate(), ann.GetKind().GetId(), 1, ann.GetPermission(), ann.GetPhoto(), ann.GetNote(), ann.GetJoinDate(), ann.GetRowGuid().ToString()));
                 RosterGroup week = roster.Week;
-                week.SetDatabaseId(DataAccess.InsertGroup(week.GetName(), week.IsTemplate(), week.GetSortOrder(), week.GetCreatedDate(), week.GetFirstDate(), week.GetLastDate(), null, week.GetRowGuid().ToString()));
+                week.SetDatabaseId(DataAccess.InsertGroup(week.GetName(), week.IsTemplate(), week.GetDayCount(), week.GetCreatedDate(), week.GetFirstDate(), week.GetLastDate(), null, week.GetRowGuid().ToString()));
                 foreach (DayRecord day in week.GetShiftList())
                 {
                     day.SetStoredId(DataAccess.InsertDay(day.GetDate(), week.GetStoredId(), day.GetGuid().ToString()));
