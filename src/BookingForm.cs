@@ -606,19 +606,20 @@ internal sealed class BookingForm : TextFormatPanel
                 break;
         }
 
-        // With no active period, periodEnd is MinValue and periodStart is MaxValue, so Future and
+        // With no active period, periodStart is MinValue and periodEnd is MaxValue, so Future and
         // Past match nothing. Only the All preset is offered in that case anyway.
-        DateTime periodEnd = GetActivePeriod() != null ? GetActivePeriod().GetFirstDate() : DateTime.MinValue;
-        DateTime periodStart = GetActivePeriod() != null ? GetActivePeriod().GetLastDate() : DateTime.MaxValue;
+        DateTime periodStart = GetActivePeriod() != null ? GetActivePeriod().GetFirstDate() : DateTime.MinValue;
+        DateTime periodEnd = GetActivePeriod() != null ? GetActivePeriod().GetLastDate() : DateTime.MaxValue;
         foreach (Booking booking in GetCurrentStaff().GetFilteredItems())
         {
-            // InPeriod and Custom keep a booking only if it starts no later than the range start
-            // and ends no earlier than the range end.
+            // InPeriod keeps a booking only if it starts no later than the period end and ends no
+            // earlier than the period start. Custom keeps it only if it starts no later than the
+            // picker's start date and ends no earlier than its end date.
             if (all
-                || (future && booking.GetStart() >= periodStart)
-                || (past && booking.GetEnd() <= periodEnd)
-                || (inPeriod && !(booking.GetStart() > periodStart) && !(booking.GetEnd() < periodEnd))
-                || (notEnded && booking.GetEnd() >= periodEnd)
+                || (future && booking.GetStart() >= periodEnd)
+                || (past && booking.GetEnd() <= periodStart)
+                || (inPeriod && !(booking.GetStart() > periodEnd) && !(booking.GetEnd() < periodStart))
+                || (notEnded && booking.GetEnd() >= periodStart)
                 || (custom && !(booking.GetStart() > _subPeriodSelect.GetStartDate()) && !(booking.GetEnd() < _subPeriodSelect.GetEndDate())))
             {
                 filtered.Add(booking);

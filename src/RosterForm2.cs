@@ -232,18 +232,18 @@ internal sealed class RosterForm2 : UserControl {
 
         RosterGroup period = dataSource.GetCurrentGroup();
         BookingStatus range = dateRangeControl.GetSelectedKind();
-        // Without a current period, periodEnd is MinValue and periodStart is MaxValue, so the
+        // Without a current period, periodStart is MinValue and periodEnd is MaxValue, so the
         // period ranges match nothing.
-        DateTime periodStart = period != null ? period.GetLastDate() : DateTime.MaxValue;
-        DateTime periodEnd = period != null ? period.GetFirstDate() : DateTime.MinValue;
+        DateTime periodEnd = period != null ? period.GetLastDate() : DateTime.MaxValue;
+        DateTime periodStart = period != null ? period.GetFirstDate() : DateTime.MinValue;
 
         foreach(Appointment c in dataSource.GetActiveAppointments()) {
             DateTime date = c.GetDate().Date;
             if(     range == BookingStatus.All
-                || (range == BookingStatus.Future && date >= periodStart)
-                || (range == BookingStatus.Past && date <= periodEnd)
-                || (range == BookingStatus.InPeriod && date >= periodStart && date <= periodEnd)
-                || (range == BookingStatus.NotEnded && date >= periodEnd)
+                || (range == BookingStatus.Future && date >= periodEnd)
+                || (range == BookingStatus.Past && date <= periodStart)
+                || (range == BookingStatus.InPeriod && date >= periodEnd && date <= periodStart)
+                || (range == BookingStatus.NotEnded && date >= periodStart)
                 || (range == BookingStatus.Custom && date >= dateRangeControl.GetStartDate() && date <= dateRangeControl.GetEndDate()))
             {
                 courses.Add(c);
