@@ -289,12 +289,12 @@ internal sealed partial class ScheduleDialog : ValidatedUserControl
             }
 
             var total = ComboHelper.GetSelectedValue<int>(this.cbRosterLength);
-            DateTime realEnd = template.GetFirstDate();
+            DateTime realFirst = template.GetFirstDate();
             DateTime realStart = template.GetCreatedDate();
-            // Rejects templates whose span reaches the chosen length. For example, created on day
-            // 0 with a length of 28, an end on day 28 or later fails. The message shows total / 7,
-            // so the 29 to 31 day lengths report 4.
-            if (realEnd >= realStart.AddDays(total))
+            // Rejects templates whose first day lies the chosen length or more after the created
+            // date. For example, created on day 0 with a length of 28, a first day on day 28 or later
+            // fails. The message shows total / 7, so the 29 to 31 day lengths report 4.
+            if (realFirst >= realStart.AddDays(total))
             {
                 this.ShowErrorMessage(
                     LocalizedText.GetText(ResourceStrings.RosterTooLong, new[] { (total / 7).ToString() }));
