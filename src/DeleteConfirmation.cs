@@ -181,7 +181,7 @@ internal static class DeleteConfirmation
         return true;
     }
 
-    private static string GetParentFolderName()
+    internal static string GetParentFolderName()
     {
         if (MainForm.GetCurrentDocument() == null || MainForm.GetCurrentDocument().GetCurrentFolder() == null)
         {

@@ -146,7 +146,7 @@ internal static class SelectionState
             || !(DeleteConfirmation.IsShiftInCurrentSchedule(sked)
                  && (!HasFolderSelected() || DeleteConfirmation.IsShiftInCurrentSchedule(GetFolderIdentity()))))
         {
-            return MessageFormatter.FormatWithDefaultArgs(Strings.atg(607514450), new string[] { GetParentFolderName() });
+            return MessageFormatter.FormatWithDefaultArgs(Strings.atg(607514450), new string[] { DeleteConfirmation.GetParentFolderName() });
         }
 
         // A read-only target yields a plain message passed through the fallback formatter. Every
@@ -260,7 +260,7 @@ internal static class SelectionState
 
         if (!DeleteConfirmation.IsEmployeeListed(rteDrop) || !DeleteConfirmation.IsShiftInCurrentSchedule(skdTarget))
         {
-            return MessageFormatter.FormatWithDefaultArgs(Strings.atg(607514450), new string[] { GetParentFolderName() });
+            return MessageFormatter.FormatWithDefaultArgs(Strings.atg(607514450), new string[] { DeleteConfirmation.GetParentFolderName() });
         }
 
         if (skdTarget.IsSelected())
@@ -316,15 +316,6 @@ internal static class SelectionState
         }
 
         return string.Empty;
-    }
-
-    private static string GetParentFolderName()
-    {
-        if (MainForm.GetCurrentDocument() == null || MainForm.GetCurrentDocument().cgt() == null)
-        {
-            return string.Empty;
-        }
-        return MainForm.GetCurrentDocument().cgt().NavigateUp().Name();
     }
 
     /// <summary>
