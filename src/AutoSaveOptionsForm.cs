@@ -63,8 +63,7 @@ sealed class AutoSaveOptionsForm : TooltipBaseForm
 
     #region Base class overrides
     /// <summary>
-    /// This is where the controls are filled from the stored settings; the constructor does not do
-    /// it, so until this runs they show the designer defaults.
+    /// The controls are filled again from the stored settings, as the constructor first fills them.
     /// </summary>
     public override void OnBeforeSave()
     {
@@ -88,6 +87,7 @@ sealed class AutoSaveOptionsForm : TooltipBaseForm
         : base(true)
     {
         InitializeComponent();
+        InitialisePage();
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Forms;
         public ColourSettingsForm()
         {
             InitializeComponent();
+            ShowCurrentColours();
         }
 
         /// <summary>

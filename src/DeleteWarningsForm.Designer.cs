@@ -23,6 +23,7 @@ sealed partial class DeleteWarningsForm {
 	public DeleteWarningsForm()
 	{
 		InitializeComponent();
+		LoadSettings();
 	}
 
 	protected override void Dispose(bool disposing)

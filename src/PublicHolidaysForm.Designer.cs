@@ -24,6 +24,7 @@ sealed partial class PublicHolidaysForm
 	public PublicHolidaysForm()
 	{
 		InitializeComponent();
+		ResetDataGridViewDataSource();
 	}
 
 	protected override void Dispose(bool disposing)

@@ -43,7 +43,7 @@ using System.Globalization;
                 ?? supportedLanguages.ElementAt(0);
 
             //Load the supported cultures in the combo box and select the default culture.
-            ComboHelper.LoadComboBox<CultureInfo>(cmbLanguage, supportedLanguages, (t) => StringExtensions.Capitalize(t.Parent.NativeName), defaultCulture, false);
+            ComboHelper.LoadComboBox<CultureInfo>(cmbLanguage, supportedLanguages, (t) => StringExtensions.Capitalize(t.NativeName), defaultCulture, false);
             //Load the settings values for this control.
             LoadSettingsInControls();
         }
@@ -61,9 +61,9 @@ using System.Globalization;
             SOLMERENRoster.Properties.Settings.Default.HourMinutesSeparator = txtHourMinutesSeparator.Text != string.Empty ?
                 ":" + txtHourMinutesSeparator.Text : string.Empty;
             SOLMERENRoster.Properties.Settings.Default.CurrencySymbol = txtCurrencySymbol.Text;
-            // UseAmericanDate takes rbDateDMY's state, and LoadSettingsInControls reads it back
-            // into rbDateDMY, so the pair round-trips unchanged.
-            SOLMERENRoster.Properties.Settings.Default.UseAmericanDate = rbDateDMY.Checked;
+            // UseAmericanDate takes rbDateMDY's state, and LoadSettingsInControls reads it back
+            // into rbDateMDY, so the pair round-trips unchanged.
+            SOLMERENRoster.Properties.Settings.Default.UseAmericanDate = rbDateMDY.Checked;
 
             //Reload the program's types when the currency symbol is changed.
             MainForm.GetInstance().GetRosterView().LoadTypesFromSettings();
@@ -113,8 +113,8 @@ using System.Globalization;
             // Each radio pair is set from a single stored flag, and the partner is set to the
             // opposite, so exactly one button in each pair is checked.
             rbHour12.Checked = !rbHour24.Checked;
-            rbDateDMY.Checked = SOLMERENRoster.Properties.Settings.Default.UseAmericanDate;
-            rbDateMDY.Checked = !rbDateDMY.Checked;
+            rbDateMDY.Checked = SOLMERENRoster.Properties.Settings.Default.UseAmericanDate;
+            rbDateDMY.Checked = !rbDateMDY.Checked;
 
             // An empty stored separator leaves the text box as it is. Otherwise the leading ":" is
             // removed, so ":h" shows as "h", and a stored ":" alone shows as empty.

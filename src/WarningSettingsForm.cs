@@ -36,6 +36,7 @@ internal sealed class WarningSettingsForm : TooltipBaseForm
 	public WarningSettingsForm()
 	{
 		this.InitializeComponent();
+		this.LoadSettings();
 	}
 
 	/// <summary>

@@ -363,6 +363,48 @@ public class MainWindowTests : IDisposable
         }
     }
 
+    /// <summary>
+    /// Options pages as the settings window makes them (Activator.CreateInstance on the tree
+    /// node's type) and left with OK (OnBeforeLoad). The window itself can't open here: its two
+    /// first tree nodes are read under hidden resource names (README).
+    /// </summary>
+    private static T OptionsPage<T>(Action<T> edit) where T : TooltipBaseForm
+    {
+        T page = (T)Activator.CreateInstance(typeof(T));
+        edit(page);
+        page.OnBeforeLoad();
+        return page;
+    }
+
+    [Fact]
+    public void OptionsPagesOpenedAgainShowTheSavedValuesAndOKKeepsThem()
+    {
+        OptionsPage<DeleteWarningsForm>(page => Field<CheckBox>(page, "checkWarnDeleteEmp").Checked = false);
+        OptionsPage<WarningSettingsForm>(page => Field<NumericUpDown>(page, "maxShiftsInput").Value = 4);
+        OptionsPage<AutoSaveOptionsForm>(page => Field<NumericUpDown>(page, "numericUpDownAutoSaveTime").Value = 7);
+        OptionsPage<DeleteWarningsForm>(page => { });
+        OptionsPage<WarningSettingsForm>(page => { });
+        OptionsPage<AutoSaveOptionsForm>(page => { });
+        Assert.False(Settings.Default.DisplayWarningWhenDeletingEmp);
+        Assert.Equal(4, Settings.Default.MaxShiftsPerDay);
+        Assert.Equal(7, Settings.Default.AutoSaveFrequency);
+        Assert.Equal(Settings.Default.AppBackColour2, Field<Label>(OptionsPage<ColourSettingsForm>(page => { }), "lblTopGradientColour").BackColor);
+    }
+
+    [Fact]
+    public void GeneralOptionsNameEachLanguageAndKeepTheChosenDateOrder()
+    {
+        OptionsPage<SettingsPage>(page =>
+        {
+            ComboBox languages = Field<ComboBox>(page, "cmbLanguage");
+            Assert.Equal(3, languages.Items.Cast<object>().Select(languages.GetItemText).Distinct().Count());
+            // Day-month-year is the order the program starts with.
+            Assert.True(Field<RadioButton>(page, "rbDateDMY").Checked);
+            Field<RadioButton>(page, "rbDateMDY").Checked = true;
+        });
+        Assert.True(Settings.Default.UseAmericanDate);
+    }
+
     [Fact]
     public void TheSetupWizardRunsFromNewThroughEachScreenToItsEnd()
     {
