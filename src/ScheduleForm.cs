@@ -71,8 +71,8 @@ internal sealed class ScheduleForm : ValidatedUserControl
 	{
 		this.InitializeComponent();
 		this.groupsList.HeaderStyle = ColumnHeaderStyle.None;
-		// Sending as a form needs a theme, since GetSelectedGroups and SendByEmail both read
-		// GetTheme.
+		// Sending as a form needs a theme, since GetSelectedGroups, which BuildMessage calls for a
+		// form, reads GetTheme.
 		this.sendAsFormCheckBox.Enabled = this.GetTheme() != null;
 
 		List<ReportFilter> departments = this.GetConfiguration().GetFilters().ToList();
@@ -797,7 +797,7 @@ internal sealed class ScheduleForm : ValidatedUserControl
 		string messageText, formatText;
 		this.BuildMessage(out messageText, out formatText);
 
-		bool wasGenerated = EmailDispatcher.SendNow(this.GetTheme().GetHost().GetSettings().GetSender(), subjectBox.Text, messageText, formatText, null, null, selDepts, this.attachments.ToArray());
+		bool wasGenerated = EmailDispatcher.SendNow(this.GetConfiguration().GetSettings().GetSender(), subjectBox.Text, messageText, formatText, null, null, selDepts, this.attachments.ToArray());
 		// The window stays open if SendNow returns false.
 		if (wasGenerated)
 		{

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -154,6 +155,65 @@ public class ExportImportMailTests : IDisposable
     public void MailWithTheRosterAttachedReachesTheServerInTheRosterSettings()
     {
         string roster = Export(ReportKind.Standard, ExportFormat.Xml, ViewKind.EmployeesView, "roster.xml");
+        // ScheduleForm.BuildMessage with "send as form": the roster's HTML in the message.
+        var print = new ReportRequest();
+        print.SetPalette(document.GetSettings().GetReportRequest().GetPalette());
+        print.SetLayout(document.GetSettings().GetReportRequest().GetLayout());
+        print.SetGroups(new[] { week });
+        string message = "Next week" + ReportFactory.Create(ReportKind.Schedule, ExportFormat.Html, ViewKind.Pdf9).Export(print).GetContext();
+
+        // ScheduleForm.SendByEmail: the typed addresses go in the last address argument.
+        string mail = SendThroughTheRosterAccount(document, () =>
+            Assert.True(EmailDispatcher.SendNow(document.GetSettings().GetSender(), "Week 1", message, "Next week", null, null, "ann@example.org", new[] { roster })));
+        Assert.Contains("AUTH LOGIN\r\n" + Base64("boss@example.org") + "\r\n" + Base64("secret") + "\r\n", mail);
+        Assert.Contains("RCPT TO:<ann@example.org>", mail);
+        Assert.Contains("Subject: Week 1", mail);
+        Assert.Contains("<b>ann</b>", mail.Replace("=\r\n", ""));
+        Match attachment = Regex.Match(mail, "filename=roster.xml\r\n\r\n([^-]+)");
+        Assert.Equal(File.ReadAllBytes(roster), Convert.FromBase64String(attachment.Groups[1].Value));
+    }
+
+    /// <summary>
+    /// File > E-mail on a new roster that has no schedule period yet, sent as the window's send
+    /// button sends it (ScheduleForm.OnApplyClicked).
+    /// </summary>
+    [Fact]
+    public void MailFromTheEmailWindowOfARosterWithNoPeriodReachesTheServer()
+    {
+        var roster = new Document2(AccountStatus.None, true);
+        string mail = SendThroughTheRosterAccount(roster, () =>
+        {
+            MainForm.SetCurrentDocument(roster);
+            try
+            {
+                using (var form = new ScheduleForm())
+                {
+                    Field<RadioButton>(form, "emailRadioButton").Checked = true;
+                    Field<RichTextBox>(form, "toBox").Text = "ann@example.org";
+                    Field<TextBox>(form, "subjectBox").Text = "Week 1";
+                    Field<TextBox>(form, "bodyBox").Text = "Next week";
+                    typeof(ScheduleForm).GetMethod("OnApplyClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                }
+            }
+            finally
+            {
+                MainForm.SetCurrentDocument(null);
+            }
+        });
+        Assert.Contains("RCPT TO:<ann@example.org>", mail);
+    }
+
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    /// <summary>
+    /// Runs the send with the roster's mail account on a local server, while the main window is
+    /// open, and returns all that the server received.
+    /// </summary>
+    private static string SendThroughTheRosterAccount(Document2 roster, Action send)
+    {
         SynchronizationContext context = SynchronizationContext.Current;
         using (var server = new SmtpListener())
         {
@@ -161,7 +221,7 @@ public class ExportImportMailTests : IDisposable
             {
                 // The mail account page (AccountSettingsForm.OnBeforeLoad) keeps the server in the
                 // roster's settings and the password in SecretStore under the address.
-                SmtpOptions account = document.GetSettings().GetSmtpOptions();
+                SmtpOptions account = roster.GetSettings().GetSmtpOptions();
                 account.SetProvider(MailProvider.Custom);
                 account.SetHost("127.0.0.1");
                 account.SetPort(server.Port);
@@ -169,21 +229,13 @@ public class ExportImportMailTests : IDisposable
                 account.SetUserName("boss@example.org");
                 SecretStore.SaveValue("boss@example.org", "secret");
 
-                // ScheduleForm.BuildMessage with "send as form": the roster's HTML in the message.
-                var print = new ReportRequest();
-                print.SetPalette(document.GetSettings().GetReportRequest().GetPalette());
-                print.SetLayout(document.GetSettings().GetReportRequest().GetLayout());
-                print.SetGroups(new[] { week });
-                string message = "Next week" + ReportFactory.Create(ReportKind.Schedule, ExportFormat.Html, ViewKind.Pdf9).Export(print).GetContext();
-
                 // EmailDispatcher reports progress in the main window. A start after a clean exit
                 // shows no recovery dialog.
                 MappingConfig.RegisterMappings();
                 Settings.Default.ExitedNormally = true;
                 using (new MainForm(new string[0]))
                 {
-                    // ScheduleForm.SendByEmail: the typed addresses go in the last address argument.
-                    Assert.True(EmailDispatcher.SendNow(document.GetSettings().GetSender(), "Week 1", message, "Next week", null, null, "ann@example.org", new[] { roster }));
+                    send();
                     // The send goes on in the background while the main window's loop runs.
                     DateTime deadline = DateTime.Now.AddSeconds(20);
                     while (!server.Done() && DateTime.Now < deadline)
@@ -200,14 +252,7 @@ public class ExportImportMailTests : IDisposable
                 // The main window's start counted a run and saved the settings.
                 Settings.Default.Reset();
             }
-
-            string mail = server.Received();
-            Assert.Contains("AUTH LOGIN\r\n" + Base64("boss@example.org") + "\r\n" + Base64("secret") + "\r\n", mail);
-            Assert.Contains("RCPT TO:<ann@example.org>", mail);
-            Assert.Contains("Subject: Week 1", mail);
-            Assert.Contains("<b>ann</b>", mail.Replace("=\r\n", ""));
-            Match attachment = Regex.Match(mail, "filename=roster.xml\r\n\r\n([^-]+)");
-            Assert.Equal(File.ReadAllBytes(roster), Convert.FromBase64String(attachment.Groups[1].Value));
+            return server.Received();
         }
     }
 
