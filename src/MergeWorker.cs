@@ -223,6 +223,7 @@ internal sealed class MergeWorker
 
                                             if (newMatch != null)
                                             {
+                                                newMatch.SetRoot(newPair);
                                                 uint innerProduct = newMatch.Compute();
                                                 int num4;
                                                 for (num4 = 0; num4 < matchList.Count; num4++)
@@ -236,9 +237,6 @@ internal sealed class MergeWorker
                                                 {
                                                     matchList.Insert(num4, newMatch);
                                                 }
-
-
-                                                newMatch.SetRoot(newPair);
                                             }
 
                                         }
