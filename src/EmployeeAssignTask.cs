@@ -35,8 +35,8 @@ internal sealed class EmployeeAssignTask :FormComponentBase
    }
 
    protected override int GetSize () {
-      this.listItem.Undo ();
       this.folder.AddBookmark (this.empOfInterest);
+      this.listItem.Undo ();
       this.isExpanded = false;
 
       return 0;
