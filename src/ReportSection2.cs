@@ -88,7 +88,7 @@ internal sealed class ReportSection2
     }
 
     /// <summary>
-    /// Adds a cell with the given number, label and name.
+    /// Adds a cell with the given number, label, name and description.
     /// </summary>
     public void AddCell(int alpha, string gamma, string epsilon, string delta)
     {
@@ -96,6 +96,7 @@ internal sealed class ReportSection2
         tsx.SetNumber(alpha);
         tsx.SetLabel(gamma);
         tsx.SetName(epsilon);
+        tsx.SetDescription(delta);
         GetCells().Add(tsx);
     }
 
