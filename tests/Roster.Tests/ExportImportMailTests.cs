@@ -188,10 +188,10 @@ public class ExportImportMailTests : IDisposable
             {
                 using (var form = new ScheduleForm())
                 {
-                    Field<RadioButton>(form, "emailRadioButton").Checked = true;
-                    Field<RichTextBox>(form, "toBox").Text = "ann@example.org";
-                    Field<TextBox>(form, "subjectBox").Text = "Week 1";
-                    Field<TextBox>(form, "bodyBox").Text = "Next week";
+                    MainWindowTests.Field<RadioButton>(form, "emailRadioButton").Checked = true;
+                    MainWindowTests.Field<RichTextBox>(form, "toBox").Text = "ann@example.org";
+                    MainWindowTests.Field<TextBox>(form, "subjectBox").Text = "Week 1";
+                    MainWindowTests.Field<TextBox>(form, "bodyBox").Text = "Next week";
                     typeof(ScheduleForm).GetMethod("OnApplyClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
                 }
             }
@@ -201,11 +201,6 @@ public class ExportImportMailTests : IDisposable
             }
         });
         Assert.Contains("RCPT TO:<ann@example.org>", mail);
-    }
-
-    private static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
     }
 
     /// <summary>

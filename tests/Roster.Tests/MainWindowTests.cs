@@ -61,7 +61,7 @@ public class MainWindowTests : IDisposable
         return top.DropDownItems.Cast<ToolStripItem>().Single(entry => entry.Text.Replace("&", "") == item);
     }
 
-    private static T Field<T>(object owner, string name)
+    internal static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
     }
@@ -379,13 +379,13 @@ public class MainWindowTests : IDisposable
     [Fact]
     public void OptionsPagesOpenedAgainShowTheSavedValuesAndOKKeepsThem()
     {
-        OptionsPage<DeleteWarningsForm>(page => Field<CheckBox>(page, "checkWarnDeleteEmp").Checked = false);
         OptionsPage<WarningSettingsForm>(page => Field<NumericUpDown>(page, "maxShiftsInput").Value = 4);
         OptionsPage<AutoSaveOptionsForm>(page => Field<NumericUpDown>(page, "numericUpDownAutoSaveTime").Value = 7);
         OptionsPage<DeleteWarningsForm>(page => { });
         OptionsPage<WarningSettingsForm>(page => { });
         OptionsPage<AutoSaveOptionsForm>(page => { });
-        Assert.False(Settings.Default.DisplayWarningWhenDeletingEmp);
+        // Left at its default (on), which the page's designer state (off) must not replace.
+        Assert.True(Settings.Default.DisplayWarningWhenDeletingEmp);
         Assert.Equal(4, Settings.Default.MaxShiftsPerDay);
         Assert.Equal(7, Settings.Default.AutoSaveFrequency);
         Assert.Equal(Settings.Default.AppBackColour2, Field<Label>(OptionsPage<ColourSettingsForm>(page => { }), "lblTopGradientColour").BackColor);
